@@ -1,0 +1,21 @@
+namespace Microsoft.Office.Interop.Excel
+{
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// The negative values are Excel's own constants and must stay as they are to be understood by
+    /// Excel.
+    /// </summary>
+    [TypeIdentifier("00020813-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Excel.XlLineStyle")]
+    public enum XlLineStyle
+    {
+        xlContinuous = 1,
+        xlDash = -4115,
+        xlDashDot = 4,
+        xlDashDotDot = 5,
+        xlDot = -4118,
+        xlDouble = -4119,
+        xlSlantDashDot = 13,
+        xlLineStyleNone = -4142
+    }
+}
