@@ -20,22 +20,9 @@ namespace Galdevia.ProVision.Visio
         /// <param name="programID">ProgID string</param>
         protected COMObject(string programID)
         {
-            var progIDType = Type.GetTypeFromProgID(programID);
-
-            if (progIDType == null) {
-                throw new TypeLoadException(programID + " class not found.");
-            }
-            try {
-                // An empty member name with CreateInstance runs the default constructor of the
-                // type registered for the ProgID.
-                this.mInstance = progIDType.InvokeMember(string.Empty, BindingFlags.CreateInstance, null, null, null);
-            }
-            catch (TargetInvocationException ti) {
-                // The reflection wrapper is unwrapped so that callers see the real COM or
-                // application exception. The wrapper itself is rethrown only when there is no
-                // inner exception. Either way, this throw replaces the original stack trace.
-                throw ti.InnerException != null ? ti.InnerException : ti;
-            }
+            // CreateObject starts the class registered for the ProgID; where there is no COM
+            // (Mono), it finds a managed class with that [ProgId] in the program's folder.
+            this.mInstance = Microsoft.VisualBasic.Interaction.CreateObject(programID);
         }
 
         /// <summary>
