@@ -153,5 +153,21 @@ namespace Galdevia.ProVision.Common.CommonData
         /// <returns>The field object</returns>
         public abstract Field FindField(string fieldName); 
 
+		public abstract string MergeOptions{get;}
+		public abstract string GroupName{get;}
+		/// <summary>
+		///    Lowest and highest key the form takes.
+		/// </summary>
+		public abstract string MinKey{get;}
+		public abstract string MaxKey{get;}
+		/// <summary>
+		///    The Field objects of the form.
+		/// </summary>
+		public abstract System.Collections.ArrayList Fields{get;}
+		/// <summary>
+		///    Find the field of the given type (a FieldType name).
+		/// </summary>
+		public abstract Field FindFieldWithType(string fieldType);
+
 	}
 }

@@ -1425,7 +1425,7 @@ namespace Galdevia.ProVision.Common.CommonModel
                         {
                             Array aa_fields = new Array[record.FieldCnt()];
                             Array sa_data = new Array[record.FieldCnt()];
-                            record.GetData(out aa_fields, out sa_data);
+                            record.GetData(ref aa_fields, ref sa_data);
                             Array sa_fields = Array.CreateInstance(typeof(string), record.FieldCnt());
                             Array saRetFids = Array.CreateInstance(typeof(int), record.FieldCnt());
                             for (int i = 0; i < record.FieldCnt(); i++)

@@ -229,7 +229,7 @@ namespace Galdevia.ProVision.Common.CommonModel
             if (bIsValidArchive)
             {
                 archiveTool.SavePassword(bSave);
-                Log.Instance().LogEvent(Galdevia.ProVision.Common.CommonData.Severity.Success, false,
+                Log.Instance().LogEvent(Galdevia.ProVision.Common.CommonData.Severity.Info, false,
                     "Passwords processed successfully");
             }
             else   
@@ -314,7 +314,7 @@ namespace Galdevia.ProVision.Common.CommonModel
             {
                 while (AutoStepMode && step != null && step.CanSkip)
                 {
-                    Log.Instance().LogEvent(Galdevia.ProVision.Common.CommonData.Severity.Success, CurrentStep, true,
+                    Log.Instance().LogEvent(Galdevia.ProVision.Common.CommonData.Severity.Info, CurrentStep, true,
                         "Skipped this step as it is not required for the source platform.");
 
                     SetCurrentStepState(true);

@@ -172,7 +172,7 @@ namespace Galdevia.ProVision.Common.CommonModel
             {
                 message = bResult ? "Finished successfully." : "Failed!";
             }
-            Galdevia.ProVision.Common.CommonData.Severity severity = bResult ? Galdevia.ProVision.Common.CommonData.Severity.Success : Galdevia.ProVision.Common.CommonData.Severity.Error;
+            Galdevia.ProVision.Common.CommonData.Severity severity = bResult ? Galdevia.ProVision.Common.CommonData.Severity.Info : Galdevia.ProVision.Common.CommonData.Severity.Error;
             LogEvent(severity, message);
             OnProgressEvent(100, "Step " + message);
             Cursor.Current = Cursors.Default;
@@ -181,7 +181,7 @@ namespace Galdevia.ProVision.Common.CommonModel
 
         protected void LogEvent(string message, params object[] args)
         {
-            LogEvent(Galdevia.ProVision.Common.CommonData.Severity.Success, message, args);
+            LogEvent(Galdevia.ProVision.Common.CommonData.Severity.Info, message, args);
         }
 
         protected void LogEvent(Galdevia.ProVision.Common.CommonData.Severity severity, string message, params object[] args)

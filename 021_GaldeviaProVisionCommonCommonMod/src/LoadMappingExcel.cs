@@ -18,7 +18,7 @@ namespace Galdevia.ProVision.Common.CommonModel
         /// </summary>
         private static Dictionary<string, Dictionary<string, string>> excelData = new Dictionary<string, Dictionary<string, string>>();
 
-        private Microsoft.Office.Interop.Excel.Application xlApp = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance((System.Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046"))));               
+        private Microsoft.Office.Interop.Excel.Application xlApp = new Microsoft.Office.Interop.Excel.Application();               
 
         public LoadMappingExcel(string MappingExcelPath)
         {
@@ -44,16 +44,16 @@ namespace Galdevia.ProVision.Common.CommonModel
             GC.Collect();
             GC.WaitForPendingFinalizers();
 
-            Marshal.ReleaseComObject(xlRange);
-            Marshal.ReleaseComObject(xlWorkSheet);
+            if (Marshal.IsComObject(xlRange)) Marshal.ReleaseComObject(xlRange);
+            if (Marshal.IsComObject(xlWorkSheet)) Marshal.ReleaseComObject(xlWorkSheet);
 
             //close and release
             xlWorkbook.Close();
-            Marshal.ReleaseComObject(xlWorkbook);
+            if (Marshal.IsComObject(xlWorkbook)) Marshal.ReleaseComObject(xlWorkbook);
 
             //quit and release
             xlApp.Quit();
-            Marshal.ReleaseComObject(xlApp);
+            if (Marshal.IsComObject(xlApp)) Marshal.ReleaseComObject(xlApp);
         }
     }
 }

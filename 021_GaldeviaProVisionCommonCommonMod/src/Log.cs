@@ -27,13 +27,13 @@ namespace Galdevia.ProVision.Common.CommonModel
         public void LogEvent(bool summary, string message, params object[] args) 
         {
             StepRow step = ((BaseAbstractDataset) AbstractDataset.Instance).CurrentStep;
-            LogEvent(Severity.Success, step, summary, message, args);
+            LogEvent(Severity.Info, step, summary, message, args);
         }
 
         public void LogEvent(DataSet ds, bool summary, string message, params object[] args) 
         {
             StepRow step = ((BaseAbstractDataset) AbstractDataset.Instance).CurrentStep;
-            LogEvent(Severity.Success, step, ds, summary, message, args);
+            LogEvent(Severity.Info, step, ds, summary, message, args);
         }
 
         public void LogEvent(Severity severity, bool summary, string message, params object[] args) 
@@ -44,7 +44,7 @@ namespace Galdevia.ProVision.Common.CommonModel
 
         public void LogEvent(StepRow step, bool summary, string message, params object[] args) 
         {
-            LogEvent(Severity.Success, step, summary, message, args);
+            LogEvent(Severity.Info, step, summary, message, args);
         }
 
         /// <summary>

@@ -37,7 +37,7 @@ namespace Galdevia.ProVision.Common.CommonModel
 			}
 
 			// look through step classes for the specified action
-			foreach(Type type in System.Reflection.Assembly.GetExecutingAssembly().GetTypes())
+			foreach(Type type in typeof(Step).Assembly.GetTypes())
 			{
 				// subclass to Step class
 				if (type.IsSubclassOf(typeof(Step)))

@@ -42,6 +42,22 @@ namespace Galdevia.ProVision.Common.CommonModel
 			get {return m_targetDevices;}
 		}
 
+		/// <summary>
+		/// Platform of the source configuration; the tools supply it.
+		/// </summary>
+		public virtual PlatformType SourceConfigPlatform
+		{
+			get {throw new NotImplementedException();}
+		}
+
+		/// <summary>
+		/// True when the project holds an estimate report; the tools supply it.
+		/// </summary>
+		public virtual bool HasEstimate
+		{
+			get {return false;}
+		}
+
 		// static used for all instances
 		public static bool SavePasswords
 		{

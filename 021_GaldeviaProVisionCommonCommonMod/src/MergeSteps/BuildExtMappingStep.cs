@@ -35,7 +35,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             ArrayList stepParamList = m_stepRow.StepParameters;
             if (stepParamList == null || stepParamList.Count < 1)
             {
-                LogEvent(Severity.ERROR, true, "This step requires at least 1 form parameter!");
+                LogEvent(Severity.Error, true, "This step requires at least 1 form parameter!");
                 return false;
             }
             
@@ -46,7 +46,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             StepField stepField = (StepField)m_stepParam.StepFields[0];
             if (stepField == null)
             {
-                LogEvent(Severity.ERROR, true, "The first step field is not specified.");
+                LogEvent(Severity.Error, true, "The first step field is not specified.");
                 return false;
             }
 
@@ -113,7 +113,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                 {
                     if (fieldList.Count == 1)
                     {
-                        this.LogEvent(Severity.INFO, false,
+                        this.LogEvent(Severity.Info, false,
                             "Form {0} of switch {1} contains key {2} conflicting with the key in another switch.",
                             formName, aSwitch.DeviceName, fieldList[0].ToString());
                     } 
@@ -124,7 +124,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                         {
                             strList += fieldList[j].ToString() + " ";
                         }
-                        this.LogEvent(Severity.INFO, false,
+                        this.LogEvent(Severity.Info, false,
                             "Form {0} of switch {1} contains keys {2} conflicting with keys in the other form.", 
                             formName, aSwitch.DeviceName, strList);
                     }
@@ -144,7 +144,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                 }
                 else
                 {
-                    this.LogEvent(Severity.INFO, true,
+                    this.LogEvent(Severity.Info, true,
                         "All keys in Form {0} of switch {1} are unique", formName, aSwitch.DeviceName);
                 }
             }
@@ -196,7 +196,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 
                     if (invalidList.Count > 0)
                     {
-                        this.LogEvent(Severity.INFO, false, "There is conflict in prevailing form {0} of switch {1}", formName, coreFormSwitch.DeviceName);
+                        this.LogEvent(Severity.Info, false, "There is conflict in prevailing form {0} of switch {1}", formName, coreFormSwitch.DeviceName);
                         
                         SortedList oldNewList = new SortedList();
                         
@@ -213,7 +213,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                     }
                     else
                     {
-                        this.LogEvent(Severity.INFO, false, "There is no conflict in prevailing form {0} of switch {1}", formName, coreFormSwitch.DeviceName);
+                        this.LogEvent(Severity.Info, false, "There is no conflict in prevailing form {0} of switch {1}", formName, coreFormSwitch.DeviceName);
                     }
                 }
             }
@@ -358,7 +358,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                     }
                     catch
                     {
-                        this.LogEvent(Severity.ERROR, true,
+                        this.LogEvent(Severity.Error, true,
                             "Incorect dialplan: Dialing String {0} String Length: {1} Call Type: {2}", 
                             triplet.First.ToString(), triplet.Second.ToString(), triplet.Third.ToString());
                         return false;
@@ -379,7 +379,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 
 			if (m_availableExtRanges == null || m_availableExtRanges.Count == 0) 
 			{
-				LogEvent(Severity.WARNING, true, "Available Extension Ranges for resolving conflicts are not specified.");
+				LogEvent(Severity.Warning, true, "Available Extension Ranges for resolving conflicts are not specified.");
 				// With no available ranges the step still goes on. Resolving any conflict later
 				// fails in BuildOldNewList.
 				m_strIndex = null;
@@ -398,7 +398,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
         {
             if (m_availableExtRanges == null || m_availableExtRanges.Count == 0)
             {
-                LogEvent(Severity.ERROR, true, "Can not resolve any extension conflict because Available Extension Range is not specified.");
+                LogEvent(Severity.Error, true, "Can not resolve any extension conflict because Available Extension Range is not specified.");
                 return false;
             }
 
@@ -415,7 +415,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                 }
 
                 oldNewList.Add(invalidList[i], m_strIndex);
-                LogEvent(Severity.INFO, false, "Map extension {0} to {1}", invalidList[i], m_strIndex);
+                LogEvent(Severity.Info, false, "Map extension {0} to {1}", invalidList[i], m_strIndex);
 
                 if (!this.IncrementStrIndex())
                 {
@@ -444,7 +444,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             }
             else
             {
-                LogEvent(Severity.ERROR, true,
+                LogEvent(Severity.Error, true,
                     "There are not enough available extensions for merge");
                 return false;
             }

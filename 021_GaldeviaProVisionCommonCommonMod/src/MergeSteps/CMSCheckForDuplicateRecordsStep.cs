@@ -153,7 +153,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 							isExcelDataMatch = false;
 							string message = String.Format("Record with key: {0} {1} {2} in form '{3}' of {4} is not part of merge process as either Agent Group Name {1} or Agent ID {2} not found in selected mapping excel",
 								keyValue1, keyValue3, keyValue4, formName, aSwitch.DeviceName);
-							Log.Instance().LogEvent(Severity.Information, true, message);
+							Log.Instance().LogEvent(Severity.Info, true, message);
 							string[] row = new string[] { message };
 							m_report.AddRow(row);
 						}
@@ -273,7 +273,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 				if (item == key)
 				{
 					String message = String.Format("Record with key: {0} in form '{1}' of {2} has duplicate keys.", key, formName, switchName);
-					LogEvent(Severity.Information, true, message);
+					LogEvent(Severity.Info, true, message);
 					string[] row = new string[] { message };
 					m_report.AddRow(row);
 					return false;

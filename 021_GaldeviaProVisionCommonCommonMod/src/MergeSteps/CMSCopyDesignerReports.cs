@@ -24,7 +24,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             MergeRule rule = AbstractDataset.Instance.GetMergeRule(formName);
             if (rule == null)
             {
-                LogEvent(Severity.Failure, true, "Merge rule is not defined for form '{0}'", formName);
+                LogEvent(Severity.Error, true, "Merge rule is not defined for form '{0}'", formName);
                 return false;
             }
             AddMergeReport();

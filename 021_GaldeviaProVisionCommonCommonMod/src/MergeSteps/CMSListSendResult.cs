@@ -46,7 +46,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                             itemnotsent++;
                         }
                     }
-                    LogEvent(Severity.Success, true, itemnotsent + " record/s not sent from table '{0}', please check ProVision Event Log for more details", formName);
+                    LogEvent(Severity.Info, true, itemnotsent + " record/s not sent from table '{0}', please check ProVision Event Log for more details", formName);
                     // The form is saved back unchanged after counting.
                     BaseDevice.SaveForm(targetRecords, m_targetSwitch.GetPath(formName));
                 }               

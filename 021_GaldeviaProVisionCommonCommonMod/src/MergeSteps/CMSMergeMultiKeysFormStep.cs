@@ -84,9 +84,9 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                             }
                         }
                         
-                        ReportAndLog(Severity.Success, false, "", formName, aSwitch.DeviceName, "Number of records merged: {0}", iMergedRcds.ToString(), "", "");
-                        ReportAndLog(Severity.Success, false, "", formName, aSwitch.DeviceName, "Number of records dropped (due to duplication): {0}", iDuplicateRcds.ToString(), "", "");
-                        ReportAndLog(Severity.Success, false, "", formName, aSwitch.DeviceName, "Number of records dropped (due to value not found in mapping excel or not selected ACD): {0}", iDroppedRcds.ToString(), "", "");
+                        ReportAndLog(Severity.Info, false, "", formName, aSwitch.DeviceName, "Number of records merged: {0}", iMergedRcds.ToString(), "", "");
+                        ReportAndLog(Severity.Info, false, "", formName, aSwitch.DeviceName, "Number of records dropped (due to duplication): {0}", iDuplicateRcds.ToString(), "", "");
+                        ReportAndLog(Severity.Info, false, "", formName, aSwitch.DeviceName, "Number of records dropped (due to value not found in mapping excel or not selected ACD): {0}", iDroppedRcds.ToString(), "", "");
                         m_report.AddEmptyLine();
                     }
                 }
@@ -160,7 +160,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                     iMergedRcds++;
                     // The new key is added so later switches see it as a duplicate.
                     m_accumlist.Add(record.Get(Field.GetFid(((Field)fields[0]).Fid)));
-                    ReportAndLog(Severity.Success, true, ((Field)fields[0]).Name, formName, aSwitch.DeviceName, "Record with key: {0} in form '{3}' of  {4} is merged", record.Get(Field.GetFid(((Field)fields[0]).Fid)), "", "");
+                    ReportAndLog(Severity.Info, true, ((Field)fields[0]).Name, formName, aSwitch.DeviceName, "Record with key: {0} in form '{3}' of  {4} is merged", record.Get(Field.GetFid(((Field)fields[0]).Fid)), "", "");
                     // The tenant warning is given once per step instance, only on a record flagged
                     // as End after a tenant value was defaulted.
                     if (record.End && bLogTenant && !bAlreadyLogged)
@@ -193,7 +193,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                             {
                                 addStatus = false;
                                 iDroppedRcds++;
-                                ReportAndLog(Severity.Success, true, ((Field)fields[1]).Name + ", " + ((Field)fields[2]).Name, formName, aSwitch.DeviceName, "Record with key: {0} {1} {2} in form '{3}' of {4} is dropped as either Agent Group Name {1} or  Agent ID {2} not found in selected mapping excel", acdNum, key1Val, key2Val);
+                                ReportAndLog(Severity.Info, true, ((Field)fields[1]).Name + ", " + ((Field)fields[2]).Name, formName, aSwitch.DeviceName, "Record with key: {0} {1} {2} in form '{3}' of {4} is dropped as either Agent Group Name {1} or  Agent ID {2} not found in selected mapping excel", acdNum, key1Val, key2Val);
                             }
                         }
 
@@ -229,13 +229,13 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                                     // The stored entry uses the target number, so a later
                                     // duplicate from another switch is caught.
                                     m_accumlist.Add(new Triplet(targetACDnumber, key1Val, key2Val));
-                                    ReportAndLog(Severity.Success, true, ((Field)fields[1]).Name + ", " + ((Field)fields[2]).Name, formName, aSwitch.DeviceName, "Record with key: {0} {1} {2} in form '{3}' of  {4} is merged", acdNum, key1Val, key2Val);
+                                    ReportAndLog(Severity.Info, true, ((Field)fields[1]).Name + ", " + ((Field)fields[2]).Name, formName, aSwitch.DeviceName, "Record with key: {0} {1} {2} in form '{3}' of  {4} is merged", acdNum, key1Val, key2Val);
                                 }
                             }
                             else if (addStatus)
                             {
                                 iDroppedRcds++;
-                                ReportAndLog(Severity.Success, false, ((Field)fields[1]).Name + ", " + ((Field)fields[2]).Name, formName, aSwitch.DeviceName, "Record with key: {0} {1} {2} in form '{3}' of {4} is dropped as ACD " + acdNum + " is not part of merge process", acdNum, key1Val, key2Val);
+                                ReportAndLog(Severity.Info, false, ((Field)fields[1]).Name + ", " + ((Field)fields[2]).Name, formName, aSwitch.DeviceName, "Record with key: {0} {1} {2} in form '{3}' of {4} is dropped as ACD " + acdNum + " is not part of merge process", acdNum, key1Val, key2Val);
                             }
                         }
                     }
@@ -257,14 +257,14 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                             if (!addStatus)
                             {
                                 iDroppedRcds++;
-                                ReportAndLog(Severity.Success, true, ((Field)fields[1]).Name, formName, aSwitch.DeviceName, "Record with key: {0} {1} in form '{3}' of {4} is dropped as old/new value not found in selected mapping excel file.", acdNum, key1Val, "");
+                                ReportAndLog(Severity.Info, true, ((Field)fields[1]).Name, formName, aSwitch.DeviceName, "Record with key: {0} {1} in form '{3}' of {4} is dropped as old/new value not found in selected mapping excel file.", acdNum, key1Val, "");
                             }
                         }
                         else
                         {
                             iDroppedRcds++;
                             addStatus = false;
-                            ReportAndLog(Severity.Success, false, ((Field)fields[1]).Name, formName, aSwitch.DeviceName, "Record with key: {0} {1} in form '{3}' of {4} is dropped as ACD " + acdNum + " is not part of merge process", acdNum, key1Val, "");
+                            ReportAndLog(Severity.Info, false, ((Field)fields[1]).Name, formName, aSwitch.DeviceName, "Record with key: {0} {1} in form '{3}' of {4} is dropped as ACD " + acdNum + " is not part of merge process", acdNum, key1Val, "");
                         }
 
                         if (addStatus)
@@ -290,7 +290,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                                 m_mergedRecords.Add(record);
                                 iMergedRcds++;
                                 m_accumlist.Add(new Pair(targetACDnumber, key1Val));
-                                ReportAndLog(Severity.Success, true, ((Field)fields[1]).Name, formName, aSwitch.DeviceName, "Record with key: {0} {1} in form '{3}' of {4} is merged", acdNum, key1Val, "");
+                                ReportAndLog(Severity.Info, true, ((Field)fields[1]).Name, formName, aSwitch.DeviceName, "Record with key: {0} {1} in form '{3}' of {4} is merged", acdNum, key1Val, "");
                             }
                         }
                     }
@@ -298,7 +298,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                     {
                         // Only one, two or three step fields are handled; any other count fails
                         // the step.
-                        LogEvent(Severity.Failure, true, "Number of step fields are incorrect");
+                        LogEvent(Severity.Error, true, "Number of step fields are incorrect");
                         return false;
                     }
             }
@@ -520,7 +520,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                 {
                     BaseDevice.SetGenerated(coreRecord, false);
                     string desc = string.Format("Record with key: {0} {1} in form '{2}' of {3} is updated for permissions as per duplicate record from source CMS.", acdSourceValue, key1sourceVal, formName, m_coreFormSwitch.DeviceName);
-                    LogEvent(Severity.Success, true, desc);
+                    LogEvent(Severity.Info, true, desc);
                     m_report.AddMergeReportRow(m_coreFormSwitch.DeviceName, formName, ((StepField)m_stepParam.StepFields[1]).Name, desc);
                 }
                 // Every core record is kept whether or not it was updated.
@@ -577,7 +577,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                 }
                 else
                 {
-                    LogEvent(Severity.Failure, true, "Number of step fields are incorrect");
+                    LogEvent(Severity.Error, true, "Number of step fields are incorrect");
                 }
                 
             }

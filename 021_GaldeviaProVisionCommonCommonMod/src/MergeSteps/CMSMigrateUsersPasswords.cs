@@ -3,6 +3,7 @@ using System.IO;
 using System.Collections;
 
 using Galdevia.ProVision.Common.CommonData;
+using Galdevia.ProVision.Common.CommonData.Second_Layer;
 
 using PVN;
 
@@ -38,7 +39,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 
             if (merRule == null)
             {
-                LogEvent(Severity.Critical, true, "Merge rule is not defined for form '{0}'", formName);
+                LogEvent(Severity.Error, true, "Merge rule is not defined for form '{0}'", formName);
                 return false;
             }
 
@@ -49,14 +50,14 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 
             // Ignore and report-only rules go to ExecuteIgnoreRule; both prevailing rules share
             // the same duplicate-dropping path, and any other rule falls to ExecuteWinRule.
-            if (merRule.SelectedRule == MergeRule.CRITERIA_IGNORE_ALL
-                        || merRule.SelectedRule == MergeRule.CRITERIA_REPORT_CONFLICT_ONLY)
+            if (merRule.SelectedRule == MergeRule.IGNORE_ALL
+                        || merRule.SelectedRule == MergeRule.REPORT_CONFLICT_OLNY)
             {
                 retVal = ExecuteIgnoreRule(formName);
             }
             else
-                if (merRule.SelectedRule == MergeRule.CRITERIA_CORE_PREVAILING
-                        || merRule.SelectedRule == MergeRule.CRITERIA_CANDIDATE_PREVAILING)
+                if (merRule.SelectedRule == MergeRule.CORE_PREVAILING
+                        || merRule.SelectedRule == MergeRule.CANDIDATE_PREVAILING)
                 {
                     retVal = ExecutePrevailingRule(formName);
                 }
@@ -138,7 +139,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                                     this.iMergedRcds++;
 
                                     string rptMessage = string.Format("Record {0} from {1} is added to the target {2}", key, deviceToMerge.DeviceName, this.m_targetSwitch.DeviceName);
-                                    LogEvent(Severity.Success, true, rptMessage);
+                                    LogEvent(Severity.Info, true, rptMessage);
                                     m_report.AddMergeReportRow(deviceToMerge.DeviceName, formName, "User ID", rptMessage);
                                 }
                             }
@@ -263,7 +264,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                 iDuplicateRcds++;
 
                 string rptMessage = string.Format("Record with key {0} in form '{1}' of {2} not added due to a duplicate key.", key, formName, switchName);
-                LogEvent(Severity.Success, true, rptMessage);
+                LogEvent(Severity.Info, true, rptMessage);
                 m_report.AddMergeReportRow(switchName, formName, "User ID", rptMessage);
                 return false;
             }

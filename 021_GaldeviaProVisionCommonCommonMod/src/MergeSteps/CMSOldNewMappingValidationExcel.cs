@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using PVN;
 
 using Galdevia.ProVision.Common.CommonData;
+using Galdevia.ProVision.Common.CommonData.Second_Layer;
 using System.Windows.Forms;
 
 namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
@@ -174,7 +175,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                 }
                 catch (Exception e)
                 {
-                    Log.Instance().LogEvent(Severity.Critical, true, e.ToString() + " for {0} in form {1} of {2}.", oldValue, formName, aSwitch.DeviceName);
+                    Log.Instance().LogEvent(Severity.Error, true, e.ToString() + " for {0} in form {1} of {2}.", oldValue, formName, aSwitch.DeviceName);
                     // Rethrowing with "throw e" resets the stack trace; the exception still
                     // reaches ProcessForm, which returns -1.
                     throw e;
@@ -195,7 +196,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             else
             {
                 string logMatchMessage = string.Format(match.ToString() + " records found from table '{0}' in {1} having Old/New mapping in selected mapping excel.", formName, aSwitch.DeviceName);
-                Log.Instance().LogEvent(Severity.Success, true, logMatchMessage);
+                Log.Instance().LogEvent(Severity.Info, true, logMatchMessage);
                 String[] logMatchMessageString = { logMatchMessage };
                 m_report.AddRow(logMatchMessageString);
 

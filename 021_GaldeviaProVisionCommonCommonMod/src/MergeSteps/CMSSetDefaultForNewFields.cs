@@ -73,7 +73,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                         }
                     }
                   
-                    LogEvent(Severity.Success, true, "Password is set to default value 'n' in form '{0}' (if value is empty).",
+                    LogEvent(Severity.Info, true, "Password is set to default value 'n' in form '{0}' (if value is empty).",
                                 formName);
                     // The form is saved even when no field changed; a missing table skips saving
                     // and still returns 1.

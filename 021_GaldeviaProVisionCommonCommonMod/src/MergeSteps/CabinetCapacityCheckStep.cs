@@ -21,7 +21,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             // form is counted on most platforms, and the second form on CM1 platforms.
             if (stepParamList == null || stepParamList.Count != 2)
             {
-                LogEvent(Severity.ERROR, true, "This step requires at least 2 form parameters!");
+                LogEvent(Severity.Error, true, "This step requires at least 2 form parameters!");
                 return false;
             }
 

@@ -29,7 +29,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             //number of source extracted not same as over all sources
             if(originalLists.Count < m_sourceSwitches.Count)
             {
-                LogEvent(Severity.ERROR, true, "Display Capacity form not present for all source switches.");
+                LogEvent(Severity.Error, true, "Display Capacity form not present for all source switches.");
                 return false;
             }
 
@@ -38,7 +38,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             {
                 if(list.Count == 0)
                 {
-                    LogEvent(Severity.ERROR, true, "The Display Capacity form does not contain valid data for all source switches.");
+                    LogEvent(Severity.Error, true, "The Display Capacity form does not contain valid data for all source switches.");
                     return false;
                 }
             }
@@ -55,7 +55,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 
             if (!m_report.Pass)
             {
-                LogEvent(Severity.WARNING, true,
+                LogEvent(Severity.Warning, true,
                     "System Capacity check failed. Please see the report for details");
             }
 
@@ -102,7 +102,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                     ArrayList currentList = (ArrayList)lists[j];
                     if ( i >= currentList.Count )
                     {
-                        LogEvent(Severity.ERROR, true, "Number of list elements is incorrect.");
+                        LogEvent(Severity.Error, true, "Number of list elements is incorrect.");
                         return false;
                     }
                     Pair pair = (Pair)currentList[i];
@@ -119,7 +119,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                         }
                         catch
                         {
-                            LogEvent(Severity.ERROR, true, String.Format("Cannot parse string {0} to int", val));
+                            LogEvent(Severity.Error, true, String.Format("Cannot parse string {0} to int", val));
                             return false;
                         }
                     }

@@ -23,7 +23,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 
             if (coreFormSwitch == null)
             {
-                LogEvent(Severity.WARNING, true,
+                LogEvent(Severity.Warning, true,
                     "Form {0} has been skipped because its merge rule has been set to \"IgnoreAll\".", formName);
                 return true;
             }
@@ -32,7 +32,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 
             if (!File.Exists(path))
             {
-                LogEvent(Severity.ERROR, true, "{0} form not found!", path);
+                LogEvent(Severity.Error, true, "{0} form not found!", path);
                 return false;
             }
 

@@ -103,7 +103,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             }
             else
             {
-                LogEvent(Severity.WARNING, true,
+                LogEvent(Severity.Warning, true,
                     "The old/new mappings have not been applied to forms");
                 return true;
             }
@@ -137,7 +137,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                     //for non-CoreForms skip display if specificall asked to
                     if (skipCoreForm)
                     {
-                        LogEvent(Severity.WARNING, true,
+                        LogEvent(Severity.Warning, true,
                             "Mapping table for form '{0}' does not exist in switch: {1}",
                             formName, aSwitch.DeviceName);
                     }

@@ -2,7 +2,6 @@ using Galdevia.ProVision.Common.CommonData;
 using System;
 using System.Collections;
 using System.Data;
-using Galdevia.ProVision.Common.CommonData.First_Layer;
 using Galdevia.ProVision.Common.CommonData.Second_Layer;
 
 namespace Galdevia.ProVision.Common.CommonModel.MergeSteps

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Specialized;
 using System.Collections.Generic;
 using Galdevia.ProVision.Common.CommonData;
-using Galdevia.ProVision.Common.CommonData.First_Layer;
 using Galdevia.ProVision.Common.CommonData.Second_Layer;
 
 namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
@@ -31,7 +30,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 			//Delete mapped records
 			foreach( BaseDevice sw in m_sourceSwitches )
 			{
-				string mappingTableName = BaseStep.GetMappingTableName( StepName, sw.DeviceName );
+				string mappingTableName = MappingTable.GetMappingTableName( StepName, sw.DeviceName );
 				MappingTable mapTbl = AbstractDataset.Instance.GetMappingTable( mappingTableName );
 				// A switch with no mapping rows is skipped with a warning. The others are still
 				// processed.

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Web.UI;
 using Galdevia.ProVision.Common.CommonData;
-using Galdevia.ProVision.Common.CommonData.First_Layer;
 
 namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 {

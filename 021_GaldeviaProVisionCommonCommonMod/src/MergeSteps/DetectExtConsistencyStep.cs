@@ -1,5 +1,4 @@
 using Galdevia.ProVision.Common.CommonData;
-using Galdevia.ProVision.Common.CommonData.First_Layer;
 using Galdevia.ProVision.Common.CommonData.Second_Layer;
 using Galdevia.ProVision.Common.CommonModel;
 using System;
@@ -62,7 +61,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 						{
 							ArrayList sfFields = new ArrayList();
 							sfFields.Add(((StepField)sfArray[0]).Name);
-							Field f = BaseDevice.GetFormFields(formSteppair.First.ToString(), sfFields)[0];
+							Field f = (Field)BaseDevice.GetFormFields(formSteppair.First.ToString(), sfFields)[0];
 							if( f.IsFieldArraySizeNull() )
 								fKeyList = sw.ExtractSingleField( formSteppair.First.ToString(), ((StepField)sfArray[0]).Fid );
 							else

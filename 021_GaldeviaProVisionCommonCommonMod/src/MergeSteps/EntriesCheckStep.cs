@@ -1,5 +1,4 @@
 using Galdevia.ProVision.Common.CommonData;
-using Galdevia.ProVision.Common.CommonData.First_Layer;
 using Galdevia.ProVision.Common.CommonData.Second_Layer;
 using System;
 using System.Collections;

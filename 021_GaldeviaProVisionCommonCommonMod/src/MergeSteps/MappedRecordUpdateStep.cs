@@ -89,7 +89,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                     tableRecords.RemoveAt(recordIndex);
 
                     // Log and report
-                    LogEvent(Severity.Diagnostic, false, "Delete the mapped record with key = {0} in form {1} of switch {2}.",
+                    LogEvent(Severity.Info, false, "Delete the mapped record with key = {0} in form {1} of switch {2}.",
                         row.OldValue.ToString(), formName, device.DeviceName);
                     string desc = string.Format("Delete the mapped record with key = {0}", row.OldValue.ToString());
                     m_report.AddMergeReportRow(device.DeviceName, formName, key.Name, desc);

@@ -232,7 +232,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                     m_index++;
                 else
                 {
-                    LogEvent(Severity.Fatal, true, "There are not enough resources for merge");
+                    LogEvent(Severity.Error, true, "There are not enough resources for merge");
                     return false;
                 }
             }

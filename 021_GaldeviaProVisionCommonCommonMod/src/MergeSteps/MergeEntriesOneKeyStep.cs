@@ -147,7 +147,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                     m_usedList.Add(newIndex, val);
 
                     string desc = "Add entry of form {0} in switch {1} to prevailing form. The key = {2} {3}";
-                    ReportAndLog(Severity.Diagnostic, false, formName, switchName, desc, val, "");
+                    ReportAndLog(Severity.Info, false, formName, switchName, desc, val, "");
                 }
             }
         }
@@ -168,7 +168,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             // within the array.
             if (m_usedList.Count == max)
             {
-                LogEvent(Severity.Fatal, true,
+                LogEvent(Severity.Error, true,
                     "Form {0} merge failed because there is insufficient capacity for the number of entries needing merging!",
                     m_stepParam.FormName);
                 return false;
@@ -189,7 +189,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                 if (val.ToUpper() == key[0].ToUpper())
                 {
                     string desc = "Entry in form {0} of switch {1} is dropped due to duplication. The key is {2} {3}";
-                    ReportAndLog(Severity.Diagnostic, false, formName, switchName, desc, key[0], "");
+                    ReportAndLog(Severity.Info, false, formName, switchName, desc, key[0], "");
                     return false;
                 }
             }

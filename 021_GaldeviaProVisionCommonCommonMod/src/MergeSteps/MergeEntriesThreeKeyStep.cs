@@ -53,7 +53,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                     string desc = string.Format(
                         "Entry in form {0} of switch {1} is dropped due to duplication. The key is {2} {3} {4}",
                         formName, switchName, key[0], key[1], key[2]);
-                    LogEvent(Severity.Diagnostic, false, desc);
+                    LogEvent(Severity.Info, false, desc);
                     m_report.AddMergeReportRow(switchName, formName, "", desc);
                     return false;
                 }
@@ -90,7 +90,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             string desc = string.Format(
                 "Add entry of form {0} in switch {1} to prevailing form. The key is {2} {3} {4}",
                 formName, switchName, key1, key2, key3);
-            LogEvent(Severity.Diagnostic, false, desc);
+            LogEvent(Severity.Info, false, desc);
             m_report.AddMergeReportRow(switchName, formName, "", desc);
 
             bool modified = false;

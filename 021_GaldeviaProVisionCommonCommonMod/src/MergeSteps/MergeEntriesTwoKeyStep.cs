@@ -49,7 +49,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                 if ((string)pair.First == key[0] && (string)pair.Second == key[1])
                 {
                     string desc = "Entry in form {0} of switch {1} is dropped due to duplication. The key is {2} {3}";
-                    ReportAndLog(Severity.Diagnostic, false, formName, switchName, desc, key[0], key[1]);
+                    ReportAndLog(Severity.Info, false, formName, switchName, desc, key[0], key[1]);
                     return false;
                 }
             }
@@ -79,7 +79,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             // map new index and old index
             m_usedList.Add(newIndex, new Pair(key1, key2));
             string desc = "Add entry of form {0} in switch {1} to prevailing form. The key = {2} {3}";
-            ReportAndLog(Severity.Diagnostic, false, formName, switchName, desc, key1, key2);
+            ReportAndLog(Severity.Info, false, formName, switchName, desc, key1, key2);
 
             bool modified = false;
 

@@ -212,7 +212,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                     m_index++;
                 else
                 {
-                    LogEvent(Severity.Critical, true, 
+                    LogEvent(Severity.Error, true, 
                         "There are not enough resources for merging "
                         + "form {0}", m_stepParam.FormName);
 

@@ -135,7 +135,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                         triRecord.Third.ToString() == thridValueToStep)
                     {
                         duplicated = true;
-                        ReportAndLog(Severity.Ok, false, formName, aSwitch.DeviceName, "Record with key: {0} {1} {2} in form {3} of switch {4} is dropped due to duplication", firstValueToStep, secondValueToStep, thridValueToStep);
+                        ReportAndLog(Severity.Info, false, formName, aSwitch.DeviceName, "Record with key: {0} {1} {2} in form {3} of switch {4} is dropped due to duplication", firstValueToStep, secondValueToStep, thridValueToStep);
                         break;
                     }
                 }
@@ -146,7 +146,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                     // The new key is added at once so a later duplicate from the same or another
                     // switch is dropped too.
                     m_accumlist.Add(new Triplet(firstValueToStep, secondValueToStep, thridValueToStep));
-                    ReportAndLog(Severity.Ok, false, formName, aSwitch.DeviceName, "Record with key: {0} {1} {2} in form {3} of switch {4} is merged", firstValueToStep, secondValueToStep, thridValueToStep);
+                    ReportAndLog(Severity.Info, false, formName, aSwitch.DeviceName, "Record with key: {0} {1} {2} in form {3} of switch {4} is merged", firstValueToStep, secondValueToStep, thridValueToStep);
                 }
             }
             else if (fields.Count == 2)
@@ -161,7 +161,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                     {
                         duplicated = true;
                         // An empty third value keeps the shared three-placeholder message format.
-                        ReportAndLog(Severity.Ok, false, formName, aSwitch.DeviceName, "Record with key: {0} {1} {2} in form {3} of switch {4} is dropped due to duplication", firstValueToStep, secondValueToStep, "");
+                        ReportAndLog(Severity.Info, false, formName, aSwitch.DeviceName, "Record with key: {0} {1} {2} in form {3} of switch {4} is dropped due to duplication", firstValueToStep, secondValueToStep, "");
                         break;
                     }
                 }
@@ -169,13 +169,13 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                 {
                     m_mergedRecords.Add(record);
                     m_accumlist.Add(new Pair(firstValueToStep, secondValueToStep));
-                    ReportAndLog(Severity.Ok, false, formName, aSwitch.DeviceName, "Record with key: {0} {1} {2} in form {3} of switch {4} is merged", firstValueToStep, secondValueToStep, "");
+                    ReportAndLog(Severity.Info, false, formName, aSwitch.DeviceName, "Record with key: {0} {1} {2} in form {3} of switch {4} is merged", firstValueToStep, secondValueToStep, "");
                 }
             }
             else
             {
                 // Any other field count aborts the step for this form.
-                LogEvent(Severity.Fatalerr, true, "Number of step fields are incorrect");
+                LogEvent(Severity.Error, true, "Number of step fields are incorrect");
                 return false;
             }
             
@@ -223,7 +223,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                 {
                     // Logged for every list element, yet an empty list is still returned and
                     // processing continues.
-                    LogEvent(Severity.Fatalerr, true, "Number of step fields are incorrect");
+                    LogEvent(Severity.Error, true, "Number of step fields are incorrect");
                 }
             }
             return newlist;

@@ -1,5 +1,4 @@
 using Galdevia.ProVision.Common.CommonData;
-using CDEvents = Galdevia.ProVision.Common.CommonData.Events;
 
 namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 {

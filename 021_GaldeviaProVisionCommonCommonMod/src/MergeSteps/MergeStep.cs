@@ -17,6 +17,10 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
         /// step remain visible to later steps.
         /// </summary>
         protected static Dictionary<string, Dictionary<string, string>> MappingExcelData = new Dictionary<string, Dictionary<string, string>>();
+        /// <summary>
+        /// Merged records are written with the generated flag cleared.
+        /// </summary>
+        protected const bool clearGenFlag = false;
         protected BaseDevice m_coreFormSwitch;
         protected ArrayList m_updateForms = new ArrayList();
         protected static String m_sourceACDToMerge;
@@ -39,7 +43,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 		    MergeRule rule = AbstractDataset.Instance.GetMergeRule(formName);
 			if (rule == null)
 			{
-				LogEvent(Severity.Fatalerr, true, "Merge rule is not defined for form '{0}'", formName);
+				LogEvent(Severity.Error, true, "Merge rule is not defined for form '{0}'", formName);
 				return false;
 			}
 			// create merge report for scenarios other than pre-processing that are using this merge step (i.e. post-processing).
@@ -101,12 +105,12 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 				{
                     // Overwrites any existing target file.
                     File.Copy(fromPath, toPath, true);
-					LogEvent(Severity.Ok, true, "{0} is copied to target switch.", formName);
+					LogEvent(Severity.Info, true, "{0} is copied to target switch.", formName);
 				}
 				catch(Exception ex)
 				{
 					success = false;
-					LogEvent(Severity.Fatalerr, true, "Failed to copy form '{0}'! {1}", formName, ex.Message);
+					LogEvent(Severity.Error, true, "Failed to copy form '{0}'! {1}", formName, ex.Message);
 					return false;
 				}
 			}
@@ -123,14 +127,14 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 				m_report.AddMergeReportRow("", formName, "", "This form is ignored according to merge rule");
 				return true;
 			}
-			LogEvent(Severity.Fatalerr, true, "Form {0} has incorrect merge rule.", formName);
+			LogEvent(Severity.Error, true, "Form {0} has incorrect merge rule.", formName);
 			return false;
 		}
 
 		protected virtual bool ExecutePrevailingRule(string formName)
 		{
 			// Subclasses that support prevailing rules must override this; the base always fails.
-			Log.Instance().LogEvent(Severity.Fatalerr, true, "ProcessPrevailingRule for form {0} is not implemented", formName);
+			Log.Instance().LogEvent(Severity.Error, true, "ProcessPrevailingRule for form {0} is not implemented", formName);
 			return false;
 		}
 

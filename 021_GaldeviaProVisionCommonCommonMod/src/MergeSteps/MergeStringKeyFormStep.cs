@@ -124,7 +124,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 				if (usedKey == key)
 				{
 					//Report these events in form summary only (not to form-specific merge report).
-					LogEvent(Severity.Ok, false, "Record not added due to a duplicate key \"{0}\" in form {1} of switch {2} being detected", key, formName, switchName);
+					LogEvent(Severity.Info, false, "Record not added due to a duplicate key \"{0}\" in form {1} of switch {2} being detected", key, formName, switchName);
 					string strDesc = string.Format("Record not added due to a duplicate key \"{0}\" being encountered", key);
 					m_report.AddMergeReportRow(switchName, formName, ((StepField)m_stepParam.StepFields[0]).Name, strDesc);
 					return false;

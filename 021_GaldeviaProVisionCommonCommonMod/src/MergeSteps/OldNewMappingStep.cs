@@ -6,6 +6,7 @@ using System.Web.UI;
 using PVN;
 
 using Galdevia.ProVision.Common.CommonData;
+using Galdevia.ProVision.Common.CommonData.Second_Layer;
 
 namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 {
@@ -219,7 +220,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 
             if (fields == null || fields.Count == 0)
             {
-                LogEvent(Severity.Critical, true, "Mapping field name is undefined for form {0}", pair.First.ToString());
+                LogEvent(Severity.Error, true, "Mapping field name is undefined for form {0}", pair.First.ToString());
                 return false; ;
             }
 

@@ -35,7 +35,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 			int maxLen = Int32.Parse(capacityField.Value);
 			if (m_stepParam.IsInputNull())
             {
-                LogEvent(Severity.Fatalerr, true, "Input table name is undefined");
+                LogEvent(Severity.Error, true, "Input table name is undefined");
                 return false;
             }
             foreach (BaseDevice srcSwitch in m_sourceSwitches)
@@ -70,7 +70,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 						{
 							rec.Set(Field.GetFid(capacityField.Fid), val);
 							string str = string.Format("Updated value from '{0}' to '{1}' in field '{2}' of record '{3}' of switch '{4}'", oldVal, val, capacityField.Name, rec.Get(Field.GetFid(nameField.Fid)), srcSwitch.DeviceName);
-							LogEvent(Severity.Ok, false, str);
+							LogEvent(Severity.Info, false, str);
 							m_report.AddMergeReportRow(srcSwitch.DeviceName, m_stepParam.FormName, capacityField.Name, str);
 						}
                     }
@@ -98,7 +98,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 					// Invalid ranges are logged but parsing continues with the first two parts.
 					if (ends.Length != 2 || ends[0].Length > ends[1].Length)
 					{
-						LogEvent(Severity.Fatalerr, "Invalid range {0}" ,fromStr);
+						LogEvent(Severity.Error, "Invalid range {0}" ,fromStr);
 					}
 					string x = ends[0];
 					fields.Add(x);

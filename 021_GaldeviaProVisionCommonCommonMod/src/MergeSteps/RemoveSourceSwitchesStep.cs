@@ -15,7 +15,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
         {
             // The step's success is whatever the project reports for the removal; no switch data
             // is touched here.
-            return this.m_project.RemoveSourceSwitches();
+            return ((Project)this.m_project).RemoveSourceSwitches();
         }
     }
 }

@@ -6,7 +6,6 @@ using System.Web.UI;
 using PVN;
 using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.Common.CommonData.Second_Layer;
-using Log = Galdevia.ProVision.Common.CommonData.Log;
 
 namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 {
@@ -154,7 +153,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 				// total over m_max aborts the step even if its keys would not conflict.
 				if (CheckMax(keys.Count) == false)
 				{
-					LogEvent(Severity.Major, true, String.Format("The capacity of the form {0} has been exceeded. The max key value is {1}.", 
+					LogEvent(Severity.Error, true, String.Format("The capacity of the form {0} has been exceeded. The max key value is {1}.", 
 						formName, m_max));
 
 					return false;
@@ -166,7 +165,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 				{
 					if (conflictKeys.Count == 1)
 					{
-						LogEvent(Severity.Informational, false,
+						LogEvent(Severity.Info, false,
 							"Form {0} of switch {1} contains {2} {3} conflicting with the {4} in another switch.",
 							formName, aDevice.DeviceName, FieldName, conflictKeys[0].ToString(), FieldName);
 					}
@@ -178,7 +177,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 							keysFound.Append(conflictKeys[j].ToString());
 							keysFound.Append(" ");
 						}
-						LogEvent(Severity.Informational, false,
+						LogEvent(Severity.Info, false,
 							"Form {0} of switch {1} contains {2}s {3} conflicting with {4}s in the other form.",
 							formName, aDevice.DeviceName, FieldName, keysFound.ToString(), FieldName);
 					}
@@ -198,7 +197,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 				}
 				else
 				{
-					LogEvent(Severity.Informational, true, "All keys in Form {0} of switch {1} are unique", 
+					LogEvent(Severity.Info, true, "All keys in Form {0} of switch {1} are unique", 
 						formName, aDevice.DeviceName);
 				}
 			} //end for each switch
@@ -280,14 +279,14 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 				// m_usedList stay in place.
 				if (ValidateRange(m_index) == false)
 				{
-					LogEvent(Severity.Major, true, "There are not enough resources for merge");
+					LogEvent(Severity.Error, true, "There are not enough resources for merge");
 					return false;
 				}
 
 				// This throws if invalidList holds the same old key twice, because SortedList
 				// rejects duplicate keys.
 				oldNewList.Add(invalidList[h], m_index.ToString());
-				LogEvent(Severity.Informational, false, "Map {0} {1} to {2}", 
+				LogEvent(Severity.Info, false, "Map {0} {1} to {2}", 
 					FieldName, invalidList[h], m_index.ToString());
 				
 				m_usedList.Add(m_index.ToString(), null);

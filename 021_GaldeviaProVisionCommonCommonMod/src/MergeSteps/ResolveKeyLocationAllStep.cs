@@ -84,7 +84,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 				{
 					records.Add(record);
 					string msg = String.Format("Add a new record with location = {0}.", loc);
-					LogEvent(Severity.Informational, false, msg);
+					LogEvent(Severity.Info, false, msg);
 					m_report.AddMergeReportRow(aSwitch.DeviceName, formName, "", msg);
 				}
 				else
@@ -140,7 +140,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 
 				string msg = String.Format("Add a row into the record with location = {0}.", 
 					((ITableRecord)record).Get(Field.GetFid(locField.Fid)));
-				LogEvent(Severity.Informational, false, msg);
+				LogEvent(Severity.Info, false, msg);
 				m_report.AddMergeReportRow(aSwitch.DeviceName, formName, "", msg);
 			}
 

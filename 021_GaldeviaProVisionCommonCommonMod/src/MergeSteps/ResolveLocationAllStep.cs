@@ -152,7 +152,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                         }
                         else
                         {
-                            LogEvent(Severity.MAJOR, "Cannot resolve location field in form {0}. The capacity has been excceded ", formName);
+                            LogEvent(Severity.Error, "Cannot resolve location field in form {0}. The capacity has been excceded ", formName);
                             return;
                         }
                     }
@@ -174,7 +174,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                 ArrayList tmp = aSwitch.ExtractSingleArrayFields("locations", "Location", true);
                 if((tmp == null)||(tmp[0] == null))
                 {
-                    LogEvent(Severity.ERROR, "No records are present in form {0} in switch {1}. Location fields cannot be resolved", 
+                    LogEvent(Severity.Error, "No records are present in form {0} in switch {1}. Location fields cannot be resolved", 
                         "locations", aSwitch.DeviceName);
                     return false;
                 }
@@ -190,7 +190,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                 TableRecords records = BaseDevice.OpenForm(aSwitch.GetPath("locations"));
                 if(records == null ||  records.Count == 0)
                 {
-                    LogEvent(Severity.ERROR, "No records are present in form {0} in switch {1}. Location fields cannot be resolved", 
+                    LogEvent(Severity.Error, "No records are present in form {0} in switch {1}. Location fields cannot be resolved", 
                         "locations", aSwitch.DeviceName);
                     return false;
                 }

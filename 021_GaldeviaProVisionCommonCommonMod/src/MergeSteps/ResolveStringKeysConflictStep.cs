@@ -56,7 +56,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 				}
 				else
 				{
-					LogEvent(Severity.INFO, true, "There is no conflict in form {0} of switch {1}", formName, aSwitch.DeviceName);
+					LogEvent(Severity.Info, true, "There is no conflict in form {0} of switch {1}", formName, aSwitch.DeviceName);
 				}
                 m_report.AddEmptyLine();
             }
@@ -134,11 +134,11 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 							((BaseStepParam)m_stepParam).FormName == "node-names ip")
 						{
 							// Don't actionable dup
-							LogEvent(Severity.WARNING, "There is a duplicated value {0} in Form {1} in switch {2}!", val, formName, switchName);
+							LogEvent(Severity.Warning, "There is a duplicated value {0} in Form {1} in switch {2}!", val, formName, switchName);
 						}
 						else
 						{
-							LogEvent(Severity.ERROR, "There is a duplicated value {0} in Form {1} in switch {2}!", val, formName, switchName);                           
+							LogEvent(Severity.Error, "There is a duplicated value {0} in Form {1} in switch {2}!", val, formName, switchName);                           
 							return false;
 						}
 					}
@@ -209,7 +209,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 
 				if(list.Count == 0)
 				{
-					LogEvent(Severity.WARNING, "No records are present in form {0} in switch {1}.", formName, m_coreFormSwitch.DeviceName);
+					LogEvent(Severity.Warning, "No records are present in form {0} in switch {1}.", formName, m_coreFormSwitch.DeviceName);
 					return true;
 				}
 				
@@ -231,7 +231,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 			// partial record makes the list unusable.
 			if(list.Count%fieldCount > 0)
 			{
-				LogEvent(Severity.ERROR, true, "List can not be converted", new object[] {});
+				LogEvent(Severity.Error, true, "List can not be converted", new object[] {});
 				return null;
 			}
 			SortedList normalList = new SortedList();
@@ -250,7 +250,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 				}
 				if(Value == string.Empty)
 				{
-					LogEvent(Severity.WARNING, "Key value {0} in form {1} of switch {2}, has not got associated value!", key, formName, switchName);
+					LogEvent(Severity.Warning, "Key value {0} in form {1} of switch {2}, has not got associated value!", key, formName, switchName);
 				}
 				// A repeated key throws here, since SortedList rejects duplicate keys.
 				normalList.Add(key, Value);
@@ -300,7 +300,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 
 		protected void ReportAndLog(string fieldName, string formName, string switchName, string logMessage)
 		{
-			LogEvent(Severity.INFO, false, logMessage, new object[] {});
+			LogEvent(Severity.Info, false, logMessage, new object[] {});
             m_report.AddMergeReportRow(switchName, formName, fieldName, logMessage);
         }
 		#endregion
@@ -341,7 +341,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 		{
 			if(m_index == m_max)
 			{
-				LogEvent(Severity.MAJOR, true, "Form {0} merge failed because there is insufficient capacity for the number of entries needing merging!", m_stepParam.FormName);
+				LogEvent(Severity.Error, true, "Form {0} merge failed because there is insufficient capacity for the number of entries needing merging!", m_stepParam.FormName);
 				throw(new System.Exception("Insufficient capacity."));
 			}
 		}

@@ -2,10 +2,9 @@ using System;
 using System.Collections;
 using System.Web.UI;
 
-using PVN = Interop.PVN;
+using PVN;
 using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.Common.CommonData.Second_Layer;
-using Galdevia.ProVision.Common.CommonData.Third_Layer;
 
 namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 {
@@ -35,7 +34,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 			// at least one form parameter must follow them.
 			if (parameters == null || parameters.Count < (3 + 1))
 			{
-				LogEvent(Severity.FATAL, true, "This step requires at least 3 form parameter!");
+				LogEvent(Severity.Error, true, "This step requires at least 3 form parameter!");
 				return false;
 			}
 
@@ -47,7 +46,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
       string[] mappingTables = m_stepParam.Input.Split(',');
 			if (mappingTables == null || mappingTables.Length == 0)
 			{
-				LogEvent(Severity.FATAL, true, "The mapping table name is not specified!");
+				LogEvent(Severity.Error, true, "The mapping table name is not specified!");
 				return false;
 			}
       

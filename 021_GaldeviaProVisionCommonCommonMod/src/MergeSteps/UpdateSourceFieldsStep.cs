@@ -1,9 +1,8 @@
 using System;
 using System.Collections;
-using PVN = Interop.PVN;
+using PVN;
 using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.Common.CommonData.Second_Layer;
-using Galdevia.ProVision.Common.CommonData.Third_Layer;
 
 namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 {
@@ -14,7 +13,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 	{
 		protected override bool OnProcess()
 		{
-			ArrayList srcSwitches = m_project.SourceDevices;
+			ArrayList srcSwitches = ((Project)m_project).SourceDevices;
 
 			// while there are more forms, go and process them
 			foreach (BaseDevice aSwitch in srcSwitches)
@@ -31,7 +30,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 				}
 				if (records.Count < 1)
 				{
-					Log.Instance().LogEvent(Severity.INFO, this.m_stepRow, true, "{0} form is empty!", m_stepParam.FormName);
+					Log.Instance().LogEvent(Severity.Info, this.m_stepRow, true, "{0} form is empty!", m_stepParam.FormName);
 					continue;
 				}
 
@@ -44,7 +43,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 				}
 				catch (Exception e)
 				{
-					Log.Instance().LogEvent(Severity.FATAL, this.m_stepRow, true, 
+					Log.Instance().LogEvent(Severity.Error, this.m_stepRow, true, 
 						"Failed while processing records in form '{0}'! {1}", 
 						this.m_stepParam.FormName, e.Message);
 					return false;

@@ -42,7 +42,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
       ArrayList aFields = this.m_stepParam.StepFields;
       if (aFields == null || aFields.Count < 1)
       {
-        LogEvent(Severity.FATAL, true,
+        LogEvent(Severity.Error, true,
                               "Form {0} should contain at least 1 step field", formName);
         return false;
       }
@@ -83,7 +83,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             lastFieldSize = val.Length;
             if (lastFieldSize != fieldSize)
             {
-              LogEvent(Severity.ERROR, true, "{0} field length incorrect in form {1} of switch {2}",
+              LogEvent(Severity.Error, true, "{0} field length incorrect in form {1} of switch {2}",
                 ((StepField)aFields[0]).Name, formName, aSwitch.DeviceName);
               // The first mismatch ends the check and the step fails.
               return false;

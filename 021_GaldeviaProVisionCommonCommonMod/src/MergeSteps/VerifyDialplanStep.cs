@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Web.UI;
 
-using PVN = Interop.PVN;
+using PVN;
 using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.Common.CommonData.Second_Layer;
 
@@ -33,7 +33,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
         // On failure the report rows are kept, and the step still returns true with only a
         // warning.
         this.m_report.AcceptChanges();
-        LogEvent(Severity.WARNING, true, "Dialplan verification failed. Please see the report for detail");
+        LogEvent(Severity.Warning, true, "Dialplan verification failed. Please see the report for detail");
       }
       else 
       {
@@ -128,7 +128,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
       
       if (fieldsTriple == null || fieldsTriple.Count == 0)
       {
-        this.LogEvent(Severity.FATAL, true, "Core form {0} does not exist in switch {1}", 
+        this.LogEvent(Severity.Error, true, "Core form {0} does not exist in switch {1}", 
                         formName, m_coreFormSwitch.DeviceName);
         return false;
       }

@@ -39,7 +39,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
       else
       { 
         this.m_report.Pass = false;
-        LogEvent(Severity.WARNING, true, "There are conflicts in System Features. Please see the report for detail");
+        LogEvent(Severity.Warning, true, "There are conflicts in System Features. Please see the report for detail");
       }
       this.m_report.AcceptChanges();
       OnReportEvent(this.m_report, false);

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 
-using PVN = Interop.PVN; 
+using PVN; 
 using Galdevia.ProVision.Common.CommonData;
 
 
@@ -30,7 +30,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
       
       if (this.m_targetRecords.Count < 1)
       {
-        LogEvent(Severity.FATAL, "Form {0} in switch {1} is empty",
+        LogEvent(Severity.Error, "Form {0} in switch {1} is empty",
                    formName, this.m_targetSwitch.DeviceName);
         return false;
       }
@@ -48,7 +48,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
         
         if (records.Count < 1)
         {
-          LogEvent(Severity.FATAL, "Form {0} in switch {1} is empty",
+          LogEvent(Severity.Error, "Form {0} in switch {1} is empty",
                        formName, aSwitch.DeviceName);
           return false;
         }
@@ -97,7 +97,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
       // Example: source sums of 10 and 5 make 15, and the target total must equal 15 exactly.
       if (srcSum != tgtSum)
       {
-        Log.Instance().LogEvent(Severity.FATAL, this.m_stepRow, true, "Mismatching" + msg);
+        Log.Instance().LogEvent(Severity.Error, this.m_stepRow, true, "Mismatching" + msg);
         allMatch = false;
       }
       else

@@ -26,7 +26,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
             }
             if (m_targetSwitch.IsFlagOn("system-parameters customer-options", (int)TCFlags.TENANTING) == false)
             {
-                Log.Instance().LogEvent(Severity.Informational, m_stepRow, true, "Skip this step because the Tenant Partitioning feature in system-parameters customer-options form is not active.");
+                Log.Instance().LogEvent(Severity.Info, m_stepRow, true, "Skip this step because the Tenant Partitioning feature in system-parameters customer-options form is not active.");
                 return true;
             }
             // Test SA8993 is on to determine the number of COS records to support
@@ -91,7 +91,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
                 // delete the source form
                 if (File.Exists(srcPath))
                     File.Delete(srcPath);
-                Log.Instance().LogEvent(Severity.Information, m_stepRow, true, "{0} form has been converted to {1} form", srcParam.FormName, targetParam.FormName);
+                Log.Instance().LogEvent(Severity.Info, m_stepRow, true, "{0} form has been converted to {1} form", srcParam.FormName, targetParam.FormName);
                 return true;
             }
             catch (Exception ex)

@@ -1,3 +1,4 @@
+using PVN;
 using Galdevia.ProVision.Common.CommonData;
 
 namespace Galdevia.ProVision.Common.CommonModel.Steps

@@ -22,7 +22,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
 
             if (stepParams == null || stepParams.Count == 0)
             {
-                Log.Instance().LogEvent(Severity.Informational, m_stepRow, true, "No step parameters defined.");
+                Log.Instance().LogEvent(Severity.Info, m_stepRow, true, "No step parameters defined.");
                 return true;
             }
 
@@ -56,7 +56,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
             // success.
             if (targetRecords == null || sourceRecords == null)
             {
-                Log.Instance().LogEvent(Severity.Informational, m_stepRow, true, "Cannot copy fields from form {0} to form {1} as form {2} is empty.", m_stepParam2.FormName, m_stepParam.FormName, targetRecords == null ? m_stepParam.FormName : m_stepParam2.FormName);
+                Log.Instance().LogEvent(Severity.Info, m_stepRow, true, "Cannot copy fields from form {0} to form {1} as form {2} is empty.", m_stepParam2.FormName, m_stepParam.FormName, targetRecords == null ? m_stepParam.FormName : m_stepParam2.FormName);
                 return true;
             }
             try
@@ -123,11 +123,11 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
                                 bSetGenerated = true;
                                 BaseDevice.SetGenerated(tRecord, false);
                             }
-                            Log.Instance().LogEvent(Severity.Information, m_stepRow, true, "Copied value '{0}' to field '{1}' in form {2}", srcValue, targetField.Name, m_stepParam.FormName);
+                            Log.Instance().LogEvent(Severity.Info, m_stepRow, true, "Copied value '{0}' to field '{1}' in form {2}", srcValue, targetField.Name, m_stepParam.FormName);
                         }
                         else
                         {
-                            Log.Instance().LogEvent(Severity.Informational, m_stepRow, true, "Field '{0}' could not be found in form {1}", srcField.Name, m_stepParam2.FormName);
+                            Log.Instance().LogEvent(Severity.Info, m_stepRow, true, "Field '{0}' could not be found in form {1}", srcField.Name, m_stepParam2.FormName);
                             // One missing source field aborts the whole form, and nothing is
                             // saved.
                             return false;
@@ -142,7 +142,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
         {
             if (!File.Exists(GetFormPath(stepParam.FormName)))
             {
-                Log.Instance().LogEvent(Severity.Informational, m_stepRow, true, "{0} form not found!", stepParam.FormName);
+                Log.Instance().LogEvent(Severity.Info, m_stepRow, true, "{0} form not found!", stepParam.FormName);
                 return false;
             }
             return true;

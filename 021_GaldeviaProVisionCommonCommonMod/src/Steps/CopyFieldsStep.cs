@@ -25,7 +25,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
                 Log.Instance().LogEvent(m_stepRow, false, "Copying field {0}", fieldParam.Name);
                 return true;
             }
-            Log.Instance().LogEvent(Severity.Informational, m_stepRow, true, "Field {0} not found!", fieldParam.Name);
+            Log.Instance().LogEvent(Severity.Info, m_stepRow, true, "Field {0} not found!", fieldParam.Name);
             return true;
         }
     }

@@ -110,7 +110,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
                         }
                         if (!IsSlotMatched)
                         {
-                            Log.Instance().LogEvent(Severity.Informational, m_stepRow, false, "Cannot find matching slot for port '{0}' in form {1}", port, targetParam.FormName);
+                            Log.Instance().LogEvent(Severity.Info, m_stepRow, false, "Cannot find matching slot for port '{0}' in form {1}", port, targetParam.FormName);
                         }
                     }
                 }

@@ -24,7 +24,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
             StepParameter srcParam = (StepParameter)stepParams[1];
             if ((targetParam.FormName == "private-numbering") && (m_targetSwitch.IsFlagOn("system-parameters customer-options", (int)TCFlags.UDP) == false))
             {   //Issue URGENT_DEVICE_ACTIONS-005, 08/02/2010
-                Log.Instance().LogEvent(Severity.Informational, m_stepRow, true, "Skip this step because the Private Networking feature in system-parameters customer-options form is not active.");
+                Log.Instance().LogEvent(Severity.Info, m_stepRow, true, "Skip this step because the Private Networking feature in system-parameters customer-options form is not active.");
                 return true;
             }
             // check source form exist or not
@@ -101,7 +101,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
             }
             BaseDevice.SetGenerated(newRecord, false);
             targetRecords.Add(newRecord);
-            Log.Instance().LogEvent(Severity.Information, m_stepRow, true, "Create a new record in form {0}!", targetParam.FormName);
+            Log.Instance().LogEvent(Severity.Info, m_stepRow, true, "Create a new record in form {0}!", targetParam.FormName);
             return true;
         }
 

@@ -19,7 +19,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
             }
             else
             {
-                Log.Instance().LogEvent(Severity.Warming, m_stepRow, true, "Field {0} not found!", fieldParam.Name);
+                Log.Instance().LogEvent(Severity.Warning, m_stepRow, true, "Field {0} not found!", fieldParam.Name);
             }
             return true;
         }

@@ -15,7 +15,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
             ArrayList parameters = m_stepRow.StepParameters;
             if (parameters == null || parameters.Count == 0)
             {
-                Log.Instance().LogEvent(Severity.Warming, m_stepRow, true, "No step parameter defined ");
+                Log.Instance().LogEvent(Severity.Warning, m_stepRow, true, "No step parameter defined ");
                 return true;
             }
 

@@ -31,7 +31,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
             // empty.
             if (circuitPacks.Count < 1)
             {
-                Log.Instance().LogEvent(Severity.Warming, m_stepRow, true, "The circuit packs form is empty!");
+                Log.Instance().LogEvent(Severity.Warning, m_stepRow, true, "The circuit packs form is empty!");
                 return true;
             }
 

@@ -21,7 +21,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
             string strFilePath = GetFormPath(formName);
             if (!File.Exists(strFilePath))
             {
-                Log.Instance().LogEvent(Severity.Warming, m_stepRow, true, "{0} form not found!", formName);
+                Log.Instance().LogEvent(Severity.Warning, m_stepRow, true, "{0} form not found!", formName);
                 return true;
             }
             TableRecords records = BaseDevice.OpenForm(strFilePath);
@@ -35,7 +35,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
             if (newRecords != null && newRecords.Count > 0)
                 return BaseDevice.SaveForm(newRecords, strFilePath);
             else
-                Log.Instance().LogEvent(Severity.Normal, m_stepRow, true, "No records to save to form {0}!", strFilePath);
+                Log.Instance().LogEvent(Severity.Info, m_stepRow, true, "No records to save to form {0}!", strFilePath);
 
             return true;
         }

@@ -51,7 +51,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
             ArrayList parameters = m_stepRow.StepParameters;
             if (parameters == null || parameters.Count == 0)
             {
-                Log.Instance().LogEvent(Severity.Warming, m_stepRow, true, "No step parameter defined ");
+                Log.Instance().LogEvent(Severity.Warning, m_stepRow, true, "No step parameter defined ");
                 return true;
             }
 
@@ -93,7 +93,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
                     bool bIgnore = OnFormNotFound();
                     // A missing form makes the step fail only when OnFormNotFound returns false.
                     bRes &= bIgnore;
-                    Log.Instance().LogEvent(bIgnore ? Severity.Warming : Severity.Error, m_stepRow, true,
+                    Log.Instance().LogEvent(bIgnore ? Severity.Warning : Severity.Error, m_stepRow, true,
                         "{0} form not found!", m_stepParam.FormName);
                 }                
                 else if (!OnProcessForm())

@@ -43,7 +43,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
 
                 if (newForm == null)
                 {
-                    Log.Instance().LogEvent(Severity.ERROR, m_stepRow, true, "Failed to get new form name in form parameter!");
+                    Log.Instance().LogEvent(Severity.Error, m_stepRow, true, "Failed to get new form name in form parameter!");
                     return false;
                 }
 
@@ -56,7 +56,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
 
                     if (!File.Exists(oldFormPath))
                     {
-                        Log.Instance().LogEvent(Severity.WARNING, m_stepRow, true, "{0} form not found!", oldForm);
+                        Log.Instance().LogEvent(Severity.Warning, m_stepRow, true, "{0} form not found!", oldForm);
                         // A missing source form is only a warning, so the step ends successfully
                         // without touching anything.
                         return true;
@@ -150,7 +150,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
             }
             catch (Exception Ex)
             {
-                Log.Instance().LogEvent(Severity.ERROR, m_stepRow, true, "Failed to re-map fields in {0}! {1}", newForm, Ex.Message);
+                Log.Instance().LogEvent(Severity.Error, m_stepRow, true, "Failed to re-map fields in {0}! {1}", newForm, Ex.Message);
                 return false;
             }
 
@@ -168,7 +168,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
 
             if (newForm == null)
             {
-                Log.Instance().LogEvent(Severity.ERROR, m_stepRow, true, "Failed to get new form name in form parameter!");
+                Log.Instance().LogEvent(Severity.Error, m_stepRow, true, "Failed to get new form name in form parameter!");
                 return false;
             }         
 
@@ -186,7 +186,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
                 }
                 catch (Exception Ex)
                 {
-                    Log.Instance().LogEvent(Severity.ERROR, m_stepRow, true, "Failed to rename {0} to {1}! {2}",oldForm, newForm, Ex.Message);
+                    Log.Instance().LogEvent(Severity.Error, m_stepRow, true, "Failed to rename {0} to {1}! {2}",oldForm, newForm, Ex.Message);
                     return false;
                 }
             }
@@ -198,7 +198,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
         {
             if ((parameters == null) || (parameters.Count % 2 != 0))
             {
-                Log.Instance().LogEvent(Severity.ERROR, m_stepRow, true, "This step requires 2 form parameters!");
+                Log.Instance().LogEvent(Severity.Error, m_stepRow, true, "This step requires 2 form parameters!");
                 return false;
             }
 
@@ -226,7 +226,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
 
                 if (!validParameter)
                 {
-                    Log.Instance().LogEvent(Severity.ERROR, m_stepRow, true, "Mismatching field parameter numbers!");
+                    Log.Instance().LogEvent(Severity.Error, m_stepRow, true, "Mismatching field parameter numbers!");
                     return false;
                 }
 
@@ -241,7 +241,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
                 // remainders.
                 if (oldSize / oldInc != newSize / newInc)
                 {
-                    Log.Instance().LogEvent(Severity.ERROR, m_stepRow, true, "Mismatching field array and index increment in parameters!");
+                    Log.Instance().LogEvent(Severity.Error, m_stepRow, true, "Mismatching field array and index increment in parameters!");
                     return false;
                 }
             }

@@ -79,7 +79,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
             }
             catch (Exception e)
             {
-                Log.Instance().LogEvent(Severity.ERROR, m_stepRow, true, "Invalid param config value {0}. Must be two numbers seperated by a comma! {1}", val, e.Message);
+                Log.Instance().LogEvent(Severity.Error, m_stepRow, true, "Invalid param config value {0}. Must be two numbers seperated by a comma! {1}", val, e.Message);
             }
 
             // A failed conversion or an end smaller than start returns an empty value, which is

@@ -17,7 +17,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
         {
             if ((parameters == null) || (parameters.Count != 4))
             {
-                Log.Instance().LogEvent(Severity.ERROR, m_stepRow, true, "This step requires 4 form parameters!");
+                Log.Instance().LogEvent(Severity.Error, m_stepRow, true, "This step requires 4 form parameters!");
                 return null;                
             }
 
@@ -68,7 +68,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
 
             // Any platform combination not listed lands here, and the null result makes the step
             // fail.
-            Log.Instance().LogEvent(Severity.ERROR, m_stepRow, true, "source or target platform is configured incorrectly");
+            Log.Instance().LogEvent(Severity.Error, m_stepRow, true, "source or target platform is configured incorrectly");
             return null;
         }
 

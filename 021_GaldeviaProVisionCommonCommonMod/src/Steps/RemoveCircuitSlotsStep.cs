@@ -20,7 +20,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
             ArrayList stepParams = m_stepRow.StepParameters;
             if ((stepParams == null) || (stepParams.Count == 0))
             {
-                Log.Instance().LogEvent(Severity.WARNING, m_stepRow, true, "No step parameter defined ");
+                Log.Instance().LogEvent(Severity.Warning, m_stepRow, true, "No step parameter defined ");
                 return true;
             }
 
@@ -30,7 +30,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
 
             if ((circuitPackHardwareMappingTable == null) || (circuitPackHardwareMappingTable.Count < 1))
             {
-                Log.Instance().LogEvent(Severity.ERROR, m_stepRow, true, "Circuit pack mapping table does not exist.");
+                Log.Instance().LogEvent(Severity.Error, m_stepRow, true, "Circuit pack mapping table does not exist.");
                 // A missing mapping table is logged as an error but still returns success, so
                 // later steps run.
                 return true;
@@ -55,7 +55,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
             }
             catch (Exception e)
             {
-                Log.Instance().LogEvent(Severity.ERROR, m_stepRow, true, "Failed to remove circuit pack slots! {0}", e.Message);
+                Log.Instance().LogEvent(Severity.Error, m_stepRow, true, "Failed to remove circuit pack slots! {0}", e.Message);
                 return false;
             }
 

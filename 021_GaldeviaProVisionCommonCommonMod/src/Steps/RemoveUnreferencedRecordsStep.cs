@@ -19,7 +19,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
             ArrayList stepParams = m_stepRow.StepParameters;
             if ((stepParams == null) || (stepParams.Count == 0))
             {
-                Log.Instance().LogEvent(Severity.WARNING, m_stepRow, true, "No step parameter defined ");
+                Log.Instance().LogEvent(Severity.Warning, m_stepRow, true, "No step parameter defined ");
                 return true;
             }
 
@@ -57,7 +57,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
             ArrayList stepFields = m_stepParam.StepFields;
             if (stepFields.Count == 0)
             {
-                LogEvent(Severity.ERROR, true, "Step parameter {0} does not contains any fields.", m_stepParam.FormName);
+                LogEvent(Severity.Error, true, "Step parameter {0} does not contains any fields.", m_stepParam.FormName);
                 return false;
             }
 
@@ -69,7 +69,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
             TableRecords records = BaseDevice.OpenForm(filePath);
             if (records == null)
             {
-                LogEvent(Severity.ERROR, true, "Required form {0} does not exist.", filePath);
+                LogEvent(Severity.Error, true, "Required form {0} does not exist.", filePath);
                 return false;
             }
 
@@ -107,7 +107,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
 
                 if (stepFields.Count == 0)
                 {
-                    LogEvent(Severity.ERROR, true, "Step parameter {0} does not contains any fields.", param.FormName);
+                    LogEvent(Severity.Error, true, "Step parameter {0} does not contains any fields.", param.FormName);
                     return false;
                 }
 

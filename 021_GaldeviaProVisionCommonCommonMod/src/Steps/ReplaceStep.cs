@@ -27,7 +27,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
 				throw new System.ArgumentException("Filter not specified!");
 			}
 
-			FilterMode mode = FilterMode.None;
+			FilterMode mode = FilterMode.Normal;
 			try
 			{
 				if (!fieldParam.IsFilterModeNull()) 

@@ -150,7 +150,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps {
         }
 
         protected virtual bool IsMatching(TableRecord record, StepField stepField) {
-            FilterMode mode = FilterMode.None;
+            FilterMode mode = FilterMode.Normal;
             try {
                 if (!stepField.IsFilterModeNull()) {
                     mode = (FilterMode)Enum.Parse(typeof(FilterMode), stepField.FilterMode, true);

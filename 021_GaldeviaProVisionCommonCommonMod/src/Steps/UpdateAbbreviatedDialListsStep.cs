@@ -23,7 +23,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps {
         
         protected override bool OnRun() {
             // no need to proceed if EAS is active ...
-            if (m_sourceSwitch.EAS || m_sourceSwitch.EAS_FEAT) {
+            if (((BaseSwitch)m_sourceSwitch).EAS || ((BaseSwitch)m_sourceSwitch).EAS_FEAT) {
                 Log.Instance().LogEvent(m_stepRow, true, "The EAS feature is active, no update is necessary.");
                 return true;
             }

@@ -20,7 +20,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
             // An empty form is reported and counted as success without saving.
             if (records.Count < 1)
             {
-                Log.Instance().LogEvent(Severity.INFORMATION, m_stepRow, true, "{0} form is empty!", m_stepParam.FormName);
+                Log.Instance().LogEvent(Severity.Info, m_stepRow, true, "{0} form is empty!", m_stepParam.FormName);
                 return true;
             }
 
@@ -32,7 +32,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
             }
             catch (Exception Ex)
             {
-                Log.Instance().LogEvent(Severity.ERROR, m_stepRow, true, "Failed while processing records in form '{0}'! {1}", m_stepParam.FormName, Ex.Message);
+                Log.Instance().LogEvent(Severity.Error, m_stepRow, true, "Failed while processing records in form '{0}'! {1}", m_stepParam.FormName, Ex.Message);
                 return false;
             }
 
@@ -83,7 +83,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
                     else
                     {
                         // A missing field is warned about for every record that lacks it.
-                        Log.Instance().LogEvent(Severity.WARNING, m_stepRow, true, "Field {0} not found!", stepField.Name);
+                        Log.Instance().LogEvent(Severity.Warning, m_stepRow, true, "Field {0} not found!", stepField.Name);
                     }
                 }
             }

@@ -23,13 +23,13 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
             MappingTable mapping = AbstractDataset.Instance.GetMappingTable(tableName);
             if (mapping == null)
             {
-                Log.Instance().LogEvent(Severity.WARNING, m_stepRow, true, "Mapping table for {0} does not exist!", tableName);
+                Log.Instance().LogEvent(Severity.Warning, m_stepRow, true, "Mapping table for {0} does not exist!", tableName);
                 return true;
             }
 
             if (mapping.MappingTableRows == null)
             {
-                Log.Instance().LogEvent(Severity.WARNING, m_stepRow, true, "Mapping table for {0} is empty!", tableName);
+                Log.Instance().LogEvent(Severity.Warning, m_stepRow, true, "Mapping table for {0} is empty!", tableName);
                 return true;
             }
 

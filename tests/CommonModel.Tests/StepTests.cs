@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Galdevia.ProVision.Common.CommonData;
+using Galdevia.ProVision.Common.CommonModel;
+using Galdevia.ProVision.PvnData;
+using Xunit;
+
+namespace CommonModel.Tests
+{
+	// Steps run as a tool runs them: the project runs the dataset's current step on switches' form files.
+	public class StepTests : IDisposable
+	{
+		private readonly string m_root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+		public void Dispose()
+		{
+			Directory.Delete(m_root, true);
+		}
+
+		// IncrementFields reads the form, makes each even key odd and writes the records back.
+		[Fact]
+		public void FieldStepUpdatesFormRecords()
+		{
+			TestDataset ds = new TestDataset();
+			TestSwitch sw = new TestSwitch(m_root, "core");
+			ds.AddStep("IncrementFields", "cor");
+			TestDataset.WriteForm(sw.GetPath("cor"), "4", "7");
+
+			TestProject project = new TestProject(sw);
+			Assert.True(project.Run());
+
+			Assert.Equal(new[] { "5", "7" }, TestDataset.ReadKeys(sw.GetPath("cor")));
+			Assert.True(project.IsComplete);
+		}
+
+		// With the core form prevailing, the candidate's key that the core already uses moves to the next free key.
+		[Fact]
+		public void MergeStepResolvesKeyConflict()
+		{
+			TestDataset ds = new TestDataset();
+			TestSwitch core = new TestSwitch(m_root, "core");
+			TestSwitch candidate = new TestSwitch(m_root, "candidate");
+			ds.AddStep("ResolveKeyConflict", "cor");
+			ds.Rules["cor"] = new TestRule("cor", MergeRule.CORE_PREVAILING);
+			TestDataset.WriteForm(core.GetPath("cor"), "1", "2");
+			TestDataset.WriteForm(candidate.GetPath("cor"), "2", "3");
+
+			Assert.True(new TestProject(core, candidate).Run());
+
+			Assert.Equal(new[] { "1", "2" }, TestDataset.ReadKeys(core.GetPath("cor")));
+			Assert.Equal(new[] { "4", "3" }, TestDataset.ReadKeys(candidate.GetPath("cor")));
+			Assert.Contains(((TestReport)ds.Reports["Merge Report"]).Rows, row => row.Contains("Replaced field value 2 with 4"));
+		}
+
+		// The platform is read from the config's customer-options form; the ID IPS and EIPS share is told apart by display capacity.
+		[Fact]
+		public void ConfigPlatformLoadsFromDisk()
+		{
+			new TestDataset();
+			TestSwitch sw = new TestSwitch(m_root, "core");
+			WriteField(sw.GetPath("system-parameters customer-options"), 1812266752, ((int)PlatformType.ET).ToString());
+			WriteField(sw.GetPath("display capacity"), 1247018752, "Large");
+
+			Assert.Equal(PlatformType.EIPS, BaseDevice.GetPlatform(sw.ConfigPath));
+		}
+
+		// A form the config lacks is only a warning: the step goes on and succeeds.
+		[Fact]
+		public void MissingFormIsWarned()
+		{
+			TestDataset ds = new TestDataset();
+			ds.AddStep("IncrementFields", "cor");
+
+			Assert.True(new TestProject(new TestSwitch(m_root, "core")).Run());
+
+			Assert.Contains("Warning: cor form not found!", ds.Events);
+		}
+
+		// A form another program holds open fails the step, and the project stays on it.
+		[Fact]
+		public void FormInUseFailsStep()
+		{
+			TestDataset ds = new TestDataset();
+			TestSwitch sw = new TestSwitch(m_root, "core");
+			ds.AddStep("IncrementFields", "cor");
+			TestDataset.WriteForm(sw.GetPath("cor"), "4");
+			RecordTable holder = new RecordTable(sw.GetPath("cor"));
+			Assert.True(holder.Open());
+			try
+			{
+				TestProject project = new TestProject(sw);
+				Assert.False(project.Run());
+				Assert.False(project.IsComplete);
+			}
+			finally
+			{
+				holder.Close();
+			}
+			Assert.Equal(new[] { "4" }, TestDataset.ReadKeys(sw.GetPath("cor")));
+		}
+
+		private static void WriteField(string path, int fid, string value)
+		{
+			PVN.Table table = new PVN.TableClass();
+			table.Open(Path.GetFileNameWithoutExtension(path), path);
+			PVN.TableRecord record = new PVN.TableRecordClass();
+			record.Set(fid, value);
+			table.Append(record);
+			table.Close();
+		}
+	}
+}
