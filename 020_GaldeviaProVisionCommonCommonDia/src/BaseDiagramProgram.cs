@@ -3,6 +3,7 @@ using System.Threading;
 using System.Reflection;
 using System.Windows.Forms;
 using Galdevia.ProVision.Common.CommonData;
+using Form = System.Windows.Forms.Form;
 using Galdevia.ProVision.Common.CommonUI;
 using Galdevia.ProVision.Common.CommonDiagramData;
 

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.IO;
 
 using Galdevia.ProVision.Common.CommonData;
+using Form = System.Windows.Forms.Form;
 using Galdevia.ProVision.Common.CommonDiagramData;
 using Galdevia.ProVision.Common.CommonUI;
 

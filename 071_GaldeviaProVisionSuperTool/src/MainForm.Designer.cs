@@ -42,6 +42,9 @@ namespace Galdevia.ProVision.SuperTool
             this.m_groupBoxTables.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.m_dataGridViewTables)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.m_bindingSourceTables)).BeginInit();
+            // The item types, so that the grids can show the bound properties before the first item is added (Mono needs them).
+            this.m_bindingSourceTypes.DataSource = typeof(Galdevia.ProVision.SuperTool.Model.ProfileType);
+            this.m_bindingSourceTables.DataSource = typeof(Galdevia.ProVision.SuperTool.Model.Tables);
             this.SuspendLayout();
             // 
             // m_groupBoxFile

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Galdevia.ProVision.Common.CommonDiagramData.CMTables;
+using static Galdevia.ProVision.Common.CommonDiagramData.CMTables;
 using Galdevia.ProVision.Visio;
 using Galdevia.ProVision.Common.CommonModel;
 using System.Data;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using Galdevia.ProVision.Common.CommonDiagramData.CMTables;
+using static Galdevia.ProVision.Common.CommonDiagramData.CMTables;
 using Galdevia.ProVision.Visio;
 
 namespace Galdevia.ProVision.HV.Data.HVDiagramPages

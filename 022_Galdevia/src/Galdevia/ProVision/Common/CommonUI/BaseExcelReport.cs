@@ -587,7 +587,7 @@ namespace Galdevia.ProVision.Common.CommonUI
             {                
                 // Shown to the user before the log entry and Exit.
                 WindowHelper.DisplayError(ex.Message);
-                Log.Instance().LogEvent(Severity.ERROR, true, string.Format("Cannot open excel file.\n\n{0}", ex.Message));
+                Log.Instance().LogEvent(Severity.Error, true, string.Format("Cannot open excel file.\n\n{0}", ex.Message));
                 // Exit starts Cleanup in the background, and DisplayReport later runs Cleanup
                 // again. CloseExcel returns early once m_exc is null.
                 Exit(FAIL_ON_DISPLAY);
@@ -862,7 +862,7 @@ namespace Galdevia.ProVision.Common.CommonUI
             catch (Exception ex)
             {
                 // On any failure, InitializeExcel gets null and returns false.
-                Log.Instance().LogEvent(Severity.ERROR, true, @"Failed to save form '{0}'! {1}", "formName", ex.Message);
+                Log.Instance().LogEvent(Severity.Error, true, @"Failed to save form '{0}'! {1}", "formName", ex.Message);
                 // The copy may be partly written, and the temp folder may exist.
                 return null;
             }

@@ -1599,6 +1599,9 @@ namespace Galdevia.ProVision.Common.CommonUI
 			this.m_gridParameters.RowHeaderWidth = 30;
 			this.m_gridParameters.Size = new System.Drawing.Size(360, 70);
 			this.m_gridParameters.TabIndex = 0;
+			// Mono refuses two table styles with one (empty) mapping name, so the names are set before adding.
+			this.m_styleForms.MappingName = "FormParameters";
+			this.m_styleFields.MappingName = "Fields";
 			this.m_gridParameters.TableStyles.AddRange(new System.Windows.Forms.DataGridTableStyle[] {
             this.m_styleForms,
             this.m_styleFields,

@@ -111,7 +111,7 @@ namespace Galdevia.ProVision.Common.CommonUI
 			}
 			catch (Exception e)
 			{
-				Log.Instance().LogEvent(Severity.ERROR, true, "Failed to open file '{0}'! {1}", sTempFileName, e.Message);
+				Log.Instance().LogEvent(Severity.Error, true, "Failed to open file '{0}'! {1}", sTempFileName, e.Message);
 				return null;
 			}
 

@@ -1,7 +1,6 @@
 using System.Data;
 using System.Reflection;
 using System.Windows.Forms;
-using Galdevia.ProVision.Common.CommonReporting;
 using Microsoft.Office.Interop.Excel;
 using DataTable = System.Data.DataTable;
 

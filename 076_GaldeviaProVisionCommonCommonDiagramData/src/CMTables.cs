@@ -1,0 +1,380 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace Galdevia.ProVision.Common.CommonDiagramData
+{
+    /// <summary>
+    /// The Communication Manager tables the diagram tools read from a config, one table per form
+    /// ("locations", "cabinet", ...). A table with a parent holds the array entries of its parent's
+    /// form records (route-pattern preferences, circuit-pack carriers and their slots, ...).
+    /// Each column keeps its form field id (FID) in ExtendedProperties[FID]: the Nth field of a
+    /// form is N &lt;&lt; 16 unless the spec names it; array entry i adds i, entry j of entry i adds
+    /// (i &lt;&lt; 8) + j.
+    /// </summary>
+    public class CMTables : DataSet
+    {
+        public const string FORM = "Form";
+        public const string FID = "Fid";
+
+        private int mNextField;
+        private readonly Dictionary<DataTable, DataColumn[]> mKeys = new Dictionary<DataTable, DataColumn[]>();
+
+        public CMTables()
+        {
+            DataSetName = "CMTables";
+            Add(Locations, "locations", null, "Number:int", "Name");
+            Add(SystemParametersCustomerOptions, "system-parameters customer-options", null, "Platform:int:6C050000", "MultiLocation", "Location:int");
+            Add(MediaGateway, "media-gateway", null, "Number:int", "Type", "Location:int", "Slot_V1_Module", "Slot_V2_Module", "Slot_V3_Module",
+                "Slot_V4_Module", "Slot_V5_Module", "Slot_V6_Module", "Slot_V7_Module", "Slot_V8_Module", "Slot_V9_Module");
+            Add(Cabinet, "cabinet", null, "Number:int", "Layout", "Type", "Location:int", "CarrierA_PN", "CarrierB_PN", "CarrierC_PN", "CarrierD_PN",
+                "CarrierE_PN", "CarrierA_Type", "CarrierB_Type", "CarrierC_Type", "CarrierD_Type", "CarrierE_Type");
+            Add(CircuitPacks, "circuit-packs", null, "CabinetNumber:int");
+            Add(CircuitPacksCarrier, "CircuitPacks_CircuitPacksCarrier_FK", CircuitPacks, "Carrier");
+            Add(CircuitPacksSlot, "CircuitPacksCarrier_CircuitPacksSlot_FK", CircuitPacksCarrier, "SlotNumber:int", "Code", "Suffix", "Mode");
+            Add(ListConfigurationAll, "list configuration all", null, "BoardNumber", "BoardType", "Code", "Vintage");
+            Add(DisplayCapacity, "display capacity", null, "MemoryModel");
+            Add(IPNetworkRegion, "ip-network-region", null, "Region:int", "Location:int");
+            Add(SurvivableProcessor, "survivable-processor", null, "NetworkRegion:int", "Type");
+            Add(RoutePattern, "route-pattern", null, "Route:int");
+            Add(RoutePatternArrayData, "RoutePattern_RoutePatternArrayData_FK", RoutePattern, "TGNumber:int");
+            Add(AarAnalysis, "aar analysis", null, "DialedString", "Location", "RoutePattern");
+            Add(ArsAnalysis, "ars analysis", null, "DialedString", "Location", "RoutePattern");
+            Add(DialplanAnalysis, "dialplan analysis", null, "Location");
+            Add(DialplanAnalysisArrayData, "DialPlanAnalysis_DialPlanAnalysisArrayData_FK", DialplanAnalysis, "DialedString", "TotalLength:int", "CallType");
+            Add(TrunkGroup, "trunk-group", null, "GroupNumber:int", "NumberOfMembers:int");
+            Add(TrunkGroupArrayData, "TrunkGroup_TrunkGroupArrayData_FK", TrunkGroup, "Port");
+            Add(ListExtensionType, "list extension-type", null, "Extension");
+            string[] pgns = new string[32];
+            for (int i = 0; i < pgns.Length; i++)
+            {
+                pgns[i] = "PGN" + (i + 1);
+            }
+            Add(PartitionRouteTable, "partition-route-table", null, pgns);
+            IPNetworkRegion.PrimaryKey = new DataColumn[] { IPNetworkRegion.Columns["Region"] };
+            CircuitPacks.PrimaryKey = new DataColumn[] { CircuitPacks.Columns["CabinetNumber"] };
+            RoutePattern.PrimaryKey = new DataColumn[] { RoutePattern.Columns["Route"] };
+        }
+
+        /// <summary>
+        /// Adds a table for a form (no parent) or for the array entries of its parent's records
+        /// (relation names the relation to the parent). A child table starts with its parent's key
+        /// columns; a table's key is its parent's key plus its first own column.
+        /// </summary>
+        private void Add(DataTable table, string formOrRelation, DataTable parent, params string[] columns)
+        {
+            Tables.Add(table);
+            DataColumn[] parentKey = (parent == null) ? new DataColumn[0] : mKeys[parent];
+            DataColumn[] key = new DataColumn[parentKey.Length + 1];
+            for (int i = 0; i < parentKey.Length; i++)
+            {
+                key[i] = table.Columns.Add(parentKey[i].ColumnName, parentKey[i].DataType);
+            }
+            if (parent == null)
+            {
+                table.ExtendedProperties[FORM] = formOrRelation;
+                mNextField = 1;
+            }
+            foreach (string column in columns)
+            {
+                string[] spec = column.Split(':');
+                DataColumn dataColumn = table.Columns.Add(spec[0], (spec.Length > 1 && spec[1] == "int") ? typeof(int) : typeof(string));
+                dataColumn.ExtendedProperties[FID] = (spec.Length > 2) ? Convert.ToInt32(spec[2], 16) : (mNextField << 16);
+                mNextField++;
+            }
+            key[parentKey.Length] = table.Columns[parentKey.Length];
+            mKeys[table] = key;
+            if (parent != null)
+            {
+                DataColumn[] childColumns = new DataColumn[parentKey.Length];
+                Array.Copy(key, childColumns, parentKey.Length);
+                Relations.Add(formOrRelation, parentKey, childColumns);
+            }
+        }
+
+        #region Tables
+
+        public readonly TypedTable<LocationsRow> Locations = new TypedTable<LocationsRow>("Locations");
+        public readonly TypedTable<SystemParametersCustomerOptionsRow> SystemParametersCustomerOptions = new TypedTable<SystemParametersCustomerOptionsRow>("SystemParametersCustomerOptions");
+        public readonly TypedTable<MediaGatewayRow> MediaGateway = new TypedTable<MediaGatewayRow>("MediaGateway");
+        public readonly TypedTable<CabinetRow> Cabinet = new TypedTable<CabinetRow>("Cabinet");
+        public readonly CircuitPacksDataTable CircuitPacks = new CircuitPacksDataTable("CircuitPacks");
+        public readonly TypedTable<CircuitPacksCarrierRow> CircuitPacksCarrier = new TypedTable<CircuitPacksCarrierRow>("CircuitPacksCarrier");
+        public readonly TypedTable<CircuitPacksSlotRow> CircuitPacksSlot = new TypedTable<CircuitPacksSlotRow>("CircuitPacksSlot");
+        public readonly TypedTable<ListConfigurationAllRow> ListConfigurationAll = new TypedTable<ListConfigurationAllRow>("ListConfigurationAll");
+        public readonly TypedTable<DisplayCapacityRow> DisplayCapacity = new TypedTable<DisplayCapacityRow>("DisplayCapacity");
+        public readonly IPNetworkRegionDataTable IPNetworkRegion = new IPNetworkRegionDataTable("ipNetworkRegion");
+        public readonly TypedTable<SurvivableProcessorRow> SurvivableProcessor = new TypedTable<SurvivableProcessorRow>("SurvivableProcessor");
+        public readonly RoutePatternDataTable RoutePattern = new RoutePatternDataTable("RoutePattern");
+        public readonly TypedTable<RoutePatternArrayDataRow> RoutePatternArrayData = new TypedTable<RoutePatternArrayDataRow>("RoutePatternArrayData");
+        public readonly TypedTable<AarAnalysisRow> AarAnalysis = new TypedTable<AarAnalysisRow>("AarAnalysis");
+        public readonly TypedTable<ArsAnalysisRow> ArsAnalysis = new TypedTable<ArsAnalysisRow>("ArsAnalysis");
+        public readonly TypedTable<DialplanAnalysisRow> DialplanAnalysis = new TypedTable<DialplanAnalysisRow>("DialplanAnalysis");
+        public readonly TypedTable<DialplanAnalysisArrayDataRow> DialplanAnalysisArrayData = new TypedTable<DialplanAnalysisArrayDataRow>("DialplanAnalysisArrayData");
+        public readonly TypedTable<TrunkGroupRow> TrunkGroup = new TypedTable<TrunkGroupRow>("TrunkGroup");
+        public readonly TypedTable<TrunkGroupArrayDataRow> TrunkGroupArrayData = new TypedTable<TrunkGroupArrayDataRow>("TrunkGroupArrayData");
+        public readonly TypedTable<ListExtensionTypeRow> ListExtensionType = new TypedTable<ListExtensionTypeRow>("ListExtensionType");
+        public readonly TypedTable<PartitionRouteTableRow> PartitionRouteTable = new TypedTable<PartitionRouteTableRow>("PartitionRouteTable");
+
+        public class IPNetworkRegionDataTable : TypedTable<ipNetworkRegionRow>
+        {
+            public IPNetworkRegionDataTable(string tableName) : base(tableName) { }
+            public ipNetworkRegionRow FindByRegion(int region) { return (ipNetworkRegionRow)Rows.Find(region); }
+        }
+
+        public class CircuitPacksDataTable : TypedTable<CircuitPacksRow>
+        {
+            public CircuitPacksDataTable(string tableName) : base(tableName) { }
+            public CircuitPacksRow FindByCabinetNumber(int cabinetNumber) { return (CircuitPacksRow)Rows.Find(cabinetNumber); }
+        }
+
+        public class RoutePatternDataTable : TypedTable<RoutePatternRow>
+        {
+            public RoutePatternDataTable(string tableName) : base(tableName) { }
+            public RoutePatternRow FindByRoute(int route) { return (RoutePatternRow)Rows.Find(route); }
+        }
+
+        #endregion
+
+        #region Rows
+
+        /// <summary>
+        /// A text field read while empty gives an empty string; a number field read while empty
+        /// throws, as in a typed DataSet.
+        /// </summary>
+        public abstract class CMRow : DataRow
+        {
+            protected CMRow(DataRowBuilder builder) : base(builder) { }
+
+            protected string GetText(string column)
+            {
+                return IsNull(column) ? string.Empty : (string)this[column];
+            }
+
+            protected int GetInt(string column)
+            {
+                if (IsNull(column))
+                {
+                    throw new StrongTypingException(string.Format("The value for column '{0}' in table '{1}' is DBNull.", column, Table.TableName));
+                }
+                return (int)this[column];
+            }
+        }
+
+        public class LocationsRow : CMRow
+        {
+            internal LocationsRow(DataRowBuilder builder) : base(builder) { }
+            public int Number { get { return GetInt("Number"); } }
+            public string Name { get { return GetText("Name"); } }
+        }
+
+        public class SystemParametersCustomerOptionsRow : CMRow
+        {
+            internal SystemParametersCustomerOptionsRow(DataRowBuilder builder) : base(builder) { }
+            public int Platform { get { return GetInt("Platform"); } }
+            public string MultiLocation { get { return GetText("MultiLocation"); } }
+            public int Location { get { return GetInt("Location"); } }
+        }
+
+        public class MediaGatewayRow : CMRow
+        {
+            internal MediaGatewayRow(DataRowBuilder builder) : base(builder) { }
+            public int Number { get { return GetInt("Number"); } }
+            public string Type { get { return GetText("Type"); } }
+            public int Location { get { return GetInt("Location"); } }
+            public string Slot_V1_Module { get { return GetText("Slot_V1_Module"); } }
+            public string Slot_V2_Module { get { return GetText("Slot_V2_Module"); } }
+            public string Slot_V3_Module { get { return GetText("Slot_V3_Module"); } }
+            public string Slot_V4_Module { get { return GetText("Slot_V4_Module"); } }
+            public string Slot_V5_Module { get { return GetText("Slot_V5_Module"); } }
+            public string Slot_V6_Module { get { return GetText("Slot_V6_Module"); } }
+            public string Slot_V7_Module { get { return GetText("Slot_V7_Module"); } }
+            public string Slot_V8_Module { get { return GetText("Slot_V8_Module"); } }
+            public string Slot_V9_Module { get { return GetText("Slot_V9_Module"); } }
+            public bool IsSlot_V1_ModuleNull() { return IsNull("Slot_V1_Module"); }
+            public bool IsSlot_V2_ModuleNull() { return IsNull("Slot_V2_Module"); }
+            public bool IsSlot_V3_ModuleNull() { return IsNull("Slot_V3_Module"); }
+            public bool IsSlot_V4_ModuleNull() { return IsNull("Slot_V4_Module"); }
+            public bool IsSlot_V5_ModuleNull() { return IsNull("Slot_V5_Module"); }
+            public bool IsSlot_V6_ModuleNull() { return IsNull("Slot_V6_Module"); }
+            public bool IsSlot_V7_ModuleNull() { return IsNull("Slot_V7_Module"); }
+            public bool IsSlot_V8_ModuleNull() { return IsNull("Slot_V8_Module"); }
+            public bool IsSlot_V9_ModuleNull() { return IsNull("Slot_V9_Module"); }
+        }
+
+        public class CabinetRow : CMRow
+        {
+            internal CabinetRow(DataRowBuilder builder) : base(builder) { }
+            public int Number { get { return GetInt("Number"); } }
+            public string Layout { get { return GetText("Layout"); } }
+            public string Type { get { return GetText("Type"); } }
+            public int Location { get { return GetInt("Location"); } }
+            public string CarrierA_PN { get { return GetText("CarrierA_PN"); } }
+            public string CarrierB_PN { get { return GetText("CarrierB_PN"); } }
+            public string CarrierC_PN { get { return GetText("CarrierC_PN"); } }
+            public string CarrierD_PN { get { return GetText("CarrierD_PN"); } }
+            public string CarrierE_PN { get { return GetText("CarrierE_PN"); } }
+            public string CarrierA_Type { get { return GetText("CarrierA_Type"); } }
+            public string CarrierB_Type { get { return GetText("CarrierB_Type"); } }
+            public string CarrierC_Type { get { return GetText("CarrierC_Type"); } }
+            public string CarrierD_Type { get { return GetText("CarrierD_Type"); } }
+            public string CarrierE_Type { get { return GetText("CarrierE_Type"); } }
+            public bool IsCarrierA_PNNull() { return IsNull("CarrierA_PN"); }
+            public bool IsCarrierB_PNNull() { return IsNull("CarrierB_PN"); }
+            public bool IsCarrierC_PNNull() { return IsNull("CarrierC_PN"); }
+            public bool IsCarrierD_PNNull() { return IsNull("CarrierD_PN"); }
+            public bool IsCarrierE_PNNull() { return IsNull("CarrierE_PN"); }
+        }
+
+        public class CircuitPacksRow : CMRow
+        {
+            internal CircuitPacksRow(DataRowBuilder builder) : base(builder) { }
+            public int CabinetNumber { get { return GetInt("CabinetNumber"); } }
+            public CircuitPacksCarrierRow[] GetCircuitPacksCarrierRows() { return (CircuitPacksCarrierRow[])GetChildRows("CircuitPacks_CircuitPacksCarrier_FK"); }
+        }
+
+        public class CircuitPacksCarrierRow : CMRow
+        {
+            internal CircuitPacksCarrierRow(DataRowBuilder builder) : base(builder) { }
+            public string Carrier { get { return GetText("Carrier"); } }
+            public CircuitPacksSlotRow[] GetCircuitPacksSlotRows() { return (CircuitPacksSlotRow[])GetChildRows("CircuitPacksCarrier_CircuitPacksSlot_FK"); }
+        }
+
+        public class CircuitPacksSlotRow : CMRow
+        {
+            internal CircuitPacksSlotRow(DataRowBuilder builder) : base(builder) { }
+            public int SlotNumber { get { return GetInt("SlotNumber"); } }
+            public string Code { get { return GetText("Code"); } }
+            public string Suffix { get { return GetText("Suffix"); } }
+            public string Mode { get { return GetText("Mode"); } }
+        }
+
+        public class ListConfigurationAllRow : CMRow
+        {
+            internal ListConfigurationAllRow(DataRowBuilder builder) : base(builder) { }
+            public string BoardNumber { get { return GetText("BoardNumber"); } }
+            public string BoardType { get { return GetText("BoardType"); } }
+            public string Code { get { return GetText("Code"); } }
+            public string Vintage { get { return GetText("Vintage"); } }
+        }
+
+        public class DisplayCapacityRow : CMRow
+        {
+            internal DisplayCapacityRow(DataRowBuilder builder) : base(builder) { }
+            public string MemoryModel { get { return GetText("MemoryModel"); } }
+        }
+
+        public class ipNetworkRegionRow : CMRow
+        {
+            internal ipNetworkRegionRow(DataRowBuilder builder) : base(builder) { }
+            public int Region { get { return GetInt("Region"); } }
+            public int Location { get { return GetInt("Location"); } }
+        }
+
+        public class SurvivableProcessorRow : CMRow
+        {
+            internal SurvivableProcessorRow(DataRowBuilder builder) : base(builder) { }
+            public int NetworkRegion { get { return GetInt("NetworkRegion"); } }
+            public string Type { get { return GetText("Type"); } }
+        }
+
+        public class RoutePatternRow : CMRow
+        {
+            internal RoutePatternRow(DataRowBuilder builder) : base(builder) { }
+            public int Route { get { return GetInt("Route"); } }
+            public RoutePatternArrayDataRow[] GetRoutePatternArrayDataRows() { return (RoutePatternArrayDataRow[])GetChildRows("RoutePattern_RoutePatternArrayData_FK"); }
+        }
+
+        public class RoutePatternArrayDataRow : CMRow
+        {
+            internal RoutePatternArrayDataRow(DataRowBuilder builder) : base(builder) { }
+            public int TGNumber { get { return GetInt("TGNumber"); } }
+        }
+
+        public class AarAnalysisRow : CMRow
+        {
+            internal AarAnalysisRow(DataRowBuilder builder) : base(builder) { }
+            public string DialedString { get { return GetText("DialedString"); } }
+            public string Location { get { return GetText("Location"); } }
+            public string RoutePattern { get { return GetText("RoutePattern"); } }
+        }
+
+        public class ArsAnalysisRow : CMRow
+        {
+            internal ArsAnalysisRow(DataRowBuilder builder) : base(builder) { }
+            public string DialedString { get { return GetText("DialedString"); } }
+            public string Location { get { return GetText("Location"); } }
+            public string RoutePattern { get { return GetText("RoutePattern"); } }
+        }
+
+        public class DialplanAnalysisRow : CMRow
+        {
+            internal DialplanAnalysisRow(DataRowBuilder builder) : base(builder) { }
+        }
+
+        public class DialplanAnalysisArrayDataRow : CMRow
+        {
+            internal DialplanAnalysisArrayDataRow(DataRowBuilder builder) : base(builder) { }
+            public string DialedString { get { return GetText("DialedString"); } }
+            public int TotalLength { get { return GetInt("TotalLength"); } }
+            public string CallType { get { return GetText("CallType"); } }
+        }
+
+        public class TrunkGroupRow : CMRow
+        {
+            internal TrunkGroupRow(DataRowBuilder builder) : base(builder) { }
+            public int GroupNumber { get { return GetInt("GroupNumber"); } }
+            public int NumberOfMembers { get { return GetInt("NumberOfMembers"); } }
+        }
+
+        public class TrunkGroupArrayDataRow : CMRow
+        {
+            internal TrunkGroupArrayDataRow(DataRowBuilder builder) : base(builder) { }
+        }
+
+        public class ListExtensionTypeRow : CMRow
+        {
+            internal ListExtensionTypeRow(DataRowBuilder builder) : base(builder) { }
+            public string Extension { get { return GetText("Extension"); } }
+        }
+
+        public class PartitionRouteTableRow : CMRow
+        {
+            internal PartitionRouteTableRow(DataRowBuilder builder) : base(builder) { }
+            public string PGN1 { get { return GetText("PGN1"); } }
+            public string PGN2 { get { return GetText("PGN2"); } }
+            public string PGN3 { get { return GetText("PGN3"); } }
+            public string PGN4 { get { return GetText("PGN4"); } }
+            public string PGN5 { get { return GetText("PGN5"); } }
+            public string PGN6 { get { return GetText("PGN6"); } }
+            public string PGN7 { get { return GetText("PGN7"); } }
+            public string PGN8 { get { return GetText("PGN8"); } }
+            public string PGN9 { get { return GetText("PGN9"); } }
+            public string PGN10 { get { return GetText("PGN10"); } }
+            public string PGN11 { get { return GetText("PGN11"); } }
+            public string PGN12 { get { return GetText("PGN12"); } }
+            public string PGN13 { get { return GetText("PGN13"); } }
+            public string PGN14 { get { return GetText("PGN14"); } }
+            public string PGN15 { get { return GetText("PGN15"); } }
+            public string PGN16 { get { return GetText("PGN16"); } }
+            public string PGN17 { get { return GetText("PGN17"); } }
+            public string PGN18 { get { return GetText("PGN18"); } }
+            public string PGN19 { get { return GetText("PGN19"); } }
+            public string PGN20 { get { return GetText("PGN20"); } }
+            public string PGN21 { get { return GetText("PGN21"); } }
+            public string PGN22 { get { return GetText("PGN22"); } }
+            public string PGN23 { get { return GetText("PGN23"); } }
+            public string PGN24 { get { return GetText("PGN24"); } }
+            public string PGN25 { get { return GetText("PGN25"); } }
+            public string PGN26 { get { return GetText("PGN26"); } }
+            public string PGN27 { get { return GetText("PGN27"); } }
+            public string PGN28 { get { return GetText("PGN28"); } }
+            public string PGN29 { get { return GetText("PGN29"); } }
+            public string PGN30 { get { return GetText("PGN30"); } }
+            public string PGN31 { get { return GetText("PGN31"); } }
+            public string PGN32 { get { return GetText("PGN32"); } }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace ProVision.Tests
+{
+	// Answers the modal dialogs a job opens, the way a user does, while the job runs on this thread:
+	// a message box is closed (its text is kept), any other dialog is handed to answer.
+	public static class Dialogs
+	{
+		public static List<string> Run(Action job, Action<Form> answer = null)
+		{
+			List<string> messages = new List<string>();
+			Timer timer = new Timer { Interval = 50 };
+			timer.Tick += (sender, e) =>
+			{
+				foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+				{
+					if (dialog.GetType().Name == "MessageBoxForm")
+					{
+						messages.Add((string)dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog));
+						dialog.Close();
+					}
+					else if (answer != null)
+					{
+						answer(dialog);
+					}
+				}
+			};
+			timer.Start();
+			try
+			{
+				job();
+			}
+			finally
+			{
+				timer.Dispose();
+			}
+			return messages;
+		}
+	}
+}
