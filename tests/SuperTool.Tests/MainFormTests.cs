@@ -23,7 +23,7 @@ namespace SuperTool.Tests
 		private static readonly string[] EXPORT =
 		{
 			"<?xml version=\"1.0\" encoding=\"UTF-8\"?>",
-			"<tns:users xmlns:tns=\"http://xml.avaya.com/schema/import\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">",
+			"<tns:users xmlns:tns=\"urn:example:users-import\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">",
 			"<tns:user>",
 			"<loginName>alice@example.com</loginName>",
 			"<commPassword>111111</commPassword>",
