@@ -10,7 +10,7 @@ namespace Libraries.Tests
 {
 	public class MimetoWebClientTests
 	{
-		private static int FreePort()
+		internal static int FreePort()
 		{
 			var probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();

@@ -1,0 +1,43 @@
+using System.IO;
+using System.Text;
+using System.Net;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace Libraries.Tests
+{
+	public class WebClientTests
+	{
+		// The XML is posted with Basic authentication and the entity type header; the reply body comes back.
+		[Fact]
+		public void PostsXmlWithCredentialsAndReturnsReply()
+		{
+			string url = "http://127.0.0.1:" + MimetoWebClientTests.FreePort() + "/users/";
+			var listener = new HttpListener();
+			listener.Prefixes.Add(url);
+			listener.Start();
+			try
+			{
+				Task<string> server = Task.Run(() =>
+				{
+					HttpListenerContext context = listener.GetContext();
+					string posted = new StreamReader(context.Request.InputStream).ReadToEnd();
+					string seen = context.Request.Headers["Authorization"] + "|" + context.Request.Headers["getUsersByDomain"] + "|" + posted;
+					byte[] reply = Encoding.UTF8.GetBytes("<ok/>");
+					context.Response.OutputStream.Write(reply, 0, reply.Length);
+					context.Response.Close();
+					return seen;
+				});
+
+				string result = new Galdevia.ProVision.Interop.WebServiceClient.WebClient().GetWebMethod(url, "admin", "secret", "example.com", "<users/>");
+
+				Assert.Equal("<ok/>", result);
+				Assert.Equal("Basic YWRtaW46c2VjcmV0|example.com|<users/>", server.Result);
+			}
+			finally
+			{
+				listener.Close();
+			}
+		}
+	}
+}
