@@ -104,16 +104,15 @@ namespace Galdevia.ProVision.SuperTool.Model
         }
 
         /// <summary>
-        /// Writes the section's opening line once per matching user row, then the unselected
-        /// locales. More than one row for a user repeats that opening line.
+        /// Writes the section's opening line once, then the unselected locales of the user's rows.
         /// </summary>
         public void Save(string sUser, localizedNames LocalizedNames, StreamWriter file, DataTable dt, string[] lines)
         {
+            file.WriteLine(lines[m_iStart]);
             foreach (DataRow row in dt.Rows) //firstly it will check if it is matching with the certain user
             {
                 if (row["User"].ToString() == sUser)
                 {
-                    file.WriteLine(lines[m_iStart]);
                     foreach (localizedNames h in m_localizedNames) //Go with the rows for each user
                     {
                         if (row["Locale"].ToString() == h.LocalizedName && (!(bool)row["Select"])) //further if they match and Select is false then write all the details in the transmitted file

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -18,7 +19,7 @@ namespace SuperTool.Tests
 		private readonly string m_dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 		private readonly MainForm m_form = new MainForm();
 
-		// alice: a CM and a Session Manager profile, an address, a contact list member and a contact;
+		// alice: names in two locales, a CM and a Session Manager profile, an address, a contact list member and a contact;
 		// bob: a Session Manager profile only.
 		private static readonly string[] EXPORT =
 		{
@@ -27,6 +28,16 @@ namespace SuperTool.Tests
 			"<tns:user>",
 			"<loginName>alice@example.com</loginName>",
 			"<commPassword>111111</commPassword>",
+			"<localizedNames>",
+			"<localizedName>",
+			"<displayName>Alice</displayName>",
+			"<locale>en_us</locale>",
+			"</localizedName>",
+			"<localizedName>",
+			"<displayName>Alicia</displayName>",
+			"<locale>fr_fr</locale>",
+			"</localizedName>",
+			"</localizedNames>",
 			"<address>",
 			"<addressType>office</addressType>",
 			"<name>Office A</name>",
@@ -141,6 +152,28 @@ namespace SuperTool.Tests
 		}
 
 		[Fact]
+		public void RemoveOneOfTwoLocalizedNamesKeepsTheOther()
+		{
+			Call("m_buttonLoad_Click");
+			BindingSource tables = Field<BindingSource>("m_bindingSourceTables");
+			foreach (Tables table in tables)
+			{
+				table.Selected = table.Table == "Sip user localized names";
+			}
+			tables.ResetBindings(false);
+
+			// In the dialog the fr_fr row is checked off (kept), then Remove is pressed.
+			RunAnsweringDialogs(() => Call("m_buttonRemoveTableRec_Click"), dialog =>
+			{
+				DataTable rows = (DataTable)((BindingSource)dialog.GetType().GetField("m_bindingSourceTables", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).DataSource;
+				rows.Select("Locale = 'fr_fr'").Single()["Select"] = false;
+			});
+
+			XElement alice = WrittenUsers().Single();
+			Assert.Equal(new[] { "fr_fr" }, alice.Elements("localizedNames").Single().Elements("localizedName").Select(n => (string)n.Element("locale")));
+		}
+
+		[Fact]
 		public void HelpWithoutHelpFileSaysWhereItIsLooked()
 		{
 			string message = RunAnsweringDialogs(() => Call("DisplayHelp")).Single();
@@ -155,10 +188,14 @@ namespace SuperTool.Tests
 			return XDocument.Load(written).Root.Elements().Where(e => e.Name.LocalName == "user");
 		}
 
-		// A selection form is answered with its Remove button.
-		private static List<string> RunAnsweringDialogs(Action job)
+		// A selection form is answered with its Remove button, after choose has changed its rows.
+		private static List<string> RunAnsweringDialogs(Action job, Action<Form> choose = null)
 		{
-			return Dialogs.Run(job, dialog => ((Button)dialog.GetType().GetField("m_buttonRemove", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick());
+			return Dialogs.Run(job, dialog =>
+			{
+				choose?.Invoke(dialog);
+				((Button)dialog.GetType().GetField("m_buttonRemove", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
+			});
 		}
 
 		private T Field<T>(string name)
