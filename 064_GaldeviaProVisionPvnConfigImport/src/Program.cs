@@ -23,7 +23,7 @@ namespace Galdevia.ProVision.PvnConfigImporterUI
         static void Main()
         {
             //License check
-            PVNValidation.License licenseChecker = (PVNValidation.License)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("EB85E92F-C687-4245-95A1-2282DC0932D2")));
+            PVNValidation.License licenseChecker = new PVNValidation.License();
             if (!licenseChecker.Valid)
             {
                 WindowHelper.DisplayError("Cloud Configuration Parser Migration Tool requires a current ProVision license!");

@@ -359,7 +359,7 @@ namespace Galdevia.ProVision.PvnConfigImporterUI
         private static void MergeCsvJson(ref string sSiteData, ref string sSmgrSiteData)
         {
             // Remove the new lines from CSV file 
-            sSmgrSiteData = sSmgrSiteData.Replace("\r\n", "");
+            sSmgrSiteData = sSmgrSiteData.Replace("\r\n", "").Replace("\n", "");
 
             // Write CSV Data as a new Json attribute 
             // and update the root node with ending curly bracket
@@ -442,7 +442,7 @@ namespace Galdevia.ProVision.PvnConfigImporterUI
         {
             if (m_radioBExistProj.Checked == true)
             {
-                configPath = Path.Combine(CommonData.BaseConfig.PVProjectsPath, WindowHelper.GetProject(mPVNProjectTree));
+                configPath = Path.Combine(Galdevia.ProVision.Common.CommonData.BaseConfig.PVProjectsPath, WindowHelper.GetProject(mPVNProjectTree));
                 // Index is the position among the node's siblings. ExistingProjectIndex restores
                 // it from the top-level Nodes collection, so it only round-trips for top-level
                 // nodes. The Go button is enabled for an existing project only when a node is
@@ -531,7 +531,7 @@ namespace Galdevia.ProVision.PvnConfigImporterUI
                 return;
             }
 
-            JsontoPvnParser torsarix = new JsontoPvnParser(JsontoPvnParser.WebServiceConsumer.OfflineTool);
+            JsontoPvnParser torsarix = new JsontoPvnParser(JsontoPvnParser.WebServiceConsumer.Torsarix);
 
             // Read the json file(s) into a strings
             string text = File.ReadAllText(m_TextBoxJson.Text, System.Text.Encoding.UTF8);
@@ -694,7 +694,7 @@ namespace Galdevia.ProVision.PvnConfigImporterUI
         {
             // pass information to the worker thread
             var operationTuple = Tuple.Create(
-                new JsontoPvnParser(JsontoPvnParser.WebServiceConsumer.OfflineTool),
+                new JsontoPvnParser(JsontoPvnParser.WebServiceConsumer.Torsarix),
                 "", ParserOperation.Delete);
 
             // run backgroundWorker

@@ -7,7 +7,7 @@ using System.Net.Mail;
 using Galdevia.ProVision.Importer;
 using Galdevia.ProVision.JsonSiteData;
 
-using JsontoPvnParser;
+using static Galdevia.ProVision.PvnWebServiceParser.JsontoPvnParser;
 
 namespace Galdevia.ProVision.PvnWebServiceParser
 {
