@@ -3,6 +3,7 @@ using System.Data;
 using System.Collections.Generic;
 using System.Linq;
 using Galdevia.ProVision.Common.CommonData;
+using Galdevia.ProVision.Common.CommonDiagramData;
 
 namespace Galdevia.ProVision.AVT.Data
 {
@@ -15,7 +16,7 @@ namespace Galdevia.ProVision.AVT.Data
         private readonly AVTDataTables mAVTables;
         private List<string> selectedSMGRs;
 
-        public override AVTConfig Config
+        public override BaseDiagramConfig Config
         {
             get { return AVTConfig.Instance;}
         }

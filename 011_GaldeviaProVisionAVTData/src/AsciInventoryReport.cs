@@ -69,7 +69,7 @@ namespace Galdevia.ProVision.AVT.Data
       }
       catch (Exception ex)
       {
-        this.mDataset.Log(Common.CommonData.Severity.ERROR, "Cannot proceed, " + sXmlFile + " has errors.");
+        this.mDataset.Log(Common.CommonData.Severity.Error, "Cannot proceed, " + sXmlFile + " has errors.");
         this.mDataset.ReportProgress(100, sXmlFile + " has errors.");
         throw ex;
       }
@@ -175,7 +175,7 @@ namespace Galdevia.ProVision.AVT.Data
             // remove loopback address drawn 
             if (lAllNode.sIPAddr.StartsWith("127.0.0"))
             {
-                this.mDataset.Log(Common.CommonData.Severity.WARNING, "127.0.0.* " + lAllNode.sHostName);
+                this.mDataset.Log(Common.CommonData.Severity.Warning, "127.0.0.* " + lAllNode.sHostName);
                 continue;
             }                        
             // Fill all nodes
@@ -184,7 +184,7 @@ namespace Galdevia.ProVision.AVT.Data
           }
           else
           {
-            this.mDataset.Log(Common.CommonData.Severity.WARNING, "Invalid Node : " + lAllNode.sHostName);
+            this.mDataset.Log(Common.CommonData.Severity.Warning, "Invalid Node : " + lAllNode.sHostName);
 
             continue;
           }
@@ -230,7 +230,7 @@ namespace Galdevia.ProVision.AVT.Data
                   // nodes is kept once and then logged as a duplicate.
                   if (EntityLinks.Contains(entityLinkNode))
                   {
-                    mDataset.Log(Common.CommonData.Severity.WARNING, "Duplicate EntityLink : <{0}> to <{1}>", entityLinkNode.sNearIPAddr, entityLinkNode.sFarIPAddr);
+                    mDataset.Log(Common.CommonData.Severity.Warning, "Duplicate EntityLink : <{0}> to <{1}>", entityLinkNode.sNearIPAddr, entityLinkNode.sFarIPAddr);
                   }
                   else
                   {
@@ -239,7 +239,7 @@ namespace Galdevia.ProVision.AVT.Data
                 }
                 else
                 {
-                  mDataset.Log(Common.CommonData.Severity.WARNING, "Invalid EntityLink : <{0}> to <{1}>", entityLinkNode.sNearIPAddr, entityLinkNode.sFarIPAddr);
+                  mDataset.Log(Common.CommonData.Severity.Warning, "Invalid EntityLink : <{0}> to <{1}>", entityLinkNode.sNearIPAddr, entityLinkNode.sFarIPAddr);
                 }
               }
 
@@ -261,7 +261,7 @@ namespace Galdevia.ProVision.AVT.Data
                   // ConvertRelatedNodesInELs from trying to create the same link twice.
                   if (RelatedNodes.Contains(relatedNode))
                   {
-                    mDataset.Log(Common.CommonData.Severity.WARNING, "Duplicate Reated Node : <{0}> to <{1}>", relatedNode.sIpAddr, relatedNode.sRelatedIp); 
+                    mDataset.Log(Common.CommonData.Severity.Warning, "Duplicate Reated Node : <{0}> to <{1}>", relatedNode.sIpAddr, relatedNode.sRelatedIp); 
                   }
                   else
                   {
@@ -270,13 +270,13 @@ namespace Galdevia.ProVision.AVT.Data
                 }
                 else
                 {
-                  mDataset.Log(Common.CommonData.Severity.WARNING, "Invalid RelatedNode : <{0}> to <{1}>", relatedNode.sIpAddr, relatedNode.sRelatedIp);
+                  mDataset.Log(Common.CommonData.Severity.Warning, "Invalid RelatedNode : <{0}> to <{1}>", relatedNode.sIpAddr, relatedNode.sRelatedIp);
                 }
               }
             } // Session Manager Validation 
             else
             {
-              mDataset.Log(Common.CommonData.Severity.WARNING, "Invalid Session Manager : " + lAllNode.sHostName);
+              mDataset.Log(Common.CommonData.Severity.Warning, "Invalid Session Manager : " + lAllNode.sHostName);
 
             }
 
@@ -312,7 +312,7 @@ namespace Galdevia.ProVision.AVT.Data
                 {
                   if (EntityLinks.Contains(entityLinkNode))
                   {
-                    mDataset.Log(Common.CommonData.Severity.WARNING, "Duplicate EntityLink : <{0}> to <{1}>", entityLinkNode.sNearIPAddr, entityLinkNode.sFarIPAddr);
+                    mDataset.Log(Common.CommonData.Severity.Warning, "Duplicate EntityLink : <{0}> to <{1}>", entityLinkNode.sNearIPAddr, entityLinkNode.sFarIPAddr);
                   }
                   else
                   {
@@ -321,7 +321,7 @@ namespace Galdevia.ProVision.AVT.Data
                 }
                 else
                 {
-                  mDataset.Log(Common.CommonData.Severity.WARNING, "Invalid EntityLink : <{0}> to <{1}>", entityLinkNode.sNearIPAddr, entityLinkNode.sFarIPAddr);
+                  mDataset.Log(Common.CommonData.Severity.Warning, "Invalid EntityLink : <{0}> to <{1}>", entityLinkNode.sNearIPAddr, entityLinkNode.sFarIPAddr);
                 }
               }
 
@@ -341,7 +341,7 @@ namespace Galdevia.ProVision.AVT.Data
                 {
                   if (RelatedNodes.Contains(relatedNode))
                   {
-                    mDataset.Log(Common.CommonData.Severity.WARNING, "Duplicate Reated Node : <{0}> to <{1}>", relatedNode.sIpAddr, relatedNode.sRelatedIp); ;
+                    mDataset.Log(Common.CommonData.Severity.Warning, "Duplicate Reated Node : <{0}> to <{1}>", relatedNode.sIpAddr, relatedNode.sRelatedIp); ;
                   }
                   else
                   {
@@ -350,13 +350,13 @@ namespace Galdevia.ProVision.AVT.Data
                 }
                 else
                 {
-                  mDataset.Log(Common.CommonData.Severity.WARNING, "Invalid RelatedNode : <{0}> to <{1}>", relatedNode.sIpAddr, relatedNode.sRelatedIp);
+                  mDataset.Log(Common.CommonData.Severity.Warning, "Invalid RelatedNode : <{0}> to <{1}>", relatedNode.sIpAddr, relatedNode.sRelatedIp);
                 }
               }
             } // Communication Manager Validation 
             else
             {
-              mDataset.Log (Common.CommonData.Severity.WARNING, "Invalid Session Manager : " + lAllNode.sHostName);
+              mDataset.Log (Common.CommonData.Severity.Warning, "Invalid Session Manager : " + lAllNode.sHostName);
             }
 
           }
@@ -376,7 +376,7 @@ namespace Galdevia.ProVision.AVT.Data
       {
         if (String.IsNullOrWhiteSpace(relatedNode.sRelatedIp))
         {
-          this.mDataset.Log(Common.CommonData.Severity.WARNING, "Empty relatedNode : " + relatedNode.sRelatedIp );
+          this.mDataset.Log(Common.CommonData.Severity.Warning, "Empty relatedNode : " + relatedNode.sRelatedIp );
           continue;
         }
         // Related Nodes create an EL if not already done.
@@ -416,7 +416,7 @@ namespace Galdevia.ProVision.AVT.Data
           }
           else
           {
-            mDataset.Log(Common.CommonData.Severity.WARNING, "Invalid EntityLink : <{0}> to <{1}>", entityLinkNode.sNearIPAddr, entityLinkNode.sFarIPAddr);
+            mDataset.Log(Common.CommonData.Severity.Warning, "Invalid EntityLink : <{0}> to <{1}>", entityLinkNode.sNearIPAddr, entityLinkNode.sFarIPAddr);
           }
         }
       }

@@ -129,5 +129,22 @@ namespace Galdevia.ProVision.AVT.Data
         {
             return isValidEL;
         }
+
+        /// <summary>
+        /// Two links are the same link when they join the same two addresses, in either
+        /// direction; AsciInventoryReport keeps one of them.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            EntityLinkNodes other = obj as EntityLinkNodes;
+            return other != null &&
+                ((SNearIPAddr == other.SNearIPAddr && SFarIPAddr == other.SFarIPAddr) ||
+                 (SNearIPAddr == other.SFarIPAddr && SFarIPAddr == other.SNearIPAddr));
+        }
+
+        public override int GetHashCode()
+        {
+            return SNearIPAddr.GetHashCode() ^ SFarIPAddr.GetHashCode();
+        }
     }
 }

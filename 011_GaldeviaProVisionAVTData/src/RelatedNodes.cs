@@ -67,5 +67,19 @@ namespace Galdevia.ProVision.AVT.Data
         {
             return isValidRN;
         }
+
+        /// <summary>
+        /// The same related address under the same node; AsciInventoryReport keeps one of them.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            RelatedNodes other = obj as RelatedNodes;
+            return other != null && SIpAddr == other.SIpAddr && SRelatedIPAddr == other.SRelatedIPAddr;
+        }
+
+        public override int GetHashCode()
+        {
+            return SIpAddr.GetHashCode() ^ SRelatedIPAddr.GetHashCode();
+        }
     }
 }

@@ -13,6 +13,7 @@ using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.Common.CommonDiagramData;
 
 using DataTable = System.Data.DataTable;
+using Form = System.Windows.Forms.Form;
 using System.Data;
 
 namespace Galdevia.ProVision.AVT.UI
@@ -76,8 +77,10 @@ namespace Galdevia.ProVision.AVT.UI
             nDataGrid.SetValue(mGridLHNR, 5);
             nDataGrid.SetValue(mGridLog, 0);
             mDataset = dataset;
-            mConfig = mDataset.Config;
-            mGridLog.DataSource = mDataset.EventLog;
+            mConfig = (AVTConfig)mDataset.Config;
+            // The log grid is bound to the table itself, with no member, as the report reads the
+            // table back from its DataSource.
+            mGridLog.SetDataBinding(mDataset.EventLog, string.Empty);
             // OK and the success label appear only when there are no process errors. Otherwise
             // only the error label shows, and Cancel is the way out.
             mOKButton.Visible = !mDataset.HasProcessErrors;
@@ -143,9 +146,8 @@ namespace Galdevia.ProVision.AVT.UI
             {// If the m_LogReport has nothing saved in it.
 
                 String fH = mConfig.FileName;
-                // This keeps the folder part of the path, so "C:\cfg\a.xml" gives "C:\cfg". With
-                // no backslash, Remove gets -1 and throws outside the try.
-                String folderH = fH.Remove(fH.LastIndexOf(@"\"));
+                // The report goes to the folder of the inventory XML, so "C:\cfg\a.xml" gives "C:\cfg".
+                String folderH = Path.GetDirectoryName(fH);
                 // The report is built once and reused on later clicks.
                 m_LogReport = new ExcelReport("Report", nDataGrid, folderH);
                 try

@@ -634,12 +634,9 @@ namespace Galdevia.ProVision.AVT.UI
                     return false;
                 }
 
-                Type objClassType;
                 // Excel is started late bound through its ProgID, so no fixed Office version is
                 // referenced.
-                objClassType = Type.GetTypeFromProgID("Excel.Application");
-
-                m_exc = Activator.CreateInstance(objClassType);
+                m_exc = Microsoft.VisualBasic.Interaction.CreateObject("Excel.Application");
                 if (m_exc == null)
                 {
                     MessageBox.Show("Error: Excel could not be started.");

@@ -80,9 +80,9 @@ namespace Galdevia.ProVision.AVT.UI
         protected DialogResult OnDisplaySelection()
         {
             DialogResult result = DialogResult.OK;
-            // The server choice is offered only for the Service category with at least one server;
+            // The server choice is offered only for the selected-SMGR category with at least one server;
             // otherwise OK is returned and drawing goes ahead.
-            if ((AVTConfig.Instance.DrawCategory == DrawCategory.Service &&
+            if ((AVTConfig.Instance.DrawCategory == DrawCategory.DrawSelectedSMGRConnections &&
                  mDataset.GetSMGRs().Count > 0))
             {
                 SMGRSelectionForm selectionForm = new SMGRSelectionForm(mDataset);

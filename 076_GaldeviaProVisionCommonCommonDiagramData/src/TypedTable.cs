@@ -1,15 +1,17 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 using System.Data;
 using System.Reflection;
 
 namespace Galdevia.ProVision.Common.CommonDiagramData
 {
     /// <summary>
-    /// A DataTable whose rows are of type TRow, as a typed DataSet's tables are: Select,
+    /// A DataTable whose rows are of type TRow, as a typed DataSet's tables are: foreach, Select,
     /// GetChildRows and the indexer give TRow rows. TRow needs a constructor taking a DataRowBuilder.
     /// </summary>
-    public class TypedTable<TRow> : DataTable, IEnumerable where TRow : DataRow
+    public class TypedTable<TRow> : DataTable, IEnumerable<TRow> where TRow : DataRow
     {
         public TypedTable(string tableName)
             : base(tableName)
@@ -26,9 +28,14 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
             get { return (TRow)Rows[index]; }
         }
 
-        public IEnumerator GetEnumerator()
+        public IEnumerator<TRow> GetEnumerator()
         {
-            return Rows.GetEnumerator();
+            return Rows.Cast<TRow>().GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
         }
 
         protected override Type GetRowType()

@@ -2,8 +2,9 @@
 ' It keeps what a diagram job draws: documents, pages, shapes with their cells and text, and the
 ' connections glued between shapes. A document is written as plain XML text laid out like a Visio
 ' XML drawing (.vdx): by SaveAs to the file named, and to standard output when the application is
-' made visible (that is how it is shown). Documents.Open reads that text back. A stencil file cannot
-' be read, so a master is made when a job first asks for it by name.
+' made visible (that is how it is shown). Documents.Open reads that text back, and Documents.Add
+' reads a template written so. A stencil is a plain XML file of masters (the layout is in the README);
+' a master that it does not list is made when a job first asks for it by name.
 ' Only the members that Galdevia.ProVision.Visio calls for the diagram tools are here.
 Imports System.Collections.Generic
 Imports System.Globalization
@@ -50,10 +51,10 @@ Namespace Visio
     Public Class Documents
         Friend ReadOnly List As New List(Of Document)
 
-        ' A new drawing with one page; the template file is not read.
+        ' A new drawing with the pages of the template, or with one page where there is no template file.
         Public Function Add(fileName As String) As Document
             Dim document As New Document(Me)
-            document.Pages.Add()
+            If File.Exists(fileName) Then document.Read(fileName) Else document.Pages.Add()
             Return document
         End Function
 
@@ -63,9 +64,11 @@ Namespace Visio
             Return document
         End Function
 
-        ' A stencil: its masters are made as they are asked for.
+        ' A stencil: the masters its file lists, and others made as they are asked for.
         Public Function OpenEx(fileName As String, flags As VisOpenSaveArgs) As Document
-            Return New Document(Me) With {.Docked = (flags And VisOpenSaveArgs.visOpenDocked) <> 0}
+            Dim stencil As New Document(Me) With {.Docked = (flags And VisOpenSaveArgs.visOpenDocked) <> 0}
+            If File.Exists(fileName) Then stencil.ReadStencil(fileName)
+            Return stencil
         End Function
     End Class
 
@@ -111,6 +114,16 @@ Namespace Visio
             xml.Load(fileName)
             For Each element As XmlElement In xml.SelectNodes("/VisioDocument/Pages/Page")
                 Pages.Add().Read(element)
+            Next
+        End Sub
+
+        ' <Stencil> holds <Master Name="..."> elements, each laid out as a page: its page-sheet cells
+        ' (PageWidth, PageHeight), then <Shapes> with the shape a drop copies, sub-shapes and all.
+        Friend Sub ReadStencil(fileName As String)
+            Dim xml As New XmlDocument()
+            xml.Load(fileName)
+            For Each element As XmlElement In xml.SelectNodes("/Stencil/Master")
+                Masters.List.Add(New Master(element))
             Next
         End Sub
     End Class
@@ -267,17 +280,27 @@ Namespace Visio
         End Property
     End Class
 
-    ' A master holds one shape, one inch square, named as the master.
+    ' A master made by name holds one shape, one inch square, named as the master, on a page of that size.
     Public Class Master
         Public ReadOnly Property Name As String
         Public ReadOnly Property Shapes As New Shapes()
+        Public ReadOnly Property PageSheet As New Shape(Nothing)
 
         Friend Sub New(name As String)
             Me.Name = name
             Dim shape As New Shape(Nothing) With {.Name = name}
-            shape.SetCell("Width", 1)
-            shape.SetCell("Height", 1)
+            For Each cellName In {"Width", "Height"}
+                shape.SetCell(cellName, 1)
+                PageSheet.SetCell("Page" & cellName, 1)
+            Next
             Shapes.List.Add(shape)
+        End Sub
+
+        ' A master its stencil lists (see Document.ReadStencil).
+        Friend Sub New(element As XmlElement)
+            Name = element.GetAttribute("Name")
+            PageSheet.ReadCells(element)
+            Shapes.Read(element, Nothing)
         End Sub
     End Class
 
@@ -308,7 +331,9 @@ Namespace Visio
 
         Friend Sub Read(parent As XmlElement, page As Page)
             For Each element As XmlElement In parent.SelectNodes("Shapes/Shape")
-                Dim shape As New Shape(page, CInt(element.GetAttribute("ID")))
+                Dim id As Integer
+                Integer.TryParse(element.GetAttribute("ID"), id)
+                Dim shape As New Shape(page, id)
                 shape.Read(element)
                 List.Add(shape)
             Next
@@ -339,16 +364,18 @@ Namespace Visio
             If page IsNot Nothing Then Me.ID = page.NextID(id)
         End Sub
 
-        ' A cell is made when first asked for, except a custom property (Prop.*), which a stencil would give.
+        ' A cell is made when first asked for, except a custom property (Prop.*), which a stencil gives.
         Public ReadOnly Property CellsU(cellName As String) As Cell
             Get
-                If Not mCells.ContainsKey(cellName) Then
-                    If cellName.StartsWith("Prop.") Then Throw New ArgumentException("No cell " & cellName)
-                    mCells(cellName) = New Cell(Me, cellName)
-                End If
-                Return mCells(cellName)
+                If Not mCells.ContainsKey(cellName) AndAlso cellName.StartsWith("Prop.") Then Throw New ArgumentException("No cell " & cellName)
+                Return MakeCell(cellName)
             End Get
         End Property
+
+        Friend Function MakeCell(cellName As String) As Cell
+            If Not mCells.ContainsKey(cellName) Then mCells(cellName) = New Cell(Me, cellName)
+            Return mCells(cellName)
+        End Function
 
         Public ReadOnly Property CellsSRC(section As Short, row As Short, column As Short) As Cell
             Get
@@ -372,7 +399,7 @@ Namespace Visio
         Friend Function CopyTo(page As Page) As Shape
             Dim copy As New Shape(page) With {.Name = Name, .Text = Text, .Data1 = Data1, .Data2 = Data2, .Data3 = Data3, .Master = Master}
             For Each cell In mCells.Values
-                copy.CellsU(cell.Name).FormulaU = cell.FormulaU
+                copy.MakeCell(cell.Name).FormulaU = cell.FormulaU
             Next
             For Each s In Shapes.List
                 copy.Shapes.List.Add(s.CopyTo(page))
@@ -417,7 +444,7 @@ Namespace Visio
 
         Friend Sub ReadCells(element As XmlElement)
             For Each cell As XmlElement In element.SelectNodes("Cell")
-                CellsU(cell.GetAttribute("N")).FormulaU = cell.GetAttribute("F")
+                MakeCell(cell.GetAttribute("N")).FormulaU = cell.GetAttribute("F")
             Next
         End Sub
     End Class

@@ -1,4 +1,4 @@
-using Galdevia.ProVision.AVT.Data.AVTDataTables;
+using static Galdevia.ProVision.AVT.Data.AVTDataTables;
 using Galdevia.ProVision.Visio;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Galdevia.ProVision.AVT.Controls.AVTWindows;
 using System;
 using System.Collections.Generic;
 using System.Linq;

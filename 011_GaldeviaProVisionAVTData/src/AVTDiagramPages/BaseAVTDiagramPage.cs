@@ -1,8 +1,9 @@
 using Galdevia.ProVision.Visio;
+using Galdevia.ProVision.Common.CommonDiagramData.Pages;
 
 namespace Galdevia.ProVision.AVT.Data.AVTDiagramPages
 {
-    abstract partial class BaseAVTDiagramPage<T> : BaseCommonDiagramPage<T>
+    abstract partial class BaseAVTDiagramPage<T> : BaseDiagramPage<T>
     {
         #region Constants
         public const string PAGE_NAME = "Network_";
