@@ -8,6 +8,7 @@ using Galdevia.ProVision.OMT.Data;
 using Galdevia.ProVision.Common.CommonDiagramUI;
 using PVN;
 using Galdevia.ProVision.Common.CommonDiagramData;
+using Form = System.Windows.Forms.Form;
 
 namespace Galdevia.ProVision.OMT.UI
 {
@@ -186,7 +187,7 @@ namespace Galdevia.ProVision.OMT.UI
 
         private string GetDeviceExtension(string configPath)
         {
-            string[] list = configPath.Split(System.IO.Path.DirectorySeparatorChar);
+            string[] list = configPath.Split('\\', System.IO.Path.DirectorySeparatorChar);
             // Takes the last four characters of the second path segment: "Proj\Dev.vai\Cfg" gives
             // ".vai". The tag needs at least two segments, and the second must have four or more
             // characters, or this throws.
@@ -435,19 +436,19 @@ namespace Galdevia.ProVision.OMT.UI
 
             if (formatText.Equals(AAM_NAME_OPTIONS[0]))
             {
-                format = OMTConfig.dispNameFormat.eFirstSpaceLast;
+                format = OMTConfig.dispNameFormat.FNAME_SPACE_LNAME;
             }
             if (formatText.Equals(AAM_NAME_OPTIONS[1]))
             {
-                format = OMTConfig.dispNameFormat.eLastSpaceFirst;
+                format = OMTConfig.dispNameFormat.LNAME_SPACE_FNAME;
             }
             if (formatText.Equals(AAM_NAME_OPTIONS[2]))
             {
-                format = OMTConfig.dispNameFormat.eFirstCommaLast;
+                format = OMTConfig.dispNameFormat.FNAME_COMMA_LNAME;
             }
             if (formatText.Equals(AAM_NAME_OPTIONS[3]))
             {
-                format = OMTConfig.dispNameFormat.eLastCommaFirst;
+                format = OMTConfig.dispNameFormat.LNAME_COMMA_FNAME;
             }
 
             return format;

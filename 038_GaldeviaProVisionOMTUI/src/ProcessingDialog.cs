@@ -5,6 +5,7 @@ using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.Common.CommonUI;
 using Galdevia.ProVision.OMT.Data;
 using Galdevia.ProVision.OMT.UI.Properties;
+using Form = System.Windows.Forms.Form;
 
 namespace Galdevia.ProVision.OMT.UI
 {

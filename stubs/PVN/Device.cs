@@ -77,7 +77,7 @@ namespace PVN
 		public static string PathOf(string folder)
 		{
 			folder = folder.TrimEnd('\\', '/');
-			return Path.Combine(folder, Path.GetFileName(folder) + ".hid");
+			return Path.Combine(folder, folder.Substring(folder.LastIndexOfAny(new char[] { '\\', '/' }) + 1) + ".hid");
 		}
 
 		// A missing file throws; a missing key gives "".
