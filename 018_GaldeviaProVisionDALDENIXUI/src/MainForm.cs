@@ -10,6 +10,7 @@ using Galdevia.ProVision.DALDENIX.Data;
 using Galdevia.ProVision.Common.CommonDiagramData;
 using Galdevia.ProVision.Common.CommonDiagramUI;
 using PVNValidation;
+using Form = System.Windows.Forms.Form;
 
 namespace Galdevia.ProVision.DALDENIX.UI
 {

@@ -55,13 +55,13 @@ namespace Galdevia.ProVision.DALDENIX.UI
 			// and may still be checked here.
 			if (m_radioDeleteAll.Checked)
 			{
-				DALDENIXData.DALDENIXConfig.Instance.Replace = Galdevia.ProVision.DALDENIX.Data.DALDENIXConfig.REPLACE.ALL;
+				DALDENIXData.DALDENIXConfig.Instance.Replace = Galdevia.ProVision.DALDENIX.Data.DALDENIXConfig.REPLACE.DeleteAll;
 			}
             else if(m_checkReplace.Checked)
             {
-                DALDENIXData.DALDENIXConfig.Instance.Replace = Galdevia.ProVision.DALDENIX.Data.DALDENIXConfig.REPLACE.REPLACE;
+                DALDENIXData.DALDENIXConfig.Instance.Replace = Galdevia.ProVision.DALDENIX.Data.DALDENIXConfig.REPLACE.ReplaceExisiting;
             }else{
-                DALDENIXData.DALDENIXConfig.Instance.Replace = Galdevia.ProVision.DALDENIX.Data.DALDENIXConfig.REPLACE.NEW;
+                DALDENIXData.DALDENIXConfig.Instance.Replace = Galdevia.ProVision.DALDENIX.Data.DALDENIXConfig.REPLACE.AddIfNotDefined;
             }
 		}
 
