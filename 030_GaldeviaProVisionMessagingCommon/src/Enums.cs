@@ -54,7 +54,8 @@ namespace Galdevia.ProVision.Messaging.Common.MessagingData
 		Delivered          = 4, // message has been delivered to subscriber's mailbox
 		Undelivered        = 5, // delivery failed and message is being retried
 		NotDeliverable     = 6, // message is not deliverable
-        InFileCabine       = 7  // message is in file cabinet
+        InFileCabine       = 7, // message is in file cabinet
+        FYI_READ           = 8  // an information-only message that has been read
     }
 
 	/// <summary>
@@ -65,6 +66,7 @@ namespace Galdevia.ProVision.Messaging.Common.MessagingData
 		Info,
 		Warning,
 		MergeIssue,
-		Error
+		Error,
+		Fatal
 	}
 }

@@ -43,7 +43,7 @@ namespace Galdevia.ProVision.Messaging.Common.MessagingData
         /// </summary>
         /// <param name="filePath">File path where data to be saved.</param>
         /// <returns>A bool value indicating sucessful of file save or not.</returns>
-        public bool Save(string filePath)
+        public virtual bool Save(string filePath)
         {
 			// Deleting first makes the write start from an empty file. It also drops any alternate
 			// streams on the file, so WriteSize and WriteConfigNameToADS must run after Save.

@@ -11,6 +11,8 @@ using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.Messaging.Common.MessagingData;
 using Galdevia.ProVision.Common.CommonUI;
 using Galdevia.ProVision.Common.CommonModel;
+using Form = System.Windows.Forms.Form;
+using Log = Galdevia.ProVision.Messaging.Common.MessagingData.Log;
 
 namespace Galdevia.ProVision.Messaging.Common.MessagingUI {
     public class EventLogForm : Form {
@@ -342,7 +344,7 @@ namespace Galdevia.ProVision.Messaging.Common.MessagingUI {
                 e.ForeBrush = Brushes.White;
                 e.BackBrush = Brushes.Red;
             }
-            else if (row.Severity == MessagingData.Severity.Warn.ToString())
+            else if (row.Severity == MessagingData.Severity.Warning.ToString())
             {
                 e.ForeBrush = Brushes.Black;
                 e.BackBrush = Brushes.Yellow;

@@ -127,7 +127,7 @@ namespace Galdevia.ProVision.Messaging.Common.MessagingUI
                 (
                     int iCounter = 2;
                     File.Exists(tempPath);
-                    tempPath = Path.GetDirectoryName(tempPath) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(tempPath) + " " + Convert.ToString(iCounter) + Path.GetExtension(tempPath),
+                    tempPath = Path.GetDirectoryName(tempPath) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(tempPath) + " " + System.Convert.ToString(iCounter) + Path.GetExtension(tempPath),
                     ++iCounter
                 )
                 {
@@ -157,6 +157,17 @@ namespace Galdevia.ProVision.Messaging.Common.MessagingUI
                 // A null path means no temp file was made; the caller has to handle this.
                 return null;
             }
+        }
+
+        protected override bool SettingData(ref int iColumnCnt, ref string[,] saRet)
+        {
+            iColumnCnt = 2;
+            m_rowCount = MailboxEstimateExcelReport.EstimateRowCount(m_report);
+            saRet = new string[m_rowCount, iColumnCnt];
+            SetReportHeader(ref saRet);
+            saRet[2, 0] = m_reportName;
+            MailboxEstimateExcelReport.FillEstimate(m_report, saRet, 4, AddeSectionHeader);
+            return true;
         }
 
         private void AddeSectionHeader(ref string[,] saRet, ref int rowIndex, string mailboxNum)

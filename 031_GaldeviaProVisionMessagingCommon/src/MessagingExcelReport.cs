@@ -42,7 +42,7 @@ namespace Galdevia.ProVision.Messaging.Common.MessagingUI
             catch (Exception e)
             {
                 WindowHelper.DisplayError(e.Message);
-                Log.Instance().LogEvent(Severity.ERR, true, "Cannot open file.\n\n{0}", e.Message);
+                Log.Instance().LogEvent(Severity.Error, true, "Cannot open file.\n\n{0}", e.Message);
                 Exit("Fail to display Excel Report");
             }
         }
@@ -83,7 +83,7 @@ namespace Galdevia.ProVision.Messaging.Common.MessagingUI
                         // nothing we can do
                     }
                     destinationPath = Path.GetDirectoryName(destinationPath) + Path.DirectorySeparatorChar +
-                                      Path.GetFileNameWithoutExtension(destinationPath) + " " + Convert.ToString(index) + Path.GetExtension(destinationPath);
+                                      Path.GetFileNameWithoutExtension(destinationPath) + " " + System.Convert.ToString(index) + Path.GetExtension(destinationPath);
                     ++index;
                 }
                 File.Copy(sourceFilePath, destinationPath);
@@ -94,7 +94,7 @@ namespace Galdevia.ProVision.Messaging.Common.MessagingUI
             }
             catch (Exception e)
             {
-                Log.Instance().LogEvent(Severity.ERR, true, "Failed to create estimate report! {0}", e.Message);
+                Log.Instance().LogEvent(Severity.Error, true, "Failed to create estimate report! {0}", e.Message);
                 return null;
             }
         }
@@ -142,7 +142,7 @@ namespace Galdevia.ProVision.Messaging.Common.MessagingUI
             }
             parameters = new Object[] { filePath };
             m_objBook.GetType().InvokeMember("SaveAs", System.Reflection.BindingFlags.InvokeMethod, null, m_objBook, parameters);
-            Log.Instance().LogEvent(Severity.LOG, true, "The report has been saved in file {0}.", filePath);
+            Log.Instance().LogEvent(Severity.Info, true, "The report has been saved in file {0}.", filePath);
             m_reportFilePath = filePath;
         }
 

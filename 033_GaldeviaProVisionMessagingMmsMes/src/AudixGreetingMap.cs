@@ -73,7 +73,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
             // retrieve the greetings
             switch (m_greetingMap.GreetingType)
             {
-                case GreetingMap.GREETING_TYPE.ALLCALL:
+                case GreetingMap.GREETING_TYPE.AllCall:
                     // the greeting is always the All Call greeting
                     if (msg_Version >= MM_VERSION.MM_VER_7_1)
                     {
@@ -104,7 +104,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     }
                     break;
 
-                case GreetingMap.GREETING_TYPE.INTERNAL_EXTERNAL_BUSY_OUTOFSERVICE:
+                case GreetingMap.GREETING_TYPE.BusyNoAnswer:
                     // the first greeting is always the Busy greeting
                     // the second greeting is always the Not Available greeting
                     if (msg_Version == MM_VERSION.MM_VER_7_1)
@@ -139,7 +139,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     }
                     break;
 
-                case GreetingMap.GREETING_TYPE.INTERNAL_BUSY_OUTOFSERVICE:
+                case GreetingMap.GREETING_TYPE.BusyNoAnswerAfterHour:
                     // the first greeting is always the Busy greeting
                     // the second greeting is always the Not Available greeting
                     // the third greeting is always the Out of Hours greeting
@@ -177,7 +177,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     }
                     break;
 
-                case GreetingMap.GREETING_TYPE.EXTERNAL_INTERNAL_OUTOFSERVICE:
+                case GreetingMap.GREETING_TYPE.IntExt:
                     // the first greeting is always the Internal greeting
                     // the second greeting is always the External greeting
                     if (msg_Version == MM_VERSION.MM_VER_7_1)
@@ -209,7 +209,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     }
                     break;
 
-                case GreetingMap.GREETING_TYPE.EXTERNAL_INTERNAL_OUTOFHOURS:
+                case GreetingMap.GREETING_TYPE.IntExtAfterHour:
                     // the first greeting is always the Internal greeting
                     // the second greeting is always the External greeting
                     // the third greeting is always the Out of Hours greeting
@@ -292,7 +292,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
             // retrieve the greetings
             switch (m_greetingMap.GreetingType)
             {
-                case GreetingMap.GREETING_TYPE.ALLCALL:
+                case GreetingMap.GREETING_TYPE.AllCall:
                     // the greeting is always the All Call greeting
                     greetFileMap["External Personal"] = allCallGreetingFile;
                     
@@ -312,7 +312,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     
                     break;
 
-                case GreetingMap.GREETING_TYPE.INTERNAL_EXTERNAL_BUSY_OUTOFSERVICE:
+                case GreetingMap.GREETING_TYPE.BusyNoAnswer:
                     // the first greeting is always the Busy greeting
                     // the second greeting is always the Not Available greeting
 
@@ -337,7 +337,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     
                     break;
 
-                case GreetingMap.GREETING_TYPE.INTERNAL_BUSY_OUTOFSERVICE:
+                case GreetingMap.GREETING_TYPE.BusyNoAnswerAfterHour:
                     // the first greeting is always the Busy greeting
                     // the second greeting is always the Not Available greeting
                
@@ -361,7 +361,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                      
                     break;
 
-                case GreetingMap.GREETING_TYPE.EXTERNAL_INTERNAL_OUTOFSERVICE:
+                case GreetingMap.GREETING_TYPE.IntExt:
 
                     // Only the external greeting gets a named slot; the internal file is left out
                     // of the scan but mapped nowhere.
@@ -383,7 +383,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     
                     break;
 
-                case GreetingMap.GREETING_TYPE.EXTERNAL_INTERNAL_OUTOFHOURS:
+                case GreetingMap.GREETING_TYPE.IntExtAfterHour:
                     
 
                     // The after-hours file is not excluded here, so if it exists it becomes a
@@ -446,7 +446,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 int index = 0;
                 switch (m_greetingMap.GreetingType)
                 {
-                    case GreetingMap.GREETING_TYPE.EXTERNAL_INTERNAL_OUTOFSERVICE:
+                    case GreetingMap.GREETING_TYPE.IntExt:
                         aog[index].GreetingNumber = "1";
                         aog[index++].GreetingRule = 61;
                         aog[index].GreetingNumber = "2";
@@ -457,7 +457,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                         aog[index].GreetingRule = 0;
                         break;
 
-                    case GreetingMap.GREETING_TYPE.INTERNAL_BUSY_OUTOFSERVICE:
+                    case GreetingMap.GREETING_TYPE.BusyNoAnswerAfterHour:
                         aog[index].GreetingNumber = "1";
                         aog[index++].GreetingRule = 23;
                         aog[index].GreetingNumber = "2";
@@ -466,7 +466,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                         aog[index].GreetingRule = 59;
                         break;
 
-                    case GreetingMap.GREETING_TYPE.INTERNAL_EXTERNAL_BUSY_OUTOFSERVICE:
+                    case GreetingMap.GREETING_TYPE.BusyNoAnswer:
                         aog[index].GreetingNumber = "1";
                         aog[index++].GreetingRule = 31;
                         aog[index].GreetingNumber = "2";
@@ -475,7 +475,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                         aog[index].GreetingRule = 0;
                         break;
 
-                    case GreetingMap.GREETING_TYPE.EXTERNAL_INTERNAL_OUTOFHOURS:
+                    case GreetingMap.GREETING_TYPE.IntExtAfterHour:
                         aog[index].GreetingNumber = "1";
                         aog[index++].GreetingRule = 53;
                         aog[index].GreetingNumber = "2";
@@ -486,7 +486,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 
                     // All-call leaves index at 0, so no optional-greeting rules are written and
                     // the active greeting falls back to personal.
-                    case GreetingMap.GREETING_TYPE.ALLCALL:
+                    case GreetingMap.GREETING_TYPE.AllCall:
                         break;
                 }
                 if (index > 0)
@@ -557,30 +557,30 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
             // greeting is added first.
             switch (m_greetingMap.GreetingType)
             {
-                case GreetingMap.GREETING_TYPE.INTERNAL_EXTERNAL_BUSY_OUTOFSERVICE:
+                case GreetingMap.GREETING_TYPE.BusyNoAnswer:
                     grt.AddNoAnswerGreeting("2", true);
                     grt.AddBusyGreeting("1", true);
                     break;
 
-                case GreetingMap.GREETING_TYPE.INTERNAL_BUSY_OUTOFSERVICE:
+                case GreetingMap.GREETING_TYPE.BusyNoAnswerAfterHour:
                     grt.AddOutOfHoursGreeting("3", true);
                     grt.AddNoAnswerGreeting("2", true);
                     grt.AddBusyGreeting("1", true);
                     break;
 
-                case GreetingMap.GREETING_TYPE.EXTERNAL_INTERNAL_OUTOFSERVICE:
+                case GreetingMap.GREETING_TYPE.IntExt:
                     grt.AddExternalGreeting("2", true);
                     grt.AddInternalGreeting("1", true);
                     break;
 
-                case GreetingMap.GREETING_TYPE.EXTERNAL_INTERNAL_OUTOFHOURS:
+                case GreetingMap.GREETING_TYPE.IntExtAfterHour:
                     grt.AddOutOfHoursGreeting("3", true);
                     grt.AddExternalGreeting("2", true);
                     grt.AddInternalGreeting("1", true);
                     break;
 
                 // All-call adds no rules, so an empty rules document is still saved.
-                case GreetingMap.GREETING_TYPE.ALLCALL:
+                case GreetingMap.GREETING_TYPE.AllCall:
                     break;
             }
 
@@ -622,7 +622,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 
             XmlNodeList list = xmlDoc.GetElementsByTagName("TAG");
             // For all-call mailboxes the properties pass through unchanged apart from ApplyXmlFix.
-            if (m_greetingMap.GreetingType != GreetingMap.GREETING_TYPE.ALLCALL)
+            if (m_greetingMap.GreetingType != GreetingMap.GREETING_TYPE.AllCall)
             {
                 foreach (XmlNode node in list)
                 {
@@ -715,11 +715,11 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 
         private void DisplayActGreeting(string message, string mailbox)
         {
-            Log.Instance().LogEvent(Severity.INFO, "Conversion", "Active Greeting for mailbox {0} set to {1}.", mailbox, message);
+            Log.Instance().LogEvent(Severity.Info, "Conversion", "Active Greeting for mailbox {0} set to {1}.", mailbox, message);
         }
         private void DisplayInitStatus(string mailbox, string message, string value)
         {
-            Log.Instance().LogEvent(Severity.INFO, "Conversion", "LDAP attribute {1} value changed to {2} for mailbox {0}.", mailbox, message, value);
+            Log.Instance().LogEvent(Severity.Info, "Conversion", "LDAP attribute {1} value changed to {2} for mailbox {0}.", mailbox, message, value);
         }
         #endregion
         #endregion

@@ -31,7 +31,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         #region VirtualMethods
         
 
-    	public override string MailType        { get { return (m_msgHeader.PrimaryMedia == MSG_FORMAT.VOICE) ? MSG_CONTEXT_VOICE : (m_msgHeader.PrimaryMedia == MSG_FORMAT.FAX) ? MSG_CONTEXT_FAX : null;  } }
+    	public override string MailType        { get { return (m_msgHeader.PrimaryMedia == MSG_FORMAT.Audio) ? MSG_CONTEXT_VOICE : (m_msgHeader.PrimaryMedia == MSG_FORMAT.Fax) ? MSG_CONTEXT_FAX : null;  } }
     	public override string MessageDate      {
     	    get
     	    {
@@ -124,7 +124,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         {
             // For voice messages the mailbox owner is the recipient and the stored subscriber
             // address is the sender; other types swap the two roles.
-            if (m_msgHeader.MessageType == MSG_TYPE.VOICE)
+            if (m_msgHeader.MessageType == MSG_TYPE.IncomingMessage)
                 return m_mailboxDetails.MailAddress;
 
             string strTo = FindOtherPartyAddress(m_msgHeader.SubscribeAdd, sData, systemDetails);
@@ -137,7 +137,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 
         public override string GetMessageRecipient(UploadSubscriberData sData, WebInterface systemDetails)
         {
-            if (m_msgHeader.MessageType == MSG_TYPE.VOICE)
+            if (m_msgHeader.MessageType == MSG_TYPE.IncomingMessage)
                 return m_mailboxDetails.MailAddress;
 
             string strTo = FindOtherPartyAddress(m_msgHeader.SubscribeAdd, sData, systemDetails);
@@ -153,7 +153,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
     	    // Enum.Parse throws if the stored status text is not a MSG_STATUS name.
     	    MSG_STATUS msgStatus = (MSG_STATUS)Enum.Parse(typeof(MSG_STATUS), m_msgHeader.MessageStatus);
             // Both NEW and OLD count as new here.
-            return (msgStatus == MSG_STATUS.NEW || msgStatus == MSG_STATUS.OLD); 
+            return (msgStatus == MSG_STATUS.New || msgStatus == MSG_STATUS.Old); 
     	}
 
         public override bool IsNotified()
@@ -163,8 +163,8 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
             return (msgStatus != MSG_STATUS.FYI_READ);
         }
 
-    	public override bool IsPrivate() { return m_msgHeader.Privacy == PRIVACY_STATUS.PRIVATE; }
-    	public override bool IsUrgent()  { return m_msgHeader.Priority == PRIORITY_STATUS.HIGH; }
+    	public override bool IsPrivate() { return m_msgHeader.Privacy == PRIVACY_STATUS.Private; }
+    	public override bool IsUrgent()  { return m_msgHeader.Priority == PRIORITY_STATUS.Urgent; }
     	public override MSG_TYPE GetMsgType() { return m_msgHeader.MessageType; }
     	public override bool Save()      { return m_msgHeader.Save(m_filePath); }
 
@@ -175,7 +175,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         //  Possible library adistrator, that marked as system access, with no mail address
         private string GetMessageSender(UploadSubscriberData sData, CommsInterface systemDetails)
         {
-            if (m_msgHeader.MessageType == MSG_TYPE.VOICE)
+            if (m_msgHeader.MessageType == MSG_TYPE.IncomingMessage)
                 return FindOtherPartyAddress(m_msgHeader.SubscribeAdd, sData, systemDetails);
             else
                 return m_mailboxDetails.MailAddress;
@@ -184,7 +184,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         //  Possible library adistrator, that marked as system access, with no mail address
         private string GetMessageSender(UploadSubscriberData sData, WebInterface systemDetails)
         {
-            if (m_msgHeader.MessageType == MSG_TYPE.VOICE)
+            if (m_msgHeader.MessageType == MSG_TYPE.IncomingMessage)
                 return FindOtherPartyAddress(m_msgHeader.SubscribeAdd, sData, systemDetails);
             else
                 return m_mailboxDetails.MailAddress;

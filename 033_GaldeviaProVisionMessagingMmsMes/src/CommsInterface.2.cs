@@ -1,6 +1,5 @@
 using System;
 using Galdevia.ProVision.Messaging.MmsMessaging;
-using PVNPROLib;
 using Galdevia.ProVision.Messaging.Common.MessagingData;
 using MMSIMAPCOM;
 

@@ -49,7 +49,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 				string targetPath = Path.Combine(targetConfigPath, m_configRelativePath);
                 string sourcePath = Path.Combine(m_configPath, m_configRelativePath);
 
-                if (!msgFilter.IsMsgTypeFiltered(MSG_TYPE.MAILBOX_RECORDED_NAME))
+                if (!msgFilter.IsMsgTypeFiltered(MSG_TYPE.RecordedName))
                 {
                     // FindAudioFile tries the bare name first and then with ".wav" appended, and
                     // rewrites fileName to whichever exists.
@@ -77,7 +77,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     }
                 }
 				/// Convert ORG greetigns data.
-				if (m_greetingMap == null && !msgFilter.IsMsgTypeFiltered(MSG_TYPE.MAILBOX_GREETINGS))
+				if (m_greetingMap == null && !msgFilter.IsMsgTypeFiltered(MSG_TYPE.Greeting))
 				{
 					if (!Directory.Exists(targetPath))
                         Directory.CreateDirectory(targetPath);
@@ -95,7 +95,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 									extension);
 				}
 				/// Convert maped greetigns data.
-				if (m_greetingMap != null && !msgFilter.IsMsgTypeFiltered(MSG_TYPE.MAILBOX_GREETINGS))
+				if (m_greetingMap != null && !msgFilter.IsMsgTypeFiltered(MSG_TYPE.Greeting))
 				{
 					if (!Directory.Exists(targetPath))
 						Directory.CreateDirectory(targetPath);
@@ -141,7 +141,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 // WAV output rather than the source name.
                 string	srcPath = Path.Combine(m_configPath, m_configRelativePath);
                 //Upload Recorded name
-                if (!msgFilter.IsMsgTypeFiltered(MSG_TYPE.MAILBOX_RECORDED_NAME))
+                if (!msgFilter.IsMsgTypeFiltered(MSG_TYPE.RecordedName))
 				{
                     string fileName = Path.Combine(srcPath, "RecordedName.wav");
                     if (File.Exists(fileName))
@@ -157,7 +157,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 							}
                         }
                 /// Upload maped greeting data.
-                if (m_greetingMap != null && !msgFilter.IsMsgTypeFiltered(MSG_TYPE.MAILBOX_GREETINGS))
+                if (m_greetingMap != null && !msgFilter.IsMsgTypeFiltered(MSG_TYPE.Greeting))
                 {
                     // The number of optianal greetings that stay enabled must be deduced 
                     // before uploading maped greetigns data.
@@ -170,18 +170,18 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 					/// Support Optional Greeting TUI as per COS Assigned
 					/// If TUI selected is German, generate/process greetings accordingly
 					bool isSpecificOptTUI = false;
-                    // The server version picks how greeting rules are delivered: above V8 rule
-                    // values are generated directly, above V4 an XML rules file is generated and
+                    // The server version picks how greeting rules are delivered: above 5.2 rule
+                    // values are generated directly, above 3.1 an XML rules file is generated and
                     // sent, and otherwise a mailbox properties file is sent.
-                    if (mmsConnection.MMDetails.MmVersion > MAIL_MESSAGING_VERSION.V8)
+                    if (mmsConnection.MMDetails.MmVersion > MM_VERSION.VERSION_5_2)
                     {
-						// Only queried on versions above V8; on older servers isSpecificOptTUI
+						// Only queried on versions above 5.2; on older servers isSpecificOptTUI
 						// stays false.
 						isSpecificOptTUI = isOptGrtTUI(mmsConnection, m_mailboxDetails.MMExtension);
 						m_greetingMap.GenerateGreetingRulesValues(mmsConnection, srcPath,
                                                                     m_mailboxDetails.MMExtension, isSpecificOptTUI, setGreetingStates);
                     }
-                    else if (mmsConnection.MMDetails.MmVersion > MAIL_MESSAGING_VERSION.V4)
+                    else if (mmsConnection.MMDetails.MmVersion > MM_VERSION.VERSION_3_1)
                     {
                         // create umMailboxPropertiesFile
                         m_greetingMap.GenerateGreetingRulesFile( mmsConnection, srcPath,
@@ -258,7 +258,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 // request below.
                 int greetingLanguage = msgFilter.GrtLanguage;
                 
-                if (!msgFilter.IsMsgTypeFiltered(MSG_TYPE.MAILBOX_RECORDED_NAME))
+                if (!msgFilter.IsMsgTypeFiltered(MSG_TYPE.RecordedName))
                 {
                     // Recorded names are always sent with type "0".
                     string type = "0";
@@ -286,7 +286,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                         }
                         else
                         {
-                            Log.Instance().LogEvent(Severity.WARN, "Migrate",
+                            Log.Instance().LogEvent(Severity.Warning, "Migrate",
                             "Failed to migrate Recorded name for mailbox {0} to mailbox {1} of machine {2}.",
                             m_mailboxDetails.AudixExtension,
                             m_mailboxDetails.MMExtension,
@@ -297,7 +297,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 }
 
                 /// Convert ORG greetigns data.
-                if (m_greetingMap == null && !msgFilter.IsMsgTypeFiltered(MSG_TYPE.MAILBOX_GREETINGS))
+                if (m_greetingMap == null && !msgFilter.IsMsgTypeFiltered(MSG_TYPE.Greeting))
                 {
                     if (Directory.Exists(srcPath))
                     {
@@ -344,14 +344,14 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     }
                     else
                     {
-                        Log.Instance().LogEvent(Severity.WARN, "Migrate", "Failed to set 'Forced Tutorial' {0} for mailbox {1} of machine {2}.",
+                        Log.Instance().LogEvent(Severity.Warning, "Migrate", "Failed to set 'Forced Tutorial' {0} for mailbox {1} of machine {2}.",
                         msgFilter.SetForcedTutorial ? "On" : "Off",
                         m_mailboxDetails.MMExtension,
                         olsConnection.LocalHostDomain);
                     }
                 }
                 /// Convert maped greetigns data.
-                if (m_greetingMap != null && !msgFilter.IsMsgTypeFiltered(MSG_TYPE.MAILBOX_GREETINGS))
+                if (m_greetingMap != null && !msgFilter.IsMsgTypeFiltered(MSG_TYPE.Greeting))
                 {
                     // Set only when a mapped file path contains "ExtendedAbsence"; it decides
                     // whether the absence location is applied below.
@@ -458,7 +458,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                         }
                         else
                         {
-                            Log.Instance().LogEvent(Severity.WARN, "Migrate", "Failed to set 'Forced Tutorial' {0} for mailbox {1} of machine {2}.",
+                            Log.Instance().LogEvent(Severity.Warning, "Migrate", "Failed to set 'Forced Tutorial' {0} for mailbox {1} of machine {2}.",
                                  msgFilter.SetForcedTutorial ? "On" : "Off",
                                  m_mailboxDetails.MMExtension,
                                  olsConnection.LocalHostDomain);
@@ -476,7 +476,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                         }
                         else
                         {
-                            Log.Instance().LogEvent(Severity.WARN, "Migrate", "Failed to set 'Forced Tutorial' {0} for mailbox {1} of machine {2}.",
+                            Log.Instance().LogEvent(Severity.Warning, "Migrate", "Failed to set 'Forced Tutorial' {0} for mailbox {1} of machine {2}.",
                                  msgFilter.SetForcedTutorial ? "On" : "Off",
                                  m_mailboxDetails.MMExtension,
                                  olsConnection.LocalHostDomain);
@@ -571,14 +571,14 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 
         private void DisplayConversionError(string message,string extension)
         {
-            Log.Instance().LogEvent(Severity.WARN, "Conversion",
+            Log.Instance().LogEvent(Severity.Warning, "Conversion",
                             "An error occurred converting greetings for mailbox {0}: {1}.",
                             extension, message);
         }
 
         private void DisplayUploadError(string message,string machine)
         {
-            Log.Instance().LogEvent(Severity.WARN, "Upload",
+            Log.Instance().LogEvent(Severity.Warning, "Upload",
                             "Failed to upload greetings for mailbox {0} to mailbox {1} of machine {2}: {3}",
                             m_mailboxDetails.AudixExtension,
                             m_mailboxDetails.MMExtension,
@@ -588,7 +588,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 
         private void DisplayMigrateError(string message, string machine)
         {
-            Log.Instance().LogEvent(Severity.WARN, "Migrate",
+            Log.Instance().LogEvent(Severity.Warning, "Migrate",
                             "Failed to migrate greetings for mailbox {0} to mailbox {1} of machine {2}: {3}",
                             m_mailboxDetails.AudixExtension,
                             m_mailboxDetails.MMExtension,
@@ -596,16 +596,16 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                             message);
         }
 		/// <summary>
-		/// Returns true for interface 1 only above V10, or for interface 2 above V9; anything else,
+		/// Returns true for interface 1 only above 6.2, or for interface 2 above 6.1; anything else,
 		/// including older servers, gives false.
 		/// </summary>
 		private bool isOptGrtTUI(CommsInterface aamComms, string mailboxNumber)
 		{
 			/// Support Optional greeting TUI as per COS Assigned
 			long tUserInterface = aamComms.GetMailboxActiveTUI(mailboxNumber);
-			if (aamComms.MMDetails.MmVersion > MAIL_MESSAGING_VERSION.V10 && tUserInterface == 1)
+			if (aamComms.MMDetails.MmVersion > MM_VERSION.VERSION_6_2 && tUserInterface == 1)
 				return true;
-			else if (aamComms.MMDetails.MmVersion > MAIL_MESSAGING_VERSION.V9 && tUserInterface == 2)
+			else if (aamComms.MMDetails.MmVersion > MM_VERSION.VERSION_6_1 && tUserInterface == 2)
 				return true;
 			return false;
 		}

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Odbc;
-using Galdevia.ProVision.MmsMessaging;
 using System.Text.RegularExpressions;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -146,7 +145,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 // minutes. A later message date means the message is still waiting for delivery.
                 if (messageDate > localMMTime)
                 {
-                    if (m_msgHeader.GetMsgType() == MSG_TYPE.MSG_TYPE_INVALID)
+                    if (m_msgHeader.GetMsgType() == MSG_TYPE.NoMessage)
                     {
                         throw new Exception("Invalid date in message header.");
                     }
@@ -184,7 +183,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 bCallerIdCalcSuccess = m_msgHeader.GetMessageSource(sData, mmsConnection, out string fromHandle, out string fromCaption, out callerIdAAM);
 
                 // if the MM is running AAM, check if subject header is formatted correctly
-                if (mmsConnection.MMDetails.MmVersion >= 9)
+                if (mmsConnection.MMDetails.MmVersion >= MMSIMAPCOM.MM_VERSION.VERSION_6_1)
                 {
                     if (callerIdAAM.Length > 0)
                     {
@@ -289,7 +288,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 // OL local time only after this test.
                 if (messageDate > localOLsTime)
                 {
-                    if (m_msgHeader.GetMsgType() == MSG_TYPE.MSG_TYPE_INVALID)
+                    if (m_msgHeader.GetMsgType() == MSG_TYPE.NoMessage)
                     {
                         throw new Exception("Invalid date in message header.");
                     }
@@ -386,7 +385,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                         fromHandle, fromCaption, m_msgHeader.GetMessageRecipient(sData, olsConnection),
                         subject, callerIdOL, bCallerIdCalcSuccess, m_msgHeader.IsNew(), m_msgHeader.IsNotified(), audioFormat))
                     {
-                        Log.Instance().LogEvent(Severity.FATAL, "Migrate", "Message {0} failed to migrate to mailbox {1} of machine {2}.", new object[] { m_msgHeader.MessageID.ToString(), m_mailboxDetails.MMExtension, olsConnection.LocalHostDomain });
+                        Log.Instance().LogEvent(Severity.Fatal, "Migrate", "Message {0} failed to migrate to mailbox {1} of machine {2}.", new object[] { m_msgHeader.MessageID.ToString(), m_mailboxDetails.MMExtension, olsConnection.LocalHostDomain });
                         return false;
                     }
                     else
@@ -458,14 +457,14 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 
         private bool IsAudioMessage(string fileName)
         {
-            return fileName.Contains(MSG_FORMAT.MSG_FORMAT_AUDIO.ToString())
+            return fileName.Contains(MSG_FORMAT.Audio.ToString())
                     || m_compareNoCase.Compare(Path.GetExtension(fileName), ".wav") == 0
                     || m_compareNoCase.Compare(Path.GetExtension(fileName), ".vox") == 0;
         }
 
         private bool IsFaxMessage(string fileName)
         {
-            return fileName.Contains(MSG_FORMAT.MSG_FORMAT_FAX.ToString())
+            return fileName.Contains(MSG_FORMAT.Fax.ToString())
                     || m_compareNoCase.Compare(Path.GetExtension(fileName), ".tif") == 0;
         }
 
@@ -648,32 +647,32 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 
         private void DisplayConversionError(string message, string extension)
         {
-            Log.Instance().LogEvent(Severity.FATAL, "Conversion", "An error occurred converting message {0} of mailbox {1}: {2}.",
+            Log.Instance().LogEvent(Severity.Fatal, "Conversion", "An error occurred converting message {0} of mailbox {1}: {2}.",
                                     new object[] { m_msgHeader.MessageID, extension, message });
         }
 
         private void DisplayUploadError(string message, string machine)
         {
-            Log.Instance().LogEvent(Severity.FATAL, "Upload", "Failed to upload {0} with ID {1} to mailbox {2} of {3} : {4}",
+            Log.Instance().LogEvent(Severity.Fatal, "Upload", "Failed to upload {0} with ID {1} to mailbox {2} of {3} : {4}",
                 new object[] { m_msgHeader.GetMsgType().ToString(), m_msgHeader.MessageID, m_mailboxDetails.MMExtension, machine, message });
 
         }
 
         private void DisplayMigrateError(string message, string machine)
         {
-            Log.Instance().LogEvent(Severity.FATAL, "Upload", "Failed to migrate {0} with ID {1} to mailbox {2} of {3} : {4}",
+            Log.Instance().LogEvent(Severity.Fatal, "Upload", "Failed to migrate {0} with ID {1} to mailbox {2} of {3} : {4}",
                 new object[] { m_msgHeader.GetMsgType().ToString(), m_msgHeader.MessageID, m_mailboxDetails.MMExtension, machine, message });
 
         }
         private void DisplayAAMfaxMsg(string SystemType)
         {
-            Log.Instance().LogEvent(Severity.INFO, "Upload", "Fax attachment for message {0} not uploaded to mailbox {1}.\n{2} systems do not support fax attachments.",
+            Log.Instance().LogEvent(Severity.Info, "Upload", "Fax attachment for message {0} not uploaded to mailbox {1}.\n{2} systems do not support fax attachments.",
                                     new object[] { m_msgHeader.MessageID, m_mailboxDetails.MMExtension, SystemType });
 
         }
         private void DisplayAAMTextMsg(string SystemType)
         {
-            Log.Instance().LogEvent(Severity.INFO, "Upload", "Text attachment for message {0} not uploaded to mailbox {1}.\n{2} systems do not support text attachments.",
+            Log.Instance().LogEvent(Severity.Info, "Upload", "Text attachment for message {0} not uploaded to mailbox {1}.\n{2} systems do not support text attachments.",
                                     new object[] { m_msgHeader.MessageID, m_mailboxDetails.MMExtension, SystemType });
 
         }

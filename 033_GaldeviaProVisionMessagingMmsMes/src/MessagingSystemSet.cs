@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Win32;
 using System.Windows.Forms;
-using ProgramCommon;
 using Galdevia.ProVision.Messaging.Common.MessagingData;
 using Galdevia.ProVision.Messaging.Common.MessagingUI;
 
@@ -81,7 +80,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
             int index = 0;
             foreach (KeyValuePair<string, CommsInterface> pair in m_targetSystems)
             {
-                WriteToRegistry(regKey, pair.Value, REG_TARGET_QUALIFIER + index.ToString());
+                WriteToRegistry(regKey, (SourceSystemIf)pair.Value, REG_TARGET_QUALIFIER + index.ToString());
                 ++index;
             }
 
@@ -118,7 +117,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         public void AddTargetSystem(DataGridView dgv, CommsInterface commsInt)
         {
             AddTargetSystem(commsInt);
-            LoadItemIntoDataGridView(dgv, commsInt, true);
+            LoadItemIntoDataGridView(dgv, (SourceSystemIf)commsInt, true);
         }
 
         public void AddTargetSystem(CommsInterface commsInt)
@@ -316,7 +315,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
             // check the mailbox is known
             if (commsInt.CheckSubscriberExists(targetMailbox) == false)
             {
-                Log.Instance().LogEvent(Severity.Warn, "Upload", "No subscriber exists on the system {0} at extension {1} - no data will be uploaded for this mailbox.",
+                Log.Instance().LogEvent(Severity.Warning, "Upload", "No subscriber exists on the system {0} at extension {1} - no data will be uploaded for this mailbox.",
                     targetMachine, targetMailbox);
                 // If CheckSubscriberExists or GetUserMailAddress throws, this temporary connection
                 // is not closed.
@@ -469,7 +468,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         public void LoadIntoDataGridView(DataGridView sourceDGV, DataGridView targetDGV)
         {
             foreach (KeyValuePair<string, CommsInterface> pair in m_targetSystems)
-                LoadItemIntoDataGridView(targetDGV, pair.Value, false);
+                LoadItemIntoDataGridView(targetDGV, (SourceSystemIf)pair.Value, false);
             foreach (KeyValuePair<string, SourceSystemIf> pair in m_sourceSystems)
                 LoadItemIntoDataGridView(sourceDGV, pair.Value, false);
         }
@@ -620,7 +619,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     commsInt.DisconnectFromDirectory();
                 return mailbox;
             }
-            Log.Instance().LogEvent(Severity.Warn, "Upload", "Cannot get extension for mail address {0} as connectivity\nto the switch {1} does not exist.",
+            Log.Instance().LogEvent(Severity.Warning, "Upload", "Cannot get extension for mail address {0} as connectivity\nto the switch {1} does not exist.",
                 mailAddress, commsInt.LocalHostDomain);
             return string.Empty;
         }

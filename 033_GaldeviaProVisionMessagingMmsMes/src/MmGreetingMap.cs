@@ -47,7 +47,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
     public const String AAM_OPT_GRT_RULE_TEMPLATE = "msgOptionalGreeting{0}Rule";  //with example being msgOptionalGreeting9Rule
     public const String SYSTEM_ENABLED = "SYSTEM";
 
-    public const MM_VERSION INITIAL_AAM_VERSION = MM_VERSION.MM_VERSION_CUR;
+    public const MM_VERSION INITIAL_AAM_VERSION = MM_VERSION.VERSION_6_1;
     public const String OFFICELINX_PATH = @"Software\Galdevia\Messaging\OLSender\OfficelinxSystem";
 
     //Officelinx hardcoded greetings
@@ -187,7 +187,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
  
       // Versions after 4.0 build 1008 skip the mailbox property XML entirely. The tag and enabled
       // entries then keep whatever values they already held.
-      if (mmsComms.MMDetails.MmVersion > MM_VERSION.MM_VERSION_4_0_BUILD_1008)
+      if (mmsComms.MMDetails.MmVersion > MM_VERSION.VERSION_4_0)
       {
         return;
       }
@@ -224,7 +224,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
       }
       catch (Exception)
       {
-        Log.Instance().LogEvent(Severity.WARNING, "Retrieve", "An error occurred retrieving greeting settings for mailbox {0}: All greeting states will be set to the system default.", mailboxNumber);
+        Log.Instance().LogEvent(Severity.Warning, "Retrieve", "An error occurred retrieving greeting settings for mailbox {0}: All greeting states will be set to the system default.", mailboxNumber);
         m_map[BUSY_GRT_TAG] = EMPTY_VALUE;
         m_map[RNA_GRT_TAG] = EMPTY_VALUE;
         m_map[BUSY_GRT_ENABLED] = "false";
@@ -288,7 +288,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         }
         catch (Exception)
         {
-          Log.Instance().LogEvent(Severity.WARNING, "Retrieve", "An error occurred retrieving greeting settings for mailbox {0}: All greeting states will be set to the system default.", mailboxNumber);
+          Log.Instance().LogEvent(Severity.Warning, "Retrieve", "An error occurred retrieving greeting settings for mailbox {0}: All greeting states will be set to the system default.", mailboxNumber);
         }
       }
     }
@@ -747,7 +747,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 
     public void DisplayOptionalGreeting(String mailbox, String message)
     {
-      Log.Instance().LogEvent(Severity.SCRIPT_INSTRUCTION, "Conversion", "Optional Greeting {1} defined for mailbox {0}.", mailbox, message);
+      Log.Instance().LogEvent(Severity.Info, "Conversion", "Optional Greeting {1} defined for mailbox {0}.", mailbox, message);
     }
 
     /// <summary>
@@ -1178,7 +1178,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
     /// <param name="mailbox">mailboxID</param>
     private void DisplayActGreeting(String message, String mailbox)
     {
-      Log.Instance().LogEvent(Severity.SCRIPT_INSTRUCTION, "Upload", "Active Greeting for mailbox {0} set to {1}.", mailbox, message);
+      Log.Instance().LogEvent(Severity.Info, "Upload", "Active Greeting for mailbox {0} set to {1}.", mailbox, message);
     }
 
     /// <summary>
@@ -1189,7 +1189,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
     /// <param name="value">Attribute value which was modified</param>
     private void DisplayInitStatus(String mailbox, String message, String value)
     {
-      Log.Instance().LogEvent(Severity.SCRIPT_INSTRUCTION, "Upload", "Subscriber attribute {1} value changed to {2} for mailbox {0}.", mailbox, message, value);
+      Log.Instance().LogEvent(Severity.Info, "Upload", "Subscriber attribute {1} value changed to {2} for mailbox {0}.", mailbox, message, value);
     }
   }
 }

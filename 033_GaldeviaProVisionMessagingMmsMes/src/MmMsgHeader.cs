@@ -355,7 +355,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         public virtual MSG_TYPE GetMsgType()
         {
             // This type always reports voice; it is virtual so a subclass can report another type.
-            return MSG_TYPE.msgTVoice;
+            return MSG_TYPE.IncomingMessage;
         }
 
         public virtual bool Save()
@@ -388,9 +388,9 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
             // An empty or unrecognised Message-Context maps to msgFOther.
             switch (this.MailType)
             {
-                case MSG_CONTEXT_VOICE: return MSG_FORMAT.msgFVoice; 
-                case MSG_CONTEXT_FAX: return MSG_FORMAT.msgFFax; 
-                default: return MSG_FORMAT.msgFOther; 
+                case MSG_CONTEXT_VOICE: return MSG_FORMAT.Audio; 
+                case MSG_CONTEXT_FAX: return MSG_FORMAT.Fax; 
+                default: return MSG_FORMAT.Text; 
             }
         }
 

@@ -116,7 +116,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     {
                         excMsg = string.Format(CONN_ERROR_MSG, this.LocalHostDomain, e.Message);
                     }
-                    Log.Instance().LogEvent(Severity.err, string.Empty, excMsg);
+                    Log.Instance().LogEvent(Severity.Error, string.Empty, excMsg);
                     throw new Exception(excMsg, e);
                 }
             }

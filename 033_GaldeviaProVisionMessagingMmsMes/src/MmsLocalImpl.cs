@@ -79,7 +79,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 string mailmessageAddress = record.Get(Field.GetFid("55ff01"));
                 if (string.IsNullOrEmpty(mailmessageAddress))
                 {
-                    record.Get(Field.GetFid("02ff01"));
+                    mailmessageAddress = record.Get(Field.GetFid("02ff01"));
                 }
 
                 // Addresses must be unique because each one maps to exactly one mailbox. The

@@ -71,13 +71,13 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         int ic = report.Count;
         Int32[] messageSizeArray = mmsConnection.RetrieveMailboxMessageSizeList(mFilter);
         Int32[] greetingSizeArray = mmsConnection.RetrieveMailboxGreetingSizeList(mFilter);
-        InsertSizeArrayIntoReport(report, messageSizeArray, mailboxNumber, MSG_TYPE.Message);
+        InsertSizeArrayIntoReport(report, messageSizeArray, mailboxNumber, MSG_TYPE.IncomingMessage);
         InsertSizeArrayIntoReport(report, greetingSizeArray, mailboxNumber, MSG_TYPE.Greeting);
         // No rows were added for this mailbox, because both lists were empty or null. A single
         // Undetermined row of size 0 is added so the mailbox still appears in the report.
         if (ic == report.Count)
         {
-          string[] row = { mailboxNumber, MSG_TYPE.Undetermined.ToString(), "0" };
+          string[] row = { mailboxNumber, MSG_TYPE.NoMessage.ToString(), "0" };
           report.AddRow(row);
         }
       }
@@ -90,7 +90,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         throw ex;
       }
       mmsConnection.CloseMailbox();
-      Log.Instance().LogEvent(Severity.Information, "Estimate", "Estimate performed for mailbox {0}", mailboxNumber);
+      Log.Instance().LogEvent(Severity.Info, "Estimate", "Estimate performed for mailbox {0}", mailboxNumber);
     }
 
     public static void EstimateMailboxContent(WebInterface olConnection, EstimateReport report, MailboxDetails details,
@@ -102,13 +102,13 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         int ic = report.Count;
         Int32[] messageSizeArray = olConnection.RetrieveMailboxMessageSizeList(details.MMExtension, details.Company, mFilter);
         Int32[] greetingSizeArray = olConnection.RetrieveMailboxGreetingSizeList(details.MMExtension, details.Company, languageId, mFilter);
-        InsertSizeArrayIntoReport(report, messageSizeArray, mailboxNumber, MSG_TYPE.Message);
+        InsertSizeArrayIntoReport(report, messageSizeArray, mailboxNumber, MSG_TYPE.IncomingMessage);
         InsertSizeArrayIntoReport(report, greetingSizeArray, mailboxNumber, MSG_TYPE.Greeting);
         // Same rule as for the IMAP source: an empty mailbox still gets one Undetermined row of
         // size 0.
         if (ic == report.Count)
         {
-          string[] row = { mailboxNumber, MSG_TYPE.Undetermined.ToString(), "0" };
+          string[] row = { mailboxNumber, MSG_TYPE.NoMessage.ToString(), "0" };
           report.AddRow(row);
         }
       }
@@ -118,7 +118,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         throw ex;
       }
       olConnection.DisconnectFromOL();
-      Log.Instance().LogEvent(Severity.Information, "Estimate", "Estimate performed for mailbox {0}", mailboxNumber);
+      Log.Instance().LogEvent(Severity.Info, "Estimate", "Estimate performed for mailbox {0}", mailboxNumber);
     }
 
     public static Boolean RetrieveMailboxItems(MailboxFilter mFilter, CommsInterface mmsConnection, MailboxDetails details, string targetConfigPath, string mailboxNumber)
@@ -157,7 +157,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
           MmGreetingMap greetingMap = new MmGreetingMap();
           // From MM5_3 on the greeting map is read from LDAP, while older versions read it from
           // XML. Either way it is saved under the Greetings folder.
-          if (mmsConnection.MMDetails.MmVersion >= VERSION.MM5_3)
+          if (mmsConnection.MMDetails.MmVersion >= MM_VERSION.VERSION_6_1)
             greetingMap.LoadFromLDAP(mmsConnection, mailboxNumber, greetingMapPath);
           else
             greetingMap.LoadFromXml(mmsConnection, mailboxNumber);
@@ -249,7 +249,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
     {
       if (!MessagesExist())
         return;
-      Log.Instance().LogEvent(Severity.Information, TOPIC_CLEAR_FLAGS, "Clearing Upload Flag for messages in mailbox {0}.", m_extension);
+      Log.Instance().LogEvent(Severity.Info, TOPIC_CLEAR_FLAGS, "Clearing Upload Flag for messages in mailbox {0}.", m_extension);
       foreach (MailboxItem item in m_mailboxItems)
       {
         if (item is Message)
@@ -284,10 +284,10 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         throw new Exception(string.Format("Load failed for mailbox {0}", m_extension));
       if (m_mailboxItems.Count == 0)
       {
-        Log.Instance().LogEvent(Severity.Information, topic, "No mailbox data present for mailbox {0}", m_extension);
+        Log.Instance().LogEvent(Severity.Info, topic, "No mailbox data present for mailbox {0}", m_extension);
         return;
       }
-      Log.Instance().LogEvent(Severity.Information, topic, "Mailbox data loaded for mailbox {0}", m_extension);
+      Log.Instance().LogEvent(Severity.Info, topic, "Mailbox data loaded for mailbox {0}", m_extension);
     }
 
     public void ConvertAudioDataToFormat(AudioFormatConverter audioConverter, MsgFilter msgFilter,
@@ -312,7 +312,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         throw new IOException("Insufficient free space exists on the hard drive for the conversion of mailbox " + m_extension);
       }
       if (MessagesExist())
-        Log.Instance().LogEvent(Severity.Information, TOPIC_CONVERT, "Converting messages for mailbox {0}.", m_extension);
+        Log.Instance().LogEvent(Severity.Info, TOPIC_CONVERT, "Converting messages for mailbox {0}.", m_extension);
       foreach (MailboxItem item in m_mailboxItems)
       {
         if (!item.ConvertAudioDataToFormat(audioConverter, msgFilter, targetFormat, m_extension, targetConfigPath, bRemoveHeader))
@@ -324,7 +324,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
           throw new Exception(string.Format("Conversion failed for mailbox {0}", m_extension));
         }
       }
-      Log.Instance().LogEvent(Severity.Information, TOPIC_CONVERT, string.Format("Data retrieved from mailbox {0} converted to format {1}", m_extension, targetFormat));
+      Log.Instance().LogEvent(Severity.Info, TOPIC_CONVERT, string.Format("Data retrieved from mailbox {0} converted to format {1}", m_extension, targetFormat));
     }
 
     public Boolean UploadMailboxItems(MessagingSystemSet mss, MsgFilter msgFilter, Boolean bSkipUndeliv)
@@ -369,7 +369,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
           }
         }
       }
-      Log.Instance().LogEvent(Severity.Information, TOPIC_UPLOAD,
+      Log.Instance().LogEvent(Severity.Info, TOPIC_UPLOAD,
         string.Format("Data retrieved from source mailbox {0} sent to mailbox {1} of machine {2}", m_extension, details.MMExtension, 
         targetMmsConnection.LocalHostDomain));
       targetMmsConnection.CloseMailbox();
@@ -395,7 +395,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
           upStatus = false;
         }
       }
-      Log.Instance().LogEvent(Severity.Information, "Migrate",
+      Log.Instance().LogEvent(Severity.Info, "Migrate",
         string.Format("Data retrieved from source mailbox {0} sent to mailbox {1} of machine {2}", m_extension, details.MMExtension,
         targetConnection.LocalHostDomain));
       // Disconnects only if still connected, since an item may already have dropped the

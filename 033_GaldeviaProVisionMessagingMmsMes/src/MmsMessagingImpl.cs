@@ -332,7 +332,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
        {
            if (m_mailboxStorage.OperationCancelled)
            {
-               Log.Instance().LogEvent(Severity.WARNING, topic, "{0} operation cancelled.", topic);
+               Log.Instance().LogEvent(Severity.Warning, topic, "{0} operation cancelled.", topic);
 
                MessageBox.Show(string.Format("{0} operation cancelled.", topic), app
                    , MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -345,7 +345,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                }
                else
                {
-                   Log.Instance().LogEvent(Severity.INFO, topic, "{0} operation completed.", topic);
+                   Log.Instance().LogEvent(Severity.Info, topic, "{0} operation completed.", topic);
 
                    MessageBox.Show(string.Format("{0} operation completed.", topic), app
                        , MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -372,7 +372,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     string storagePath = Path.GetDirectoryName(m_sourcePath);
 
                     // Check if there is already an archive file to overwrite.
-                    string archiveFile = string.Format("{0}\\{1}.zip", storagePath, subsId);
+                    string archiveFile = Path.Combine(storagePath, subsId + ".zip");
                     if (File.Exists(archiveFile))
                     {
                         File.Delete(archiveFile);
@@ -396,7 +396,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     }
                     else
                     {
-                        Log.Instance().LogEvent(Severity.ERROR, "Zip", "Failed to archive the project configuration");
+                        Log.Instance().LogEvent(Severity.Error, "Zip", "Failed to archive the project configuration");
                         DisplayErrorMessageBox("An error occurred during the previous operation");
                     }
 
@@ -404,7 +404,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 }
                 catch (Exception ex)
                 {
-                    Log.Instance().LogEvent(Severity.ERROR, "Zip", "An error occurred during the archive operation: {0}",
+                    Log.Instance().LogEvent(Severity.Error, "Zip", "An error occurred during the archive operation: {0}",
                         ex.Message);
 
                     DisplayErrorMessageBox("Zip operation failed.");
@@ -498,7 +498,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                         return;
                     }
 
-                    Log.Instance().LogEvent(Severity.INFO, "Estimate", "Beginning the estimate operation.");
+                    Log.Instance().LogEvent(Severity.Info, "Estimate", "Beginning the estimate operation.");
                     ((MmsCommsImpl)m_commsInterface).Initialise();
 
                     m_estimateReport = new EstimateReport("KB");
@@ -528,7 +528,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 }
                 catch (Exception ex)
                 {
-                    Log.Instance().LogEvent(Severity.ERROR, "Estimate", "An error occurred during the estimate operation: {0}",
+                    Log.Instance().LogEvent(Severity.Error, "Estimate", "An error occurred during the estimate operation: {0}",
                         ex.Message);
 
                     Log.Instance().Save(Path.Combine(m_sourcePath, "Log.xml"));
@@ -557,7 +557,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                         return;
                     }
 
-                    Log.Instance().LogEvent(Severity.INFO, "Retrieve", "Beginning retrieve operation.");
+                    Log.Instance().LogEvent(Severity.Info, "Retrieve", "Beginning retrieve operation.");
 
                     if (typeof(MmsCommsImpl).IsInstanceOfType(m_commsInterface))
                         ((MmsCommsImpl)m_commsInterface).Initialise();
@@ -579,7 +579,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 }
                 catch (Exception e)
                 {
-                    Log.Instance().LogEvent(Severity.ERROR, "Retrieve", "An error occurred during the retrieve operation: {0}",
+                    Log.Instance().LogEvent(Severity.Error, "Retrieve", "An error occurred during the retrieve operation: {0}",
                         e.Message);
 
                     Log.Instance().Save(Path.Combine(m_sourcePath, "Log.xml"));
@@ -608,7 +608,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 }
                 catch (Exception e)
                 {
-                    Log.Instance().LogEvent(Severity.ERROR, "Unzip", "An error occurred during the unzip operation: {0}",
+                    Log.Instance().LogEvent(Severity.Error, "Unzip", "An error occurred during the unzip operation: {0}",
                         e.Message);
 
                     DisplayErrorMessageBox("Unzip operation failed.");
@@ -707,25 +707,25 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         {
             ArrayList formats = new ArrayList();
             if (bAudio)
-                formats.Add(MSG_FORMAT.MSG_FORMAT_AUDIO);
+                formats.Add(MSG_FORMAT.Audio);
             if (bText)
-                formats.Add(MSG_FORMAT.MSG_FORMAT_TEXT);
+                formats.Add(MSG_FORMAT.Text);
             if (bFax)
-                formats.Add(MSG_FORMAT.MSG_FORMAT_FAX);
+                formats.Add(MSG_FORMAT.Fax);
             if (bBin)
-                formats.Add(MSG_FORMAT.MSG_FORMAT_BINARY);
+                formats.Add(MSG_FORMAT.Binary);
 
             ArrayList types = new ArrayList();
             if (bIncomming)
-                types.Add(MSG_TYPE.MSG_TYPE_INCOMING);
+                types.Add(MSG_TYPE.IncomingMessage);
             if (bOutgoing)
-                types.Add(MSG_TYPE.MSG_TYPE_OUTGOING);
+                types.Add(MSG_TYPE.OutgoingMessage);
             if (bArchive)
-                types.Add(MSG_TYPE.MSG_TYPE_ARCHIVE);
+                types.Add(MSG_TYPE.ArchivedMessage);
             if (bGreeting)
-                types.Add(MSG_TYPE.MSG_TYPE_GREETING);
+                types.Add(MSG_TYPE.Greeting);
             if (bSpokenName)
-                types.Add(MSG_TYPE.MSG_TYPE_RECORDED_NAME);
+                types.Add(MSG_TYPE.RecordedName);
 
             if (bDateValid)
             {
@@ -760,7 +760,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         private bool OperationRequired(MsgFilter msgFilter, string operation)
         {
             return OperationRequired(msgFilter.AllMessageTypesFiltered(), msgFilter.AllMessageFormatsFiltered()
-                , msgFilter.IsMsgTypeFiltered(MSG_TYPE.MSG_TYPE_GREETING), msgFilter.IsMsgTypeFiltered(MSG_TYPE.MSG_TYPE_RECORDED_NAME), operation);
+                , msgFilter.IsMsgTypeFiltered(MSG_TYPE.Greeting), msgFilter.IsMsgTypeFiltered(MSG_TYPE.RecordedName), operation);
         }
 
         const string NO_TYPE_MSG = "You have not selected any message types for\n{0}ing.";

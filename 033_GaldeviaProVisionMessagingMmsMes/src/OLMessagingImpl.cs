@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using Galdevia.ProVision.Messaging.Common.MessagingData;
 using Galdevia.ProVision.OLWebServiceClient;
-using Galdevia.ProVision.MMT.MmtData;
 using Galdevia.ProVision.Messaging.Common.MessagingUI;
 
 namespace Galdevia.ProVision.Messaging.MmsMessaging
@@ -512,7 +511,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                         return;
                     }
 
-                    Log.Instance().LogEvent(Severity.INFORMATIONAL, "Estimate", "Beginning the estimate operation.");
+                    Log.Instance().LogEvent(Severity.Info, "Estimate", "Beginning the estimate operation.");
 
                     ((OLWebImpl)m_webInterface).Initialise();
 
@@ -540,7 +539,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 }
                 catch (Exception e)
                 {
-                    Log.Instance().LogEvent(Severity.CRITICAL, "Estimate", "An error occurred during the estimate operation: {0}", e.Message);
+                    Log.Instance().LogEvent(Severity.Fatal, "Estimate", "An error occurred during the estimate operation: {0}", e.Message);
                     Log.Instance().Save(Path.Combine(m_sourcePath, "Log.xml"));
 
                     OLMessagingImpl.DisplayErrorMessageBox(e.Message);
@@ -569,7 +568,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                         return;
                     }
 
-                    Log.Instance().LogEvent(Severity.INFORMATIONAL, "Retrieve", "Beginning the retrieve operation.");
+                    Log.Instance().LogEvent(Severity.Info, "Retrieve", "Beginning the retrieve operation.");
 
                     // Retrieve only calls Initialise when the interface is an OLWebImpl. Estimate
                     // casts without checking.
@@ -595,7 +594,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 }
                 catch (Exception e)
                 {
-                    Log.Instance().LogEvent(Severity.CRITICAL, "Retrieve", "An error occurred during the retrieve operation: {0}", e.Message);
+                    Log.Instance().LogEvent(Severity.Fatal, "Retrieve", "An error occurred during the retrieve operation: {0}", e.Message);
                     Log.Instance().Save(Path.Combine(m_sourcePath, "Log.xml"));
                     OLMessagingImpl.DisplayErrorMessageBox(e.Message);
                 }
@@ -624,7 +623,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 }
                 catch (Exception e)
                 {
-                    Log.Instance().LogEvent(Severity.CRITICAL, "Unzip", "An error occurred during the unzip operation: {0}", e.Message);
+                    Log.Instance().LogEvent(Severity.Fatal, "Unzip", "An error occurred during the unzip operation: {0}", e.Message);
                     OLMessagingImpl.DisplayErrorMessageBox("Unzip operation failed.");
                 }
                 finally
@@ -642,7 +641,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
             {
                 // Callers do not agree on the meaning of the third argument. Estimate and Retrieve
                 // pass !bErrors, while Convert, Migrate and ClearFlags pass bErrors as it is.
-                Log.Instance().LogEvent(Severity.WARNING, topic, "{0} operation cancelled.", topic);
+                Log.Instance().LogEvent(Severity.Warning, topic, "{0} operation cancelled.", topic);
                 MessageBox.Show(string.Format("{0} operation cancelled.", topic), app,
                     MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
@@ -654,7 +653,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
             }
             else
             {
-                Log.Instance().LogEvent(Severity.INFORMATIONAL, topic, "{0} operation completed.", topic);
+                Log.Instance().LogEvent(Severity.Info, topic, "{0} operation completed.", topic);
                 MessageBox.Show(string.Format("{0} operation completed.", topic), app,
                     MessageBoxButtons.OK, MessageBoxIcon.Exclamation );
             }
@@ -765,7 +764,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     string archivePath = Path.GetDirectoryName(m_sourcePath);
                     // The zip is written beside the folder. For example, C:\Proj\Cfg1 produces
                     // C:\Proj\Cfg1.zip.
-                    string archiveFile = string.Format("{0}\\{1}.zip", archivePath, leafPath);
+                    string archiveFile = Path.Combine(archivePath, leafPath + ".zip");
                     if (File.Exists(archiveFile))
                     {
                         // Deleted first so that the File.Exists check after the zip run only
@@ -794,7 +793,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     }
                     else
                     {
-                        Log.Instance().LogEvent(Severity.CRITICAL, "Zip", "Failed to archive the project configuration");
+                        Log.Instance().LogEvent(Severity.Fatal, "Zip", "Failed to archive the project configuration");
                         OLMessagingImpl.DisplayErrorMessageBox("An error occurred during the previous operation");
                     }
 
@@ -802,7 +801,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 }
                 catch (Exception e)
                 {
-                    Log.Instance().LogEvent(Severity.CRITICAL, "Zip", "An error occurred during the archive operation: {0}", e.Message);
+                    Log.Instance().LogEvent(Severity.Fatal, "Zip", "An error occurred during the archive operation: {0}", e.Message);
                     OLMessagingImpl.DisplayErrorMessageBox("Zip operation failed.");
                     Log.Instance().Save(Path.Combine(m_sourcePath, "Log.xml"));
                 }
@@ -913,7 +912,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 		/// </summary>
         private bool OperationRequired(MsgFilter msgFilter, String operation)
         {
-            return this.OperationRequired(msgFilter.AllMessageTypesFiltered(), msgFilter.AllMessageFormatsFiltered(), msgFilter.IsMsgTypeFiltered(MSG_TYPE.MSG_GREETING), msgFilter.IsMsgTypeFiltered(MSG_TYPE.MSG_RECORDEDNAME), operation);
+            return this.OperationRequired(msgFilter.AllMessageTypesFiltered(), msgFilter.AllMessageFormatsFiltered(), msgFilter.IsMsgTypeFiltered(MSG_TYPE.Greeting), msgFilter.IsMsgTypeFiltered(MSG_TYPE.RecordedName), operation);
         }
 
 		/// <summary>

@@ -3,7 +3,6 @@ using System.ComponentModel.Design.Serialization;
 using System.IO;
 using System.IO.Ports;
 
-using Galdevia.ProVision.MMT.MmtData;
 using Galdevia.ProVision.Messaging.Common.MessagingData;
 
 namespace Galdevia.ProVision.Messaging.MmsMessaging
@@ -88,7 +87,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 
 		public override MSG_TYPE GetMsgType()
 		{
-			return MSG_TYPE.MSG_MESSAGE;
+			return MSG_TYPE.IncomingMessage;
 		}
 
 		public override bool IsPrivate()

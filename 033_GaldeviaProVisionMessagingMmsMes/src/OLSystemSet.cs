@@ -150,8 +150,8 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 					catch (Exception e)
 					{
 						string message = "Failed to connect or retrieve  subscribers for - " + ifItem.HostName;
-						Log.Instance().LogEvent(Severity.MINOR, string.Empty, message);
-						Log.Instance().LogEvent(Severity.MINOR, string.Empty, e.Message);
+						Log.Instance().LogEvent(Severity.Warning, string.Empty, message);
+						Log.Instance().LogEvent(Severity.Warning, string.Empty, e.Message);
 					}
 				}
 			}
@@ -248,11 +248,10 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 					return null;
 				}
 			}
-			else if (ssi.ConnectionType == "LOCAL")
+			else if (ssi.ConnectionType == OLLocalImpl.AVM_CONN_TYPE)
 			{
-				// A LOCAL connection type is assumed to be an MmsLocalImpl; any other type
-				// reporting LOCAL makes this cast throw.
-				sourceMailBox = ((MmsLocalImpl)ssi).GetMailbox(mailAddress);
+				// The Officelinx table source (OLLocalImpl) maps the address to its mailbox.
+				sourceMailBox = ((OLLocalImpl)ssi).GetMailbox(mailAddress);
 				if (sourceMailBox == String.Empty)
 				{
 					return null;
@@ -349,7 +348,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 			// check subscriber exists on target first.
 			if (!webInt.CheckSubscriberExists(targetMailbox, targetCompany))
 			{
-				Log.Instance().LogEvent(Severity.WARNING, "Migrate", "No subscriber exists on the system {0} for company {1} at extension {2} - no data will be uploaded for this mailbox.", targetMachine, targetCompany, targetMailbox);
+				Log.Instance().LogEvent(Severity.Warning, "Migrate", "No subscriber exists on the system {0} for company {1} at extension {2} - no data will be uploaded for this mailbox.", targetMachine, targetCompany, targetMailbox);
 				return null;
 			}
 
@@ -697,7 +696,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 			}
 			else
 			{
-				Log.Instance().LogEvent(Severity.WARNING, "Upload", "Cannot get extension for mail address {0} as connectivity\nto the Galdevia Messaging {1} does not exist.", mailAddress, webInt.LocalHostDomain);
+				Log.Instance().LogEvent(Severity.Warning, "Upload", "Cannot get extension for mail address {0} as connectivity\nto the Galdevia Messaging {1} does not exist.", mailAddress, webInt.LocalHostDomain);
 			}
 
 			return string.Empty;		
@@ -727,7 +726,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 			}
 			else
 			{
-				Log.Instance().LogEvent(Severity.WARNING, "Upload", "Cannot get extension for mail address {0} as connectivity\nto the switch {1} does not exist.", mailAddress, commsInt.LocalHostDomain);
+				Log.Instance().LogEvent(Severity.Warning, "Upload", "Cannot get extension for mail address {0} as connectivity\nto the switch {1} does not exist.", mailAddress, commsInt.LocalHostDomain);
 			}
 
 			return string.Empty;

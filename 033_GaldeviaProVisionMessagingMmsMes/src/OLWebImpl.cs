@@ -12,6 +12,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Linq;
+using Severity = Galdevia.ProVision.Messaging.Common.MessagingData.Severity;
 
 namespace Galdevia.ProVision.Messaging.MmsMessaging
 {
@@ -116,7 +117,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
             }
             catch (Exception e)
             {
-                Log.Instance().LogEvent(Severity.WARN, String.Empty, e.Message);
+                Log.Instance().LogEvent(Severity.Warning, String.Empty, e.Message);
             }
         }
 
@@ -134,7 +135,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 {
                     // The connection error is logged and rethrown with the host name and cause.
                     string errMsg = string.Format(CONN_ERROR_MSG_OL, m_olDetails.HostName, e.Message);
-                    Log.Instance().LogEvent(Severity.WARN, string.Empty, errMsg);
+                    Log.Instance().LogEvent(Severity.Warning, string.Empty, errMsg);
                     throw new Exception(errMsg, e);
                 }
             }
@@ -164,7 +165,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 }
                 catch (Exception e)
                 {
-                    Log.Instance().LogEvent(Severity.WARN, string.Empty, "Failed to retrieve company data - {0}", e.Message);
+                    Log.Instance().LogEvent(Severity.Warning, string.Empty, "Failed to retrieve company data - {0}", e.Message);
                 }
             }
 
@@ -243,14 +244,14 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 strJsonResp = m_olWebClient.LookupWebMethod(url, m_olDetails.OLJwt, "");
                 if (strJsonResp.Contains("IXMError"))
                 {
-                    Log.Instance().LogEvent(Severity.WARN, "Migrate", "Failed to retrieve mailbox {0} for {1} - {2}", mailboxNo,
+                    Log.Instance().LogEvent(Severity.Warning, "Migrate", "Failed to retrieve mailbox {0} for {1} - {2}", mailboxNo,
                         this.HostName, strJsonResp);
                     return false;
                 }
             }
             catch (Exception e) 
             {
-                Log.Instance().LogEvent(Severity.WARN, "Migrate", "Failed to retrieve mailbox {0} for {1} - {2}", mailboxNo,
+                Log.Instance().LogEvent(Severity.Warning, "Migrate", "Failed to retrieve mailbox {0} for {1} - {2}", mailboxNo,
                         this.HostName, e.Message);
                 return false;
             }
@@ -266,11 +267,11 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 
             if (nodes == null || nodes.Count < 1)
             {
-                Log.Instance().LogEvent(Severity.WARN, "Migrate", "Mailbox {0} for {1} not found.", mailboxNo, this.HostName);
+                Log.Instance().LogEvent(Severity.Warning, "Migrate", "Mailbox {0} for {1} not found.", mailboxNo, this.HostName);
                 return false;
             } else if (nodes.Count > 1)
             {
-                Log.Instance().LogEvent(Severity.WARN, "Migrate", "More than one records found for Mailbox {0} of {1}.", mailboxNo, this.HostName);
+                Log.Instance().LogEvent(Severity.Warning, "Migrate", "More than one records found for Mailbox {0} of {1}.", mailboxNo, this.HostName);
                 return false;
             }
 
@@ -285,7 +286,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 }
                 catch (System.Xml.XPath.XPathException xpe)
                 {
-                    Log.Instance().LogEvent(Severity.INFO, "Migrate", "Could not updated '{0}' value for Mailbox {1} of {2}. {3}", kvPair.Key, mailboxNo, this.HostName, xpe.Message);
+                    Log.Instance().LogEvent(Severity.Info, "Migrate", "Could not updated '{0}' value for Mailbox {1} of {2}. {3}", kvPair.Key, mailboxNo, this.HostName, xpe.Message);
                 }
             }
 
@@ -306,14 +307,14 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 string response = m_olWebClient.UpdateWebMethod(updUrl, m_olDetails.OLJwt, updateMailBoxJson);
                 if (response.Contains("IXMError"))
                 {
-                    Log.Instance().LogEvent(Severity.WARN, "Migrate", "Failed to update mailbox {0} for {1} - {2}", mailboxNo,
+                    Log.Instance().LogEvent(Severity.Warning, "Migrate", "Failed to update mailbox {0} for {1} - {2}", mailboxNo,
                         this.HostName, response);
                     return false;
                 }
             }
             catch (Exception e)
             {
-                Log.Instance().LogEvent(Severity.WARN, "Migrate", "Failed to update mailbox {0} for {1} - {2}", mailboxNo,
+                Log.Instance().LogEvent(Severity.Warning, "Migrate", "Failed to update mailbox {0} for {1} - {2}", mailboxNo,
                         this.HostName, e.Message);
                 return false;
             }
@@ -343,13 +344,13 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 if (strJsonResp.Contains("IXMError"))
                 {
 
-                    Log.Instance().LogEvent(Severity.WARN, "Migrate", "Failed to retrieve locations for mailbox {0} for {1} - {2}", mailboxNo,
+                    Log.Instance().LogEvent(Severity.Warning, "Migrate", "Failed to retrieve locations for mailbox {0} for {1} - {2}", mailboxNo,
                         this.HostName, strJsonResp);
                 }
             }
             catch (Exception e)
             {
-                Log.Instance().LogEvent(Severity.WARN, "Migrate", "Failed to retrieve locations for mailbox {0} for {1} - {2}", mailboxNo,
+                Log.Instance().LogEvent(Severity.Warning, "Migrate", "Failed to retrieve locations for mailbox {0} for {1} - {2}", mailboxNo,
                         this.HostName, e.Message);
                 return retVal;
             }
@@ -361,7 +362,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 
                 if (nodes == null || nodes.Count < 1)
                 {
-                    Log.Instance().LogEvent(Severity.WARN, "Migrate", "Locations for mailbox {0} for {1} not found.", mailboxNo, this.HostName);
+                    Log.Instance().LogEvent(Severity.Warning, "Migrate", "Locations for mailbox {0} for {1} not found.", mailboxNo, this.HostName);
                 }
 
                 // Locations are searched only when more than one is returned. Names "Extended
@@ -383,7 +384,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
             }
             catch (Exception e)
             {
-                Log.Instance().LogEvent(Severity.WARN, "Migrate", "Failed to retrieve locations for mailbox {0} for {1} - {2}", mailboxNo,
+                Log.Instance().LogEvent(Severity.Warning, "Migrate", "Failed to retrieve locations for mailbox {0} for {1} - {2}", mailboxNo,
                         this.HostName, e.Message);
                 return retVal;
             }
@@ -452,7 +453,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 // Inbound voicemail types go to the Inbox with status "0". Everything else goes to
                 // the Outbox with status "5". taskType is passed as msgStatus, which also decides
                 // which date pair survives in the JSON.
-                if (msgType == MSG_TYPE.UM_VM ||  msgType == MSG_TYPE.VM_UM)
+                if (msgType == MSG_TYPE.IncomingMessage ||  msgType == MSG_TYPE.ArchivedMessage)
                 {
                     taskType = "0";
                     folderId = inboxId;
@@ -499,12 +500,12 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                         ret = MigrateMessage(jsonReq);
                         if (!ret)
                         {
-                            Log.Instance().LogEvent(Severity.WARN, "Migrate", "Attached Message {0} failed to migrate to mailbox {1} of machine {2}.",
+                            Log.Instance().LogEvent(Severity.Warning, "Migrate", "Attached Message {0} failed to migrate to mailbox {1} of machine {2}.",
                             Path.GetFileName(remoteVMFile), targetMailbox, this.HostName);
                         }
                         else
                         {
-                            Log.Instance().LogEvent(Severity.COMPLETION, "Migrate", "Attached Message {0} sent to mailbox {1} of machine {2}.",
+                            Log.Instance().LogEvent(Severity.Info, "Migrate", "Attached Message {0} sent to mailbox {1} of machine {2}.",
                             Path.GetFileName(remoteVMFile), targetMailbox, this.HostName);
                         }
                     }
@@ -702,7 +703,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 if (companyID.StartsWith("-1"))
                 {
                     string errMsg = "Company " + company + "not found.";
-                    Log.Instance().LogEvent(Severity.WARN, "Estimate", "{0}", errMsg);
+                    Log.Instance().LogEvent(Severity.Warning, "Estimate", "{0}", errMsg);
                     return null;
                 }
 
@@ -808,7 +809,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 if (companyID.StartsWith("-1"))
                 {
                     string errMsg = "Company " + company + "not found.";
-                    Log.Instance().LogEvent(Severity.WARN, "Estimate", "{0}", errMsg);
+                    Log.Instance().LogEvent(Severity.Warning, "Estimate", "{0}", errMsg);
                     return null;
                 }
 
@@ -889,14 +890,14 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 if (m_olDetails.OLCompanies == null || m_olDetails.OLCompanies.Count < 1 || !m_olDetails.OLCompanies.ContainsKey(company))
                 {
                     string errMsg = "Company data not found.";
-                    Log.Instance().LogEvent(Severity.WARN, "Retrieve", errMsg);
+                    Log.Instance().LogEvent(Severity.Warning, "Retrieve", errMsg);
                     return 0;
                 }
                 string companyID = this.OLDetails.OLCompanies[company];
                 if (companyID.StartsWith("-1"))
                 {
                     string errMsg = "Company " + company + "not found.";
-                    Log.Instance().LogEvent(Severity.WARN, "Retrieve", "{0}", errMsg);
+                    Log.Instance().LogEvent(Severity.Warning, "Retrieve", "{0}", errMsg);
                     return 0;
                 }
                 string mailboxId = this.GetMailboxesForCompany(companyID)[mailboxNo];
@@ -910,7 +911,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     if (string.IsNullOrEmpty(strJsonResp) || strJsonResp.Contains("IXMError"))
                     {
                         string errMsg = "Message retrieval failed. " + (strJsonResp == null ? "" : strJsonResp) ;
-                        Log.Instance().LogEvent(Severity.WARN, "Retrieve", "{0}", errMsg);
+                        Log.Instance().LogEvent(Severity.Warning, "Retrieve", "{0}", errMsg);
                         return 0;
                     }
                     // Message audio is read from <srcPath>\<companyID>\Voice, keyed by company id
@@ -966,14 +967,14 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 if (m_olDetails.OLCompanies == null || m_olDetails.OLCompanies.Count < 1 || !m_olDetails.OLCompanies.ContainsKey(company))
                 {
                     string errMsg = "Company data not found.";
-                    Log.Instance().LogEvent(Severity.WARN, "Retrieve", errMsg);
+                    Log.Instance().LogEvent(Severity.Warning, "Retrieve", errMsg);
                     return 0;
                 }
                 string companyID = this.OLDetails.OLCompanies[company];
                 if (companyID.StartsWith("-1"))
                 {
                     string errMsg = "Company " + company + "not found.";
-                    Log.Instance().LogEvent(Severity.WARN, "Retrieve", "{0}", errMsg);
+                    Log.Instance().LogEvent(Severity.Warning, "Retrieve", "{0}", errMsg);
                     return 0;
                 }
                 string mailboxId = this.GetMailboxesForCompany(companyID)[mailboxNo];
@@ -981,7 +982,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 if (string.IsNullOrEmpty(strJsonResp) || strJsonResp.Contains("IXMError"))
                 {
                     string errMsg = "Greeting retrieval failed. " + (strJsonResp == null ? "" : strJsonResp);
-                    Log.Instance().LogEvent(Severity.WARN, "Retrieve", "{0}", errMsg);
+                    Log.Instance().LogEvent(Severity.Warning, "Retrieve", "{0}", errMsg);
                     return 0;
                 }
                 // Greeting audio is read from <srcPath>\Personal\<companyID>.
@@ -1171,7 +1172,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
             // current details stay in place and false is returned.
             if (hostName != string.Empty && userName != string.Empty)
             {
-                regKey.GetValue(REG_SUBKEY_DOMAIN);
+                string domain = (string)regKey.GetValue(REG_SUBKEY_DOMAIN, string.Empty);
                 domainAlias = (string)regKey.GetValue(REG_SUBKEY_DOMAIN_ALIAS, string.Empty);
 
                 ridPswd = (string)regKey.GetValue(REG_SUBKEY_WEB_ACCESS_PWD);
@@ -1186,7 +1187,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 int timeOff = (int)regKey.GetValue(REG_SUBKEY_TIME_DIFFERENCE, 0);
 
                 // New details replace the old ones, but the web client is not reconnected here.
-                m_olDetails = new OLDetails(hostName, domainAlias, userName, ridPswd, useSSL, verifyCert, timeOff);
+                m_olDetails = new OLDetails(hostName, domain, userName, ridPswd, useSSL, verifyCert, timeOff);
                 base.ReadFromRegistry(regKey);
             }
             else
@@ -1224,7 +1225,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     ret = false;
                     if (strJsonResp.Contains("IXMError"))
                     {
-                        Log.Instance().LogEvent(Severity.WARN, "Migrate-Error reason", "{0}", strJsonResp);
+                        Log.Instance().LogEvent(Severity.Warning, "Migrate-Error reason", "{0}", strJsonResp);
                     }
                 }
             }
@@ -1253,7 +1254,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     ret = false;
                     if (strJsonResp.Contains("IXMError"))
                     {
-                        Log.Instance().LogEvent(Severity.WARN, "Migrate-Error reason", "{0}", strJsonResp);
+                        Log.Instance().LogEvent(Severity.Warning, "Migrate-Error reason", "{0}", strJsonResp);
                     }
                 }
             }
@@ -1281,10 +1282,10 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 if (strJsonResp == null || strJsonResp == "" || strJsonResp.Contains("IXMError"))
                 {
                     ret = false;
-                    Log.Instance().LogEvent(Severity.WARN, "Migrate", "Message migration cannot process as folder data not found");
+                    Log.Instance().LogEvent(Severity.Warning, "Migrate", "Message migration cannot process as folder data not found");
                     if (strJsonResp.Contains("IXMError"))
                     {
-                        Log.Instance().LogEvent(Severity.WARN, "Migrate-Error reason", "{0}", strJsonResp);
+                        Log.Instance().LogEvent(Severity.Warning, "Migrate-Error reason", "{0}", strJsonResp);
                     }
                 }
                 var xdoc = new XmlDocument();
@@ -1308,7 +1309,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
             catch (Exception)
             {
                 ret = false;
-                Log.Instance().LogEvent(Severity.WARN, "Migrate", "Message migration for mailbox {0} to mailbox {1} cannot process as folder data not found", "", "");
+                Log.Instance().LogEvent(Severity.Warning, "Migrate", "Message migration for mailbox {0} to mailbox {1} cannot process as folder data not found", "", "");
                 ret = false;
             }
             return ret;
@@ -1326,12 +1327,12 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 string strJsonResp = m_olWebClient.LookupWebMethod(url, m_olDetails.OLJwt, "");
                 if (strJsonResp == null || strJsonResp == "" || strJsonResp.Contains("IXMError"))
                 {
-                    Log.Instance().LogEvent(Severity.WARN, "Migrate", "Read Messages failed for - {0}", mailboxId);
+                    Log.Instance().LogEvent(Severity.Warning, "Migrate", "Read Messages failed for - {0}", mailboxId);
                     // The same check runs for null input, so this line is only safe when the reply
                     // is non-null.
                     if (strJsonResp.Contains("IXMError"))
                     {
-                        Log.Instance().LogEvent(Severity.WARN, "Migrate-Error reason", "{0}", strJsonResp);
+                        Log.Instance().LogEvent(Severity.Warning, "Migrate-Error reason", "{0}", strJsonResp);
                     }
                 }
                 else
@@ -1341,7 +1342,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
             }
             catch (Exception e)
             {
-                Log.Instance().LogEvent(Severity.WARN, "Migrate", "Retrieve Messages information failed for mailbox {0} - {1}", mailboxId, e.Message);
+                Log.Instance().LogEvent(Severity.Warning, "Migrate", "Retrieve Messages information failed for mailbox {0} - {1}", mailboxId, e.Message);
             }
             return "IXMError";
         }
@@ -1374,10 +1375,10 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 string strJsonResp = m_olWebClient.LookupWebMethod(url, m_olDetails.OLJwt, "");
                 if (strJsonResp == null || strJsonResp == "" || strJsonResp.Contains("IXMError"))
                 {
-                    Log.Instance().LogEvent(Severity.WARN, "Migrate", "Read Greetings failed for - {0}", mailboxId);
+                    Log.Instance().LogEvent(Severity.Warning, "Migrate", "Read Greetings failed for - {0}", mailboxId);
                     if (strJsonResp.Contains("IXMError"))
                     {
-                        Log.Instance().LogEvent(Severity.WARN, "Migrate-Error reason", "{0}", strJsonResp);
+                        Log.Instance().LogEvent(Severity.Warning, "Migrate-Error reason", "{0}", strJsonResp);
                     }
                 }
                 else
@@ -1387,7 +1388,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
             }
             catch (Exception e)
             {
-                Log.Instance().LogEvent(Severity.WARN, "Migrate", "Retrieve Greetings information failed for mailbox {0} - {1}", mailboxId, e.Message);
+                Log.Instance().LogEvent(Severity.Warning, "Migrate", "Retrieve Greetings information failed for mailbox {0} - {1}", mailboxId, e.Message);
             }
             return "IXMError";
         }
@@ -1416,7 +1417,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     DateTime filterDate = DateTime.ParseExact(filter.AfterDate, "yyyyMMddHHmm", null);
                     if (messageDate < filterDate)
                     {
-                        Log.Instance().LogEvent(Severity.INFO, "Retrieve", "Message {0} filtered.", fileName);
+                        Log.Instance().LogEvent(Severity.Info, "Retrieve", "Message {0} filtered.", fileName);
                         return false;
                     }
                 }
@@ -1437,7 +1438,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 // An existing local copy is overwritten.
                 File.Copy(sourceMsgFile, targetMsgfile, true);
                 string logmsg = "Message {0} retrieved for mailbox {1}.";
-                Log.Instance().LogEvent(Severity.COMPLETION, "Retrieve", logmsg, fileName, mailboxNo);
+                Log.Instance().LogEvent(Severity.Info, "Retrieve", logmsg, fileName, mailboxNo);
                 return true;
             }
 
@@ -1636,7 +1637,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 }
                 File.Copy(sourceMsgFile, targetMsgfile, true);
                 string logmsg = (!string.IsNullOrEmpty(greetingName) && greetingName.ToLower().Equals("name") ? "Recorded name" : "Greeting") + " '{0}' retrieved for mailbox {1}.";
-                Log.Instance().LogEvent(Severity.COMPLETION, "Retrieve", logmsg, greetingName, mailboxNo);
+                Log.Instance().LogEvent(Severity.Info, "Retrieve", logmsg, greetingName, mailboxNo);
                 return true;
             }
 

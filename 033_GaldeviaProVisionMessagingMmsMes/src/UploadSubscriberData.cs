@@ -85,7 +85,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 // Mailboxes with no mapping on the source side are logged verbosely and skipped.
                 if (!source.GetTargetMailAddress(user, out extension, out host))
                 {
-                    Log.Instance().LogEvent(Severity.VERBOSE, "Upload", "No mapping exists for source mailbox {0}.", mbd.AudixExtension);
+                    Log.Instance().LogEvent(Severity.Info, "Upload", "No mapping exists for source mailbox {0}.", mbd.AudixExtension);
                     continue;
                 }
                 mbd.MMExtension = extension;
@@ -120,7 +120,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 // failing the whole load.
                 if (!target.Initialised)
                 {
-                    Log.Instance().LogEvent(Severity.WARN, "Upload", "Mailbox {0} cannot be uploaded as connectivity does not exist to target machine {1}.",
+                    Log.Instance().LogEvent(Severity.Warning, "Upload", "Mailbox {0} cannot be uploaded as connectivity does not exist to target machine {1}.",
                         mbd.AudixExtension, host);
                     continue;
                 }
@@ -135,7 +135,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 }
                 catch (Exception ex)
                 {
-                    Log.Instance().LogEvent(Severity.VERBOSE, topic, SUB_READ_SERVER_ERROR, mbd.MMExtension, ex.Message);
+                    Log.Instance().LogEvent(Severity.Info, topic, SUB_READ_SERVER_ERROR, mbd.MMExtension, ex.Message);
                 }
 
                 // Add to hashtable
@@ -197,7 +197,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 // unmapped mailboxes are skipped.
                 if (!source.GetTargetMailAddress(user, out extension, out company, out host))
                 {
-                    Log.Instance().LogEvent(Severity.VERBOSE, "Migrate", "No mapping exists for source mailbox {0}.", mbd.AudixExtension);
+                    Log.Instance().LogEvent(Severity.Info, "Migrate", "No mapping exists for source mailbox {0}.", mbd.AudixExtension);
                     continue;
                 }
 
@@ -239,7 +239,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 // than failing the whole load.
                 if (!target.Initialised)
                 {
-                    Log.Instance().LogEvent(Severity.WARN, "Migrate", "Mailbox {0} cannot be migrated as connectivity does not exist to target machine {1}.",
+                    Log.Instance().LogEvent(Severity.Warning, "Migrate", "Mailbox {0} cannot be migrated as connectivity does not exist to target machine {1}.",
                         mbd.AudixExtension, host);
                     continue;
                 }
