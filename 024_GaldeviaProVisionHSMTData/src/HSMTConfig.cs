@@ -53,6 +53,14 @@ namespace Galdevia.ProVision.HSMT.Data
             FirstInitialLastNameFormat
         };
 
+        /// <summary>
+        /// How the station security codes of the target CM are handled.
+        /// </summary>
+        public enum STATION_SEC_CODE
+        {
+            LoadSecCode
+        };
+
         #endregion
 
         #region Instance
@@ -164,6 +172,31 @@ namespace Galdevia.ProVision.HSMT.Data
         private Boolean mUseSationPassword;
 
         private String sLicenseKeyName;
+
+        /// <summary>
+        /// Folder of the tool's own output files: the tool's folder in the user's data folder.
+        /// </summary>
+        public String OutputPath
+        {
+            get { return AppdataPath; }
+        }
+
+        /// <summary>
+        /// The CM config whose station security codes are upgraded; empty until one is named.
+        /// </summary>
+        private String mTargetCMConfig = String.Empty;
+        public String TargetCMConfig
+        {
+            get { return mTargetCMConfig; }
+            set { mTargetCMConfig = value; }
+        }
+
+        private STATION_SEC_CODE mStationSecurityCodeUpgrade;
+        public STATION_SEC_CODE StationSecurityCodeUpgrade
+        {
+            get { return mStationSecurityCodeUpgrade; }
+            set { mStationSecurityCodeUpgrade = value; }
+        }
 
         public String LicenseKeyName
         {

@@ -432,7 +432,7 @@ namespace Galdevia.ProVision.HSMT.Data
                 }
 
                 CMStationButton foundCMstationButton = stationButtonsList.Find(
-                x => (int.Parse(x.KeyNum) == iKeyNum && ((x.KeyType.Equals(chButtonLoc.ToString()) == true) && (!x.IsUsed))));
+                x => (int.Parse(x.KeyNum) == iKeyNum && ((x.KeyType == chButtonLoc) && (!x.IsUsed))));
                 if (foundCMstationButton != null)
                 {
                     var strData1 = dr[DATA1_COLUMN].ToString();
@@ -622,7 +622,7 @@ namespace Galdevia.ProVision.HSMT.Data
                  var stationButtons = StationButtons.GetInstance();
                
                  //Clear remaining existing records to start with from HSMT view
-                 if ( (stationRecords.Count > 0) && (HSMTConfig.Instance.Replace == HSMTConfig.REPLACE.RemoveAllAndAdd) )
+                 if ( (stationRecords.Count > 0) && (HSMTConfig.Instance.Replace == HSMTConfig.REPLACE.DeleteAll) )
                  {
                      stationRecords.Clear();
                      DoLog("Warning", "All existing " + sStationTable + " records have been removed.");
@@ -820,7 +820,7 @@ namespace Galdevia.ProVision.HSMT.Data
                          }
                      }
                  }
-                 if (!createStationExtensionSecurityCodeFiles(m_StatusStationData, stationRecords, sTargetCMConfig))
+                 if (!createStationExtensionSecurityCodeFiles(Station, stationRecords, sTargetCMConfig))
                  {
                      DoLog("Warning", "Error processing status station %1 table");
                  }
@@ -846,7 +846,7 @@ namespace Galdevia.ProVision.HSMT.Data
 
                      //Clear remaining existing records that might start sequence, not to have any logs
                      PvnAsmSipUser.Instance.ClearAsmTables(HSMTConfig.Instance.Replace);
-                     if (HSMTConfig.Instance.Replace == HSMTConfig.REPLACE.RemoveAllAndAdd)
+                     if (HSMTConfig.Instance.Replace == HSMTConfig.REPLACE.DeleteAll)
                      {
                          DoLog("Info", "Existing records removed from target SMGR SIP User tables.");
                      }

@@ -143,7 +143,7 @@ namespace Galdevia.ProVision.HSMT.Data
                                                 }
                                                 catch (Exception)
                                                 {
-                                                    this.GUILogEntry("Warning", "Station extension: " + strExtension + " - Unable to decrypt security code, setting it to none...");
+                                                    this.DoLog("Warning", "Station extension: " + strExtension + " - Unable to decrypt security code, setting it to none...");
                                                     strCMSecCode = string.Empty;
                                                 }           
                                             }
@@ -189,7 +189,7 @@ namespace Galdevia.ProVision.HSMT.Data
             }
             catch (Exception exc)
             {
-                this.GUILogEntry("Warning", "createStationExtensionSecurityCodeFiles() Error writing station security codes: - Extension: " + exc.Message);
+                this.DoLog("Warning", "createStationExtensionSecurityCodeFiles() Error writing station security codes: - Extension: " + exc.Message);
                 return false;
             }
 

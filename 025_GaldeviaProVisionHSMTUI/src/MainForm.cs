@@ -13,6 +13,7 @@ using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.HSMT.Data;
 
 using PVNValidation;
+using Form = System.Windows.Forms.Form;
 namespace Galdevia.ProVision.HSMT.UI
 {
 	/// <summary>
@@ -272,7 +273,7 @@ namespace Galdevia.ProVision.HSMT.UI
 
                     // This is set on every pass before the final report step, even when the map
                     // dialog was not accepted.
-                    mConfig.Replace = HSMTConfig.REPLACE.Migration_Form;
+                    mConfig.Replace = HSMTConfig.REPLACE.ReplaceExisiting;
                     if (dlgResult == DialogResult.OK)
                     {
                         CreateTable c = new CreateTable(targetCMFilePath, sourceCMFilePath, asmFilePath, dataset);

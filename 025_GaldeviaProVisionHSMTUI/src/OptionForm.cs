@@ -82,18 +82,18 @@ namespace Galdevia.ProVision.HSMT.UI
 			// Any state other than station-detail, including neither radio checked, stores
 			// STATION.
 			if (m_radioStationDetail.Checked)
-				HSMTConfig.Instance.Target=HSMTConfig.TARGET.STATION_DETAIL;
+				HSMTConfig.Instance.Target=HSMTConfig.TARGET.StationDetail;
 			else
-				HSMTConfig.Instance.Target=HSMTConfig.TARGET.STATION;
+				HSMTConfig.Instance.Target=HSMTConfig.TARGET.Station;
 
 			// Delete-all is tested first, so a replace box left ticked from before is ignored when
 			// delete-all is chosen.
 			if (m_radioDeleteAll.Checked)
-				HSMTConfig.Instance.Replace=HSMTConfig.REPLACE.ALL;
+				HSMTConfig.Instance.Replace=HSMTConfig.REPLACE.DeleteAll;
 			else if (m_checkReplace.Checked)
-				HSMTConfig.Instance.Replace=HSMTConfig.REPLACE.REPLACE;
+				HSMTConfig.Instance.Replace=HSMTConfig.REPLACE.ReplaceExisiting;
 			else
-				HSMTConfig.Instance.Replace=HSMTConfig.REPLACE.ADD;
+				HSMTConfig.Instance.Replace=HSMTConfig.REPLACE.AddIfNotDefined;
 		}
 
 		/// <summary>

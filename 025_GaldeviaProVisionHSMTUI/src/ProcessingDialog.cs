@@ -9,6 +9,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
+using Form = System.Windows.Forms.Form;
 
 namespace Galdevia.ProVision.HSMT.UI
 {
