@@ -1006,15 +1006,15 @@ namespace Galdevia.ProVision.SAT.Model
 
             if (RuleExecution.Instance.ExecuteFollowupAudit)
             {
-                if (CMTables.ReportFollowupData.RestrictedUserAccessStep.Count > 0)
+                if (CMTables.ReportFollowupData.RemoteDialAccessToneStep.Count > 0)
                 {
-                    CMTables.ReportFollowupData.RestrictedUserAccessStepChangesMade.Clear();
+                    CMTables.ReportFollowupData.RemoteDialAccessToneStepChangesMade.Clear();
 
-                    if (!RuleExecution.CompareSATFollowupReportDataTables(CMTables.ReportFollowupData.RestrictedUserAccessStep, CMTables.ReportData.RestrictedUserAccessStep, CMTables.ReportFollowupData.RestrictedUserAccessStepChangesMade))
+                    if (!RuleExecution.CompareSATFollowupReportDataTables(CMTables.ReportFollowupData.RemoteDialAccessToneStep, CMTables.ReportData.RemoteDialAccessToneStep, CMTables.ReportFollowupData.RemoteDialAccessToneStepChangesMade))
                     {
                         RuleExecution.Instance.DoLog(SATSeverity.Failed, "Remote Access",
                             "Check if Remote Access Dial Tone is suppressed",
-                            string.Format("Error while comparing initial & current config table data. TableName: {0}", CMTables.ReportData.RestrictedUserAccessStep.TableName));
+                            string.Format("Error while comparing initial & current config table data. TableName: {0}", CMTables.ReportData.RemoteDialAccessToneStep.TableName));
                     }
                 }
             }

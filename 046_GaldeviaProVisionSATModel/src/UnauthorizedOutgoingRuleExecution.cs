@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Data;
 using System.Linq;
-using Galdevia.ProVision.ProvisionIT.Common.Model;
 using Galdevia.ProVision.SAT.Data;
 using Galdevia.ProVision.SAT.Model;
 

@@ -1400,9 +1400,10 @@ namespace Galdevia.ProVision.SAT.UI
 
                 // A step runs only when override is off, its Run? box shows checked and its state
                 // is still 0. EditedFormattedValue is read so that a checkbox click not yet
-                // committed still counts.
+                // committed still counts. Mono gives a box not yet clicked as its value ("yes").
+                object run = m_gridSteps.Rows[rowIndex].Cells[COL_INDEX_STEPS].EditedFormattedValue;
                 if ((overrideExecution == false)
-                    && (bool)m_gridSteps.Rows[rowIndex].Cells[COL_INDEX_STEPS].EditedFormattedValue
+                    && (run is bool ? (bool)run : run == mColStepRun.TrueValue)
                     && ((int)m_gridSteps.Rows[rowIndex].Cells[COL_INDEX_STATE].Value == 0))
                 {
                     updateLogDataGrids(this.CurrentTopic, ifUpdateUI);
@@ -1972,7 +1973,7 @@ namespace Galdevia.ProVision.SAT.UI
                 InitializeDataSourcesForLog();
                 // Only the Excel export hands the log grids to the report generator.
                 GenerateReport.Instance.LogDataGridView = m_LogsDataGridView;
-                ProcessingDialog processingDialog = new ProcessingDialog(SATReportType.EXCEL, m_projName, 
+                ProcessingDialog processingDialog = new ProcessingDialog(SATReportType.Excel, m_projName, 
                                                     m_custName, m_description, m_current_config);
                 processingDialog.ShowDialog();
             }
@@ -1991,7 +1992,7 @@ namespace Galdevia.ProVision.SAT.UI
 
                 InitializeDataSourcesForLog();
 
-                ProcessingDialog processingDialog = new ProcessingDialog(SATReportType.WORD, m_projName, 
+                ProcessingDialog processingDialog = new ProcessingDialog(SATReportType.Word, m_projName, 
                                                     m_custName, m_description, m_current_config);
                 processingDialog.ShowDialog();
             }

@@ -25,7 +25,7 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
             {
                 if (table.ParentRelations.Count == 0)
                 {
-                    LoadForm(table);
+                    LoadForm(table, configPath);
                 }
             }
             AcceptChanges();
@@ -36,10 +36,15 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
             get { return mConfigPath; }
         }
 
-        private void LoadForm(DataTable table)
+        /// <summary>
+        /// Fills the table from its form file in the config (ExtendedProperties[FORM] names the
+        /// form, each column's ExtendedProperties[FID] its field), and its child tables from the
+        /// records' array entries. A form the config does not have leaves the table empty.
+        /// </summary>
+        public static void LoadForm(DataTable table, string configPath)
         {
             string formName = (string)table.ExtendedProperties[FORM];
-            string formFile = Path.Combine(mConfigPath, formName + ".tbl");
+            string formFile = Path.Combine(configPath, formName + ".tbl");
             if (!File.Exists(formFile))
             {
                 return;
@@ -71,7 +76,7 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
         /// Adds the row a record (parent null) or one of its array entries (at offset) holds, then
         /// the row's own array entries. An array entry none of whose fields is present is no row.
         /// </summary>
-        private bool AddRow(DataTable table, TableRecord record, DataRow parent, int offset)
+        private static bool AddRow(DataTable table, TableRecord record, DataRow parent, int offset)
         {
             DataRow row = table.NewRow();
             bool present = false;

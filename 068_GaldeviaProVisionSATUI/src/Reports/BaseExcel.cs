@@ -1368,7 +1368,7 @@ namespace Galdevia.ProVision.SAT.UI.Reports
                 }
 
                 //Start Excel
-                m_exc = Activator.CreateInstance(Marshal.GetTypeFromCLSID(new System.Guid("00024500-0000-0000-C000-000000000046")));
+                m_exc = Microsoft.VisualBasic.Interaction.CreateObject("Excel.Application");
                 if (m_exc is null)
                 {
                     MessageBox.Show("Error: Excel could not be started.");

@@ -8,7 +8,6 @@ using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.Common.CommonUI;
 using Galdevia.ProVision.SAT.Data;
 using Galdevia.ProVision.SAT.Model;
-using Galdevia.ProVision.SAT.UI.Controls;
 using Microsoft.Office.Interop.Excel;
 using DataTable = System.Data.DataTable;
 

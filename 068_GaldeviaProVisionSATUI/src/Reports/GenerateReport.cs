@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using Galdevia.ProVision.Common.CommonUI;
 using Galdevia.ProVision.SAT.Data;
 using Galdevia.ProVision.SAT.Model;
-using Galdevia.ProVision.SAT.Model.CMTables;
+using static Galdevia.ProVision.SAT.Model.CMTables;
 using Word = Microsoft.Office.Interop.Word;
 
 namespace Galdevia.ProVision.SAT.UI.Reports
