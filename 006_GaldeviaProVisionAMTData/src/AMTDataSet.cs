@@ -992,7 +992,7 @@ namespace Galdevia.ProVision.AMT.Data {
                 }
 
                 //Remove all if replace is used                
-                if (targetAnnouncementRecords.Count > 0 && AMTConfig.Instance.Replace == AMTConfig.REPLACE.ReplaceAll)
+                if (targetAnnouncementRecords.Count > 0 && AMTConfig.Instance.Replace == AMTConfig.REPLACE.DeleteAll)
                 {
                     targetAnnouncementRecords.Clear();
                     DoLog("Warning", "All existing announcements from target config have been removed.");

@@ -9,6 +9,7 @@ using Galdevia.ProVision.Common.CommonDiagramData;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Data;
+using Form = System.Windows.Forms.Form;
 #endregion
 
 namespace Galdevia.ProVision.AMT.UI
@@ -91,6 +92,9 @@ namespace Galdevia.ProVision.AMT.UI
             // schema.
             m_dvMediaServerConfig = ((DataTable)mData.MediaServerConfiguration).DefaultView;
             mediaServerConfigurationDataTableBindingSource.DataSource = m_dvMediaServerConfig;
+            // Mono fills the cells of a grid already shown only when the grid is bound again.
+            m_dataGridViewAMS.DataSource = null;
+            m_dataGridViewAMS.DataSource = mediaServerConfigurationDataTableBindingSource;
         }
 
         private void m_buttonOK_Click(object sender, EventArgs e)

@@ -16,6 +16,7 @@ using Galdevia.ProVision.Common.CommonDiagramUI;
 
 
 using Galdevia.ProVision.AMT.Data;
+using Form = System.Windows.Forms.Form;
 
 namespace Galdevia.ProVision.AMT.UI
 {
@@ -220,7 +221,7 @@ namespace Galdevia.ProVision.AMT.UI
 						MapDialog mapDialog = new MapDialog(dataSet);
 						result = mapDialog.ShowDialog();
 					}
-					mConfig.Replace = AMTConfig.REPLACE.Replace;
+					mConfig.Replace = AMTConfig.REPLACE.ReplaceExisiting;
 					if (result == DialogResult.OK)
 						result = new CreateTable(targetCM, sourceCM, dataSet){ SReportName = "Final Report"}.ShowDialog();
 

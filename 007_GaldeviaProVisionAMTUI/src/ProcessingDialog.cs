@@ -7,6 +7,7 @@ using Galdevia.ProVision.AMT.Data;
 using Galdevia.ProVision.AMT.UI.Properties;
 using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.Common.CommonUI;
+using Form = System.Windows.Forms.Form;
 
 namespace Galdevia.ProVision.AMT.UI
 {

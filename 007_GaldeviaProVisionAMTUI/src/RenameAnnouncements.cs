@@ -7,6 +7,7 @@ using System.Text.RegularExpressions;
 using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.Common.CommonUI;
 using Galdevia.ProVision.AMT.Data;
+using Form = System.Windows.Forms.Form;
 
 namespace Galdevia.ProVision.AMT.UI
 {
