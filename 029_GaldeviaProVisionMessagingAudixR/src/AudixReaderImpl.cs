@@ -20,8 +20,8 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 			m_imapi = imapi;
 			m_icon = icon;
 
-			// cdir is not fixed under temp folder because the length of its file path is limited by OS.
-			string cdir = String.Format("C:\\Temp\\{0}{1}", String.Empty, String.Empty);
+			// cdir is the temp folder, where IMAPI writes files whose path would be too long.
+			string cdir = Path.Combine(Path.GetTempPath(), String.Format("{0}{1}", String.Empty, String.Empty));
 
 			// Creates the temp folder the constructor points at; a failure here escapes the
 			// constructor.
@@ -251,7 +251,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 				OpenConnection(m_systemName, m_externalPasswd, m_trustedServer,
 					m_serviceName, m_serverPasswd);
 
-				if (m_operation == OPERATION.RETRIEVE)
+				if (m_operation == OPERATION.Retrieve)
 				{
 					Log.Instance().LogEvent("Retrieve Audix Message", "Audix message retrieval started.");
                     
@@ -309,7 +309,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 						continue;
 					}
 
-					if (m_operation == OPERATION.RETRIEVE)
+					if (m_operation == OPERATION.Retrieve)
 						result &= m_mailbox.Retrieve();
 					else
 						result &= m_mailbox.Estimate(m_report);
@@ -343,24 +343,24 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 				if (OperationCancelled)
 				{
 					message = OpCancelledMsg;
-					Log.Instance().LogEvent(Severity.INFORM, "Retrieve Audix Message", message);
+					Log.Instance().LogEvent(Severity.Info, "Retrieve Audix Message", message);
 
 					msgIcon = MessageBoxIcon.Exclamation;
 				}
 				else if (result)
 				{
 					Log.Instance().LogEvent("Retrieve Audix Message", OpCompletedMsg);
-					if (m_operation == OPERATION.RETRIEVE)
+					if (m_operation == OPERATION.Retrieve)
 						message = OpCompletedMsg;
 				}
 				else
 				{
-					Log.Instance().LogEvent(Severity.FAILED, "Retrieve Audix Message", OpFailededMsg);	
+					Log.Instance().LogEvent(Severity.Error, "Retrieve Audix Message", OpFailededMsg);	
 					message = OpFailededMsg + " Please see the event log!";
 					msgIcon = MessageBoxIcon.Hand;
 
 					// Set the report's status to fail if it is an Estimate operation
-					if (m_operation == OPERATION.ESTIMATE)
+					if (m_operation == OPERATION.Estimate)
 						m_report.ReportStatus = false;
 				}
 
@@ -369,7 +369,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 			}
 			catch (Exception e)
 			{
-				if (m_operation == OPERATION.ESTIMATE)
+				if (m_operation == OPERATION.Estimate)
 					m_report = null;
 
 				message = e.Message;
@@ -405,7 +405,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 				string configDir = System.IO.Path.GetDirectoryName(m_configPath);
 				// The zip sits next to the project folder and takes its name, for example
 				// C:\Proj\A becomes C:\Proj\A.zip.
-				string archiveFile = String.Format(@"{0}\{1}.zip", configDir, configName);
+				string archiveFile = Path.Combine(configDir, configName + ".zip");
 
 				if (File.Exists(archiveFile))
 					File.Delete(archiveFile);
@@ -429,13 +429,13 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 				}
 				else if(msgUtils.IsCancelled)
 				{					
-					Log.Instance().LogEvent(Severity.INFORM, "Retrieve Audix Message", "Archiving operation has been cancelled.");
+					Log.Instance().LogEvent(Severity.Info, "Retrieve Audix Message", "Archiving operation has been cancelled.");
 					message = "Archive operation has been cancelled!";
 					msgIcon = MessageBoxIcon.Exclamation;
 				}
 				else
 				{
-					Log.Instance().LogEvent(Severity.FAILED, "Retrieve Audix Message", "Failed to archive the project configuration");	
+					Log.Instance().LogEvent(Severity.Error, "Retrieve Audix Message", "Failed to archive the project configuration");	
 					message = "Archive failed. Please see the event log!";
 					msgIcon = MessageBoxIcon.Hand;
 				}
@@ -465,7 +465,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 			// retrieve subscriber information
 			if (!mailbox.GetSubscriberInfo())
 			{
-				Log.Instance().LogEvent(Severity.INFORM, "Retrieve Audix Message",
+				Log.Instance().LogEvent(Severity.Info, "Retrieve Audix Message",
 					"Skip this subscriber.", sub);
 
 				return null;
@@ -481,7 +481,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 				if (!m_imapi.Open(systemName, trustedServer, serviceName, serverPasswd,
 					externalPasswd))
 				{
-					Log.Instance().LogEvent(Severity.FAILED, "Retrieve Audix Message", m_imapi.GetLastError());
+					Log.Instance().LogEvent(Severity.Error, "Retrieve Audix Message", m_imapi.GetLastError());
                 
 					throw new Exception(m_imapi.GetLastError());
 				}
@@ -510,7 +510,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 
 			if (!PersistData.EnoughDiskSpace(0, m_configPath))
 			{
-				Log.Instance().LogEvent(Severity.FAILED, "Retrieve Audix Message", "Cannot save event log! There is not enough disk space available.");
+				Log.Instance().LogEvent(Severity.Error, "Retrieve Audix Message", "Cannot save event log! There is not enough disk space available.");
 				return;
 			}
 
@@ -546,7 +546,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 			get
 			{
 				return String.Format("{0} operation has been cancelled!",
-					m_operation == OPERATION.RETRIEVE ? "Retrieval" : "Estimate");
+					m_operation == OPERATION.Retrieve ? "Retrieval" : "Estimate");
 			}
 		}
 		private string OpCompletedMsg
@@ -554,7 +554,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 			get
 			{
 				return String.Format("{0} completed!",
-					m_operation == OPERATION.RETRIEVE ? "Retrieve" : "Estimate");
+					m_operation == OPERATION.Retrieve ? "Retrieve" : "Estimate");
 			}
 		}
 		private string OpFailededMsg
@@ -562,7 +562,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 			get
 			{
 				return String.Format("{0} completed with errors!",
-					m_operation == OPERATION.RETRIEVE ? "Retrieve" : "Estimate");
+					m_operation == OPERATION.Retrieve ? "Retrieve" : "Estimate");
 			}
 		}
 		private Icon  m_icon; 

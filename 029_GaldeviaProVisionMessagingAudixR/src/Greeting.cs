@@ -82,9 +82,9 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 
 			string cdir = recordedNamePath;
 
-			// cdir is not fixed under temp folder because the length of its file path is limited by OS.
+			// cdir is the temp folder, where IMAPI writes files whose path would be too long.
 			if (cdir.Length > 32)
-				cdir = String.Format("C:\\Temp\\{0}{1}", "RecordedName", String.Empty);
+				cdir = Path.Combine(Path.GetTempPath(), String.Format("{0}{1}", "RecordedName", String.Empty));
 
 			// Retrieve the recorded name message to the cdir
 			Log.Instance().LogEvent("Retrieve Audix Message", "Retrieve recorded name");
@@ -92,7 +92,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 			{
 				string errmsg = m_imapi.GetLastError();;
 
-				Log.Instance().LogEvent(Severity.FAILED, "Retrieve Audix Message",
+				Log.Instance().LogEvent(Severity.Error, "Retrieve Audix Message",
 					"Failed on retrieving recorded name.\n{0}", errmsg);
 				
 				return false;
@@ -112,7 +112,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 			}
 			catch(Exception ex)
 			{
-				Log.Instance().LogEvent(Severity.FAILED, "Retrieve Audix Message", 
+				Log.Instance().LogEvent(Severity.Error, "Retrieve Audix Message", 
 					"Failed on moving file {0} to {1}.\n{2}", cdir, recordedNamePath, ex.Message);
 
 				return false;
@@ -131,7 +131,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 
 				// if the recorded name is longer than 8 seconds, promote the warning
 				if (isRecordedNameLong)
-					Log.Instance().LogEvent(Severity.INFORM, "Retrieve Audix Message", "Recorded name may exceed" +
+					Log.Instance().LogEvent(Severity.Info, "Retrieve Audix Message", "Recorded name may exceed" +
 						" the 8 second length limit imposed by MM & AAM TUIs.", m_ext);
 			}
 
@@ -146,7 +146,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 			{
 				string errmsg = m_imapi.GetLastError();
 
-				Log.Instance().LogEvent(Severity.FAILED, "Retrieve Audix Message",
+				Log.Instance().LogEvent(Severity.Error, "Retrieve Audix Message",
 					"Failed on retrieving greeting map.\n{0}", errmsg);
 
 				return null;
@@ -167,7 +167,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 			// Same short temp path rule as the recorded name; the id in the name keeps the files
 			// apart.
 			if (cdir.Length > 32)
-				cdir = String.Format("C:\\Temp\\{0}{1}", "Greeting", greetingId);
+				cdir = Path.Combine(Path.GetTempPath(), String.Format("{0}{1}", "Greeting", greetingId));
 
 			// A greeting that is not there is not an error, so the loop moves on.
 			if (!m_imapi.IsGreetingPresent(m_ext, greetingId))
@@ -177,7 +177,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 			{
 				string errmsg = m_imapi.GetLastError();
 
-				Log.Instance().LogEvent(Severity.FAILED, "Retrieve Audix Message", 
+				Log.Instance().LogEvent(Severity.Error, "Retrieve Audix Message", 
 					"Failed on retreiving greeting with id = {0}", greetingId);
 
 				return false;
@@ -194,7 +194,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 				}
 				catch(Exception ex)
 				{
-					Log.Instance().LogEvent(Severity.FAILED, "Retrieve Audix Message", "Failed to move file {0} to {1}\n{2}", cdir, greetingpath, ex.Message);
+					Log.Instance().LogEvent(Severity.Error, "Retrieve Audix Message", "Failed to move file {0} to {1}\n{2}", cdir, greetingpath, ex.Message);
 					return false;
 				}
 			}
@@ -213,7 +213,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 				}
 				catch(Exception ex)
 				{
-					Log.Instance().LogEvent(Severity.FAILED, "Retrieve Audix Message",
+					Log.Instance().LogEvent(Severity.Error, "Retrieve Audix Message",
 						"Failed to create the direcoty {0}\n{1}",  m_configPath, ex.Message);
 					return false;
 				}
@@ -231,27 +231,27 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 			gm.GreetingType = gType;
 			gm.SizeOfGreetings = gMapData.GreetingSize;
                         
-			if (gm.GreetingType == GreetingMap.GREETING_TYPE.ALLCALL)
+			if (gm.GreetingType == GreetingMap.GREETING_TYPE.AllCall)
 			{
 				gm.AllCallGreetingId = gMapData.AllCallGreetingId;
 			}
-			else if (gm.GreetingType == GreetingMap.GREETING_TYPE.STANDARD) 
+			else if (gm.GreetingType == GreetingMap.GREETING_TYPE.BusyNoAnswer) 
 			{
 				gm.BusyGreetingId = gMapData.BusyGreetingId;
 				gm.NoAnswerGreetingId = gMapData.NoAnswerGreetingId;
 			}
-			else if (gm.GreetingType == GreetingMap.GREETING_TYPE.EXTENDED) 
+			else if (gm.GreetingType == GreetingMap.GREETING_TYPE.BusyNoAnswerAfterHour) 
 			{
 				gm.BusyGreetingId = gMapData.BusyGreetingId;
 				gm.NoAnswerGreetingId = gMapData.NoAnswerGreetingId;
 				gm.AfterHourGreetingId = gMapData.AfterHourGreetingId;
 			}
-			else if (gm.GreetingType == GreetingMap.GREETING_TYPE.INT_EXT)
+			else if (gm.GreetingType == GreetingMap.GREETING_TYPE.IntExt)
 			{
 				gm.InternalGreetingId = gMapData.InternalGreetingId;
 				gm.ExternalGreetingId = gMapData.ExternalGreetingId;
 			}
-			else if (gm.GreetingType == GreetingMap.GREETING_TYPE.INT_EXT_EXT) 
+			else if (gm.GreetingType == GreetingMap.GREETING_TYPE.IntExtAfterHour) 
 			{
 				gm.InternalGreetingId = gMapData.InternalGreetingId;
 				gm.ExternalGreetingId = gMapData.ExternalGreetingId;
@@ -265,24 +265,24 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 		{
 			// Call types not listed below become ALLCALL, so only the all call id is written to
 			// the map.
-			GreetingMap.GREETING_TYPE gType = GreetingMap.GREETING_TYPE.ALLCALL;
+			GreetingMap.GREETING_TYPE gType = GreetingMap.GREETING_TYPE.AllCall;
 
 			switch(type)
 			{
 				case IMAPI_CALL_TYPE.IMAPI_CALL_TYPE_ALL_CALLS:
-					gType = GreetingMap.GREETING_TYPE.ALLCALL;
+					gType = GreetingMap.GREETING_TYPE.AllCall;
 					break;
 				case IMAPI_CALL_TYPE.IMAPI_CALL_TYPE_BUSY:	
-					gType = GreetingMap.GREETING_TYPE.STANDARD;
+					gType = GreetingMap.GREETING_TYPE.BusyNoAnswer;
 					break;
 				case IMAPI_CALL_TYPE.IMAPI_CALL_TYPE_BUSY_ANDFILESPACE:	
-					gType = GreetingMap.GREETING_TYPE.EXTENDED;
+					gType = GreetingMap.GREETING_TYPE.BusyNoAnswerAfterHour;
 					break;
 				case IMAPI_CALL_TYPE.IMAPI_CALL_TYPE_INTERNAL:	
-					gType = GreetingMap.GREETING_TYPE.INT_EXT;
+					gType = GreetingMap.GREETING_TYPE.IntExt;
 					break;
 				case IMAPI_CALL_TYPE.IMAPI_CALL_TYPE_INTERNAL_ANDFILESPACE:	
-					gType = GreetingMap.GREETING_TYPE.INT_EXT_EXT;
+					gType = GreetingMap.GREETING_TYPE.IntExtAfterHour;
 					break;
 			}
 

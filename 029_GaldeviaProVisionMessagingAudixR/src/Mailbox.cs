@@ -128,21 +128,21 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
             bool success = true;
 
             // Get VMs
-            if (m_msgFilter.IsMsgTypeFiltered(MSG_TYPE.VoiceMail) == false)
+            if (m_msgFilter.IsMsgTypeFiltered(MSG_TYPE.IncomingMessage) == false)
             {
-                success &= RetrieveMessages(MSG_TYPE.VoiceMail, OPERATION.Retrieve, null);
+                success &= RetrieveMessages(MSG_TYPE.IncomingMessage, OPERATION.Retrieve, null);
             }
 
             // Get Text messages
-            if (m_msgFilter.IsMsgTypeFiltered(MSG_TYPE.TextMail) == false)
+            if (m_msgFilter.IsMsgTypeFiltered(MSG_TYPE.OutgoingMessage) == false)
             {
-                success &= RetrieveMessages(MSG_TYPE.TextMail, OPERATION.Retrieve, null);
+                success &= RetrieveMessages(MSG_TYPE.OutgoingMessage, OPERATION.Retrieve, null);
             }
 
             // Get faxes
-            if (m_msgFilter.IsMsgTypeFiltered(MSG_TYPE.FaxMail) == false)
+            if (m_msgFilter.IsMsgTypeFiltered(MSG_TYPE.ArchivedMessage) == false)
             {
-                success &= RetrieveMessages(MSG_TYPE.FaxMail, OPERATION.Retrieve, null);
+                success &= RetrieveMessages(MSG_TYPE.ArchivedMessage, OPERATION.Retrieve, null);
             }
 
             // A single Greeting object is shared between greetings and the recorded name, so that
@@ -192,19 +192,19 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
             int index = report.Count;
             bool result = true;
 
-            if (m_msgFilter.IsMsgTypeFiltered(MSG_TYPE.VoiceMail) == false)
+            if (m_msgFilter.IsMsgTypeFiltered(MSG_TYPE.IncomingMessage) == false)
             {
-                result = RetrieveMessages(MSG_TYPE.VoiceMail, OPERATION.Estimate, report);
+                result = RetrieveMessages(MSG_TYPE.IncomingMessage, OPERATION.Estimate, report);
             }
 
-            if (result == true && m_msgFilter.IsMsgTypeFiltered(MSG_TYPE.TextMail) == false)
+            if (result == true && m_msgFilter.IsMsgTypeFiltered(MSG_TYPE.OutgoingMessage) == false)
             {
-                result = RetrieveMessages(MSG_TYPE.TextMail, OPERATION.Estimate, report);
+                result = RetrieveMessages(MSG_TYPE.OutgoingMessage, OPERATION.Estimate, report);
             }
 
-            if (result == true && m_msgFilter.IsMsgTypeFiltered(MSG_TYPE.FaxMail) == false)
+            if (result == true && m_msgFilter.IsMsgTypeFiltered(MSG_TYPE.ArchivedMessage) == false)
             {
-                result = RetrieveMessages(MSG_TYPE.FaxMail, OPERATION.Estimate, report);
+                result = RetrieveMessages(MSG_TYPE.ArchivedMessage, OPERATION.Estimate, report);
             }
 
             if (result == true && m_msgFilter.IsMsgTypeFiltered(MSG_TYPE.Greeting) == false)
@@ -230,7 +230,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
                 {
                     string[] row = new string[3];
                     row[0] = m_ext;
-                    row[1] = MSG_TYPE.Other.ToString();
+                    row[1] = MSG_TYPE.NoMessage.ToString();
                     row[2] = "0";
                     report.AddRow(row);
                 }
@@ -359,7 +359,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
         {
             // Bug #331145
             // We have a requirement to skip empty text messages
-            if (msgType == MSG_TYPE.TextMail &&
+            if (msgType == MSG_TYPE.OutgoingMessage &&
                 HasEmptyBody(headerData) == true)
             {
                 return true;
@@ -547,22 +547,22 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
             // The following determines the types of embedded data
             if (headerData.AudioLength > 0)
             {
-                attachmentTypes.Add(MSG_FORMAT.WAV);
+                attachmentTypes.Add(MSG_FORMAT.Audio);
             }
 
             if (headerData.FaxPages > 0)
             {
-                attachmentTypes.Add(MSG_FORMAT.FAX);
+                attachmentTypes.Add(MSG_FORMAT.Fax);
             }
 
             if (headerData.TextSize > 0)
             {
-                attachmentTypes.Add(MSG_FORMAT.TEXT);
+                attachmentTypes.Add(MSG_FORMAT.Text);
             }
 
             if (headerData.BinarySize > 0)
             {
-                attachmentTypes.Add(MSG_FORMAT.BINARY);
+                attachmentTypes.Add(MSG_FORMAT.Binary);
             }
 
             return m_msgFilter.IsMsgFiltered(msgType, attachmentTypes, messageDate);

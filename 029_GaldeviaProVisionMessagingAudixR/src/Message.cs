@@ -104,7 +104,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
                 // The temporary name has no extension and is reused for each message id and part
                 // type, so a leftover file from an earlier run with the same id is overwritten or
                 // moved.
-                audixPath = string.Format("C:\\Temp\\{0}{1}", msgId, msgFormat.ToString());
+                audixPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), string.Format("{0}{1}", msgId, msgFormat.ToString()));
             }
 
             // The server writes to whatever path is set in the header data, so this must be set
@@ -114,7 +114,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
             if (!m_imapi.GetMsgComponent(m_ext, msgFormat, m_headerData))
             {
                 string desc = m_imapi.GetLastError();
-                Log.Instance().LogEvent(Severity.SEV_ERROR, "Retrieve Audix Message", "Failed to retrieve {0} component of {1}\n {2}",
+                Log.Instance().LogEvent(Severity.Error, "Retrieve Audix Message", "Failed to retrieve {0} component of {1}\n {2}",
                     msgFormat.ToString(), m_msgType.ToString(), desc);
                 return false;
             }
@@ -133,7 +133,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
                 }
                 catch (Exception ex)
                 {
-                    Log.Instance().LogEvent(Severity.SEV_ERROR, "Retrieve Audix Message", "Failed to move file {0} to {1}\n{2}", audixPath, systemPath, ex.Message);
+                    Log.Instance().LogEvent(Severity.Error, "Retrieve Audix Message", "Failed to move file {0} to {1}\n{2}", audixPath, systemPath, ex.Message);
                     return false;
                 }
             }
@@ -157,11 +157,11 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
             int IsDaylightTime = 0;
             // Messages received or left messages will have a delivery time
             // composed messages will have scheduled delivery time
-            if (m_msgType == MSG_TYPE.RECEIVED)
+            if (m_msgType == MSG_TYPE.IncomingMessage)
             {
                 m_headerData.IncomingMsgDeliveryTime(ref timeStr, ref IsDaylightTime);
             }
-            else if (m_msgType == MSG_TYPE.SENDING)
+            else if (m_msgType == MSG_TYPE.OutgoingMessage)
             {
                 m_headerData.OutgoingScheduledTime(ref timeStr, ref IsDaylightTime);
             }
@@ -183,13 +183,13 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
             // Only urgent maps to priority and only private maps to private; every other server
             // value becomes normal.
             if (m_headerData.Priority == IMAPI_PRIORITY.IMAPI_PRIORITY_URGENT)
-                header.Priority = PRIORITY_STATUS.PRIORITY;
+                header.Priority = PRIORITY_STATUS.Urgent;
             else
-                header.Priority = PRIORITY_STATUS.NORMAL;
+                header.Priority = PRIORITY_STATUS.NotUrgent;
             if (m_headerData.Privacy == IMAPI_PRIVACY.IMAPI_PRIVACY_PRIVATE)
-                header.Privacy = PRIVACY_STATUS.PRIVATE;
+                header.Privacy = PRIVACY_STATUS.Private;
             else
-                header.Privacy = PRIVACY_STATUS.NORMAL;
+                header.Privacy = PRIVACY_STATUS.Public;
             SetMessageCategory(header);
             header.SubscriberName = m_headerData.SubscriberName;
             header.SubscribeAdd = m_headerData.SubscriberHandle;
@@ -216,13 +216,13 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
             switch (msgFormat)
             {
                 case IMAPI_MESSAGE_TYPE.IMAPI_MESSAGE_TYPE_VOICE:
-                    return MSG_FORMAT.VOICE;
+                    return MSG_FORMAT.Audio;
                 case IMAPI_MESSAGE_TYPE.IMAPI_MESSAGE_TYPE_TEXT:
-                    return MSG_FORMAT.TEXT;
+                    return MSG_FORMAT.Text;
                 case IMAPI_MESSAGE_TYPE.IMAPI_MESSAGE_TYPE_FAX:
-                    return MSG_FORMAT.FAX;
+                    return MSG_FORMAT.Fax;
                 default:
-                    return MSG_FORMAT.BINARY;
+                    return MSG_FORMAT.Binary;
             }
         }
 
@@ -236,15 +236,15 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
             int IsDaylightTime = 0;
             // Messages received or left messages will have a delivery time
             // composed messages will have scheduled delivery time
-            if (msgType == MSG_TYPE.RECEIVED)
+            if (msgType == MSG_TYPE.IncomingMessage)
             {
                 hData.IncomingMsgDeliveryTime(ref timeStr, ref IsDaylightTime);
             }
-            else if (msgType == MSG_TYPE.SENDING)
+            else if (msgType == MSG_TYPE.OutgoingMessage)
             {
                 hData.OutgoingScheduledTime(ref timeStr, ref IsDaylightTime);
             }
-            else if (msgType == MSG_TYPE.SAVED)   //if saved message is selected, we will get both
+            else if (msgType == MSG_TYPE.ArchivedMessage)   //if saved message is selected, we will get both
             {
                 hData.IncomingMsgDeliveryTime(ref timeStr, ref IsDaylightTime);
                 if (timeStr == string.Empty)
@@ -267,14 +267,14 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
         {
             switch (msgType)
             {
-                case MSG_TYPE.RECEIVED:
+                case MSG_TYPE.IncomingMessage:
                     return IMAPI_MAILBOX_TYPE.IMAPI_MESSAGE_TYPE_RECEIVED;
-                case MSG_TYPE.SENDING:
+                case MSG_TYPE.OutgoingMessage:
                     return IMAPI_MAILBOX_TYPE.IMAPI_MESSAGE_TYPE_SENDING;
-                case MSG_TYPE.SAVED:
+                case MSG_TYPE.ArchivedMessage:
                     return IMAPI_MAILBOX_TYPE.IMAPI_MESSAGE_TYPE_SAVED;
                 default:
-                    Log.Instance().LogEvent(Severity.SEV_ERROR, "Retrieve Audix Message", "Incorrect message type {0}", msgType.ToString());
+                    Log.Instance().LogEvent(Severity.Error, "Retrieve Audix Message", "Incorrect message type {0}", msgType.ToString());
                     return IMAPI_MAILBOX_TYPE.IMAPI_MESSAGE_TYPE_RECEIVED;
             }
         }

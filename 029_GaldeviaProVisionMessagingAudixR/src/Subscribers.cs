@@ -45,7 +45,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
         {
             if (!System.IO.File.Exists(filePath))
             {
-                Log.Instance().LogEvent(Severity.SEV_ERROR, "Retrieve Audix Message", "File '{0}' does not exist", filePath);
+                Log.Instance().LogEvent(Severity.Error, "Retrieve Audix Message", "File '{0}' does not exist", filePath);
                 return false;
             }
 
@@ -75,7 +75,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
             {
                 if (!char.IsDigit(value[i]))
                 {
-                    Log.Instance().LogEvent(Severity.SEV_ERROR, "Retrieve Audix Message", "Extension '{0}' in subscriber file has incorrect format.", line);
+                    Log.Instance().LogEvent(Severity.Error, "Retrieve Audix Message", "Extension '{0}' in subscriber file has incorrect format.", line);
                     return false;
                 }
 

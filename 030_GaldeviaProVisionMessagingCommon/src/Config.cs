@@ -64,6 +64,18 @@ namespace Galdevia.ProVision.Messaging.Common.MessagingData
         }
 
         /// <summary>
+        /// Moves a file, replacing one already at the destination.
+        /// </summary>
+        public static void MoveFile(string source, string destination)
+        {
+            if (File.Exists(destination))
+            {
+                File.Delete(destination);
+            }
+            File.Move(source, destination);
+        }
+
+        /// <summary>
         /// Reads the time stamp (seconds since 1970) that ends the name of a recorded audio file,
         /// as in "00000001Audio_1706712300.wav". Split parts end in "_mp" and have none.
         /// </summary>

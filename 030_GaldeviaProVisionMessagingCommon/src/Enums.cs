@@ -55,7 +55,16 @@ namespace Galdevia.ProVision.Messaging.Common.MessagingData
 		Undelivered        = 5, // delivery failed and message is being retried
 		NotDeliverable     = 6, // message is not deliverable
         InFileCabine       = 7, // message is in file cabinet
-        FYI_READ           = 8  // an information-only message that has been read
+        FYI_READ           = 8, // an information-only message that has been read
+        // The categories of an Audix message, which the Audix Reader keeps as its status
+        URGENT             = 9,
+        PERSONAL           = 10,
+        NORMAL             = 11,
+        PRIVATE            = 12,
+        INFORMATION        = 13,
+        RECEIPT            = 14,
+        NON_DELIVERY       = 15,
+        UNKNOWN            = 16
     }
 
 	/// <summary>

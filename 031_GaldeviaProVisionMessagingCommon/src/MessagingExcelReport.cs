@@ -133,7 +133,7 @@ namespace Galdevia.ProVision.Messaging.Common.MessagingUI
         protected void SaveWorkBook()
         {
             // save the report
-            string fileName = m_reportName + " " + MMTConfig.CurrentTimeStamp() + ".xls";
+            string fileName = m_reportName + " " + MMTConfig.CurrentTimeStamp() + ".txt";
             string filePath = Path.Combine(m_configPath, fileName);
             // Paths longer than 218 characters are rejected before SaveAs is called.
             if (filePath.Length > 218)		// 218 won't cause any problem with hosting a local folder
