@@ -779,7 +779,7 @@ namespace Galdevia.ProVision.TMT.Model
             // moves on until it finds a step that cannot be skipped or there are no more steps.
             while (this.AutoStepMode && step != null && step.CanSkip)
             {
-                Log.Instance().LogEvent(Severity.Information, this.CurrentStep, true,
+                Log.Instance().LogEvent(Severity.Info, this.CurrentStep, true,
                     "Skipped this step as it is not required for the source platform type {0}.",
                     m_projectDataset.ProjectProperties[0].SourcePlatform);
 

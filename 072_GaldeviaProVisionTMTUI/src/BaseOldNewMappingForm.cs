@@ -40,14 +40,16 @@ namespace Galdevia.ProVision.TMT.UI
             // tableName must name a table in the project dataset, or the column setup below fails.
             this.m_dataTable = ((TMTDataset)this.m_project.ProjectDS).Tables[tableName];
 
-            // Create the binding source and specify the grid
+            // Create the binding source
             this.m_bindingSource = new BindingSource();
             m_bindingSource.DataSource = m_dataTable;
-            m_dataGridView.DataSource = m_bindingSource;
 
             // Specify the column headers for the table and grid
             m_dataGridView.Columns[0].DataPropertyName = m_dataTable.Columns[0].Caption;
             m_dataGridView.Columns[1].DataPropertyName = m_dataTable.Columns[1].Caption;
+
+            // The grid is bound once its columns name their data (Mono's grid reads the cells then)
+            m_dataGridView.DataSource = m_bindingSource;
 
             m_dataGridView.Columns[0].HeaderText = m_dataTable.Columns[0].ColumnName;
             m_dataGridView.Columns[1].HeaderText = m_dataTable.Columns[1].ColumnName;

@@ -7,8 +7,7 @@ using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.Common.CommonUI;
 using Galdevia.ProVision.TMT.Data;
 using Galdevia.ProVision.TMT.Model;
-
-using Interop.PVNValidation;
+using Form = System.Windows.Forms.Form;
 
 namespace Galdevia.ProVision.TMT.UI
 {

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Galdevia.ProVision.Common.CommonUI;
 using Galdevia.ProVision.TMT.Data;
-using Config = Galdevia.ProVision.TMT.Model.Config;
 
 namespace Galdevia.ProVision.TMT.UI
 {

@@ -174,7 +174,8 @@ namespace Galdevia.ProVision.Common.CommonUI
 
 		/// <summary>
 		/// Fills the tree and selects the configuration at configPath (relative to the projects
-		/// folder); with validateConfigPath only where that folder exists.
+		/// folder); with validateConfigPath only where that folder exists, else a configuration
+		/// not there yet (one an archive holds) is shown too.
 		/// </summary>
 		public static void PopulateTreeView(TreeView tree, string configPath, bool validateConfigPath)
 		{
@@ -188,6 +189,10 @@ namespace Galdevia.ProVision.Common.CommonUI
 				return;
 			}
 			TreeNode node = FindNode(tree.Nodes, configPath);
+			if (node == null && !validateConfigPath)
+			{
+				node = AddNodes(tree.Nodes, null, configPath.Split('\\'), 0);
+			}
 			if (node != null)
 			{
 				tree.SelectedNode = node;
@@ -258,6 +263,21 @@ namespace Galdevia.ProVision.Common.CommonUI
 			return node;
 		}
 
+		/// <summary>
+		/// Makes the missing nodes of a project\device\configuration path; gives the configuration's.
+		/// </summary>
+		private static TreeNode AddNodes(TreeNodeCollection nodes, string parentPath, string[] names, int level)
+		{
+			string path = parentPath == null ? names[level] : parentPath + "\\" + names[level];
+			TreeNode node = FindNode(nodes, path);
+			if (node == null)
+			{
+				node = NewNode(names[level], path, level == 0 ? PROJECT_IMAGE : level == 1 ? SWITCH_IMAGE : CONFIG_IMAGE);
+				nodes.Add(node);
+			}
+			return level == names.Length - 1 ? node : AddNodes(node.Nodes, path, names, level + 1);
+		}
+
 		private static TreeNode FindNode(TreeNodeCollection nodes, string relativePath)
 		{
 			foreach (TreeNode node in nodes)
@@ -307,12 +327,17 @@ namespace Galdevia.ProVision.Common.CommonUI
 
 		/// <summary>
 		/// Path of the selected configuration relative to the projects folder; null when no
-		/// configuration is selected.
+		/// configuration is selected. A new configuration, named in a tree not read from the
+		/// projects folder, gets the path its project, device and own names give.
 		/// </summary>
 		public static string GetConfig(TreeView tree)
 		{
 			TreeNode node = tree.SelectedNode;
-			return (node != null && node.ImageIndex == CONFIG_IMAGE) ? (string)node.Tag : null;
+			if (node == null || node.ImageIndex != CONFIG_IMAGE)
+			{
+				return null;
+			}
+			return node.Tag != null ? (string)node.Tag : node.Parent.Parent.Text + PROJECT_EXTENSION + "\\" + node.Parent.Text + DEFAULT_DEVICE_EXTENSION + "\\" + node.Text + CONFIG_EXTENSION;
 		}
 
 		/// <summary>
