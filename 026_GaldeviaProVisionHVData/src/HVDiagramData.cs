@@ -2,9 +2,6 @@ using System.Windows.Forms;
 using Galdevia.ProVision.Common;
 using Galdevia.ProVision.Common.CommonDiagramData;
 using Galdevia.ProVision.Common.CompatibilityData;
-using Galdevia.ProVision.HV.Data.DiagramData;
-using Galdevia.ProVision.HV.Data.Dialogs;
-using Galdevia.ProVision.HV.Data.Properties;
 
 namespace Galdevia.ProVision.HV.Data
 {

@@ -125,13 +125,13 @@ namespace Galdevia.ProVision.HV.UI
 
             // Severity is stored as the enum's name string. Any other value, including an empty
             // one, falls through to black on white.
-            if (row.Severity == Severity.critical.ToString())
+            if (row.Severity == Severity.Error.ToString())
             {
                 e.ForeBrush = Brushes.White;
                 e.BackBrush = Brushes.Red;
             }
             else
-                if (row.Severity == Severity.non_critical.ToString())
+                if (row.Severity == Severity.Warning.ToString())
                 {
                     e.ForeBrush = Brushes.Black;
                     e.BackBrush = Brushes.Yellow;

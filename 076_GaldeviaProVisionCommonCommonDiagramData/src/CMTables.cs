@@ -26,14 +26,26 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
             Add(Locations, "locations", null, "Number:int", "Name");
             Add(SystemParametersCustomerOptions, "system-parameters customer-options", null, "Platform:int:6C050000", "MultiLocation", "Location:int");
             Add(MediaGateway, "media-gateway", null, "Number:int", "Type", "Location:int", "Slot_V1_Module", "Slot_V2_Module", "Slot_V3_Module",
-                "Slot_V4_Module", "Slot_V5_Module", "Slot_V6_Module", "Slot_V7_Module", "Slot_V8_Module", "Slot_V9_Module");
+                "Slot_V4_Module", "Slot_V5_Module", "Slot_V6_Module", "Slot_V7_Module", "Slot_V8_Module", "Slot_V9_Module", "FWVersion");
             Add(Cabinet, "cabinet", null, "Number:int", "Layout", "Type", "Location:int", "CarrierA_PN", "CarrierB_PN", "CarrierC_PN", "CarrierD_PN",
                 "CarrierE_PN", "CarrierA_Type", "CarrierB_Type", "CarrierC_Type", "CarrierD_Type", "CarrierE_Type");
             Add(CircuitPacks, "circuit-packs", null, "CabinetNumber:int");
             Add(CircuitPacksCarrier, "CircuitPacks_CircuitPacksCarrier_FK", CircuitPacks, "Carrier");
             Add(CircuitPacksSlot, "CircuitPacksCarrier_CircuitPacksSlot_FK", CircuitPacksCarrier, "SlotNumber:int", "Code", "Suffix", "Mode");
-            Add(ListConfigurationAll, "list configuration all", null, "BoardNumber", "BoardType", "Code", "Vintage");
+            // A board's ports 1 to 32 follow its own fields; a port's status is text ("u" unassigned), an absent port "".
+            string[] boardColumns = new string[38];
+            new string[] { "BoardNumber", "BoardType", "Code", "Vintage", "Suffix", "Location" }.CopyTo(boardColumns, 0);
+            for (int i = 1; i <= 32; i++)
+            {
+                boardColumns[i + 5] = "Port" + i;
+            }
+            Add(ListConfigurationAll, "list configuration all", null, boardColumns);
+            for (int i = 1; i <= 32; i++)
+            {
+                ListConfigurationAll.Columns["Port" + i].DefaultValue = string.Empty;
+            }
             Add(DisplayCapacity, "display capacity", null, "MemoryModel");
+            Add(DisplayCapacityArrayData, "DisplayCapacity_DisplayCapacityArrayData_FK", DisplayCapacity, "Description", "Used", "Available", "Limit");
             Add(IPNetworkRegion, "ip-network-region", null, "Region:int", "Location:int");
             Add(SurvivableProcessor, "survivable-processor", null, "NetworkRegion:int", "Type");
             Add(RoutePattern, "route-pattern", null, "Route:int");
@@ -51,6 +63,11 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
                 pgns[i] = "PGN" + (i + 1);
             }
             Add(PartitionRouteTable, "partition-route-table", null, pgns);
+            Add(ListMarkedPorts, "list marked-ports", null, "Port", "BoardType");
+            Add(DisplayAlarms, "display alarms", null, "Port", "MtceName", "OnBoard", "AltName", "AlarmType", "SvcState", "Ack1", "Ack2",
+                "DateAlarmed", "DateResolved");
+            Add(DisplayErrors, "display errors", null, "Port", "MtceName", "AltName", "ErrType", "AuxData", "FirstOccurence", "LastOccurence",
+                "ErrCnt", "ErrRt", "RtHr", "AlSt", "Ac");
             IPNetworkRegion.PrimaryKey = new DataColumn[] { IPNetworkRegion.Columns["Region"] };
             CircuitPacks.PrimaryKey = new DataColumn[] { CircuitPacks.Columns["CabinetNumber"] };
             RoutePattern.PrimaryKey = new DataColumn[] { RoutePattern.Columns["Route"] };
@@ -103,6 +120,7 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
         public readonly TypedTable<CircuitPacksSlotRow> CircuitPacksSlot = new TypedTable<CircuitPacksSlotRow>("CircuitPacksSlot");
         public readonly TypedTable<ListConfigurationAllRow> ListConfigurationAll = new TypedTable<ListConfigurationAllRow>("ListConfigurationAll");
         public readonly TypedTable<DisplayCapacityRow> DisplayCapacity = new TypedTable<DisplayCapacityRow>("DisplayCapacity");
+        public readonly TypedTable<DisplayCapacityArrayDataRow> DisplayCapacityArrayData = new TypedTable<DisplayCapacityArrayDataRow>("DisplayCapacityArrayData");
         public readonly IPNetworkRegionDataTable IPNetworkRegion = new IPNetworkRegionDataTable("ipNetworkRegion");
         public readonly TypedTable<SurvivableProcessorRow> SurvivableProcessor = new TypedTable<SurvivableProcessorRow>("SurvivableProcessor");
         public readonly RoutePatternDataTable RoutePattern = new RoutePatternDataTable("RoutePattern");
@@ -115,6 +133,9 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
         public readonly TypedTable<TrunkGroupArrayDataRow> TrunkGroupArrayData = new TypedTable<TrunkGroupArrayDataRow>("TrunkGroupArrayData");
         public readonly TypedTable<ListExtensionTypeRow> ListExtensionType = new TypedTable<ListExtensionTypeRow>("ListExtensionType");
         public readonly TypedTable<PartitionRouteTableRow> PartitionRouteTable = new TypedTable<PartitionRouteTableRow>("PartitionRouteTable");
+        public readonly DataTable ListMarkedPorts = new DataTable("ListMarkedPorts");
+        public readonly DataTable DisplayAlarms = new DataTable("DisplayAlarms");
+        public readonly DataTable DisplayErrors = new DataTable("DisplayErrors");
 
         public class IPNetworkRegionDataTable : TypedTable<ipNetworkRegionRow>
         {
@@ -200,6 +221,7 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
             public bool IsSlot_V7_ModuleNull() { return IsNull("Slot_V7_Module"); }
             public bool IsSlot_V8_ModuleNull() { return IsNull("Slot_V8_Module"); }
             public bool IsSlot_V9_ModuleNull() { return IsNull("Slot_V9_Module"); }
+            public string FWVersion { get { return GetText("FWVersion"); } }
         }
 
         public class CabinetRow : CMRow
@@ -256,12 +278,23 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
             public string BoardType { get { return GetText("BoardType"); } }
             public string Code { get { return GetText("Code"); } }
             public string Vintage { get { return GetText("Vintage"); } }
+            public string Suffix { get { return GetText("Suffix"); } }
+            public string Location { get { return GetText("Location"); } }
         }
 
         public class DisplayCapacityRow : CMRow
         {
             internal DisplayCapacityRow(DataRowBuilder builder) : base(builder) { }
             public string MemoryModel { get { return GetText("MemoryModel"); } }
+        }
+
+        public class DisplayCapacityArrayDataRow : CMRow
+        {
+            internal DisplayCapacityArrayDataRow(DataRowBuilder builder) : base(builder) { }
+            public string Description { get { return GetText("Description"); } }
+            public string Used { get { return GetText("Used"); } }
+            public string Available { get { return GetText("Available"); } }
+            public string Limit { get { return GetText("Limit"); } }
         }
 
         public class ipNetworkRegionRow : CMRow

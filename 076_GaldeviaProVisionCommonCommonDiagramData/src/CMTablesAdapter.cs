@@ -109,13 +109,14 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
         }
 
         /// <summary>
-        /// An empty field, or a number field holding no number, is DBNull.
+        /// An empty field is the column's default (DBNull unless the table names one), a number
+        /// field holding no number DBNull.
         /// </summary>
         private static object ToValue(DataColumn column, string value)
         {
             if (string.IsNullOrEmpty(value))
             {
-                return DBNull.Value;
+                return column.DefaultValue;
             }
             if (column.DataType != typeof(int))
             {

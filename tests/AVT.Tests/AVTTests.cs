@@ -74,7 +74,7 @@ namespace AVT.Tests
 			Field<TextBox>(form, "mCustomerNameText").Text = "Globex";
 			Field<CheckBox>(form, "mShowKnownNodesOnlyCheck").Checked = false;
 
-			XElement drawing = Shown(() => Dialogs.Run(() => Call(form, "mOKButton_Click"), AnswerResults));
+			XElement drawing = Diagrams.Shown(() => Dialogs.Run(() => Call(form, "mOKButton_Click"), AnswerResults));
 			form.Close();
 
 			Assert.Equal("Globex", AVTConfig.Instance.CustomerName);
@@ -103,7 +103,7 @@ namespace AVT.Tests
 		[Fact]
 		public void ShowKnownNodesOnlyLeavesUnknownAddressesOut()
 		{
-			XElement drawing = Shown(() => Dialogs.Run(() => new ProcessingDialog(mXml).ShowDialog(), AnswerResults));
+			XElement drawing = Diagrams.Shown(() => Dialogs.Run(() => new ProcessingDialog(mXml).ShowDialog(), AnswerResults));
 
 			Assert.Equal(6, drawing.Element("Pages").Elements("Page").Count());
 			Assert.DoesNotContain(drawing.Descendants("Shape"), s => (string)s.Attribute("Master") == "Missing_Entity_Box");
@@ -119,7 +119,7 @@ namespace AVT.Tests
 			var dialog = new ProcessingDialog(xml);
 			bool okShown = true;
 
-			XElement drawing = Shown(() => Dialogs.Run(() => dialog.ShowDialog(), results =>
+			XElement drawing = Diagrams.Shown(() => Dialogs.Run(() => dialog.ShowDialog(), results =>
 			{
 				if (results is ASCIReportResultsForm)
 				{
@@ -217,23 +217,6 @@ namespace AVT.Tests
 			string file = Path.Combine(mRoot, name);
 			File.WriteAllText(file, content);
 			return file;
-		}
-
-		// Runs job with the console captured; the drawing Visio (the stand-in) shows is what it printed.
-		private static XElement Shown(Action job)
-		{
-			var shown = new StringWriter();
-			TextWriter console = Console.Out;
-			Console.SetOut(shown);
-			try
-			{
-				job();
-			}
-			finally
-			{
-				Console.SetOut(console);
-			}
-			return shown.ToString().Trim().Length == 0 ? null : XDocument.Parse(shown.ToString()).Root;
 		}
 
 		// The boxes of a page by shape ID: master and host name (the details where a box has none; an

@@ -6,7 +6,7 @@ using System.Xml.Linq;
 using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.Common.CommonDiagramData;
 using Microsoft.Win32;
-using PVN;
+using ProVision.Tests;
 using Xunit;
 
 namespace CommonDiagram.Tests
@@ -38,18 +38,7 @@ namespace CommonDiagram.Tests
 		// Writes a form file of the config with the PVN stand-in, one record per FID/value list.
 		private void WriteForm(string form, params object[][] records)
 		{
-			Table table = new TableClass();
-			Assert.True(table.Open(form, Path.Combine(mConfig, form + ".tbl")));
-			foreach (object[] fields in records)
-			{
-				TableRecord record = new TableRecordClass();
-				for (int i = 0; i < fields.Length; i += 2)
-				{
-					record.Set((int)fields[i], (string)fields[i + 1]);
-				}
-				table.Append(record);
-			}
-			table.Close();
+			Diagrams.WriteForm(Path.Combine(mConfig, form + ".tbl"), records);
 		}
 
 		// The drawing progress form loads the config and draws it: each location of the config is a
