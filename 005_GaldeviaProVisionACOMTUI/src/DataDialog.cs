@@ -178,6 +178,9 @@ namespace Galdevia.ProVision.ACOMT.UI
             m_dvACOData = mData.ACOData.DefaultView;
 
             mSetBindingSource.DataSource = m_dvACOData;
+            // Mono fills the cells of a grid already shown only when the grid is bound again.
+            m_dataGridView.DataSource = null;
+            m_dataGridView.DataSource = mSetBindingSource;
             EnableButtons();
         }
 

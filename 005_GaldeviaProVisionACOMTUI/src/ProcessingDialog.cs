@@ -11,6 +11,7 @@ using Galdevia.ProVision.Common.CommonDiagramData;
 using Galdevia.ProVision.Common.CommonData;
 
 using System.IO;
+using Form = System.Windows.Forms.Form;
 
 namespace Galdevia.ProVision.ACOMT.UI
 {
