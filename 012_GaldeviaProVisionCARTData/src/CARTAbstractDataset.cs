@@ -31,11 +31,11 @@ namespace Galdevia.ProVision.CART.Data
         /// <summary>
         /// LogEvent()
         /// </summary>
-        public void LogEvent(string severity, string topicName, string stepName, string message)
+        public void LogEvent(string severity, string config, string topicName, string stepName, string message)
         {
             // SetDataSetImpl must run first; until then m_impl is null and this throws
             // NullReferenceException.
-            m_impl.LogEvent(severity, topicName, stepName, message);
+            m_impl.LogEvent(severity, config, topicName, stepName, message);
         }
         /// <summary>
         /// show summary through the registered dataset

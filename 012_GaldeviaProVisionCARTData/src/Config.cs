@@ -69,13 +69,36 @@ namespace Galdevia.ProVision.CART.Data
     /// <summary>
     /// Path to the data files. No check or creation in the method.
     /// </summary>
-    public string ConfigDataPath
+    public static string ConfigDataPath
     {
       get
       {
         return Path.Combine(pvInstallPath, DATA_FILES_FOLDER);
       }
     }
+
+    /// <summary>
+    /// Name of the user defined rules file in ConfigDataPath (Import Rule writes it).
+    /// </summary>
+    public static string CARTUserDefinedRuleFile
+    {
+      get
+      {
+        return "userDefinedRules.xml";
+      }
+    }
+
+    /// <summary>
+    /// Config (full path) whose CM tables the audit reads now.
+    /// </summary>
+    public static string CARTSelectedProjectPath { get; set; }
+
+    /// <summary>
+    /// Audit types of the project: the CART checks (isSLC "no") and the solution level checks.
+    /// </summary>
+    public static bool IsRunCARTChecked { get; set; }
+
+    public static bool IsRunSLCChecked { get; set; }
 
     public static string CARTRulesXMLPath
     {
@@ -149,6 +172,10 @@ namespace Galdevia.ProVision.CART.Data
     }
   } // end class
 
+  /// <summary>
+  /// Outcome of a rule step. The engine (RuleExecution), each topic executor and the UI name the
+  /// outcomes in their own words; each of those names has the value of the outcome it means.
+  /// </summary>
   public enum CARTSuccess
   {
     Success,
@@ -157,6 +184,71 @@ namespace Galdevia.ProVision.CART.Data
     NoRecords,
     InvalidRule,
     AlreadyRunOrNotSelected,
+    Exception,
+    Canceled,
+    Skipped,
+
+    OK = Success,
+    Successful = Success,
+    ok = Success,
+    pass = Success,
+    PASS = Success,
+    PASSED = Success,
+    STEP_PASSED = Success,
+    CART_SUCCESS = Success,
+    INITIAL = Success,
+    None = Success,
+    NOSUCCESS = Success,
+
+    FailedAll = AllFailed,
+    FailedForAllRecords = AllFailed,
+    failAllRecords = AllFailed,
+
+    FailedSome = SomeFailed,
+    FailedForSomeRecords = SomeFailed,
+    failFewRecords = SomeFailed,
+    Failure = SomeFailed,
+    Failed = SomeFailed,
+    FAILED = SomeFailed,
+    FAIL = SomeFailed,
+    STEP_FAILED = SomeFailed,
+    STEPFAILED = SomeFailed,
+    PartialSuccess = SomeFailed,
+    ExecutionPartSuccess = SomeFailed,
+    CART_STEP_FAILED = SomeFailed,
+
+    NoMatch = NoRecords,
+    TableNotValidated = NoRecords,
+    empty = NoRecords,
+    NODATA = NoRecords,
+    UNKNOWN = NoRecords,
+    DEPENDEDCHKFAIL = NoRecords,
+    DataConfigNotFound = NoRecords,
+    NoActionRequired = NoRecords,
+    NotExecuted = NoRecords,
+    RuleNotApplicable = NoRecords,
+    STEP_NOTAPPLICABLE = NoRecords,
+    STEPINCOMPLETE = NoRecords,
+    SkipCondition = NoRecords,
+    CART_STEP_FAILED_TO_EXECUTE = NoRecords,
+
+    CART_STEP_INVALID_CHECK_TYPE = InvalidRule,
+
+    StepNotSelected = AlreadyRunOrNotSelected,
+
+    Error = Exception,
+    ERROR = Exception,
+    exception = Exception,
+    ExecutionError = Exception,
+    InternalError = Exception,
+    Fatal = Exception,
+    STEP_TERMINATED = Exception,
+    TABLENOTFOUND = Exception,
+    CART_STEP_EXCEPTION_OCCURED = Exception,
+
+    ExecutionCancelled = Canceled,
+
+    INFO = Skipped,
   } // end enum
 
   public enum CARTSeverity
@@ -167,5 +259,35 @@ namespace Galdevia.ProVision.CART.Data
     Recommended,
     Error,
     Recommendation,
+    // The log writes a severity's own name; the executors name theirs in their own words.
+    Information,
+    Critical,
+    Unknown,
+    Success,
+    Pass,
+    Log,
+    MSG,
+    CompleteSuccess,
+    DataConfigNotFound,
+    Fatal,
+    FatalError,
+    Exception,
+    INFO,
+    INFORMATION,
+    WARNING,
+    ERROR,
+    FAILED,
+    EXCEPTION,
+    MINOR,
+    CRITICAL,
+    info,
+    warning,
+    error,
+    remediation,
+  } // end enum
+
+  public enum CARTReportType
+  {
+    EXCEL,
   } // end enum
 } // end namespace

@@ -20,10 +20,11 @@ namespace Galdevia.ProVision.CART.Data {
         /// LogEvent method is used to log the Event details in the Data
         /// </summary>
         /// <param name="severity">Severity of the Event</param>
+        /// <param name="config">Config the Event belongs to</param>
         /// <param name="topicName">Event topic name</param>
         /// <param name="stepName">Name of the Step in which this Event has occurred</param>
         /// <param name="message">Event Message</param>
-        public void LogEvent(string severity, string topicName, string stepName, string message)
+        public void LogEvent(string severity, string config, string topicName, string stepName, string message)
         {
             DateTime ts;
             int n = EventLog.Rows.Count;
@@ -42,39 +43,79 @@ namespace Galdevia.ProVision.CART.Data {
             }
             else if (topicName == "Route-Pattern")
             {
-                this.RoutePattern.AddRoutePatternRow(severity, stepName, message);
+                this.RoutePattern.AddRoutePatternRow(severity, config, stepName, message);
             }
             else if (topicName == "Trunk Groups")
             {
-                this.TrunkGroup.AddTrunkGroupRow(severity, stepName, message);
+                this.TrunkGroup.AddTrunkGroupRow(severity, config, stepName, message);
             }
             else if (topicName == "Locations")
             {
-                this.Locations.AddLocationsRow(severity, stepName, message);
+                this.Locations.AddLocationsRow(severity, config, stepName, message);
             }                        
             else if (topicName == "Dialplan")
             {
-                this.DialPlan.AddDialPlanRow(severity, stepName, message);
+                this.DialPlan.AddDialPlanRow(severity, config, stepName, message);
             }
             else if (topicName == "IP Network Region")
             {
-                this.IPNetworkRegion.AddIPNetworkRegionRow(severity, stepName, message);
+                this.IPNetworkRegion.AddIPNetworkRegionRow(severity, config, stepName, message);
             }
             else if (topicName == "ARS-AAR")
             {
-                this.ARSAAR.AddARSAARRow(severity, stepName, message);
+                this.ARSAAR.AddARSAARRow(severity, config, stepName, message);
             }
             else if (topicName == "COS Group")
             {
-                this.COS.AddCOSRow(severity, stepName, message);
+                this.COS.AddCOSRow(severity, config, stepName, message);
             }
             else if (topicName == "COR")
             {
-                this.COR.AddCORRow(severity, stepName, message);
+                this.COR.AddCORRow(severity, config, stepName, message);
+            }
+            else if (topicName == "IP-Codec-Set")
+            {
+                this.IPCodecSet.AddIPCodecSetRow(severity, config, stepName, message);
+            }
+            else if (topicName == "Solution Level Checks")
+            {
+                this.SLC.AddSLCRow(severity, config, stepName, message);
+            }
+            else if (topicName == "Signaling Group")
+            {
+                this.SignalingGroup.AddSignalingGroupRow(severity, config, stepName, message);
+            }
+            else if (topicName == "System Parameters")
+            {
+                this.SystemParameters.AddSystemParametersRow(severity, config, stepName, message);
+            }
+            else if (topicName == "Announcements")
+            {
+                this.Announcements.AddAnnouncementsRow(severity, config, stepName, message);
+            }
+            else if (topicName == "Node Names IP")
+            {
+                this.NodeNamesIP.AddNodeNamesIPRow(severity, config, stepName, message);
+            }
+            else if (topicName == "IPserver Interface")
+            {
+                this.IPServerInterface.AddIPServerInterfaceRow(severity, config, stepName, message);
+            }
+            else if (topicName == "Measurements")
+            {
+                this.Measurements.AddMeasurementsRow(severity, config, stepName, message);
+            }
+            else if (topicName == "Remote Access")
+            {
+                this.RemoteAccess.AddRemoteAccessRow(severity, config, stepName, message);
+            }
+            else if (topicName == "Platform Checks")
+            {
+                this.PlatformCheck.AddPlatformCheckRow(severity, config, stepName, message);
             }
             else
             {
-                this.UserDefined.AddUserDefinedRow(severity, topicName, stepName, message);
+                this.UserDefined.AddUserDefinedRow(severity, config, topicName, stepName, message);
             }
         }
 

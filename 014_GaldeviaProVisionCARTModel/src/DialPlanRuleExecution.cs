@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using Galdevia.ProVision.CART.Data;
-using Galdevia.ProVision.CART.Model.CMTables;
+using static Galdevia.ProVision.CART.Model.CMTables;
 using Galdevia.ProVision.Common.CommonModel;
 using System.Globalization;
 

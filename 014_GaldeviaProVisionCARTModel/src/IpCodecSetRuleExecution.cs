@@ -1,7 +1,6 @@
 using Galdevia.ProVision.CART.Data;
 using System;
 using System.Linq;
-using Galdevia.ProVision.CART.Data.CMConnections;
 using Galdevia.ProVision.Common.CommonModel;
 
 namespace Galdevia.ProVision.CART.Model

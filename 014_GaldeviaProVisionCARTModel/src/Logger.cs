@@ -78,6 +78,18 @@ namespace Galdevia.ProVision.CART.Model
         }
 
         /// <summary>
+        /// log an event using the current default configuration
+        /// </summary>
+        /// <param name="severity">event severity</param>
+        /// <param name="topic">event topic</param>
+        /// <param name="step">event step</param>
+        /// <param name="message">message for the event</param>
+        public void LogEvent(CARTSeverity severity, string topic, string step, string message)
+        {
+            LogEvent(severity, CMTables.GetConfig(), topic, step, message);
+        }
+
+        /// <summary>
         /// log an event
         /// </summary>
         /// <param name="severity">event severity</param>
@@ -101,7 +113,7 @@ namespace Galdevia.ProVision.CART.Model
 
         public void DisplaySummary(string strEmpty, string description)
         {
-            CARTAbstractDataset.Instance.ShowSummary(strEmpty, description);
+            CARTAbstractDataset.Instance.showSummary(strEmpty, description);
         }
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Galdevia.ProVision.CART.Data;
 using Galdevia.ProVision.Common.CommonModel;
-using Galdevia.ProVision.CART.Data.CARTDataset;
+using static Galdevia.ProVision.CART.Data.CARTDataset;
 using Galdevia.ProVision.Common.CommonData;
 using System.Data;
 

@@ -1,7 +1,7 @@
 using System;
 using Galdevia.ProVision.CART.Data;
 using Galdevia.ProVision.Common.CommonModel;
-using Galdevia.ProVision.CART.Data.CARTDataset;
+using static Galdevia.ProVision.CART.Data.CARTDataset;
 using Galdevia.ProVision.Common.CommonData;
 
 namespace Galdevia.ProVision.CART.Model
@@ -23,7 +23,7 @@ namespace Galdevia.ProVision.CART.Model
         /// Dispatches the platform-check steps by exact step name. Any other name returns
         /// Successful with no log entry.
         /// </summary>
-        public static CARTSuccess RunStepForARSAAR(RuleStepDetails ruleStep)
+        public static CARTSuccess RunStepForPlatformChecks(RuleStepDetails ruleStep)
         {
 
             CARTSuccess cartSuccess = CARTSuccess.Successful;

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Galdevia.ProVision.CART.Data;
 using Galdevia.ProVision.Common.CommonModel;
-using Galdevia.ProVision.CART.Data.CARTDataset;
+using static Galdevia.ProVision.CART.Data.CARTDataset;
 using Galdevia.ProVision.Common.CommonData;
 
 namespace Galdevia.ProVision.CART.Model

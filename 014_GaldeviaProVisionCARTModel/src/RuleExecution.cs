@@ -274,6 +274,9 @@ namespace Galdevia.ProVision.CART.Model
                 case "Measurements":
                     ret = MeasurementsRuleExecution.RunStepForMeasurements(ruleStep);
                     break;
+                case "Platform Checks":
+                    ret = PlatformChecksRuleExecution.RunStepForPlatformChecks(ruleStep);
+                    break;
             }
 
             if (ruleStep.TopicName != "Solution Level Checks")

@@ -408,7 +408,7 @@ namespace Galdevia.ProVision.CART.UI
         {
             // The event log source is always reassigned, but each table grid gets its source only
             // once, so later calls keep their existing bindings.
-            m_dataGridViewEventLog.DataSource = ((CARTDataset)m_projectDataset).Eventlog;
+            m_dataGridViewEventLog.DataSource = ((CARTDataset)m_projectDataset).EventLog;
             if (m_dataGridViewSummary.DataSource == null)
             {
                 m_dataGridViewSummary.DataSource = ((CARTDataset)m_projectDataset).mSummary;
@@ -805,11 +805,11 @@ namespace Galdevia.ProVision.CART.UI
         /// <returns>success or failure</returns>
         protected CARTSuccess RunStep(bool overrideExecution, int rowIndex, bool ifUpdateUI, int configIndex)
         {
-            // When the log was cleared without a topic click, the current row's column 1 is
-            // overwritten and the Route-Pattern tab flag is cleared.
+            // When the log was cleared without a topic click, the current row's column 2 (the
+            // topic) is overwritten and the Route-Pattern tab flag is cleared.
             if (clearLogClicked && !topicGridCellClicked)
             {
-                m_gridTopics.CurrentRow.Cells[1].Value = "Route-Pattern";
+                m_gridTopics.CurrentRow.Cells[2].Value = "Route-Pattern";
                 addTabRoutePattern = false;
                 clearLogClicked = false;
             }
@@ -823,7 +823,7 @@ namespace Galdevia.ProVision.CART.UI
                 // A step runs only if its "Run?" box is checked and its state for this
                 // configuration and topic is 0 (not run). overrideExecution skips the step
                 // entirely and reports it as not selected.
-                if (!overrideExecution && ((Boolean)m_gridSteps.Rows[rowIndex].Cells[1].EditedFormattedValue &&
+                if (!overrideExecution && (IsChecked(m_gridSteps.Rows[rowIndex].Cells[1]) &&
                      ((stateArrayList[configIndex] as ArrayList)[CurrentTopicIndex] as int[])[rowIndex] == 0))
                 {
                     updateLogDataGrids(this.CurrentTopic, ifUpdateUI);

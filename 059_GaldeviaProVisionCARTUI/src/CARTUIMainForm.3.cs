@@ -1,11 +1,9 @@
 using System;
 using System.Windows.Forms;
 using System.Collections;
-using Galdevia.ProVision.CART.BackgroundProcess;
 using Galdevia.ProVision.CART.Data;
-using Galdevia.ProVision.CART.Data.Search;
 using Galdevia.ProVision.CART.Model;
-using Galdevia.ProVision.CART.Model.RuleExecution;
+using static Galdevia.ProVision.CART.Model.RuleExecution;
 using Galdevia.ProVision.CART.UI;
 using System.IO;
 using Galdevia.ProVision.Common.CommonUI;
@@ -327,8 +325,8 @@ namespace Galdevia.ProVision.CART.UI
             {
                 foreach (DataGridViewRow row in m_gridTopics.Rows)
                 {
-                    // Matches on column 1 and stops at the first row with that topic name.
-                    if (sTopic == (string)row.Cells[1].Value)
+                    // Matches on column 2 and stops at the first row with that topic name.
+                    if (sTopic == (string)row.Cells[2].Value)
                     {
                         row.Selected = true;
                         m_gridTopics.CurrentCell = row.Cells[1];
@@ -414,7 +412,7 @@ namespace Galdevia.ProVision.CART.UI
                 {
                     // EditedFormattedValue gives the pending new checkbox state. Row -1 is the
                     // header, which has no checkbox.
-                    bool bValue = (bool)m_gridSteps.Rows[e.RowIndex].Cells[e.ColumnIndex].EditedFormattedValue;
+                    bool bValue = IsChecked(m_gridSteps.Rows[e.RowIndex].Cells[e.ColumnIndex]);
                     // Buttons are only re-evaluated on a real change, so repeated clicks that end
                     // in the same state do nothing.
                     if (sOldValue != bValue)

@@ -88,13 +88,17 @@ namespace Galdevia.ProVision.CART.UI
                 //CARTRule.dtd from the ConfigData folder.
                 StringBuilder newFile = new StringBuilder();
                 // Every line containing ".dtd" is dropped, so the file's own DOCTYPE is left out
-                // and the DTD comes from the parser context instead. Any other line with that text
-                // is dropped as well.
+                // and the DTD of the config folder is named before the root element instead. Any
+                // other line with that text is dropped as well.
                 string[] files = File.ReadAllLines(userDefinedRuleFile);
                 foreach (string line in files)
                 {
                     if (!line.Contains(".dtd"))
                     {
+                        if (line.TrimStart().StartsWith("<rules"))
+                        {
+                            newFile.Append("<!DOCTYPE rules SYSTEM \"" + Path.GetFullPath(dtdFilePath) + "\">\n");
+                        }
                         newFile.Append(line);
                         newFile.Append("\n");
                     }
@@ -102,9 +106,10 @@ namespace Galdevia.ProVision.CART.UI
                 File.WriteAllText(tempFile, newFile.ToString());
 
                 XmlReaderSettings settings = new XmlReaderSettings();
-                // The DTD named by the parser context has to be parsed before its declarations can
-                // be read.
+                // The DTD named in the temp file has to be parsed before its declarations can be
+                // read.
                 settings.DtdProcessing = DtdProcessing.Parse;
+                settings.ValidationType = ValidationType.DTD;
                 PermissionSet dtdPermissions = new PermissionSet(PermissionState.None);
                 dtdPermissions.AddPermission(new FileIOPermission(FileIOPermissionAccess.Read, Path.GetFullPath(dtdFilePath)));
                 // The resolver is granted only read access to the DTD's full path, so other
@@ -113,11 +118,10 @@ namespace Galdevia.ProVision.CART.UI
                 settings.ValidationEventHandler += new System.Xml.Schema.ValidationEventHandler(xml_ValidationEventHandler);
 
                 NameTable nt = new NameTable();
-                // The context gives a document type named "rules" whose system id is the DTD in
-                // the config folder. The reader treats the temp file as if it declared that DTD,
-                // so its root element must be "rules".
-                XmlParserContext context = new XmlParserContext(nt, new XmlNamespaceManager(nt), "rules",
-                  "-//W3C//DTD//XHTML 1.0 Strict//EN", dtdFilePath, "", "", "en", XmlSpace.Default);
+                // The temp file declares the document type "rules" with the DTD in the config
+                // folder, so its root element must be "rules". (A DTD given by the parser context
+                // instead is not read by every XML reader.)
+                XmlParserContext context = new XmlParserContext(nt, new XmlNamespaceManager(nt), "en", XmlSpace.Default);
                 using (Stream fs = File.OpenRead(tempFile))
                 {
 
@@ -186,10 +190,10 @@ namespace Galdevia.ProVision.CART.UI
 
         private void xml_ValidationEventHandler(object sender, System.Xml.Schema.ValidationEventArgs e)
         {
-            // This only reports the error. Reading goes on after it is raised.
-            WindowHelper.DisplayError(String.Format("User defined rule validation error. \nAt line: {0}, position: {1}, \n Message: {2}",
-                e.Exception.LineNumber, e.Exception.LinePosition, e.Message));
-
+            // A file that does not fit the DTD is refused: the error ends the reading and the
+            // validation.
+            throw new System.Xml.Schema.XmlSchemaException(String.Format("User defined rule validation error. \nAt line: {0}, position: {1}, \n Message: {2}",
+                e.Exception.LineNumber, e.Exception.LinePosition, e.Message), e.Exception);
         }
 
         private void m_buttonCancel_Click(object sender, EventArgs e)

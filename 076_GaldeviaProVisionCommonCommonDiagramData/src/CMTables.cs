@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 
 namespace Galdevia.ProVision.Common.CommonDiagramData
@@ -12,14 +11,8 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
     /// form is N &lt;&lt; 16 unless the spec names it; array entry i adds i, entry j of entry i adds
     /// (i &lt;&lt; 8) + j.
     /// </summary>
-    public class CMTables : DataSet
+    public class CMTables : CMTableSet
     {
-        public const string FORM = "Form";
-        public const string FID = "Fid";
-
-        private int mNextField;
-        private readonly Dictionary<DataTable, DataColumn[]> mKeys = new Dictionary<DataTable, DataColumn[]>();
-
         public CMTables()
         {
             DataSetName = "CMTables";
@@ -54,42 +47,6 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
             IPNetworkRegion.PrimaryKey = new DataColumn[] { IPNetworkRegion.Columns["Region"] };
             CircuitPacks.PrimaryKey = new DataColumn[] { CircuitPacks.Columns["CabinetNumber"] };
             RoutePattern.PrimaryKey = new DataColumn[] { RoutePattern.Columns["Route"] };
-        }
-
-        /// <summary>
-        /// Adds a table for a form (no parent) or for the array entries of its parent's records
-        /// (relation names the relation to the parent). A child table starts with its parent's key
-        /// columns; a table's key is its parent's key plus its first own column.
-        /// </summary>
-        private void Add(DataTable table, string formOrRelation, DataTable parent, params string[] columns)
-        {
-            Tables.Add(table);
-            DataColumn[] parentKey = (parent == null) ? new DataColumn[0] : mKeys[parent];
-            DataColumn[] key = new DataColumn[parentKey.Length + 1];
-            for (int i = 0; i < parentKey.Length; i++)
-            {
-                key[i] = table.Columns.Add(parentKey[i].ColumnName, parentKey[i].DataType);
-            }
-            if (parent == null)
-            {
-                table.ExtendedProperties[FORM] = formOrRelation;
-                mNextField = 1;
-            }
-            foreach (string column in columns)
-            {
-                string[] spec = column.Split(':');
-                DataColumn dataColumn = table.Columns.Add(spec[0], (spec.Length > 1 && spec[1] == "int") ? typeof(int) : typeof(string));
-                dataColumn.ExtendedProperties[FID] = (spec.Length > 2) ? Convert.ToInt32(spec[2], 16) : (mNextField << 16);
-                mNextField++;
-            }
-            key[parentKey.Length] = table.Columns[parentKey.Length];
-            mKeys[table] = key;
-            if (parent != null)
-            {
-                DataColumn[] childColumns = new DataColumn[parentKey.Length];
-                Array.Copy(key, childColumns, parentKey.Length);
-                Relations.Add(formOrRelation, parentKey, childColumns);
-            }
         }
 
         #region Tables
@@ -137,29 +94,6 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
         #endregion
 
         #region Rows
-
-        /// <summary>
-        /// A text field read while empty gives an empty string; a number field read while empty
-        /// throws, as in a typed DataSet.
-        /// </summary>
-        public abstract class CMRow : DataRow
-        {
-            protected CMRow(DataRowBuilder builder) : base(builder) { }
-
-            protected string GetText(string column)
-            {
-                return IsNull(column) ? string.Empty : (string)this[column];
-            }
-
-            protected int GetInt(string column)
-            {
-                if (IsNull(column))
-                {
-                    throw new StrongTypingException(string.Format("The value for column '{0}' in table '{1}' is DBNull.", column, Table.TableName));
-                }
-                return (int)this[column];
-            }
-        }
 
         public class LocationsRow : CMRow
         {

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Data;
 using System.Reflection;
 
@@ -7,13 +6,14 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
 {
     /// <summary>
     /// A DataTable whose rows are of type TRow, as a typed DataSet's tables are: Select,
-    /// GetChildRows and the indexer give TRow rows. TRow needs a constructor taking a DataRowBuilder.
+    /// GetChildRows, the indexer and enumeration (LINQ included) give TRow rows. TRow needs a
+    /// constructor taking a DataRowBuilder.
     /// </summary>
-    public class TypedTable<TRow> : DataTable, IEnumerable where TRow : DataRow
+    public class TypedTable<TRow> : TypedTableBase<TRow> where TRow : DataRow
     {
         public TypedTable(string tableName)
-            : base(tableName)
         {
+            TableName = tableName;
         }
 
         public int Count
@@ -24,11 +24,6 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
         public TRow this[int index]
         {
             get { return (TRow)Rows[index]; }
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return Rows.GetEnumerator();
         }
 
         protected override Type GetRowType()

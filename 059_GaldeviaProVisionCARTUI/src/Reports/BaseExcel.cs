@@ -1094,12 +1094,8 @@ namespace Galdevia.ProVision.CART.UI.Reports
                     return false;
                 }
 
-                /*Get the Type of the Excel application*/
-                Type objExcelType = Marshal.GetTypeFromCLSID
-                    (new Guid(@"00024500-0000-0000-C000-000000000046"));
-
                 /*Create a new instance of the Excel application*/
-                m_exc = Activator.CreateInstance(objExcelType);
+                m_exc = Microsoft.VisualBasic.Interaction.CreateObject("Excel.Application");
 
                 if (m_exc == null)
                 {

@@ -4,7 +4,6 @@ using System.IO;
 using System.Reflection;
 using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.Common.CommonUI;
-using Galdevia.ProVision.Common.CommonUI.CustomControl;
 using Galdevia.ProVision.CART.Data;
 using Galdevia.ProVision.CART.Model;
 using Excel = Microsoft.Office.Interop.Excel;

@@ -14,27 +14,27 @@ namespace Galdevia.ProVision.CART.Model
     /// once per record, in list order. The rule-wide state (names, key field, failed records,
     /// severity) is static, so only one rule can execute at a time.
     /// </summary>
-    public class RuleExecution
+    public class UserDefinedRuleExecution
     {
         public static bool StopExecution
         {
-            get { return RuleExecution.stopExecution; }
-            set { RuleExecution.stopExecution = value; }
+            get { return UserDefinedRuleExecution.stopExecution; }
+            set { UserDefinedRuleExecution.stopExecution = value; }
         }
         public static string StepName
         {
-            get { return RuleExecution.stepName; }
-            set { RuleExecution.stepName = value; }
+            get { return UserDefinedRuleExecution.stepName; }
+            set { UserDefinedRuleExecution.stepName = value; }
         }
         public static string RuleName
         {
-            get { return RuleExecution.ruleName; }
-            set { RuleExecution.ruleName = value; }
+            get { return UserDefinedRuleExecution.ruleName; }
+            set { UserDefinedRuleExecution.ruleName = value; }
         }
         public static string ValidationCondition
         {
-            get { return RuleExecution.validationCondition; }
-            set { RuleExecution.validationCondition = value; }
+            get { return UserDefinedRuleExecution.validationCondition; }
+            set { UserDefinedRuleExecution.validationCondition = value; }
         }
         public string Table
         {
@@ -63,13 +63,13 @@ namespace Galdevia.ProVision.CART.Model
         }
         public static string KeyField
         {
-            get { return RuleExecution.keyField; }
-            set { RuleExecution.keyField = value; }
+            get { return UserDefinedRuleExecution.keyField; }
+            set { UserDefinedRuleExecution.keyField = value; }
         }
         public static string KeyFieldId
         {
-            get { return RuleExecution.keyFieldId; }
-            set { RuleExecution.keyFieldId = value; }
+            get { return UserDefinedRuleExecution.keyFieldId; }
+            set { UserDefinedRuleExecution.keyFieldId = value; }
         }
         public string CheckType
         {
@@ -88,8 +88,8 @@ namespace Galdevia.ProVision.CART.Model
         }
         public static string FailedRecords
         {
-            get { return RuleExecution.failedRecords; }
-            set { RuleExecution.failedRecords = value; }
+            get { return UserDefinedRuleExecution.failedRecords; }
+            set { UserDefinedRuleExecution.failedRecords = value; }
         }
         public bool StepResult
         {
@@ -103,8 +103,8 @@ namespace Galdevia.ProVision.CART.Model
         }
         public static CARTSeverity StepSeverity
         {
-            get { return RuleExecution.severity; }
-            set { RuleExecution.severity = value; }
+            get { return UserDefinedRuleExecution.severity; }
+            set { UserDefinedRuleExecution.severity = value; }
         }
         public string FullConfigPath
         {
@@ -115,7 +115,7 @@ namespace Galdevia.ProVision.CART.Model
         {
             set { config = value; }
         }
-        public static bool ifFailDialplan
+        public static bool FailDialplan
         {
             get { return failDialplan; }
         }
@@ -128,7 +128,7 @@ namespace Galdevia.ProVision.CART.Model
         /// assigned. A failure on a late record overrides an earlier success, and a missing form or
         /// an exception ends the run at once.
         /// </summary>
-        public static CARTSuccess ExecuteRule(ArrayList ruleStepDatablocks)
+        public static CARTSuccess ExecuteUserDefinedRuleStep(ArrayList ruleStepDatablocks)
         {
             CARTSuccess returnValue = CARTSuccess.CART_SUCCESS;
 
@@ -138,6 +138,16 @@ namespace Galdevia.ProVision.CART.Model
             // failedRecords is static, so it has to be cleared here. Otherwise records from the
             // previous rule would carry over into this rule's summary.
             failedRecords = null;
+            // The rule-wide values are those of the step's first data block; the forms are read
+            // from the config the audit runs on.
+            UserDefinedRuleStepDetails stepDetails = ruleStepDatablocks[0] as UserDefinedRuleStepDetails;
+            ruleName = stepDetails.RuleName;
+            stepName = stepDetails.StepName;
+            keyField = stepDetails.KeyField;
+            keyFieldId = stepDetails.KeyFieldId;
+            validationCondition = stepDetails.ValidationCondition;
+            severity = stepDetails.StepSeverity;
+            config = CMTables.GetConfig();
             string resultStr = "Failed Records : ";
             string successStr = "Passed Records : ";
             bool FirstFailure = true;                                           //First failure in the record
@@ -146,7 +156,7 @@ namespace Galdevia.ProVision.CART.Model
             string ipInterface = null;                                          //A string of (slot,port) for a Circuit-pack
             // Step 0 drives the outer loop. Its table is opened here, and its stepTableRecords is
             // reused by the do-loop on the first pass, so the form is not read twice.
-            RuleExecution rowDataBlock = ruleStepDatablocks[index] as RuleExecution;
+            UserDefinedRuleExecution rowDataBlock = ruleStepDatablocks[index] as UserDefinedRuleExecution;
             //Opening the required form
             try
             {
@@ -199,12 +209,12 @@ namespace Galdevia.ProVision.CART.Model
                             // Tables are opened lazily, once per step, and then kept for every
                             // following record. A null check means "not yet loaded", because
                             // OpenForm never returns an empty collection.
-                            rowDataBlock = ruleStepDatablocks[index] as RuleExecution;
+                            rowDataBlock = ruleStepDatablocks[index] as UserDefinedRuleExecution;
                             if (rowDataBlock.stepTableRecords == null)
                             {
                                 // use table records from previous step if the table is same, for performance improvement
-                                if (index > 0 && (rowDataBlock.table == (ruleStepDatablocks[index - 1] as RuleExecution).table))
-                                    rowDataBlock.stepTableRecords = (ruleStepDatablocks[index - 1] as RuleExecution).stepTableRecords;
+                                if (index > 0 && (rowDataBlock.table == (ruleStepDatablocks[index - 1] as UserDefinedRuleExecution).table))
+                                    rowDataBlock.stepTableRecords = (ruleStepDatablocks[index - 1] as UserDefinedRuleExecution).stepTableRecords;
                                 else
                                     rowDataBlock.stepTableRecords = rowDataBlock.OpenForm(rowDataBlock.table);
 
@@ -214,14 +224,14 @@ namespace Galdevia.ProVision.CART.Model
                                 {
                                     returnValue = CARTSuccess.CART_STEP_FAILED_TO_EXECUTE;
                                     Logger.Instance().LogEvent(CARTSeverity.Error, ruleName, stepName, "No records found to execute step! Either form " + rowDataBlock.table + " not available in config or no data in that form.");
-                                    Logger.Instance().displaySummary("", "Failed Step as no record found to execute step in form " + rowDataBlock.table + "!");
+                                    Logger.Instance().DisplaySummary("", "Failed Step as no record found to execute step in form " + rowDataBlock.table + "!");
                                     return returnValue;
                                 }
                             }
                             #region Steps
                             // Create datablocks for Target and Key Fields if any
-                            RuleExecution targetDataBlock = null; // None by default
-                            RuleExecution keyDataBlock = null;    // None by default
+                            UserDefinedRuleExecution targetDataBlock = null; // None by default
+                            UserDefinedRuleExecution keyDataBlock = null;    // None by default
 
                             if (rowDataBlock.CheckType != null)
                             {
@@ -231,20 +241,20 @@ namespace Galdevia.ProVision.CART.Model
                                 // ruleStepDatablocks[3]. Any text left over after removing "fid00"
                                 // must be an integer.
                                 numIndex = int.Parse(rowDataBlock.Arg1.Replace("fid00", ""));
-                                targetDataBlock = ruleStepDatablocks[numIndex - 1] as RuleExecution;
+                                targetDataBlock = ruleStepDatablocks[numIndex - 1] as UserDefinedRuleExecution;
 
                                 // The target's current record is chosen in this order. If the
                                 // target is on the step 0 table, it gets the outer record. If it
                                 // is on the same table as the step just before it, it inherits
                                 // that step's match or matches. Otherwise it gets the first row of
                                 // the current step's table.
-                                if (targetDataBlock.table == (ruleStepDatablocks[0] as RuleExecution).table)
+                                if (targetDataBlock.table == (ruleStepDatablocks[0] as UserDefinedRuleExecution).table)
                                     targetDataBlock.stepResultRecord = record;
-                                else if (targetDataBlock.table == (ruleStepDatablocks[numIndex - 2] as RuleExecution).table)
+                                else if (targetDataBlock.table == (ruleStepDatablocks[numIndex - 2] as UserDefinedRuleExecution).table)
                                 {
-                                    if ((ruleStepDatablocks[numIndex - 2] as RuleExecution).stepResultRecords != null)
-                                        targetDataBlock.stepResultRecords = (ruleStepDatablocks[numIndex - 2] as RuleExecution).stepResultRecords;
-                                    targetDataBlock.stepResultRecord = (ruleStepDatablocks[numIndex - 2] as RuleExecution).stepResultRecord;
+                                    if ((ruleStepDatablocks[numIndex - 2] as UserDefinedRuleExecution).stepResultRecords != null)
+                                        targetDataBlock.stepResultRecords = (ruleStepDatablocks[numIndex - 2] as UserDefinedRuleExecution).stepResultRecords;
+                                    targetDataBlock.stepResultRecord = (ruleStepDatablocks[numIndex - 2] as UserDefinedRuleExecution).stepResultRecord;
                                 }
                                 else
                                     targetDataBlock.stepResultRecord = rowDataBlock.stepTableRecords[0];
@@ -254,7 +264,7 @@ namespace Galdevia.ProVision.CART.Model
                                 if (rowDataBlock.Arg2 != null && rowDataBlock.Arg2.StartsWith("fid00"))
                                 {
                                     numIndex = int.Parse(rowDataBlock.Arg2.Replace("fid00", ""));
-                                    keyDataBlock = ruleStepDatablocks[numIndex - 1] as RuleExecution;
+                                    keyDataBlock = ruleStepDatablocks[numIndex - 1] as UserDefinedRuleExecution;
                                 }
                             }
 
@@ -348,7 +358,7 @@ namespace Galdevia.ProVision.CART.Model
 
                                                 if (rowDataBlock.StepResult == true)
                                                 {
-                                                    rowDataBlock.stepResultStrArray[innerCount] = (ruleStepDatablocks[index - 1] as RuleExecution).stepResultStrArray[innerIndex];
+                                                    rowDataBlock.stepResultStrArray[innerCount] = (ruleStepDatablocks[index - 1] as UserDefinedRuleExecution).stepResultStrArray[innerIndex];
                                                     innerCount++;
                                                 }
                                                 innerIndex++;
@@ -396,9 +406,9 @@ namespace Galdevia.ProVision.CART.Model
                                                 if (rowDataBlock.arg2 == "NoLimit")
                                                 {
                                                     rowDataBlock.StepResult = false;
-                                                    if ((ruleStepDatablocks[0] as RuleExecution).stepResultStr != null && (ruleStepDatablocks[0] as RuleExecution).stepResultStr != "")
+                                                    if ((ruleStepDatablocks[0] as UserDefinedRuleExecution).stepResultStr != null && (ruleStepDatablocks[0] as UserDefinedRuleExecution).stepResultStr != "")
                                                     {
-                                                        foreach (string index1 in (ruleStepDatablocks[0] as RuleExecution).stepResultStr.Split(','))
+                                                        foreach (string index1 in (ruleStepDatablocks[0] as UserDefinedRuleExecution).stepResultStr.Split(','))
                                                         {
                                                             if (rowDataBlock.stepResultStrArray[int.Parse(index1)] == Convert.ToString(true))
                                                                 rowDataBlock.StepResult = true;
@@ -428,8 +438,8 @@ namespace Galdevia.ProVision.CART.Model
                                         // outcome is stored at the position of the step 0 fid that
                                         // selected it.
                                         rowDataBlock.stepResult = false;
-                                        RuleExecution previousStepResult = ruleStepDatablocks[index - 1] as RuleExecution;
-                                        RuleExecution startStepResult = ruleStepDatablocks[0] as RuleExecution;
+                                        UserDefinedRuleExecution previousStepResult = ruleStepDatablocks[index - 1] as UserDefinedRuleExecution;
+                                        UserDefinedRuleExecution startStepResult = ruleStepDatablocks[0] as UserDefinedRuleExecution;
 
                                         if (previousStepResult.stepResultRecords != null)
                                         {
@@ -482,7 +492,7 @@ namespace Galdevia.ProVision.CART.Model
                                             // "True"/"False" string for every matched record.
                                             // Every entry read must parse as bool, otherwise the
                                             // exception handler ends the rule.
-                                            RuleExecution secondRDB = ruleStepDatablocks[5] as RuleExecution;
+                                            UserDefinedRuleExecution secondRDB = ruleStepDatablocks[5] as UserDefinedRuleExecution;
                                             // If step 6 has more entries than there are matched
                                             // records, the counts no longer line up and the step
                                             // fails without comparing anything.
@@ -547,7 +557,7 @@ namespace Galdevia.ProVision.CART.Model
                                     if (rowDataBlock.table.Equals("route-pattern") && index > 0)
                                     {
                                         int innerCount = 0;
-                                        foreach (string stepResult in (ruleStepDatablocks[index - 1] as RuleExecution).stepResultStrArray)
+                                        foreach (string stepResult in (ruleStepDatablocks[index - 1] as UserDefinedRuleExecution).stepResultStrArray)
                                         {
                                             if (stepResult == "True")
                                             {
@@ -598,7 +608,7 @@ namespace Galdevia.ProVision.CART.Model
                                         int innerCount = 0;
                                         rowDataBlock.stepResult = true;
 
-                                        RuleExecution previousStepResult = ruleStepDatablocks[index - 1] as RuleExecution;
+                                        UserDefinedRuleExecution previousStepResult = ruleStepDatablocks[index - 1] as UserDefinedRuleExecution;
 
                                         rowDataBlock.stepResultStrArray = new string[previousStepResult.stepResultStrArray.Length];
                                         foreach (string stepResult in previousStepResult.stepResultStrArray)
@@ -651,7 +661,7 @@ namespace Galdevia.ProVision.CART.Model
                                     // at 3k..3k+2.
                                     if (rowDataBlock.table.Equals("circuit-packs"))
                                     {
-                                        RuleExecution keyStepResult = ruleStepDatablocks[index - 1] as RuleExecution;
+                                        UserDefinedRuleExecution keyStepResult = ruleStepDatablocks[index - 1] as UserDefinedRuleExecution;
                                         rowDataBlock.stepResultStrArray = null;
                                         if (keyStepResult.stepResultRecords != null && keyStepResult.stepResultRecords.Count != 0)
                                         {
@@ -851,8 +861,8 @@ namespace Galdevia.ProVision.CART.Model
                                     if (rowDataBlock.table.Equals("route-pattern"))
                                     {
                                         int innerCount = 0;
-                                        RuleExecution previousRuleStep = ruleStepDatablocks[index - 2] as RuleExecution;
-                                        foreach (string prevResultValue in (ruleStepDatablocks[index - 1] as RuleExecution).stepResultStrArray)
+                                        UserDefinedRuleExecution previousRuleStep = ruleStepDatablocks[index - 2] as UserDefinedRuleExecution;
+                                        foreach (string prevResultValue in (ruleStepDatablocks[index - 1] as UserDefinedRuleExecution).stepResultStrArray)
                                         {
                                             if (prevResultValue == null || prevResultValue == "" || previousRuleStep.stepResultStrArray[innerCount] == "")
                                                 break;
@@ -867,9 +877,9 @@ namespace Galdevia.ProVision.CART.Model
                                         // For other tables, any marked position whose value occurs
                                         // in Arg2 passes the step.
                                         int ind = 0;
-                                        if ((ruleStepDatablocks[index - 1] as RuleExecution).stepResultStrArray != null)
+                                        if ((ruleStepDatablocks[index - 1] as UserDefinedRuleExecution).stepResultStrArray != null)
                                         {
-                                            foreach (string prevResultValue in (ruleStepDatablocks[index - 1] as RuleExecution).stepResultStrArray)
+                                            foreach (string prevResultValue in (ruleStepDatablocks[index - 1] as UserDefinedRuleExecution).stepResultStrArray)
                                             {
                                                 if ((prevResultValue != null && prevResultValue != ""))
                                                 {
@@ -968,7 +978,7 @@ namespace Galdevia.ProVision.CART.Model
                         // numbers replaced by the results of the steps.
                         bool validStepExecution = ValidateStepExecution(validationCondition, ruleStepDatablocks);
                         // The pass/fail key value is read from step 0's current record.
-                        rowDataBlock = ruleStepDatablocks[0] as RuleExecution;
+                        rowDataBlock = ruleStepDatablocks[0] as UserDefinedRuleExecution;
                         //Validating the Step Output for multiple condition
 
                         if (validStepExecution)
@@ -1059,24 +1069,24 @@ namespace Galdevia.ProVision.CART.Model
                     // collected in failedRecords, not the per-record text.
                     if (failDialplan)
                     {
-                        Logger.Instance().displaySummary("", "Failed Records : " + failedRecords);
+                        Logger.Instance().DisplaySummary("", "Failed Records : " + failedRecords);
                     }
                     else
                     {
-                        Logger.Instance().displaySummary("", resultStr);
+                        Logger.Instance().DisplaySummary("", resultStr);
                     }
                 }
                 else
                 {
                     returnValue = CARTSuccess.CART_STEP_FAILED_TO_EXECUTE;
                     Logger.Instance().LogEvent(CARTSeverity.Error, ruleName, stepName, "No records found to execute step! Either form " + rowDataBlock.table + " not available in config or no data in that form.");
-                    Logger.Instance().displaySummary("", "Failed Step as no record found to execute step in form " + rowDataBlock.table + "!");
+                    Logger.Instance().DisplaySummary("", "Failed Step as no record found to execute step in form " + rowDataBlock.table + "!");
                 }
             }
             catch (Exception e)
             {
                 Logger.Instance().LogEvent(CARTSeverity.Error, ruleName, stepName, "An Exception has occurred. " + e.Message);
-                Logger.Instance().displaySummary("", "An Exception has occurred. " + e.Message);
+                Logger.Instance().DisplaySummary("", "An Exception has occurred. " + e.Message);
                 returnValue = CARTSuccess.CART_STEP_EXCEPTION_OCCURED;
             }
             return returnValue;
@@ -1086,7 +1096,7 @@ namespace Galdevia.ProVision.CART.Model
         #region Private Attributes
         /// <summary>
         /// Fields marked static are shared by every step and every rule. They are set once per rule
-        /// by the caller before ExecuteRule.
+        /// when ExecuteUserDefinedRuleStep starts.
         /// </summary>
         private static bool stopExecution;  //Stop Execution of the Step as conditions not satisfied
         private static string stepName;
@@ -1646,7 +1656,7 @@ namespace Galdevia.ProVision.CART.Model
             {
                 if (Int32.TryParse(criteriaArr[ind], out number) == true)
                 {
-                    criteriaArr[ind] = (ruleStepDatablocks[number - 1] as RuleExecution).stepResult.ToString();
+                    criteriaArr[ind] = (ruleStepDatablocks[number - 1] as UserDefinedRuleExecution).stepResult.ToString();
                 }
             }
 
