@@ -1,21 +1,19 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Linq;
 using System.Data;
 using System.Reflection;
 
 namespace Galdevia.ProVision.Common.CommonDiagramData
 {
     /// <summary>
-    /// A DataTable whose rows are of type TRow, as a typed DataSet's tables are: foreach, Select,
-    /// GetChildRows and the indexer give TRow rows. TRow needs a constructor taking a DataRowBuilder.
+    /// A DataTable whose rows are of type TRow, as a typed DataSet's tables are: Select,
+    /// GetChildRows, the indexer and enumeration (LINQ included) give TRow rows. TRow needs a
+    /// constructor taking a DataRowBuilder.
     /// </summary>
-    public class TypedTable<TRow> : DataTable, IEnumerable<TRow> where TRow : DataRow
+    public class TypedTable<TRow> : TypedTableBase<TRow> where TRow : DataRow
     {
         public TypedTable(string tableName)
-            : base(tableName)
         {
+            TableName = tableName;
         }
 
         public int Count
@@ -26,16 +24,6 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
         public TRow this[int index]
         {
             get { return (TRow)Rows[index]; }
-        }
-
-        public IEnumerator<TRow> GetEnumerator()
-        {
-            return Rows.Cast<TRow>().GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
         }
 
         protected override Type GetRowType()
