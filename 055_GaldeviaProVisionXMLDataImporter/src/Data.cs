@@ -1,5 +1,3 @@
-using Galdevia.ProVision.Common.Managers;
-using Galdevia.ProVision.Common.UserManagement;
 using Galdevia.ProVision.XMLDataImporter.Model;
 using Galdevia.ProVision.XMLDataImporter;
 using Galdevia.ProVision.Importer;

@@ -16,6 +16,9 @@ namespace Galdevia.ProVision.XMLDataImporter
         {
             InitializeComponent();
             m_data = data;
+            // Bound before the form is shown: Mono binds the grid's columns only to a source that
+            // has its data by then.
+            m_bindingSource.DataSource = m_data.Selection.DefaultView;
             // The designer sets the box as checked before hooking CheckedChanged, so the handler
             // never runs for the initial state. This keeps the two in step.
             m_data.Override = true;
@@ -86,10 +89,8 @@ namespace Galdevia.ProVision.XMLDataImporter
         // Form's event handlers
         private void SelectionForm_Load(object sender, System.EventArgs e)
         {
-            // Grid rows exist only once the source is bound, so the combo items are filled after
-            // this.
-            m_bindingSource.DataSource = m_data.Selection.DefaultView;
-
+            // Grid rows exist only once the source is bound (in the constructor), so the combo
+            // items are filled here.
             // Populate cell's combobox
             foreach (DataGridViewRow row in m_dataGridView.Rows)
             {

@@ -121,7 +121,7 @@ namespace Galdevia.ProVision.XMLDataImporter
         {
             // Refuses selection of any node whose image is not CONFIG_FOLDER_CLOSED, so the
             // selection can only move onto nodes shown with that image.
-            e.Cancel = e.Node.ImageIndex != (int)ImageIndex.CONFIG_FOLDER_CLOSED;
+            e.Cancel = e.Node.ImageIndex != WindowHelper.CONFIG_IMAGE;
         }
 
         private void m_treeViewConfigs_AfterSelect(object sender, System.Windows.Forms.TreeViewEventArgs e)
