@@ -29,7 +29,7 @@ namespace Galdevia.ProVision.AACCMT.UI
             this.mButtonLog.Enabled = false;
 
             //Update close button name when associate is clicked
-            if (AACCMTConfig.Instance.Task == AACCMTConfig.TASK.ExportToSIPTool)
+            if (AACCMTConfig.Instance.Task == AACCMTConfig.TASK.Load)
             {
                 // For the SIP export the cancel button is disabled and relabelled as a close
                 // button.
@@ -45,16 +45,16 @@ namespace Galdevia.ProVision.AACCMT.UI
         {
             switch (AACCMTConfig.Instance.Task)
             {
-                case AACCMTConfig.TASK.CreateIntialData:
-                case AACCMTConfig.TASK.GetData:
+                case AACCMTConfig.TASK.Create:
+                case AACCMTConfig.TASK.Modify:
                     mData.CreatePvnTable(configPath);
                 break;
 
-                case AACCMTConfig.TASK.ExportToSIPTool:
+                case AACCMTConfig.TASK.Load:
                     PopulateUsers();
                 break;
 
-                case AACCMTConfig.TASK.CheckForErrors:
+                case AACCMTConfig.TASK.Check:
                     mData.Check(configPath);
                 break;
             }

@@ -195,10 +195,10 @@ namespace Galdevia.ProVision.AACCMT.UI
                 fullName = fullName.Replace(",", " ");
             }
 
-            // After the replacements a matched name is always two space-separated words, so
-            // First() is the first word and Last() the second.
+            // A matched name is two space-separated words, the first one ending in the comma of ", "
+            // when it had one: First() is the first word without that comma, Last() the second.
             String[] names = fullName.Split(' ');
-            String last = names.First().Trim(); ;
+            String last = names.First().Trim().TrimEnd(','); ;
             String first = names.Last().Trim();
 
             // The first word goes to firstName when firstNamefirst is true, otherwise to lastName.

@@ -95,6 +95,8 @@ namespace Galdevia.ProVision.AACCMT.UI
             this.m_dataGridView.AllowUserToAddRows = false;
             this.m_dataGridView.AllowUserToDeleteRows = false;
             this.m_dataGridView.AutoGenerateColumns = false;
+            // Whole rows are selected, so Select All gives SelectedRows under Mono too.
+            this.m_dataGridView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.m_dataGridView.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.m_dataGridView.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.mColExtension,

@@ -49,15 +49,15 @@ namespace Galdevia.ProVision.AACCMT.UI
 
             // In these two tasks the model picker is hidden and Next stays off until a row is
             // selected by Select All or a selection change.
-            if (mConfig.Task == AACCMTConfig.TASK.ASSIGNMODEL ||
-                mConfig.Task == AACCMTConfig.TASK.LOADSIP)
+            if (mConfig.Task == AACCMTConfig.TASK.Check ||
+                mConfig.Task == AACCMTConfig.TASK.Load)
             {
                 mColModel.Visible = false;
                 mComboLabel.Visible = false;
                 m_comboBoxModel.Visible = false;
                 m_buttonAssign.Visible = false;
                 m_buttonNext.Enabled = false;
-                if (mConfig.Task == AACCMTConfig.TASK.LOADSIP)
+                if (mConfig.Task == AACCMTConfig.TASK.Load)
                     m_SIPloading = true;
             }
         }
@@ -80,6 +80,9 @@ namespace Galdevia.ProVision.AACCMT.UI
 
             //load the data
             mStationBindingSource.DataSource = mData.Station;
+            // Mono fills and writes the cells of a grid already shown only when the grid is bound again.
+            m_dataGridView.DataSource = null;
+            m_dataGridView.DataSource = mStationBindingSource;
 
             // With no models there is nothing to assign, so Assign is turned off.
             if (mData.Model.Count == 0)
@@ -151,8 +154,8 @@ namespace Galdevia.ProVision.AACCMT.UI
         private void m_buttonSelectAll_Click(object sender, EventArgs e)
         {
             m_dataGridView.SelectAll();
-            if (mConfig.Task == AACCMTConfig.TASK.ASSIGNMODEL ||
-                mConfig.Task == AACCMTConfig.TASK.LOADSIP)
+            if (mConfig.Task == AACCMTConfig.TASK.Check ||
+                mConfig.Task == AACCMTConfig.TASK.Load)
             {
                 m_buttonNext.Enabled = true;
             }
@@ -167,8 +170,8 @@ namespace Galdevia.ProVision.AACCMT.UI
         {
             m_dataGridView.ClearSelection();
             //disable next on deselect
-            if (mConfig.Task == AACCMTConfig.TASK.ASSIGNMODEL ||
-                mConfig.Task == AACCMTConfig.TASK.LOADSIP)
+            if (mConfig.Task == AACCMTConfig.TASK.Check ||
+                mConfig.Task == AACCMTConfig.TASK.Load)
             {
                 m_buttonNext.Enabled = false;
             }
@@ -228,8 +231,8 @@ namespace Galdevia.ProVision.AACCMT.UI
         {
             // For MERGE and CONVERT, at least one row in the whole Station table must have a
             // model, whatever is selected. An empty table always blocks Next.
-            if (mConfig.Task == AACCMTConfig.TASK.MERGE ||
-                mConfig.Task == AACCMTConfig.TASK.CONVERT)
+            if (mConfig.Task == AACCMTConfig.TASK.Create ||
+                mConfig.Task == AACCMTConfig.TASK.Modify)
             {
                 bool bcheck = false;
                 foreach (DataRow row in mData.Station.Rows)
@@ -252,14 +255,14 @@ namespace Galdevia.ProVision.AACCMT.UI
                 }
             }
 
-            if (mConfig.Task == AACCMTConfig.TASK.ASSIGNMODEL ||
-                mConfig.Task == AACCMTConfig.TASK.LOADSIP)
+            if (mConfig.Task == AACCMTConfig.TASK.Check ||
+                mConfig.Task == AACCMTConfig.TASK.Load)
             {
                 //get the collection of selected rows
                 DataGridViewSelectedRowCollection selectedRowCollection = m_dataGridView.SelectedRows;
                 switch (mConfig.Task)
                 {
-                    case AACCMTConfig.TASK.LOADSIP:
+                    case AACCMTConfig.TASK.Load:
                         //Set a 'LoadMe' value in Model col for all selected rows;  Works without displaying ModelCol
                         foreach (DataGridViewRow row in selectedRowCollection)
                         {
@@ -289,7 +292,7 @@ namespace Galdevia.ProVision.AACCMT.UI
                             mData.SIPloginID = m_loginIDtextBox.Text;
                         }
                         break;
-                    case AACCMTConfig.TASK.ASSIGNMODEL:
+                    case AACCMTConfig.TASK.Check:
                         foreach (DataGridViewRow row in selectedRowCollection)
                         {
                             // Check_Me marks the selected rows for ASSIGNMODEL in place of a real
@@ -309,8 +312,8 @@ namespace Galdevia.ProVision.AACCMT.UI
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void m_dataGridView_SelectionChanged(object sender, EventArgs e)
         {
-            if (mConfig.Task == AACCMTConfig.TASK.ASSIGNMODEL ||
-                mConfig.Task == AACCMTConfig.TASK.LOADSIP)
+            if (mConfig.Task == AACCMTConfig.TASK.Check ||
+                mConfig.Task == AACCMTConfig.TASK.Load)
             {
                 // A selection change only ever enables Next. Deselect All is what disables it.
                 if (m_dataGridView.SelectedRows.Count > 0)

@@ -58,10 +58,10 @@ namespace Galdevia.ProVision.AACCMT.UI
             // m_radioExtRange also clears the other input through its handler.
             switch (mConfig.Range)
             {
-                case AACCMTConfig.RANGE.EXTENSIONS:
+                case AACCMTConfig.RANGE.FromString:
                     m_radioExtRange.Checked = true;
                     break;
-                case AACCMTConfig.RANGE.FILE:
+                case AACCMTConfig.RANGE.FromFile:
                     m_radioRangeFile.Checked = true;
                     break;
                 default:
@@ -74,28 +74,28 @@ namespace Galdevia.ProVision.AACCMT.UI
         {
             switch (mConfig.Task)
             {
-                case AACCMTConfig.TASK.CREATE:
+                case AACCMTConfig.TASK.Create:
                     m_radioCreate.Checked = true;
                     switch (mConfig.Range)
                     {
-                        case AACCMTConfig.RANGE.EXTENSIONS:
+                        case AACCMTConfig.RANGE.FromString:
                             m_radioExtRange.Checked = true;
                             break;
-                        case AACCMTConfig.RANGE.FILE:
+                        case AACCMTConfig.RANGE.FromFile:
                             m_radioRangeFile.Checked = true;
                             break;
                     }
                     break;
 
-                case AACCMTConfig.TASK.LOAD:
+                case AACCMTConfig.TASK.Load:
                     m_radioLoad.Checked = true;
                     break;
 
-                case AACCMTConfig.TASK.MODIFY:
+                case AACCMTConfig.TASK.Modify:
                     m_radioModify.Checked = true;
                     break;
 
-                case AACCMTConfig.TASK.CHECK:
+                case AACCMTConfig.TASK.Check:
                     m_radioCheck.Checked = true;
                     break;
             }
@@ -140,7 +140,7 @@ namespace Galdevia.ProVision.AACCMT.UI
 
             if (m_radioCreate.Checked)
             {
-                mConfig.Task = AACCMTConfig.TASK.CREATE;
+                mConfig.Task = AACCMTConfig.TASK.Create;
                 // Non-empty typed text wins; otherwise the range file is read.
                 if (!string.IsNullOrWhiteSpace(m_txtExtensionRange.Text))
                 {
@@ -162,7 +162,7 @@ namespace Galdevia.ProVision.AACCMT.UI
             }
             else if (m_radioModify.Checked)
             {
-                mConfig.Task = AACCMTConfig.TASK.MODIFY;
+                mConfig.Task = AACCMTConfig.TASK.Modify;
                 mConfig.LoadingSIP = false;
             }
             else if (m_radioLoad.Checked)
@@ -170,13 +170,13 @@ namespace Galdevia.ProVision.AACCMT.UI
                 ErrorStr = ValidateWorkBook(m_txtWorkBook.Text, m_txtDomain.Text);
                 if (string.IsNullOrWhiteSpace(ErrorStr))
                 {
-                    mConfig.Task = AACCMTConfig.TASK.LOAD;
+                    mConfig.Task = AACCMTConfig.TASK.Load;
                     mConfig.LoadingSIP = true;
                 }
             }
             else
             {
-                mConfig.Task = AACCMTConfig.TASK.CHECK;               
+                mConfig.Task = AACCMTConfig.TASK.Check;               
             }
               
             if (!string.IsNullOrWhiteSpace(ErrorStr))
@@ -193,7 +193,7 @@ namespace Galdevia.ProVision.AACCMT.UI
         {
             // m_bNext tells a Next click apart from Cancel or the close box, so only a Next for
             // Create with no extensions stops the close.
-            if (m_bNext && mConfig.Task == AACCMTConfig.TASK.CREATE)
+            if (m_bNext && mConfig.Task == AACCMTConfig.TASK.Create)
             {
                 if (ExtList == null || ExtList.Count == 0)
                 {
@@ -434,14 +434,9 @@ namespace Galdevia.ProVision.AACCMT.UI
         {
             string ErrorStr = "";
             sipName = null;
-            string fileName = sipPath;
-            // A path without a backslash, such as a bare file name, is rejected before any open is
-            // tried.
-            if (sipPath.Contains(@"\"))
-            {
-                fileName = sipPath.Split('\\').Last();
-            }
-            else
+            string fileName = System.IO.Path.GetFileName(sipPath);
+            // A path without a file name is rejected before any open is tried.
+            if (string.IsNullOrEmpty(fileName))
             {
                 return m_configPathError;
             }

@@ -10,6 +10,7 @@ namespace Galdevia.ProVision.AACCMT.UI
   using Galdevia.ProVision.Common.CommonData;
   using Galdevia.ProVision.Common.CommonUI;
   using System.Drawing;
+  using Form = System.Windows.Forms.Form;
 
   public class ProcessingDialog : Form
   {
@@ -160,7 +161,7 @@ namespace Galdevia.ProVision.AACCMT.UI
 
       // Next is enabled only if a model was loaded, or if stations were read for the FIX or REPORT
       // task, which load no model.
-      if (this.mData.Model.Count > 0 || (this.mData.Station.Count > 0 && (AACCMTConfig.Instance.Task == AACCMTConfig.TASK.FIX || AACCMTConfig.Instance.Task == AACCMTConfig.TASK.REPORT)))
+      if (this.mData.Model.Count > 0 || (this.mData.Station.Count > 0 && (AACCMTConfig.Instance.Task == AACCMTConfig.TASK.Check || AACCMTConfig.Instance.Task == AACCMTConfig.TASK.Load)))
       {
         this.m_buttonNext.Enabled = true;
         if (this.m_buttonCancel.Enabled == false)
@@ -222,18 +223,18 @@ namespace Galdevia.ProVision.AACCMT.UI
       {
         switch(this.mConfig.Task)
         {
-          case AACCMTConfig.TASK.GENERATE:
+          case AACCMTConfig.TASK.Create:
             this.mData.Load(this.mConfig.Extensions);
             this.mData.LoadModel(this.configPath);
             break;
-          case AACCMTConfig.TASK.SETUP:
+          case AACCMTConfig.TASK.Modify:
             this.mData.Read(this.configPath);
             this.mData.LoadModel(this.configPath);
             break;
-          case AACCMTConfig.TASK.REPORT:
+          case AACCMTConfig.TASK.Load:
             this.mData.Read(this.configPath);
             break;
-          case AACCMTConfig.TASK.FIX:
+          case AACCMTConfig.TASK.Check:
             this.mData.Read(this.configPath);
             break;
         }
