@@ -203,7 +203,10 @@ namespace Galdevia.ProVision.Common.CommonData
 		Retrieve,
 		Translate,
 		Migrate,
-		Migration
+		Migration,
+		FullTranslation,
+		PartialTranslation,
+		FraudAuthorizationCodes
 	}
 
 	public enum Severity
@@ -211,13 +214,20 @@ namespace Galdevia.ProVision.Common.CommonData
 		Info,
 		Warning,
 		MergeIssue,
-		Error
+		Error,
+		CriticalError,
+		InternalWarning,
+		Debug,
+		CONVERSION_TABLE
 	}
 
 	public enum SwitchType
 	{
 		Source,
-		Target
+		Target,
+		CORE,
+		NON_CORE,
+		SwitchType_SE_M_1
 	}
 
 	public enum ValueMode

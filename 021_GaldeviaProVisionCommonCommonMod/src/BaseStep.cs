@@ -104,12 +104,12 @@ namespace Galdevia.ProVision.Common.CommonModel
                     return ((BaseDevice)((Project)(object)m_project).SourceDevices[0]).IsSoftwareSupported();
 
                 case Galdevia.ProVision.Common.CommonData.ProjectType.Merge:
-                    sourceType = ((Project)(object)m_project).SourceConfigPlatform.ToString();
-                    return m_stepRow.IsPlatformSupported(sourceType);
-
+                case Galdevia.ProVision.Common.CommonData.ProjectType.Estimate:
                 case Galdevia.ProVision.Common.CommonData.ProjectType.Modular_Messaging:
                 case Galdevia.ProVision.Common.CommonData.ProjectType.CMSMigration:
-                    // There are no platform supported checks for MM & CMS projects
+                    // There are no platform supported checks for MM & CMS projects, nor for merges
+                    // and estimates: they have several sources, whose platforms are checked when
+                    // the project is made, and no single source platform.
                     return true;
 
                 // Unknown project types are logged as errors but still treated as supported, so

@@ -7,7 +7,6 @@ using System.ComponentModel;
 
 using Galdevia.ProVision.SMT.Data;
 using Galdevia.ProVision.Common.CommonData;
-using Galdevia.ProVision.Common.CommonData.First_Layer;
 using Galdevia.ProVision.Common.CommonData.Second_Layer;
 using Galdevia.ProVision.Common.CommonModel;
 
@@ -226,7 +225,7 @@ namespace Galdevia.ProVision.SMT.Model
 
 			// append the .prj extension name to back up the .prj file.
 			if (projectType == ProjectType.Retrieve.ToString() ||
-				projectType == ProjectType.Migrate.ToString())
+				projectType == ProjectType.Migration.ToString())
 			{
 				if (dataSet.Switches.Rows.Count > 0)
 				{

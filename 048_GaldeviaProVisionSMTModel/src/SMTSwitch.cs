@@ -121,7 +121,7 @@ namespace Galdevia.ProVision.SMT.Model
 			// warning is logged.
 			if (extArray.Count == 0)
 			{
-				Log.Instance().LogEvent(Severity.WARNING, true, "Extension Ranges table is empty!");
+				Log.Instance().LogEvent(Severity.Warning, true, "Extension Ranges table is empty!");
 				return null;
 			}
 

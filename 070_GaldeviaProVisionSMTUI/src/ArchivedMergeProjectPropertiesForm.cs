@@ -41,9 +41,9 @@ namespace Galdevia.ProVision.SMT.UI
 			m_properties	= propRow;
 			m_switches		= switchTable;
 
-			// Only a project type equal to the ProVision enum name gets the merge title; any other
+			// Only a project type equal to the Merge enum name gets the merge title; any other
 			// type string, including an unknown one, is shown as an estimate.
-			if (m_properties.ProjectType == Enum.Format(typeof(ProjectType), ProjectType.ProVision, "g"))
+			if (m_properties.ProjectType == Enum.Format(typeof(ProjectType), ProjectType.Merge, "g"))
 			{
 				Text = MERGE_TITLE;
 			}

@@ -11,6 +11,7 @@ using Galdevia.ProVision.Common.CommonModel;
 using Galdevia.ProVision.Common.CommonUI;
 using Galdevia.ProVision.SMT.Data;
 using Galdevia.ProVision.SMT.Model;
+using CommonData = Galdevia.ProVision.Common.CommonData;
 
 namespace Galdevia.ProVision.SMT.UI
 {
@@ -117,7 +118,7 @@ namespace Galdevia.ProVision.SMT.UI
       }
 
       protected virtual CommonData.ProjectType ProjType {
-         get { return CommonData.ProjectType.MERGE; }
+         get { return CommonData.ProjectType.Merge; }
       }
 
       protected void m_buttonNext_Click(object sender, System.EventArgs e)

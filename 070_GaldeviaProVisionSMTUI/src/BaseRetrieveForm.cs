@@ -9,6 +9,7 @@ using Galdevia.ProVision.Common.CommonModel;
 using Galdevia.ProVision.Common.CommonUI;
 using Galdevia.ProVision.SMT.Data;
 using Galdevia.ProVision.SMT.Model;
+using Form = System.Windows.Forms.Form;
 
 namespace Galdevia.ProVision.SMT.UI
 {
@@ -88,7 +89,7 @@ namespace Galdevia.ProVision.SMT.UI
         /// </summary>
         protected virtual ProjectType ProjType
         {
-            get { return ProjectType.StackableBeta; }
+            get { return ProjectType.Retrieve; }
         }
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)

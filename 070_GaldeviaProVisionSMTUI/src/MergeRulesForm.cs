@@ -69,7 +69,7 @@ namespace Galdevia.ProVision.SMT.UI
             m_showMergeAllCandXPrev = new string[((SMTDataset) m_project.ProjectDS).Switches.Count - 2];
 
             string enumStackOnly =
-                Enum.Format(typeof (SwitchType), SwitchType.Stack, "g");
+                Enum.Format(typeof (SwitchType), SwitchType.CORE, "g");
             string coreSwitchName =
                 ((SMTDataset) m_project.ProjectDS).ProjectProperties[0].CoreSwitch;
             int swIndex = 0; // index for m_showCandXWins,m_showMergeAllCandXPrev

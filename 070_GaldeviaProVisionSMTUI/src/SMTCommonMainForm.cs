@@ -269,9 +269,9 @@ namespace Galdevia.ProVision.SMT.UI
 									 Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
 									 Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing };
 
-				// Excel is started through COM by class id and driven by reflection, so no Excel
+				// Excel is started through COM by its ProgID and driven by reflection, so no Excel
 				// interop assembly is referenced at build time.
-				object xlApp = Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+				object xlApp = Microsoft.VisualBasic.Interaction.CreateObject("Excel.Application");
 				object workbooks = xlApp.GetType().InvokeMember("Workbooks", System.Reflection.BindingFlags.GetProperty, null, xlApp, null);
 				object workbook1 = workbooks.GetType().InvokeMember("Open", System.Reflection.BindingFlags.InvokeMethod, null, workbooks, args1);
 				object[] args2 = { true };

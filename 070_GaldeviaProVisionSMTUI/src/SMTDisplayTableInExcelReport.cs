@@ -25,5 +25,10 @@ namespace Galdevia.ProVision.SMT.UI
 		{
 			get { return SMTConfig.SMTMergePath; }
 		}
+
+		protected override string EXCEL_FILE_TEMPLATE
+		{
+			get { return "SMTTemp.xls"; }
+		}
 	}
 }

@@ -30,9 +30,9 @@ namespace Galdevia.ProVision.SMT.UI
             m_switches = proj.ProjectDS.Switches;
 
 			// Enum.Parse throws if the stored ProjectType string matches no ProjectType name; any
-			// type other than SwitchMerge gets the estimate title.
+			// type other than Merge gets the estimate title.
 			if ((ProjectType)Enum.Parse(typeof(ProjectType),
-				m_properties.ProjectType) == ProjectType.SwitchMerge)
+				m_properties.ProjectType) == ProjectType.Merge)
 			{
 				this.Text = MERGE_TITLE;
 			}

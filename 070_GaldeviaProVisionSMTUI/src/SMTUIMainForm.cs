@@ -308,8 +308,8 @@ namespace Galdevia.ProVision.SMT.UI
 
                 // The stored project type is compared with the enum name, because the "g" format
                 // gives the member name. Renaming an enum member would stop archives that hold the
-                // old name from matching. Every non-merge type uses the retrieve dialog.
-                if (archivedProjectType == ProjectType.MergeProject.ToString("g") || archivedProjectType == ProjectType.MergeReport.ToString("g"))
+                // old name from matching. Every retrieve type uses the retrieve dialog.
+                if (archivedProjectType == ProjectType.Merge.ToString("g") || archivedProjectType == ProjectType.Estimate.ToString("g"))
                 {
                     ArchivedMergeProjectPropertiesForm dlg = new ArchivedMergeProjectPropertiesForm(fileName, projectProperties, switchesTable);
                     // Cancelling returns before the status text and the log entry are written.
@@ -366,15 +366,15 @@ namespace Galdevia.ProVision.SMT.UI
             {
                 ProjectType projectType = ((SMTProject)m_project).CurrentProjectType;
 
-                if (projectType == ProjectType.MergeProject || projectType == ProjectType.MergeReport)
+                if (projectType == ProjectType.Merge || projectType == ProjectType.Estimate)
                 {
-                    // Merge Projects  and Merge Reports both use the same form.
+                    // Merge Projects and Estimate Projects both use the same form.
                     SMTProjectPropertiesForm props = new SMTProjectPropertiesForm((SMTProject)m_project);
                     props.ShowDialog();
                 }
                 else
                 {
-                    // Estimate Projects and Estimate Reports both use the same form.
+                    // Retrieve projects for an estimate or a merge both use the same form.
                     RetrieveSourcePropertiesForm props = new RetrieveSourcePropertiesForm((SMTProject)m_project);
                     props.ShowDialog();
                 }
@@ -404,9 +404,9 @@ namespace Galdevia.ProVision.SMT.UI
             if (m_projectVisible)
             {
                 ProjectType projectType = ((SMTProject)m_project).CurrentProjectType;
-                // Only merge projects and merge reports enable the Merge menu. Estimate and
-                // retrieve projects keep it disabled.
-                m_mergeProjectVisible &= (projectType == ProjectType.MergeProject || projectType == ProjectType.MergeReport);
+                // Only merge and estimate projects enable the Merge menu. Retrieve projects keep
+                // it disabled.
+                m_mergeProjectVisible &= (projectType == ProjectType.Merge || projectType == ProjectType.Estimate);
             }
 
             m_mainMerge.Enabled = m_mergeProjectVisible;
@@ -831,7 +831,7 @@ namespace Galdevia.ProVision.SMT.UI
         }
 
         /// <summary>
-        /// Only the four types listed here have a label. Any other type, such as a merge report,
+        /// Only the four types listed here have a label. Any other type
         /// logs an error and returns an empty string.
         /// </summary>
         protected override string ToolAction
@@ -839,13 +839,13 @@ namespace Galdevia.ProVision.SMT.UI
             get 
             {
                 SMTProject proj = (SMTProject)m_project;
-                if (proj.CurrentProjectType == ProjectType.EstimateRetrieve)
+                if (proj.CurrentProjectType == ProjectType.Retrieve)
                     return "Estimate Retrieve";
-                if (proj.CurrentProjectType == ProjectType.EstimateProject)
+                if (proj.CurrentProjectType == ProjectType.Estimate)
                     return "Estimate";
-                if (proj.CurrentProjectType == ProjectType.MergeRetrieve)
+                if (proj.CurrentProjectType == ProjectType.Migration)
                     return "Merge Retrieve";
-                if (proj.CurrentProjectType == ProjectType.MergeProject)
+                if (proj.CurrentProjectType == ProjectType.Merge)
                     return "Switch Merge";
                 Log.Instance().LogEvent(Severity.Error, true, "Project type {0} is not defiend.", proj.StrProjectType);
                 return "";

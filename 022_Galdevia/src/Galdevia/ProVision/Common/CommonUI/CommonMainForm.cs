@@ -82,6 +82,11 @@ namespace Galdevia.ProVision.Common.CommonUI
 		//Lock to stop the event log scrolling during report generation
 		protected Lock m_pauseLogLock = new Lock();
 
+		//Set while the steps position change is handled
+		private bool m_updatingSteps;
+		//The relation of the topics to their steps
+		private string m_stepsRelation;
+
 		#endregion
 		
 		#region Controls
@@ -194,6 +199,13 @@ namespace Galdevia.ProVision.Common.CommonUI
 			
 			m_archiveFileDlg.Filter = string.Format(m_archiveFileDlg.Filter, ArchiveExtension);
 			m_restoreFileDlg.Filter = m_archiveFileDlg.Filter;
+
+			// The grids are read-only, so their lists take no new rows (Mono's DataGrid fails to
+			// enter an empty read-only grid whose list would take one).
+			m_gridTopicsBindingSource.AllowNew = false;
+			m_gridStepsBindingSource.AllowNew = false;
+			m_gridEventLogBindingSource.AllowNew = false;
+			m_stepsRelation = m_gridStepsBindingSource.DataMember;
 
 			m_project.Loaded += new EventHandler(project_Loaded);
 			m_project.Progress += new ProgressEventHandler(project_Progress);
@@ -686,6 +698,7 @@ namespace Galdevia.ProVision.Common.CommonUI
 			m_gridStepsBindingSource.ResumeBinding();
 			m_gridTopicsBindingSource.ResumeBinding();
 			m_gridEventLogBindingSource.ResumeBinding();
+			RelinkSteps();
 
 			UpdateProjectControls();
 			// When the current step is not selected, the grids move to it. Otherwise only the step
@@ -766,9 +779,54 @@ namespace Galdevia.ProVision.Common.CommonUI
 			RestoreProject();
 		}
 		
+		/// <summary>
+		/// Mono's BindingSource made on the topics and their steps relation lists the steps of the
+		/// first topic only: the steps list is set to the current topic's steps when the topic or
+		/// the project changes.
+		/// </summary>
+		private void RelinkSteps()
+		{
+			int position = m_gridTopicsBindingSource.Position;
+			DataRowView topic = (position >= 0 && position < m_gridTopicsBindingSource.Count) ? m_gridTopicsBindingSource[position] as DataRowView : null;
+			if (topic == null || topic.Row.RowState == DataRowState.Deleted || topic.Row.RowState == DataRowState.Detached)
+			{
+				return;
+			}
+			bool updating = m_updatingSteps;
+			m_updatingSteps = true;
+			try
+			{
+				m_gridStepsBindingSource.DataSource = topic.CreateChildView(m_stepsRelation);
+			}
+			finally
+			{
+				m_updatingSteps = updating;
+			}
+		}
+
+		/// <summary>
+		/// UpdateStepControls refreshes the steps list, which raises PositionChanged again under
+		/// Mono; that nested call is left out.
+		/// </summary>
 		protected void topicSteps_PositionChanged(object sender, System.EventArgs e)
 		{
-			UpdateStepControls();
+			if (m_updatingSteps)
+			{
+				return;
+			}
+			m_updatingSteps = true;
+			try
+			{
+				if (sender == m_gridTopicsBindingSource)
+				{
+					RelinkSteps();
+				}
+				UpdateStepControls();
+			}
+			finally
+			{
+				m_updatingSteps = false;
+			}
 		}
 
 		protected void UncheckLast_Click(object sender, System.EventArgs e)
