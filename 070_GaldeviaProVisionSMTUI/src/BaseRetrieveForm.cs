@@ -9,6 +9,7 @@ using Galdevia.ProVision.Common.CommonModel;
 using Galdevia.ProVision.Common.CommonUI;
 using Galdevia.ProVision.SMT.Data;
 using Galdevia.ProVision.SMT.Model;
+using Form = System.Windows.Forms.Form;
 
 namespace Galdevia.ProVision.SMT.UI
 {
@@ -88,7 +89,7 @@ namespace Galdevia.ProVision.SMT.UI
         /// </summary>
         protected virtual ProjectType ProjType
         {
-            get { return ProjectType.StackableBeta; }
+            get { return ProjectType.Retrieve; }
         }
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
@@ -155,7 +156,7 @@ namespace Galdevia.ProVision.SMT.UI
         private void m_treeViewProjects_BeforeSelect(object sender, System.Windows.Forms.TreeViewCancelEventArgs e)
         {
             // Only allow selection of configuration files (check icon type)
-            e.Cancel = (e.Node.ImageIndex != (int)ImageType.Configuration);
+            e.Cancel = (e.Node.ImageIndex != (int)TreeImage.Configuration);
         }
 
         private void m_buttonOK_Click(object sender, System.EventArgs e)
