@@ -11,7 +11,7 @@ namespace Galdevia.ProVision.HSMT.Data {
     [System.Xml.Serialization.XmlRoot("HSMTDataSet")]
     [System.ComponentModel.Design.HelpKeyword("vs.data.DataSet")]
     public partial class HSMTDataSet : System.Data.DataSet {
-        internal const int GENERATED_FID = 1;
+        public const int GENERATED_FID = 1;
 
         private const int MODEL_FID = 3;
 
@@ -165,17 +165,17 @@ namespace Galdevia.ProVision.HSMT.Data {
         //CM defaults with SMGR
         private const string SMGR_DEFAULT_LANGUAGE = "English (United States)";
 
-        internal const int LOGIN_NAME_FID = 7536384;
-        internal const int NUMBER_FID = 9633536;
-        internal const int FEATURE_TYPE_FID = 9699072;
+        public const int LOGIN_NAME_FID = 7536384;
+        public const int NUMBER_FID = 9633536;
+        public const int FEATURE_TYPE_FID = 9699072;
         internal const int DATA1_FID = 9764608;
         internal const int DATA2_FID = 9830144;
         internal const int DATA3_FID = 9895680;
         internal const int DATA4_FID = 9961216;
         internal const int DATA5_FID = 10026752;
         internal const int DATA6_FID = 10092288;
-        internal const int LABEL_FID = 10223360;
-        internal const string MARK_TO_SEND = "n";
+        public const int LABEL_FID = 10223360;
+        public const string MARK_TO_SEND = "n";
 
         private bool m_bCanceled;
         private bool m_bExceptionHandled;

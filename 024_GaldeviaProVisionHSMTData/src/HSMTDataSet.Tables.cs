@@ -27,9 +27,9 @@ namespace Galdevia.ProVision.HSMT.Data
         private readonly List<string> finalDirectory = new List<string>();
 
         /// <summary>
-        /// Dial codes fromIdx to toIdx of an abbreviated-dialing list sit from field Fid on.
+        /// Dial codes fromIdx to toIdx of an abbreviated-dialing list sit from field Fid on (NMT's lists too).
         /// </summary>
-        private struct abbr_dial_fids
+        public struct abbr_dial_fids
         {
             public int fromIdx;
             public int toIdx;
@@ -43,14 +43,14 @@ namespace Galdevia.ProVision.HSMT.Data
             }
         }
 
-        private readonly abbr_dial_fids[] personalFidInfo =
+        public static readonly abbr_dial_fids[] personalFidInfo =
         {
             new abbr_dial_fids(1, 15, 0xA0301),
             new abbr_dial_fids(16, 30, 0xA0410),
             new abbr_dial_fids(31, 100, 0xAFF1F),
         };
 
-        private readonly abbr_dial_fids[] groupFidInfo =
+        public static readonly abbr_dial_fids[] groupFidInfo =
         {
             new abbr_dial_fids(1, 15, 0xA0101),
             new abbr_dial_fids(16, 30, 0xA0210),

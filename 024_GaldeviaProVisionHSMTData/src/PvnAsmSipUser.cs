@@ -16,21 +16,21 @@ namespace Galdevia.ProVision.HSMT.Data
     {
         #region SMGR forms and fields
 
-        private const string SIP_USER_FORM = "sip user";
-        private const string COMM_PROFILE_FORM = "sip user communication profile";
-        private const string BUTTONS_FORM = "sip user buttons";
+        public const string SIP_USER_FORM = "sip user";
+        public const string COMM_PROFILE_FORM = "sip user communication profile";
+        public const string BUTTONS_FORM = "sip user buttons";
         private const string PRIVATE_CONTACTS_FORM = "sip user private contacts";
         private static readonly string[] FORMS = { SIP_USER_FORM, COMM_PROFILE_FORM, BUTTONS_FORM, PRIVATE_CONTACTS_FORM };
 
         // sip user
-        private const int FIRST_NAME_FID = 0x02FF00;
-        private const int LAST_NAME_FID = 0x03FF00;
-        private const int LANGUAGE_FID = 0x04FF00;
+        public const int FIRST_NAME_FID = 0x02FF00;
+        public const int LAST_NAME_FID = 0x03FF00;
+        public const int LANGUAGE_FID = 0x04FF00;
         private const int COMM_PASSWORD_FID = 0x05FF00;
 
         // sip user communication profile
-        private const int EXTENSION_FID = 0x02FF00;
-        private const int SET_TYPE_FID = 0x03FF00;
+        public const int EXTENSION_FID = 0x02FF00;
+        public const int SET_TYPE_FID = 0x03FF00;
         private const int SECURITY_CODE_FID = 0x04FF00;
         private const int PRIMARY_SM_FID = 0x05FF00;
         private const int SECONDARY_SM_FID = 0x06FF00;
@@ -43,7 +43,7 @@ namespace Galdevia.ProVision.HSMT.Data
         private const int PRESENCE_PROFILE_FID = 0x0DFF00;
 
         // sip user buttons: a button's data fields, in order
-        private static readonly int[] DATA_FIDS = { HSMTDataSet.DATA1_FID, HSMTDataSet.DATA2_FID, HSMTDataSet.DATA3_FID,
+        public static readonly int[] DATA_FIDS = { HSMTDataSet.DATA1_FID, HSMTDataSet.DATA2_FID, HSMTDataSet.DATA3_FID,
             HSMTDataSet.DATA4_FID, HSMTDataSet.DATA5_FID, HSMTDataSet.DATA6_FID };
 
         // sip user private contacts

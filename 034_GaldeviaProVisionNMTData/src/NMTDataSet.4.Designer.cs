@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Galdevia.ProVision.Common.CommonModel;
+using Galdevia.ProVision.HSMT.Data;
 
 namespace Galdevia.ProVision.NMT.Data {
     public partial class NMTDataSet : global::System.Data.DataSet {
@@ -274,40 +275,6 @@ namespace Galdevia.ProVision.NMT.Data {
             }
         }
 
-        private struct abbr_dial_fids
-        {
-            public int Minimum;
-            public int Maximum;
-            public int FeatureFid;
-
-            public abbr_dial_fids(int minimum, int maximum, int featureFid)
-            {
-                Minimum = minimum;
-                Maximum = maximum;
-                FeatureFid = featureFid;
-            }
-        };
-
-        private abbr_dial_fids[] personalFidInfo =
-        {
-            new abbr_dial_fids(1, 15, 0xA0301),
-            new abbr_dial_fids(16, 30, 0xA0410),
-            new abbr_dial_fids(31, 100, 0xAFF1F),
-        };
-
-        private abbr_dial_fids[] groupFidInfo =
-        {
-            new abbr_dial_fids(1, 15, 0xA0101),
-            new abbr_dial_fids(16, 30, 0xA0210),
-            new abbr_dial_fids(31, 45, 0xA011F),
-            new abbr_dial_fids(46, 60, 0xA022E),
-            new abbr_dial_fids(61, 75, 0xA013D),
-            new abbr_dial_fids(76, 90, 0xA024C),
-            new abbr_dial_fids(91, 100, 0xA015B),
-        };
-
-
-
         private string EditPersonalAbbrList(string sConfig, string sExt, string HotlineExt, int personalCnt)
         {
             return "";
@@ -376,7 +343,7 @@ namespace Galdevia.ProVision.NMT.Data {
 
                 if (sCMFeatureName.Equals("voice-mail"))
                 {
-                    if (NMTConfig.Instance.Voicemail != eVoicemail.NORTEL)
+                    if (NMTConfig.Instance.Voicemail != NMTConfig.VOICEMAIL.Qsig)
                     {
                         int nFID;
                         if ((nFID = station_buttons.GetVoiceMailFid(sType)) != 0)

@@ -4,6 +4,7 @@ using System.Data;
 using System.IO;
 using Galdevia.ProVision.NMT.Data;
 using Galdevia.ProVision.Common.CommonModel;
+using static Galdevia.ProVision.HSMT.Data.HSMTDataSet;
 
 
 namespace Galdevia.ProVision.NMT.Data
@@ -66,7 +67,7 @@ namespace Galdevia.ProVision.NMT.Data
                 // Percentage of records processed so far, before this one. For example, record 3
                 // of 10 reports 30.
                 int percentage = (idx++ * 100) / models.Count;
-                ReportProgress(percentage);
+                ReportProgress(percentage, "");
 
                 string type = model.Get(3);
                 // Records with an empty type are skipped without logging.
@@ -488,7 +489,7 @@ namespace Galdevia.ProVision.NMT.Data
 
                 int percentage = (ansIdx * 100) / totalAns;
                 ansIdx++;
-                ReportProgress(percentage);
+                ReportProgress(percentage, "");
 
             }
             BaseDevice.SaveForm(pkupList, pkupFile);
@@ -723,7 +724,7 @@ namespace Galdevia.ProVision.NMT.Data
                 // Finished with this list - update progress
                 int percentage = (ansIdx * 100) / totalAns;
                 ansIdx++;
-                ReportProgress(percentage);
+                ReportProgress(percentage, "");
             }
             nortelSwitchConfig.SetMigratedTables("ABBR_LIST_HOT", hotLine);
             nortelSwitchConfig.SetMigratedTables("ABBR_LIST_SPEED", speedList);

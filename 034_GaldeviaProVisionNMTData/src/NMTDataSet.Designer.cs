@@ -120,7 +120,7 @@ namespace Galdevia.ProVision.NMT.Data {
                 }
 
                 /* Set extension to ACD extension */
-                if (nortelSet.ACDSet.eType != SetType.NORTEL_NONE)
+                if (nortelSet.ACDSet.eType != BaseNortel.eAgentType.NORTEL_NONE)
                 {
                     /* Make sure there's a DN for the ACD agent */
 

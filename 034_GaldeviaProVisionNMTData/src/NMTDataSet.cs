@@ -576,7 +576,7 @@ namespace Galdevia.ProVision.NMT.Data
                     ConvertToCM(nortelSet);
 
                     string sAcdType = "";
-                    if (nortelSet.ACDSet.eType != ACDtype.NON)
+                    if (nortelSet.ACDSet.eType != BaseNortel.eAgentType.NORTEL_NONE)
                     {
                         this.ACD.AddACDRow(nortelSet.sDN, nortelSet.ACDSet.sType, nortelSet.ACDSet.sSPID, nortelSet.ACDSet.sPRI,
                             nortelSet.ACDSet.sAST, nortelSet.ACDSet.sACDN, nortelSet.ACDSet.sACID);
@@ -585,7 +585,7 @@ namespace Galdevia.ProVision.NMT.Data
                     // TIMP and BIMP speed-dial user rows are skipped for a GF migration.
                     if (!NMTConfig.Instance.IsGfMigration)
                     {
-                        if (nortelSet.LLANASet.eCat == LLANAcategory.SPD)
+                        if (nortelSet.LLANASet.eCat == BaseNortel.eSetCategory.NORTEL_ANALOG)
                         {
                             this.AbbrDialUser.AddAbbrDialUserRow(nortelSet.sDN, "", "0", "TIMP", nortelSet.LLANASet.sTIMP);
                             this.AbbrDialUser.AddAbbrDialUserRow(nortelSet.sDN, "", "0", "BIMP", nortelSet.LLANASet.sBIMP);

@@ -10,6 +10,7 @@ using Galdevia.ProVision.Common.CommonDiagramData;
 using Galdevia.ProVision.Common.CommonUI;
 using Galdevia.ProVision.NMT.Data;
 using PVNValidation;
+using Form = System.Windows.Forms.Form;
 
 namespace Galdevia.ProVision.NMT.UI
 {
@@ -65,6 +66,8 @@ namespace Galdevia.ProVision.NMT.UI
             // default.
             WindowHelper.PopulateTreeView(mASMProjectTree, new[] { ".smi" });
             WindowHelper.PopulateTreeView(mCs1kProjectTree, new[] { ".csi" });
+
+            ParseCommandlineParameters(args);
         }
 
         /// <summary>
@@ -430,7 +433,7 @@ namespace Galdevia.ProVision.NMT.UI
                         dr = mpd.ShowDialog();
                     }
 
-                    mConfig.Replace = NMTConfig.REPLACE.CONNECTS;
+                    mConfig.Replace = NMTConfig.REPLACE.ReplaceExisiting;
                     if (dr == DialogResult.OK)
                     {
                         CreateTable cr = new CreateTable(CMProjectPath, cs1kProjectPath, ASMProjectPath, m_CustText.Text,

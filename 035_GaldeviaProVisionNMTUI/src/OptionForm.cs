@@ -77,18 +77,18 @@ namespace Galdevia.ProVision.NMT.UI
             CheckAllButtons(true);
             // All feature boxes start checked on every load. The saved Map flags are not read back
             // into them, so the later EnableKeys call decides the final checked state.
-            if (Data.NMTConfig.Instance.Voicemail == Data.NMTConfig.VOICEMAIL.VOICEMAIL_QSIG)
+            if (Data.NMTConfig.Instance.Voicemail == Data.NMTConfig.VOICEMAIL.Qsig)
             {
                 m_rbQsig.Checked = true;
             }
-            if (Data.NMTConfig.Instance.Voicemail == Data.NMTConfig.VOICEMAIL.VOICEMAIL_SIP)
+            if (Data.NMTConfig.Instance.Voicemail == Data.NMTConfig.VOICEMAIL.SIP)
             {
                 m_rbSIP.Checked = true;
             }
 
 
             if (Data.NMTConfig.Instance.Target ==
-                Data.NMTConfig.TARGET.TARGET_STATION_DETAIL)
+                Data.NMTConfig.TARGET.StationDetail)
             {
                 this.m_radioStationDetail.Checked = true;
                 EnableKeys(false);
@@ -105,17 +105,17 @@ namespace Galdevia.ProVision.NMT.UI
             // state.
             switch (Data.NMTConfig.Instance.Replace)
             {
-                case Data.NMTConfig.REPLACE.REPLACE_DEL_ALL:
+                case Data.NMTConfig.REPLACE.DeleteAll:
                     m_radioDeleteAll.Checked = true;
                     m_checkReplace.Checked = false;
                     m_checkReplace.Enabled = false;
                     break;
-                case Data.NMTConfig.REPLACE.REPLACE_COMPLETE:
+                case Data.NMTConfig.REPLACE.ReplaceExisiting:
                     m_radioDeleteSome.Checked = true;
                     m_checkReplace.Checked = true;
                     m_checkReplace.Enabled = true;
                     break;
-                case Data.NMTConfig.REPLACE.REPLACE_NONE:
+                case Data.NMTConfig.REPLACE.AddIfNotDefined:
                     m_radioDeleteSome.Checked = true;
                     m_checkReplace.Checked = false;
                     m_checkReplace.Enabled = true;
@@ -144,14 +144,14 @@ namespace Galdevia.ProVision.NMT.UI
 			if (m_radioStationDetail.Checked)
 			{
 				NMTConfig.Instance.Target = 
-					NMTConfig.TARGET.TARGET_STATION_DETAIL;
+					NMTConfig.TARGET.StationDetail;
 			}
 			else
 			{
 				// Feature flags and voicemail signalling are written only for the basic station
 				// table. Choosing the detail table leaves their stored values unchanged.
 				NMTConfig.Instance.Target = 
-					NMTConfig.TARGET.TARGET_STATION;
+					NMTConfig.TARGET.Station;
                 NMTConfig.Instance.MapAutoDial = m_chkbAutoDial.Checked;
                 NMTConfig.Instance.MapBrdgAppr = m_chkbBrdgAppr.Checked;
                 NMTConfig.Instance.MapCallAppr = m_chkbCallAppr.Checked;
@@ -181,11 +181,11 @@ namespace Galdevia.ProVision.NMT.UI
                 // radio was set on load.
                 if (m_rbQsig.Checked)
                 {
-                    NMTConfig.Instance.Voicemail = Data.NMTConfig.VOICEMAIL.VOICEMAIL_QSIG;
+                    NMTConfig.Instance.Voicemail = Data.NMTConfig.VOICEMAIL.Qsig;
                 }
                 else
                 {
-                    NMTConfig.Instance.Voicemail = Data.NMTConfig.VOICEMAIL.VOICEMAIL_SIP;
+                    NMTConfig.Instance.Voicemail = Data.NMTConfig.VOICEMAIL.SIP;
                 }
             }
 
@@ -194,17 +194,17 @@ namespace Galdevia.ProVision.NMT.UI
 			if (m_radioDeleteAll.Checked)
 			{
 				NMTConfig.Instance.Replace = 
-					NMTConfig.REPLACE.REPLACE_DEL_ALL;
+					NMTConfig.REPLACE.DeleteAll;
 			}
 			else if (m_checkReplace.Checked)
 			{
 				NMTConfig.Instance.Replace = 
-					NMTConfig.REPLACE.REPLACE_COMPLETE;
+					NMTConfig.REPLACE.ReplaceExisiting;
 			}
 			else
 			{
 				NMTConfig.Instance.Replace = 
-					NMTConfig.REPLACE.REPLACE_NONE;
+					NMTConfig.REPLACE.AddIfNotDefined;
 			}
 		}
 
