@@ -3,7 +3,6 @@ using System.Threading;
 using System.Windows.Forms;
 using Galdevia.ProVision.Common.CommonUI;
 using Galdevia.ProVision.SCT.Data;
-using Galdevia.ProVision.SCT.TopologyDiagram;
 
 namespace Galdevia.ProVision.SCT.UI
 {

@@ -173,8 +173,8 @@ namespace Galdevia.ProVision.SCT.UI
         }
 
         /// <summary>
-        /// The first browse starts at C:\. Later browses start from the last chosen file.
-        /// Cancelling the dialog leaves the path and text unchanged.
+        /// The first browse starts at the root of the drive (C:\ on Windows). Later browses start from
+        /// the last chosen file. Cancelling the dialog leaves the path and text unchanged.
         /// </summary>
         private void m_buttonBrowse_Click(object sender, EventArgs e)
         {
@@ -184,7 +184,7 @@ namespace Galdevia.ProVision.SCT.UI
                 fileDialog = new OpenFileDialog();
                 fileDialog.Title = "Browse CSV File";
                 fileDialog.Filter = "CSV Files|*.csv|XLS Files|*.xls";
-                fileDialog.InitialDirectory = Path.GetFullPath(@"C:\");
+                fileDialog.InitialDirectory = Path.GetFullPath(Path.DirectorySeparatorChar.ToString());
                 fileDialog.RestoreDirectory = false;
                 if (fileDialog.ShowDialog() == DialogResult.OK)
                 {
@@ -206,7 +206,7 @@ namespace Galdevia.ProVision.SCT.UI
                 fileDialog = new OpenFileDialog();
                 fileDialog.Title = "Browse CSV File";
                 fileDialog.Filter = "CSV Files|*.csv|XLS Files|*.xls";
-                fileDialog.InitialDirectory = Path.GetFullPath(String.IsNullOrEmpty(savePath) ? @"C:\" : savePath);
+                fileDialog.InitialDirectory = Path.GetFullPath(String.IsNullOrEmpty(savePath) ? Path.DirectorySeparatorChar.ToString() : savePath);
                 fileDialog.RestoreDirectory = false;
                 if (fileDialog.ShowDialog() == DialogResult.OK)
                 {

@@ -11,7 +11,7 @@ using Microsoft.Office.Interop.Excel;
 using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.Common.CommonUI;
 using Galdevia.ProVision.Common.CommonModel;
-using Galdevia.ProVision.SCT.Model.CMTables;
+using static Galdevia.ProVision.SCT.Model.CMTables;
 
 namespace Galdevia.ProVision.SCT.UI.Reports
 {
@@ -56,6 +56,11 @@ namespace Galdevia.ProVision.SCT.UI.Reports
                 exePath = Path.GetDirectoryName(exePath);
                 return Path.Combine(exePath, @"Data\SCT");
             }
+        }
+
+        protected override string[] SheetNames
+        {
+            get { return GenerateReport.Instance.ReportTables; }
         }
 
         protected override bool SettingData(ref int iColumnCnt, ref string[,] saRet, ref int index)

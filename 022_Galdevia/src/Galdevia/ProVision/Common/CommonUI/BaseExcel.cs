@@ -12,10 +12,11 @@ using Galdevia.ProVision.Common.CommonData;
 namespace Galdevia.ProVision.Common.CommonUI
 {
 	/// <summary>
-	/// Excel report with one worksheet per report table (the grids a tool shows). The template
-	/// (SourcePath\EXCEL_FILE_TEMPLATE) is copied to a temporary file and opened; each sheet is
-	/// named after its table and filled by SettingData, PopulateSpreadsheet and
-	/// ConfigureSpreadsheet; then SaveWorkBook saves the book and it is opened for the user.
+	/// Excel report with one worksheet per report table (the grids a tool shows), or per sheet the
+	/// report names (SheetNames). The template (SourcePath\EXCEL_FILE_TEMPLATE) is copied to a
+	/// temporary file and opened; each sheet is named and filled by SettingData, PopulateSpreadsheet
+	/// and ConfigureSpreadsheet (a cover or summary sheet by their own methods); then SaveWorkBook
+	/// saves the book and it is opened for the user.
 	/// Excel is driven late-bound, as in BaseExcelReport.
 	/// </summary>
 	public class BaseExcel
@@ -107,6 +108,16 @@ namespace Galdevia.ProVision.Common.CommonUI
 			get { return "PVN\\PEV"; }
 		}
 
+		/// <summary>
+		/// The sheets of the report, in order; by default one per report table. A sheet named
+		/// COVER is the cover page (SettingCoverPage) and one named SUMMARY the executive summary
+		/// (SettingSummaryPage, ConfigureSummaryPage); SettingData fills the others.
+		/// </summary>
+		protected virtual string[] SheetNames
+		{
+			get { return tableName; }
+		}
+
 		protected virtual bool SettingData(ref int iColumnCnt, ref string[,] saRet, ref int index)
 		{
 			throw new NotSupportedException("Must be overridden in a derived class.");
@@ -170,14 +181,14 @@ namespace Galdevia.ProVision.Common.CommonUI
 		protected virtual void InitWorkSheet(object objBook)
 		{
 			m_objSheets = objBook.GetType().InvokeMember("Worksheets", BindingFlags.GetProperty, null, objBook, null);
-			for (int i = 0; i < m_reportTable.Length; i++)
+			for (int i = 0; i < SheetNames.Length; i++)
 			{
 				if (ProgressChanged != null)
 				{
-					ProgressChanged(this, new ProgressChangedEventArgs(i * 100 / m_reportTable.Length, tableName[i]));
+					ProgressChanged(this, new ProgressChangedEventArgs(i * 100 / SheetNames.Length, SheetNames[i]));
 				}
 				m_objSheet = GetWorkSheet(m_objSheets, i + 1);
-				SetWorkSheetName(m_objSheet, tableName[i]);
+				SetWorkSheetName(m_objSheet, SheetNames[i]);
 				GenerateExcelDocument(i);
 			}
 			SaveWorkBook();
@@ -197,6 +208,28 @@ namespace Galdevia.ProVision.Common.CommonUI
 			{
 				int iColumnCnt = 0;
 				string[,] saRet = null;
+				if (SheetNames[index] == "COVER")
+				{
+					if (!SettingCoverPage(ref iColumnCnt, ref saRet, ref index, new string[24]))
+					{
+						Exit(FAIL_ON_SET_DATA);
+					}
+					return;
+				}
+				if (SheetNames[index] == "SUMMARY")
+				{
+					m_ExcelPageToProcess = "Executive Summary";
+					string[] summaryColors = null;
+					if (!SettingSummaryPage(ref iColumnCnt, ref saRet, ref index, ref summaryColors))
+					{
+						Exit(FAIL_ON_SET_DATA);
+					}
+					else if (!ConfigureSummaryPage(iColumnCnt, summaryColors))
+					{
+						Exit(FAIL_ON_CONFIG_REPORT);
+					}
+					return;
+				}
 				if (!SettingData(ref iColumnCnt, ref saRet, ref index))
 				{
 					Exit(FAIL_ON_SET_DATA);
