@@ -42,7 +42,7 @@ namespace Galdevia.ProVision.TV.Data
             // Open reports through isModified whether the archive at the projects path could be
             // taken for processing; SavePassword runs only when it is true, and Close is called on
             // both paths.
-            m_sCOMArchive.Open(BaseConfig.PVProjectsPath, ref isModified);
+            m_sCOMArchive.Open(BaseConfig.PVProjectsPath, out isModified);
             if (isModified)
             {
                 m_sCOMArchive.SavePassword(bSave);

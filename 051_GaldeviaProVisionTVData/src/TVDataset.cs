@@ -36,7 +36,7 @@ namespace Galdevia.ProVision.TV.Data
             {
                 // Reports errors either on the dataset rows or left in the shared log by the last
                 // processing run.
-                return HasErrors || Log.Instance.HasProcessedErrors;
+                return HasErrors || Data.Log.Instance.HasProcessedErrors;
             }
         }
 

@@ -76,7 +76,7 @@ namespace Galdevia.ProVision.TV.Data
                 RunProcess(BaseConfig.ZipExe, sZipAddDirArg, BaseConfig.PVProjectsPath);
             }
 
-            Log.Instance.LogEvent(Severity.Information, "Project archived.");
+            Log.Instance.LogEvent(Severity.Info, "Project archived.");
         }
 
         public void ChangeCurrent(string projectName, string[] pvnConfigList)

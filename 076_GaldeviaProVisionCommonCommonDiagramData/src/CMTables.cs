@@ -54,7 +54,8 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
             Add(ArsAnalysis, "ars analysis", null, "DialedString", "Location", "RoutePattern");
             Add(DialplanAnalysis, "dialplan analysis", null, "Location");
             Add(DialplanAnalysisArrayData, "DialPlanAnalysis_DialPlanAnalysisArrayData_FK", DialplanAnalysis, "DialedString", "TotalLength:int", "CallType");
-            Add(TrunkGroup, "trunk-group", null, "GroupNumber:int", "NumberOfMembers:int");
+            Add(TrunkGroup, "trunk-group", null, "GroupNumber:int", "NumberOfMembers:int", "GroupType", "GroupName", "TAC", "CarrierMedium", "ServiceType",
+                "SignalingGroup");
             Add(TrunkGroupArrayData, "TrunkGroup_TrunkGroupArrayData_FK", TrunkGroup, "Port");
             Add(ListExtensionType, "list extension-type", null, "Extension");
             string[] pgns = new string[32];
@@ -68,6 +69,8 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
                 "DateAlarmed", "DateResolved");
             Add(DisplayErrors, "display errors", null, "Port", "MtceName", "AltName", "ErrType", "AuxData", "FirstOccurence", "LastOccurence",
                 "ErrCnt", "ErrRt", "RtHr", "AlSt", "Ac");
+            Add(SignalingGroup, "signaling-group", null, "GroupNumber:int", "NearEndNodeName", "FarEndNodeName");
+            Add(NodeNamesIP, "node-names ip", null, "Name", "IPAddress");
             IPNetworkRegion.PrimaryKey = new DataColumn[] { IPNetworkRegion.Columns["Region"] };
             CircuitPacks.PrimaryKey = new DataColumn[] { CircuitPacks.Columns["CabinetNumber"] };
             RoutePattern.PrimaryKey = new DataColumn[] { RoutePattern.Columns["Route"] };
@@ -136,6 +139,8 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
         public readonly DataTable ListMarkedPorts = new DataTable("ListMarkedPorts");
         public readonly DataTable DisplayAlarms = new DataTable("DisplayAlarms");
         public readonly DataTable DisplayErrors = new DataTable("DisplayErrors");
+        public readonly TypedTable<SignalingGroupRow> SignalingGroup = new TypedTable<SignalingGroupRow>("SignalingGroup");
+        public readonly TypedTable<NodeNamesIPRow> NodeNamesIP = new TypedTable<NodeNamesIPRow>("NodeNamesIP");
 
         public class IPNetworkRegionDataTable : TypedTable<ipNetworkRegionRow>
         {
@@ -358,6 +363,12 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
             internal TrunkGroupRow(DataRowBuilder builder) : base(builder) { }
             public int GroupNumber { get { return GetInt("GroupNumber"); } }
             public int NumberOfMembers { get { return GetInt("NumberOfMembers"); } }
+            public string GroupType { get { return GetText("GroupType"); } }
+            public string GroupName { get { return GetText("GroupName"); } }
+            public string TAC { get { return GetText("TAC"); } }
+            public string CarrierMedium { get { return GetText("CarrierMedium"); } }
+            public string ServiceType { get { return GetText("ServiceType"); } }
+            public string SignalingGroup { get { return GetText("SignalingGroup"); } }
         }
 
         public class TrunkGroupArrayDataRow : CMRow
@@ -406,6 +417,21 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
             public string PGN30 { get { return GetText("PGN30"); } }
             public string PGN31 { get { return GetText("PGN31"); } }
             public string PGN32 { get { return GetText("PGN32"); } }
+        }
+
+        public class SignalingGroupRow : CMRow
+        {
+            internal SignalingGroupRow(DataRowBuilder builder) : base(builder) { }
+            public int GroupNumber { get { return GetInt("GroupNumber"); } }
+            public string NearEndNodeName { get { return GetText("NearEndNodeName"); } }
+            public string FarEndNodeName { get { return GetText("FarEndNodeName"); } }
+        }
+
+        public class NodeNamesIPRow : CMRow
+        {
+            internal NodeNamesIPRow(DataRowBuilder builder) : base(builder) { }
+            public string Name { get { return GetText("Name"); } }
+            public string IPAddress { get { return GetText("IPAddress"); } }
         }
 
         #endregion

@@ -17,9 +17,10 @@ namespace PVN
 		private static bool s_savePasswords;
 		private static bool s_warnPasswords = true;
 
+		// The archive is the projects (*.prj folders) of the projects folder; with none there is nothing to open.
 		public void Open(string projectsPath, out bool valid)
 		{
-			valid = System.IO.Directory.Exists(projectsPath);
+			valid = System.IO.Directory.Exists(projectsPath) && System.IO.Directory.GetDirectories(projectsPath, "*.prj").Length > 0;
 		}
 
 		// The project files written here hold no passwords, so there is nothing to keep or strip.

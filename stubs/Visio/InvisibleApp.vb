@@ -353,7 +353,17 @@ Namespace Visio
         Private ReadOnly mCells As New Dictionary(Of String, Cell)
 
         Public Property Name As String
+        Private mText As String
+
+        ' As in Visio, a shape without text gives an empty string.
         Public Property Text As String
+            Get
+                Return If(mText, "")
+            End Get
+            Set(value As String)
+                mText = value
+            End Set
+        End Property
         Public Property Data1 As String
         Public Property Data2 As String
         Public Property Data3 As String
@@ -397,7 +407,7 @@ Namespace Visio
         End Sub
 
         Friend Function CopyTo(page As Page) As Shape
-            Dim copy As New Shape(page) With {.Name = Name, .Text = Text, .Data1 = Data1, .Data2 = Data2, .Data3 = Data3, .Master = Master}
+            Dim copy As New Shape(page) With {.Name = Name, .mText = mText, .Data1 = Data1, .Data2 = Data2, .Data3 = Data3, .Master = Master}
             For Each cell In mCells.Values
                 copy.MakeCell(cell.Name).FormulaU = cell.FormulaU
             Next
@@ -416,7 +426,7 @@ Namespace Visio
             If Data2 IsNot Nothing Then xml.WriteAttributeString("Data2", Data2)
             If Data3 IsNot Nothing Then xml.WriteAttributeString("Data3", Data3)
             WriteCells(xml)
-            If Text IsNot Nothing Then xml.WriteElementString("Text", Text)
+            If mText IsNot Nothing Then xml.WriteElementString("Text", mText)
             Shapes.Write(xml)
             xml.WriteEndElement()
         End Sub

@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
 using System.IO;
+using System.Linq;
 using System.Xml.Linq;
+using Galdevia.ProVision.Common.CommonDiagramData;
 using PVN;
 using Xunit;
 
@@ -42,6 +46,28 @@ namespace ProVision.Tests
 				Console.SetOut(console);
 			}
 			return shown.ToString().Trim().Length == 0 ? null : XDocument.Parse(shown.ToString()).Root;
+		}
+
+		// The FID of a column of the CM tables (076's rule), of array entry i.
+		public static int F(DataTable table, string column, int entry = 0)
+		{
+			return (int)table.Columns[column].ExtendedProperties[CMTables.FID] + entry;
+		}
+
+		public static string[] Rows(DataTable table)
+		{
+			return table.Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray)).ToArray();
+		}
+
+		// The shapes of a drawing's page dropped from the master.
+		public static IEnumerable<XElement> Shapes(XElement page, string master)
+		{
+			return page.Element("Shapes").Elements("Shape").Where(s => (string)s.Attribute("Master") == master);
+		}
+
+		public static IEnumerable<string> Texts(XElement page, string master)
+		{
+			return Shapes(page, master).Select(s => (string)s.Element("Text"));
 		}
 	}
 }

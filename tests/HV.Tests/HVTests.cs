@@ -18,6 +18,7 @@ using Galdevia.ProVision.HV.Data;
 using Galdevia.ProVision.HV.UI;
 using Microsoft.Win32;
 using ProVision.Tests;
+using static ProVision.Tests.Diagrams;
 using Xunit;
 using Form = System.Windows.Forms.Form;
 
@@ -418,12 +419,6 @@ namespace HV.Tests
 			return config;
 		}
 
-		// The FID of a column of the CM tables (076's rule), of array entry i.
-		private static int F(DataTable table, string column, int entry = 0)
-		{
-			return (int)table.Columns[column].ExtendedProperties[CMTables.FID] + entry;
-		}
-
 		private static object[] Fields(DataTable table, params string[] namesAndValues)
 		{
 			var fields = new List<object>();
@@ -439,21 +434,6 @@ namespace HV.Tests
 		private static void WriteForm(string config, DataTable form, params object[][] records)
 		{
 			Diagrams.WriteForm(Path.Combine(config, form.ExtendedProperties[CMTables.FORM] + ".tbl"), records);
-		}
-
-		private static string[] Rows(DataTable table)
-		{
-			return table.Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray)).ToArray();
-		}
-
-		private static IEnumerable<XElement> Shapes(XElement page, string master)
-		{
-			return page.Element("Shapes").Elements("Shape").Where(s => (string)s.Attribute("Master") == master);
-		}
-
-		private static IEnumerable<string> Texts(XElement page, string master)
-		{
-			return Shapes(page, master).Select(s => (string)s.Element("Text"));
 		}
 
 		private static string Text(XElement page, string master)

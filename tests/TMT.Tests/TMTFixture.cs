@@ -229,19 +229,7 @@ namespace TMT.Tests
 		// Answers a file dialog with a file name.
 		protected static void ChooseFile(Form dialog, string fileName)
 		{
-			Control combo = All(dialog).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
-			combo.Text = fileName;
-			All(dialog).OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
-		}
-
-		private static IEnumerable<Control> All(Control parent)
-		{
-			foreach (Control child in parent.Controls)
-			{
-				yield return child;
-				foreach (Control grandChild in All(child))
-					yield return grandChild;
-			}
+			Dialogs.ChooseFile(dialog, fileName);
 		}
 
 		protected static T Field<T>(object owner, string name)

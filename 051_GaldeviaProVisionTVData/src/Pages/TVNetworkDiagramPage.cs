@@ -77,7 +77,7 @@ namespace Galdevia.ProVision.TV.Data.Pages
 				//lonely radio button trunk.  But within a machine they will be trunk-groups on the same machine - we'll skip these...
 				if ( rConnectionRow.TGA_SwitchName == rConnectionRow.TGB_SwitchName )
 				{
-					Log.Instance.LogEvent( Severity.Information, "trunk-group {0} of machine {1} matched with a trunk-group on the same machine - trunk will not be drawn.", rConnectionRow.TGA_GroupNumber, rConnectionRow.TGA_SwitchName );
+					Log.Instance.LogEvent( Severity.Info, "trunk-group {0} of machine {1} matched with a trunk-group on the same machine - trunk will not be drawn.", rConnectionRow.TGA_GroupNumber, rConnectionRow.TGA_SwitchName );
 					continue;
 				}
 

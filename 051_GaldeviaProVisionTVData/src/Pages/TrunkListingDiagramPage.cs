@@ -140,6 +140,14 @@ namespace Galdevia.ProVision.TV.Data.Pages
 			get { return TRUNK_LISTING_PAGE_NAME; }
 		}
 
+		/// <summary>
+		/// Every trunk type is listed.
+		/// </summary>
+		protected override String[] SupportedTrunkTypes
+		{
+			get { return null; }
+		}
+
 		protected override void DrawConnections()
 		{
 			Double xCoord = 0;
