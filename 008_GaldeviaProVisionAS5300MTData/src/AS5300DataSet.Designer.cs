@@ -881,7 +881,7 @@ namespace Galdevia.ProVision.AS5300MT.Data
                     else
                     {
                         var splitusername = sLoginName.Split('@');
-                        var username = splitusername[0];
+                        username = splitusername[0];
                         sEmail = splitusername[1];
                         long result = 0;
                         if(long.TryParse(username, out result))

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Galdevia.ProVision.AS5300MT.Data;
 using CRYPTOWRAPPERLib;
 using PVNValidation;
+using Form = System.Windows.Forms.Form;
 
 namespace Galdevia.ProVision.AS5300MT.UI
 {
@@ -271,7 +272,7 @@ namespace Galdevia.ProVision.AS5300MT.UI
             {
                 try
                 {
-                    objCrypto.Decrypt(strpassword, ref strDecPassword);
+                    objCrypto.Decrypt(strpassword, out strDecPassword);
                 }
                 catch (Exception)
                 {
@@ -298,7 +299,7 @@ namespace Galdevia.ProVision.AS5300MT.UI
             if (mPasswordText.Text == mConfirmPasswordText.Text)
             {
                 Crypto crypObj = new CryptoClass();
-                crypObj.Encrypt(mPasswordText.Text, ref strEncPassword);
+                crypObj.Encrypt(mPasswordText.Text, out strEncPassword);
                 regKey.SetValue(REG_SUBKEY_PSWD, strEncPassword, Microsoft.Win32.RegistryValueKind.String);
             }
             regKey.Close();
@@ -336,7 +337,7 @@ namespace Galdevia.ProVision.AS5300MT.UI
                         GrDialogResult = mapDialog.ShowDialog();
                     }
                     // Replace is set after the map dialog closes, whatever its result.
-                    mConfig.Replace = AS5300MTConfig.REPLACE.REPLACE;
+                    mConfig.Replace = AS5300MTConfig.REPLACE.ReplaceExisiting;
 
                     if (GrDialogResult == DialogResult.OK)
                     {

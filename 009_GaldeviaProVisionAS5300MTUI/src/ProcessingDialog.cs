@@ -20,7 +20,7 @@ namespace Galdevia.ProVision.AS5300MT.UI
         protected string m_sAsmConfig;
         private BaseExcelReport m_LogReport;
         protected ProgressChangedEventHandler evProgressChanged = null;
-        protected LogEventDelegate evLog = null;
+        protected AS5300DataSet.LogEventDelegate evLog = null;
         private BaseExcelReport m_EvalReport;
         protected bool m_bFinalProcessingCall = false;
         private readonly AS5300MTConfig mConfig = null;
