@@ -49,7 +49,8 @@ namespace Galdevia.ProVision.ASM_RPV.UI
             // The event log grid binds to a DataTable, not the DataSet, which is why SettingData
             // treats the "Event Log" table separately.
             mGridLog.DataSource = dataset.EventLog;
-            mTabControl.TabPages[0].Text = "Event Log & Analysis";
+            // The log's own tab (Mono orders the tabs by the designer's SetChildIndex calls, so it is not TabPages[0] there).
+            mGridLog.Parent.Text = "Event Log & Analysis";
         }
 
         protected override void mViewReportFileButton_Click(object sender, EventArgs e)

@@ -7,6 +7,7 @@ using System.Resources;
 using System.Windows.Forms;
 using Galdevia.ProVision.ASM_RPV.Data;
 using Galdevia.ProVision.Common.CommonData;
+using Form = System.Windows.Forms.Form;
 using Galdevia.ProVision.Common.CommonUI;
 using DataGridViewRow = System.Windows.Forms.DataGridViewRow;
 using CheckBox = System.Windows.Forms.CheckBox;

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Threading;
 
 using Galdevia.ProVision.Common.CommonData;
+using Form = System.Windows.Forms.Form;
 using Galdevia.ProVision.Common.CommonDiagramData;
 
 namespace Galdevia.ProVision.ASM_RPV.UI

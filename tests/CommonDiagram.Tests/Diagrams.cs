@@ -1,13 +1,18 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Xml.Linq;
+using Galdevia.ProVision.Common.CommonDiagramData;
 using PVN;
 using Xunit;
 
 namespace ProVision.Tests
 {
-	// Shared by the diagram tools' tests: a config's form written with the PVN stand-in, and the
-	// drawing that Visio (the stand-in) shows.
+	// Shared by the diagram tools' tests: a config's form written with the PVN stand-in, the
+	// drawing that Visio (the stand-in) shows, and a form's own fields and handlers.
 	public static class Diagrams
 	{
 		// Writes the form file, one record per FID/value list.
@@ -27,6 +32,30 @@ namespace ProVision.Tests
 			table.Close();
 		}
 
+		// Writes the form file of the table (076's CM tables and the like), one record per FID/value list.
+		public static void WriteForm(string config, DataTable form, params object[][] records)
+		{
+			WriteForm(Path.Combine(config, form.ExtendedProperties[CMTableSet.FORM] + ".tbl"), records);
+		}
+
+		// The FID of a column of such a table (076's rule), of array entry i.
+		public static int F(DataTable table, string column, int entry = 0)
+		{
+			return (int)table.Columns[column].ExtendedProperties[CMTableSet.FID] + entry;
+		}
+
+		// A record's FID/value list from column names and values.
+		public static object[] Fields(DataTable table, params string[] namesAndValues)
+		{
+			var fields = new List<object>();
+			for (int i = 0; i < namesAndValues.Length; i += 2)
+			{
+				fields.Add(F(table, namesAndValues[i]));
+				fields.Add(namesAndValues[i + 1]);
+			}
+			return fields.ToArray();
+		}
+
 		// Runs job with the console captured; the drawing Visio (the stand-in) shows is what it printed.
 		public static XElement Shown(Action job)
 		{
@@ -42,6 +71,39 @@ namespace ProVision.Tests
 				Console.SetOut(console);
 			}
 			return shown.ToString().Trim().Length == 0 ? null : XDocument.Parse(shown.ToString()).Root;
+		}
+
+		public static IEnumerable<XElement> Shapes(XElement page, string master)
+		{
+			return page.Element("Shapes").Elements("Shape").Where(s => (string)s.Attribute("Master") == master);
+		}
+
+		public static IEnumerable<string> Texts(XElement page, string master)
+		{
+			return Shapes(page, master).Select(s => (string)s.Element("Text"));
+		}
+
+		public static T Field<T>(object owner, string name)
+		{
+			for (Type type = owner.GetType(); type != null; type = type.BaseType)
+			{
+				FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+				if (field != null)
+					return (T)field.GetValue(owner);
+			}
+			throw new MissingFieldException(name);
+		}
+
+		// Calls a form's own method, an event handler with the owner and no event data.
+		public static object Call(object owner, string name)
+		{
+			for (Type type = owner.GetType(); type != null; type = type.BaseType)
+			{
+				MethodInfo method = type.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+				if (method != null)
+					return method.Invoke(owner, method.GetParameters().Length == 0 ? null : new object[] { owner, EventArgs.Empty });
+			}
+			throw new MissingMethodException(name);
 		}
 	}
 }

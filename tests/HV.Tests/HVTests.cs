@@ -18,6 +18,7 @@ using Galdevia.ProVision.HV.Data;
 using Galdevia.ProVision.HV.UI;
 using Microsoft.Win32;
 using ProVision.Tests;
+using static ProVision.Tests.Diagrams;
 using Xunit;
 using Form = System.Windows.Forms.Form;
 
@@ -418,42 +419,9 @@ namespace HV.Tests
 			return config;
 		}
 
-		// The FID of a column of the CM tables (076's rule), of array entry i.
-		private static int F(DataTable table, string column, int entry = 0)
-		{
-			return (int)table.Columns[column].ExtendedProperties[CMTables.FID] + entry;
-		}
-
-		private static object[] Fields(DataTable table, params string[] namesAndValues)
-		{
-			var fields = new List<object>();
-			for (int i = 0; i < namesAndValues.Length; i += 2)
-			{
-				fields.Add(F(table, namesAndValues[i]));
-				fields.Add(namesAndValues[i + 1]);
-			}
-			return fields.ToArray();
-		}
-
-		// Writes the form file of the table, one record per FID/value list.
-		private static void WriteForm(string config, DataTable form, params object[][] records)
-		{
-			Diagrams.WriteForm(Path.Combine(config, form.ExtendedProperties[CMTables.FORM] + ".tbl"), records);
-		}
-
 		private static string[] Rows(DataTable table)
 		{
 			return table.Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray)).ToArray();
-		}
-
-		private static IEnumerable<XElement> Shapes(XElement page, string master)
-		{
-			return page.Element("Shapes").Elements("Shape").Where(s => (string)s.Attribute("Master") == master);
-		}
-
-		private static IEnumerable<string> Texts(XElement page, string master)
-		{
-			return Shapes(page, master).Select(s => (string)s.Element("Text"));
 		}
 
 		private static string Text(XElement page, string master)
@@ -466,28 +434,6 @@ namespace HV.Tests
 		{
 			if (dialog is HVReportForm)
 				Field<Button>(dialog, "mOKButton").PerformClick();
-		}
-
-		private static T Field<T>(object owner, string name)
-		{
-			for (Type type = owner.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-				if (field != null)
-					return (T)field.GetValue(owner);
-			}
-			throw new MissingFieldException(name);
-		}
-
-		private static object Call(object owner, string name)
-		{
-			for (Type type = owner.GetType(); type != null; type = type.BaseType)
-			{
-				MethodInfo method = type.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-				if (method != null)
-					return method.Invoke(owner, method.GetParameters().Length == 0 ? null : new object[] { owner, EventArgs.Empty });
-			}
-			throw new MissingMethodException(name);
 		}
 	}
 }
