@@ -419,6 +419,7 @@ namespace HV.Tests
 			return config;
 		}
 
+<<<<<<< HEAD
 		private static object[] Fields(DataTable table, params string[] namesAndValues)
 		{
 			var fields = new List<object>();
@@ -434,6 +435,11 @@ namespace HV.Tests
 		private static void WriteForm(string config, DataTable form, params object[][] records)
 		{
 			Diagrams.WriteForm(Path.Combine(config, form.ExtendedProperties[CMTables.FORM] + ".tbl"), records);
+=======
+		private static string[] Rows(DataTable table)
+		{
+			return table.Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray)).ToArray();
+>>>>>>> issue-27
 		}
 
 		private static string Text(XElement page, string master)
@@ -446,28 +452,6 @@ namespace HV.Tests
 		{
 			if (dialog is HVReportForm)
 				Field<Button>(dialog, "mOKButton").PerformClick();
-		}
-
-		private static T Field<T>(object owner, string name)
-		{
-			for (Type type = owner.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-				if (field != null)
-					return (T)field.GetValue(owner);
-			}
-			throw new MissingFieldException(name);
-		}
-
-		private static object Call(object owner, string name)
-		{
-			for (Type type = owner.GetType(); type != null; type = type.BaseType)
-			{
-				MethodInfo method = type.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-				if (method != null)
-					return method.Invoke(owner, method.GetParameters().Length == 0 ? null : new object[] { owner, EventArgs.Empty });
-			}
-			throw new MissingMethodException(name);
 		}
 	}
 }
