@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-<<<<<<< HEAD
-=======
 using System.Reflection;
->>>>>>> issue-27
 using System.Xml.Linq;
 using Galdevia.ProVision.Common.CommonDiagramData;
 using PVN;
@@ -76,21 +73,12 @@ namespace ProVision.Tests
 			return shown.ToString().Trim().Length == 0 ? null : XDocument.Parse(shown.ToString()).Root;
 		}
 
-<<<<<<< HEAD
-		// The FID of a column of the CM tables (076's rule), of array entry i.
-		public static int F(DataTable table, string column, int entry = 0)
-		{
-			return (int)table.Columns[column].ExtendedProperties[CMTables.FID] + entry;
-		}
-
 		public static string[] Rows(DataTable table)
 		{
 			return table.Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray)).ToArray();
 		}
 
 		// The shapes of a drawing's page dropped from the master.
-=======
->>>>>>> issue-27
 		public static IEnumerable<XElement> Shapes(XElement page, string master)
 		{
 			return page.Element("Shapes").Elements("Shape").Where(s => (string)s.Attribute("Master") == master);
@@ -100,8 +88,6 @@ namespace ProVision.Tests
 		{
 			return Shapes(page, master).Select(s => (string)s.Element("Text"));
 		}
-<<<<<<< HEAD
-=======
 
 		public static T Field<T>(object owner, string name)
 		{
@@ -125,6 +111,5 @@ namespace ProVision.Tests
 			}
 			throw new MissingMethodException(name);
 		}
->>>>>>> issue-27
 	}
 }

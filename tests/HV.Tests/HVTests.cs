@@ -419,29 +419,6 @@ namespace HV.Tests
 			return config;
 		}
 
-<<<<<<< HEAD
-		private static object[] Fields(DataTable table, params string[] namesAndValues)
-		{
-			var fields = new List<object>();
-			for (int i = 0; i < namesAndValues.Length; i += 2)
-			{
-				fields.Add(F(table, namesAndValues[i]));
-				fields.Add(namesAndValues[i + 1]);
-			}
-			return fields.ToArray();
-		}
-
-		// Writes the form file of the table, one record per FID/value list.
-		private static void WriteForm(string config, DataTable form, params object[][] records)
-		{
-			Diagrams.WriteForm(Path.Combine(config, form.ExtendedProperties[CMTables.FORM] + ".tbl"), records);
-=======
-		private static string[] Rows(DataTable table)
-		{
-			return table.Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray)).ToArray();
->>>>>>> issue-27
-		}
-
 		private static string Text(XElement page, string master)
 		{
 			return Texts(page, master).Single();
