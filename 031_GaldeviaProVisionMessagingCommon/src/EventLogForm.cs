@@ -35,6 +35,9 @@ namespace Galdevia.ProVision.Messaging.Common.MessagingUI {
             m_logBindSource.DataSource = Log.Instance().EventLogTable.DataSet;
             m_logBindSource.DataMember = Log.Instance().EventLogTable.TableName;
             m_logBindSource.Sort = "Time DESC";
+            // The log is read only: without a new row, the grid (Mono's) has no cell to edit in
+            // an empty log when it gets the focus.
+            m_logBindSource.AllowNew = false;
 
             Log.Instance().SetDisplayForm(this);
             Log.Instance().FileChanged += new EventHandler(SetPathInTitle);

@@ -11,6 +11,7 @@ namespace Galdevia.ProVision.Messaging.Common.MessagingUI
 	public class PleaseWaitForm : Form
     {
         System.Collections.ArrayList m_callBacks = new System.Collections.ArrayList();
+        bool m_closed = false;
         
 		public PleaseWaitForm(string title, string message)
 		{
@@ -31,6 +32,14 @@ namespace Galdevia.ProVision.Messaging.Common.MessagingUI
 				this.Invoke(callback, new object[] { });
 				return;
 			}
+			lock (m_callBacks)
+			{
+				// A process that ends at once is closed before the form is shown: it is not shown.
+				// Once the handle exists, CloseForm reaches this thread through Invoke.
+				if (m_closed)
+					return;
+				this.CreateHandle();
+			}
 			// The animation is started before ShowDialog because ShowDialog blocks until the form
 			// closes.
 			this.m_animationControl.StartAnimation();
@@ -38,6 +47,12 @@ namespace Galdevia.ProVision.Messaging.Common.MessagingUI
         }
         public void CloseForm()
         {
+			lock (m_callBacks)
+			{
+				m_closed = true;
+				if (!IsHandleCreated)
+					return;
+			}
 			if (InvokeRequired)
 			{
 				RunCallback callback = new RunCallback(CloseForm);

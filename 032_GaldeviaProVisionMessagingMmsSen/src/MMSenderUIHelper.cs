@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Numerics;
+using Galdevia.ProVision.Messaging.Common.MessagingUI;
 
 using CommonData = Galdevia.ProVision.Common.CommonData;
 

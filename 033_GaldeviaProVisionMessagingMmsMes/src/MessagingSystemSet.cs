@@ -535,7 +535,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         /// <summary>
         /// Builds one messaging system from the subkey sysSubKey, or returns null when that subkey
         /// is missing or no known kind can read it. The kinds are tried in a fixed order
-        /// (MmsCommsImpl, then AudixCommsImpl, then MmsLocalImpl), and the first whose
+        /// (MmsCommsImpl, then AudixCommsImpl, MmsLocalImpl and AS5300CommsImpl), and the first whose
         /// ReadFromRegistry returns true wins, so the order decides the type when a subkey suits
         /// more than one kind.
         /// </summary>
@@ -548,12 +548,15 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
             MmsCommsImpl mmsSys = new MmsCommsImpl();
             AudixCommsImpl audixSys = new AudixCommsImpl();
             MmsLocalImpl mmsLocalSys = new MmsLocalImpl();
+            AS5300CommsImpl as5300Sys = new AS5300CommsImpl();
             if (mmsSys.ReadFromRegistry(regKey))
                 return mmsSys;
             if (audixSys.ReadFromRegistry(regKey))
                 return audixSys;
             if (mmsLocalSys.ReadFromRegistry(regKey))
                 return mmsLocalSys;
+            if (as5300Sys.ReadFromRegistry(regKey))
+                return as5300Sys;
             return null;
         }
 
@@ -561,7 +564,8 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         {
             foreach (string item in keys)
             {
-                if (item == key)
+                // Key names compare without case, as the registry does (Mono lists them in lower case).
+                if (string.Equals(item, key, StringComparison.OrdinalIgnoreCase))
                     return true;
             }
             return false;

@@ -128,7 +128,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 regKey.SetValue(REG_TEMP_LOCATION, m_Greeting[13], RegistryValueKind.String);
                 regKey.SetValue(REG_MOBILE, m_Greeting[14], RegistryValueKind.String);
                 regKey.SetValue(REG_REMOTE_OFFICE, m_Greeting[15], RegistryValueKind.String);
-                regKey.SetValue(REG_CUSTOM_GREETING_MAP, m_CustomGreetings, RegistryValueKind.String);
+                regKey.SetValue(REG_CUSTOM_GREETING_MAP, m_CustomGreetings.ToString(), RegistryValueKind.String);
             }
             base.WriteToRegistry(regKey);
         }

@@ -232,7 +232,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 regKey.SetValue(OLLocalImpl.REG_AVM_REMOTE_OFFICE, this.m_Greeting[15], RegistryValueKind.String);
                 // The integer is stored with the String kind, so it is saved as its text form and
                 // read back through Convert.ToInt32.
-                regKey.SetValue(OLLocalImpl.REG_AVM_CUSTOM_GREETING_MAP, this.m_CustomGreetings, RegistryValueKind.String);
+                regKey.SetValue(OLLocalImpl.REG_AVM_CUSTOM_GREETING_MAP, this.m_CustomGreetings.ToString(), RegistryValueKind.String);
             }
             base.WriteToRegistry(regKey);
         }

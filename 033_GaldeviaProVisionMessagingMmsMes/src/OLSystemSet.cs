@@ -629,7 +629,8 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 		{
 			foreach(string str in keys)
 			{
-				if (str == key)
+				// Key names compare without case, as the registry does (Mono lists them in lower case).
+				if (string.Equals(str, key, StringComparison.OrdinalIgnoreCase))
 				{
 					return true;
 				}

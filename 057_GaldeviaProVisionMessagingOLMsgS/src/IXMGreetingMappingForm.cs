@@ -75,7 +75,12 @@ namespace Galdevia.ProVision.Messaging.OLMsgSender.UI
             m_IsVoxFile = isVoxFile;
             FinalList = new List<string>();
             SourceSystemIf SourceSystem;
-            oss.GetSourceSystem(HostDomain, out SourceSystem);
+            if (!oss.GetSourceSystem(HostDomain, out SourceSystem))
+            {
+                MessageBox.Show("The source system " + HostDomain + " of the config has not been entered.");
+                Load += delegate { Close(); };
+                return;
+            }
             map = SourceSystem.SubscriberMappingOL;
             String[] m_arrMailBoxNumbers = new String[map.Count];
             int i = 0;
@@ -127,7 +132,9 @@ namespace Galdevia.ProVision.Messaging.OLMsgSender.UI
             else
             {
                 MessageBox.Show("No Personal, Busy, Absence greeting found in source mailboxes.");
-                Close();
+                // The form closes as soon as it is shown; the drop-downs stay empty.
+                Load += delegate { Close(); };
+                return;
             }
             // Every drop-down gets the same items in the same order, so index 0 is NONE in all of
             // them.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Numerics;
+using Galdevia.ProVision.Messaging.Common.MessagingUI;
 
 namespace Galdevia.ProVision.Messaging.OLMsgSender.UI
 {

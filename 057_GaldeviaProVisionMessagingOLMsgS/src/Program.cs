@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using PVNValidation;
 using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Threading;
 using Galdevia.ProVision.Common.CommonUI;
 
@@ -22,10 +21,7 @@ namespace Galdevia.ProVision.Messaging.OLMsgSender.UI
             Version vtVersion;
 
             // Create license structure
-            Type type =
-                Marshal.GetTypeFromCLSID(new Guid("EB85E92F-C687-4245-95A1-2282DC0932D2"));
-
-            DataClass =  (License)Activator.CreateInstance(type);
+            DataClass = new License();
 
             // Check license and pop up message
             if (!DataClass.Valid)

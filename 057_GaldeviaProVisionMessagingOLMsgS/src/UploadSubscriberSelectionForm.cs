@@ -8,6 +8,8 @@ namespace Galdevia.ProVision.Messaging.OLMsgSender.UI
 
         private System.ComponentModel.IContainer components;
 
+        private string m_configRemotePath;
+
         /// <summary>
         /// A parameterless constructor lets the Windows Forms designer create the form; it skips
         /// the base setup with a system set and config path.
@@ -26,6 +28,18 @@ namespace Galdevia.ProVision.Messaging.OLMsgSender.UI
             // Runs after the base constructor, so the labels, sizes and hidden mapped option set
             // here replace those of the shared selection dialog.
             InitializeComponent();
+            m_configRemotePath = configRemotePath;
+        }
+
+        /// <summary>
+        /// The converted config's path as the Officelinx server reads it, which Migrate hands on.
+        /// </summary>
+        public string ConfigRemotePath
+        {
+            get
+            {
+                return m_configRemotePath;
+            }
         }
 
         /// <summary>

@@ -25,6 +25,7 @@ namespace ElvaTo
                 // pass through unchanged.
                 if(!cmdMail.ParseLine(isOption ? option.Substring(1) : option, isOption))
                 {
+                    Environment.ExitCode = -1;
                     return;
                 }
                 isOption = !isOption;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Galdevia.ProVision.Common.CommonData;
@@ -82,9 +83,43 @@ namespace Messaging.Tests
 			}
 		}
 
-		// Runs a job of an engine until it signals its end, answering its message boxes; returns
-		// their texts.
-		public static List<string> RunJob(Action<EventHandler> onEnd, Action start)
+		public static void Select(DataGridView grid, int row)
+		{
+			grid.ClearSelection();
+			grid.Rows[row].Selected = true;
+		}
+
+		// A field of a form (or of one of its bases).
+		public static T Field<T>(object owner, string name)
+		{
+			for (Type type = owner.GetType(); ; type = type.BaseType)
+			{
+				FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+				if (field != null)
+					return (T)field.GetValue(owner);
+			}
+		}
+
+		// Calls a handler of a form (or of one of its bases) as its control would, or a method
+		// with the arguments given.
+		public static void Call(object owner, string name, params object[] args)
+		{
+			object[] call = args.Length > 0 ? args : new object[] { owner, EventArgs.Empty };
+			for (Type type = owner.GetType(); ; type = type.BaseType)
+			{
+				MethodInfo method = type.GetMethods(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)
+					.FirstOrDefault(m => m.Name == name && m.GetParameters().Length == call.Length);
+				if (method != null)
+				{
+					method.Invoke(owner, call);
+					return;
+				}
+			}
+		}
+
+		// Runs a job of an engine until it signals its end, answering its message boxes (and its
+		// other dialogs by answer); returns their texts.
+		public static List<string> RunJob(Action<EventHandler> onEnd, Action start, Action<System.Windows.Forms.Form> answer = null)
 		{
 			ManualResetEvent done = new ManualResetEvent(false);
 			onEnd((sender, e) => done.Set());
@@ -96,7 +131,7 @@ namespace Messaging.Tests
 				{
 					Application.DoEvents();
 				}
-			}).Distinct().ToList();
+			}, answer).Distinct().ToList();
 		}
 	}
 }

@@ -35,7 +35,8 @@ namespace Messaging.Tests
 			string certs = Path.Combine(config, ".mono/httplistener");
 			Directory.CreateDirectory(certs);
 			string cer = Path.Combine(certs, port + ".cer");
-			Run("makecert", string.Format("-r -n CN=127.0.0.1 -sv \"{0}\" \"{1}\"", Path.ChangeExtension(cer, ".pvk"), cer));
+			// A name of its own (the port), so that a certificate a killed run left trusted is not taken for it.
+			Run("makecert", string.Format("-r -n \"CN=127.0.0.1,OU={2}\" -sv \"{0}\" \"{1}\"", Path.ChangeExtension(cer, ".pvk"), cer, port));
 			m_files.Add(cer);
 			m_files.Add(Path.ChangeExtension(cer, ".pvk"));
 			string trust = Path.Combine(config, ".mono/new-certs/Trust");
