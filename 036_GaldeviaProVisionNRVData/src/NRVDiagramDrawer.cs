@@ -6,7 +6,7 @@ using System.ComponentModel;
 using Galdevia.ProVision.Common.CommonDiagramData;
 using Galdevia.ProVision.Common.CommonDiagramData.Pages;
 using Galdevia.ProVision.NRV.Data.Pages;
-using Galdevia.ProVision.NRV.Data.NRTables;
+using static Galdevia.ProVision.NRV.Data.NRTables;
 
 #endregion
 
@@ -86,7 +86,7 @@ namespace Galdevia.ProVision.NRV.Data
 		public bool DrawConnection(NRTables.ConnectionRow connection)
 		{
 			// get draw scope
-			bool DrawAll = NRVConfig.Instance.DrawCategory == DrawCategory.DrawAll;
+			bool DrawAll = NRVConfig.Instance.DrawCategory == DrawCategory.DrawAllNRConnections;
 			// Without hiding, the selected scope draws every connection, the same as DrawAll.
 			bool DrawSelected = NRVConfig.Instance.DrawCategory == DrawCategory.DrawSelectedNRConnections && !NRVConfig.Instance.HideUnselectedNRs;
 			bool DrawSelectedConnected = (NRVConfig.Instance.DrawCategory == DrawCategory.DrawSelectedNRConnections && NRVConfig.Instance.HideUnselectedNRs);

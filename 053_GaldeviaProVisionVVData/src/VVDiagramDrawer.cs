@@ -156,8 +156,8 @@ namespace Galdevia.ProVision.VV.Data
                     case Layout.SinglePage:
                         SingleVectorFlowchartPage.Draw(this);
                         break;
-                    case Layout.MultiPage:
-                    case Layout.MultiPrint:
+                    case Layout.MultiLetterPage:
+                    case Layout.MultiA4Page:
                         MultiPrintPageFlowchartPage.Draw(this);
                         break;
                 }

@@ -43,7 +43,7 @@ namespace Galdevia.ProVision.NRV.UI
 		{
 			DialogResult retValue = DialogResult.OK;
 
-			if (NRVConfig.Instance.DrawCategory == DrawCategory.Portions)
+			if (NRVConfig.Instance.DrawCategory == DrawCategory.DrawSelectedNRConnections)
 			{             
 				NetworkRegionSelectionForm form = new NetworkRegionSelectionForm(mDataset.NRTables.NetworkRegion);
 				retValue = form.ShowDialog();

@@ -42,9 +42,9 @@ namespace Galdevia.ProVision.NRV.UI
             }
 
             // Retrieve certain options from preferences file
-            mRadioDrawAllNRConnections.Checked = NRVConfig.Instance.DrawCategory == DrawCategory.AllNRs;
-            mRadioDrawCoreNRConnections.Checked = NRVConfig.Instance.DrawCategory == DrawCategory.CoreNRs;
-            mRadioDrawSelectedNRConnections.Checked = NRVConfig.Instance.DrawCategory == DrawCategory.SelectedNRs;
+            mRadioDrawAllNRConnections.Checked = NRVConfig.Instance.DrawCategory == DrawCategory.DrawAllNRConnections;
+            mRadioDrawCoreNRConnections.Checked = NRVConfig.Instance.DrawCategory == DrawCategory.DrawAllCoreNRConnections;
+            mRadioDrawSelectedNRConnections.Checked = NRVConfig.Instance.DrawCategory == DrawCategory.DrawSelectedNRConnections;
             mCheckHideUnselectedNRs.Checked = NRVConfig.Instance.HideUnselectedNRs;
             mCheckIP.Checked = NRVConfig.Instance.DrawIPConnections;
             mCheckIPIGAR.Checked = NRVConfig.Instance.DrawIPWithIGAROverflow;
@@ -69,11 +69,11 @@ namespace Galdevia.ProVision.NRV.UI
             // Save certain options to preferences file so we remember them
             // the next time we start.
             if (mRadioDrawAllNRConnections.Checked) 
-                NRVConfig.Instance.DrawCategory = DrawCategory.AllNRs;
+                NRVConfig.Instance.DrawCategory = DrawCategory.DrawAllNRConnections;
             else if (mRadioDrawCoreNRConnections.Checked) 
-                NRVConfig.Instance.DrawCategory = DrawCategory.CoreNRs;
+                NRVConfig.Instance.DrawCategory = DrawCategory.DrawAllCoreNRConnections;
             else
-                NRVConfig.Instance.DrawCategory = DrawCategory.SelectedNRs;
+                NRVConfig.Instance.DrawCategory = DrawCategory.DrawSelectedNRConnections;
             // Saved even while the checkbox is disabled, so the value survives switching
             // categories.
             NRVConfig.Instance.HideUnselectedNRs = mCheckHideUnselectedNRs.Checked;

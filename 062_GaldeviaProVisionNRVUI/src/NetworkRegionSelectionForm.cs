@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Galdevia.ProVision.Common.CommonDiagramUI;
 using Galdevia.ProVision.NRV.Data;
-using Galdevia.ProVision.NRV.Data.NRTables;
+using static Galdevia.ProVision.NRV.Data.NRTables;
 
 namespace Galdevia.ProVision.NRV.UI
 {

@@ -19,7 +19,7 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
             Add(Locations, "locations", null, "Number:int", "Name");
             Add(SystemParametersCustomerOptions, "system-parameters customer-options", null, "Platform:int:6C050000", "MultiLocation", "Location:int");
             Add(MediaGateway, "media-gateway", null, "Number:int", "Type", "Location:int", "Slot_V1_Module", "Slot_V2_Module", "Slot_V3_Module",
-                "Slot_V4_Module", "Slot_V5_Module", "Slot_V6_Module", "Slot_V7_Module", "Slot_V8_Module", "Slot_V9_Module", "FWVersion");
+                "Slot_V4_Module", "Slot_V5_Module", "Slot_V6_Module", "Slot_V7_Module", "Slot_V8_Module", "Slot_V9_Module", "FWVersion", "NetworkRegion:int");
             Add(Cabinet, "cabinet", null, "Number:int", "Layout", "Type", "Location:int", "CarrierA_PN", "CarrierB_PN", "CarrierC_PN", "CarrierD_PN",
                 "CarrierE_PN", "CarrierA_Type", "CarrierB_Type", "CarrierC_Type", "CarrierD_Type", "CarrierE_Type");
             Add(CircuitPacks, "circuit-packs", null, "CabinetNumber:int");
@@ -39,8 +39,9 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
             }
             Add(DisplayCapacity, "display capacity", null, "MemoryModel");
             Add(DisplayCapacityArrayData, "DisplayCapacity_DisplayCapacityArrayData_FK", DisplayCapacity, "Description", "Used", "Available", "Limit");
-            Add(IPNetworkRegion, "ip-network-region", null, "Region:int", "Location:int");
-            Add(SurvivableProcessor, "survivable-processor", null, "NetworkRegion:int", "Type");
+            Add(IPNetworkRegion, "ip-network-region", null, "Region:int", "Location:int", "Name", "CodecSet", "IGARLDN", "IGARPublicNumber", "IGARTrunks",
+                "DialPlanTransparency", "TimeToService");
+            Add(SurvivableProcessor, "survivable-processor", null, "NetworkRegion:int", "Type", "NodeName");
             Add(RoutePattern, "route-pattern", null, "Route:int");
             Add(RoutePatternArrayData, "RoutePattern_RoutePatternArrayData_FK", RoutePattern, "TGNumber:int");
             Add(AarAnalysis, "aar analysis", null, "DialedString", "Location", "RoutePattern");
@@ -64,6 +65,19 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
             IPNetworkRegion.PrimaryKey = new DataColumn[] { IPNetworkRegion.Columns["Region"] };
             CircuitPacks.PrimaryKey = new DataColumn[] { CircuitPacks.Columns["CabinetNumber"] };
             RoutePattern.PrimaryKey = new DataColumn[] { RoutePattern.Columns["Route"] };
+            // Vector Viewer: the vectors' steps, a record a step (the fields of SAT's vector form, then the vector's
+            // name), and the VDNs (the vector number is field 7, as in 028's vdn rules).
+            Add(Vector, "vector", null, "Vector:int", "StepNumber:int", "StepName", "Destination", "DestinationType", "StepCondition",
+                "FromDay", "FromHr", "FromMin", "ToDay", "ToHr", "ToMin", "Name");
+            Add(Vdn, "vdn", null, "Extension", "Name", "VectorNumber:int:70000");
+            // Network Region Viewer: the connections of each region to the others (the fields of CART's form, then the
+            // intervening regions), the codec sets (a record a codec), the IP interfaces and the registered IP phones.
+            Add(IPNetworkRegionParameters, "ip-network-region parameters", null, "Region:int", "DstRegion:int", "CodecSet", "DirectWan",
+                "WanBwLimits", "Normal", "Priority", "Total", "IGAR", "InterveningRegion1:int", "InterveningRegion2:int", "InterveningRegion3:int",
+                "InterveningRegion4:int");
+            Add(IPCodecSet, "ip-codec-set", null, "CodecSet:int", "AudioCodec", "PacketSize", "MediaEncryption");
+            Add(IPInterface, "ip-interface", null, "Slot", "Type", "NodeName", "NetworkRegion:int");
+            Add(ListRegisteredIpStations, "list registered-ip-stations", null, "Extension", "NetworkRegion:int");
         }
 
         #region Tables
@@ -93,6 +107,12 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
         public readonly DataTable ListMarkedPorts = new DataTable("ListMarkedPorts");
         public readonly DataTable DisplayAlarms = new DataTable("DisplayAlarms");
         public readonly DataTable DisplayErrors = new DataTable("DisplayErrors");
+        public readonly TypedTable<VectorRow> Vector = new TypedTable<VectorRow>("Vector");
+        public readonly TypedTable<VdnRow> Vdn = new TypedTable<VdnRow>("Vdn");
+        public readonly TypedTable<IPNetworkRegionParametersRow> IPNetworkRegionParameters = new TypedTable<IPNetworkRegionParametersRow>("IPNetworkRegionParameters");
+        public readonly TypedTable<IPCodecSetRow> IPCodecSet = new TypedTable<IPCodecSetRow>("IPCodecSet");
+        public readonly TypedTable<IPInterfaceRow> IPInterface = new TypedTable<IPInterfaceRow>("IPInterface");
+        public readonly TypedTable<ListRegisteredIpStationsRow> ListRegisteredIpStations = new TypedTable<ListRegisteredIpStationsRow>("ListRegisteredIpStations");
 
         public class IPNetworkRegionDataTable : TypedTable<ipNetworkRegionRow>
         {
@@ -156,6 +176,8 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
             public bool IsSlot_V8_ModuleNull() { return IsNull("Slot_V8_Module"); }
             public bool IsSlot_V9_ModuleNull() { return IsNull("Slot_V9_Module"); }
             public string FWVersion { get { return GetText("FWVersion"); } }
+            public int NetworkRegion { get { return GetInt("NetworkRegion"); } }
+            public bool IsNetworkRegionNull() { return IsNull("NetworkRegion"); }
         }
 
         public class CabinetRow : CMRow
@@ -236,6 +258,13 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
             internal ipNetworkRegionRow(DataRowBuilder builder) : base(builder) { }
             public int Region { get { return GetInt("Region"); } }
             public int Location { get { return GetInt("Location"); } }
+            public string Name { get { return GetText("Name"); } }
+            public string CodecSet { get { return GetText("CodecSet"); } }
+            public string IGARLDN { get { return GetText("IGARLDN"); } }
+            public string IGARPublicNumber { get { return GetText("IGARPublicNumber"); } }
+            public string IGARTrunks { get { return GetText("IGARTrunks"); } }
+            public string DialPlanTransparency { get { return GetText("DialPlanTransparency"); } }
+            public string TimeToService { get { return GetText("TimeToService"); } }
         }
 
         public class SurvivableProcessorRow : CMRow
@@ -243,6 +272,7 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
             internal SurvivableProcessorRow(DataRowBuilder builder) : base(builder) { }
             public int NetworkRegion { get { return GetInt("NetworkRegion"); } }
             public string Type { get { return GetText("Type"); } }
+            public string NodeName { get { return GetText("NodeName"); } }
         }
 
         public class RoutePatternRow : CMRow
@@ -340,6 +370,67 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
             public string PGN30 { get { return GetText("PGN30"); } }
             public string PGN31 { get { return GetText("PGN31"); } }
             public string PGN32 { get { return GetText("PGN32"); } }
+        }
+
+        public class VectorRow : CMRow
+        {
+            internal VectorRow(DataRowBuilder builder) : base(builder) { }
+            public int Vector { get { return GetInt("Vector"); } }
+            public int StepNumber { get { return GetInt("StepNumber"); } }
+            public string StepName { get { return GetText("StepName"); } }
+            public string Destination { get { return GetText("Destination"); } }
+            public string DestinationType { get { return GetText("DestinationType"); } }
+            public string StepCondition { get { return GetText("StepCondition"); } }
+            public string FromDay { get { return GetText("FromDay"); } }
+            public string FromHr { get { return GetText("FromHr"); } }
+            public string FromMin { get { return GetText("FromMin"); } }
+            public string ToDay { get { return GetText("ToDay"); } }
+            public string ToHr { get { return GetText("ToHr"); } }
+            public string ToMin { get { return GetText("ToMin"); } }
+            public string Name { get { return GetText("Name"); } }
+        }
+
+        public class VdnRow : CMRow
+        {
+            internal VdnRow(DataRowBuilder builder) : base(builder) { }
+            public string Extension { get { return GetText("Extension"); } }
+            public string Name { get { return GetText("Name"); } }
+            public int VectorNumber { get { return GetInt("VectorNumber"); } }
+            public bool IsVectorNumberNull() { return IsNull("VectorNumber"); }
+        }
+
+        public class IPNetworkRegionParametersRow : CMRow
+        {
+            internal IPNetworkRegionParametersRow(DataRowBuilder builder) : base(builder) { }
+            public int Region { get { return GetInt("Region"); } }
+            public int DstRegion { get { return GetInt("DstRegion"); } }
+            public string CodecSet { get { return GetText("CodecSet"); } }
+            public string DirectWan { get { return GetText("DirectWan"); } }
+            public string WanBwLimits { get { return GetText("WanBwLimits"); } }
+            public string IGAR { get { return GetText("IGAR"); } }
+        }
+
+        public class IPCodecSetRow : CMRow
+        {
+            internal IPCodecSetRow(DataRowBuilder builder) : base(builder) { }
+            public int CodecSet { get { return GetInt("CodecSet"); } }
+            public string AudioCodec { get { return GetText("AudioCodec"); } }
+            public string MediaEncryption { get { return GetText("MediaEncryption"); } }
+        }
+
+        public class IPInterfaceRow : CMRow
+        {
+            internal IPInterfaceRow(DataRowBuilder builder) : base(builder) { }
+            public string Type { get { return GetText("Type"); } }
+            public int NetworkRegion { get { return GetInt("NetworkRegion"); } }
+            public bool IsNetworkRegionNull() { return IsNull("NetworkRegion"); }
+        }
+
+        public class ListRegisteredIpStationsRow : CMRow
+        {
+            internal ListRegisteredIpStationsRow(DataRowBuilder builder) : base(builder) { }
+            public int NetworkRegion { get { return GetInt("NetworkRegion"); } }
+            public bool IsNetworkRegionNull() { return IsNull("NetworkRegion"); }
         }
 
         #endregion

@@ -5,6 +5,8 @@ using System.Linq;
 using System.Xml.Linq;
 using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.Common.CommonDiagramData;
+using Galdevia.ProVision.NRV.Data;
+using Galdevia.ProVision.NRV.UI;
 using Microsoft.Win32;
 using ProVision.Tests;
 using Xunit;
@@ -31,7 +33,7 @@ namespace CommonDiagram.Tests
 				BaseConfig.PVRegKey.DeleteValue("AppDataPath", false);
 			else
 				BaseConfig.PVRegKey.SetValue("AppDataPath", mAppData);
-			Registry.CurrentUser.DeleteSubKeyTree(BaseConfig.PV_REG_KEY + "\\" + SiteConfig.Instance.ToolName, false);
+			Registry.CurrentUser.DeleteSubKeyTree(BaseConfig.PV_REG_KEY + "\\" + NRVConfig.Instance.ToolName, false);
 			Directory.Delete(mRoot, true);
 		}
 
@@ -41,40 +43,28 @@ namespace CommonDiagram.Tests
 			Diagrams.WriteForm(Path.Combine(mConfig, form + ".tbl"), records);
 		}
 
-		// The drawing progress form loads the config and draws it: each location of the config is a
-		// shape with its number and name, glued to the switch by a connector; the report of the load reads back.
+		// The drawing progress form (NRV's) loads the config and draws it: the template's page gives way to
+		// the drawing's, each network region is a shape with its number and name, the connection is glued to
+		// both, the eight panels frame the page; the report of the load reads back.
 		[Fact]
-		public void DrawsLocationsOfConfigIntoVisio()
+		public void DrawingProgressFormLoadsAndDrawsConfig()
 		{
-			WriteForm("locations", new object[] { 0x10000, "1", 0x20000, "Berlin" }, new object[] { 0x10000, "2", 0x20000, "Paris" });
-			var form = new SiteDrawingProgressForm(mConfig);
-			var shown = new StringWriter();
-			TextWriter console = Console.Out;
+			var forms = new CMTables();
+			Diagrams.WriteForm(mConfig, forms.IPNetworkRegion, new[] { "Region", "1", "Name", "Berlin" }, new[] { "Region", "2", "Name", "Paris" });
+			Diagrams.WriteForm(mConfig, forms.IPNetworkRegionParameters, new[] { "Region", "1", "DstRegion", "2", "CodecSet", "1", "DirectWan", "y", "WanBwLimits", "NoLimit" });
 
-			Console.SetOut(shown);
-			try
-			{
-				form.ShowDialog();
-			}
-			finally
-			{
-				Console.SetOut(console);
-			}
+			XElement drawing = Diagrams.Shown(() => Dialogs.Run(() => new DrawingProgressForm(mConfig).ShowDialog()));
 
-			SiteDataset dataset = form.SiteDataset;
-			Assert.False(dataset.HasProcessErrors, string.Join("; ", dataset.EventLog.Select("").Select(r => r["Message"])));
-			XElement page = XDocument.Parse(shown.ToString()).Root.Element("Pages").Elements("Page").Single();
-			Assert.Equal("Sites", (string)page.Attribute("Name"));
-			var shapes = page.Element("Shapes").Elements("Shape").ToList();
-			var sites = shapes.Where(s => (string)s.Attribute("Master") == "Location").ToList();
-			Assert.Equal(new[] { "1 Berlin", "2 Paris" }, sites.Select(s => (string)s.Element("Text")));
-			string switchId = shapes.Single(s => (string)s.Attribute("Master") == "Switch").Attribute("ID").Value;
-			var connects = page.Element("Connects").Elements("Connect").Select(c => c.Attribute("FromCell").Value + ">" + c.Attribute("ToSheet").Value);
-			Assert.Equal(new[] { "BeginX>" + switchId, "EndX>" + sites[0].Attribute("ID").Value, "BeginX>" + switchId, "EndX>" + sites[1].Attribute("ID").Value }, connects);
-			Assert.Equal(8, shapes.Count(s => ((string)s.Attribute("Master")).EndsWith(" Panel")));
-			var report = new SiteDataset();
+			XElement page = drawing.Element("Pages").Elements("Page").Single();
+			Assert.Equal("Network Region View", (string)page.Attribute("Name"));
+			Assert.Equal(new[] { "NR 1 Berlin", "NR 2 Paris" }, Diagrams.Shapes(page, "Network Region7_1").Select(s => (string)s.Element("Text")));
+			Assert.Equal(new[] { "Connection NR 1 Berlin > NR 2 Paris" }, Diagrams.Flows(page));
+			Assert.Equal(8, page.Element("Shapes").Elements("Shape").Count(s => ((string)s.Attribute("Master")).EndsWith(" Panel")));
+			var report = new NRVDataset();
 			report.LoadFromReport();
 			Assert.Equal(mConfig, report.Title[0].Config);
+			Assert.Empty(report.EventLog);
+			Assert.Equal(2, report.NRTables.NetworkRegion.Count);
 		}
 
 		// A form's array entries become child rows (circuit-pack carriers and their slots); a field

@@ -1,6 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Xml.Linq;
+using Galdevia.ProVision.Common.CommonDiagramData;
 using PVN;
 using Xunit;
 
@@ -25,6 +30,73 @@ namespace ProVision.Tests
 				table.Append(record);
 			}
 			table.Close();
+		}
+
+		// Writes the form of a CM table (076 CMTables) into the config, a record per list of column names and
+		// values; a column's field is its FID.
+		public static void WriteForm(string config, DataTable form, params string[][] records)
+		{
+			WriteForm(Path.Combine(config, form.ExtendedProperties[CMTables.FORM] + ".tbl"), records.Select(record =>
+				record.Select((value, i) => i % 2 == 0 ? form.Columns[value].ExtendedProperties[CMTables.FID] : (object)value).ToArray()).ToArray());
+		}
+
+		// The config Lab.prj/Sw1.swi/Cfg1.cfg under projects, of a switch of that type.
+		public static string Config(string projects, string type)
+		{
+			string config = Path.Combine(projects, "Lab.prj", "Sw1.swi", "Cfg1.cfg");
+			Directory.CreateDirectory(config);
+			File.WriteAllText(Path.Combine(projects, "Lab.prj", "Sw1.swi", "Sw1.swi.hid"), "Type=" + type + "\n");
+			return config;
+		}
+
+		// The shapes of a drawn page, and the flows glued between them: each connector's master with the
+		// texts of the shapes its begin and end are glued to.
+		public static IEnumerable<XElement> Shapes(XElement page, string master)
+		{
+			return page.Element("Shapes").Elements("Shape").Where(s => (string)s.Attribute("Master") == master);
+		}
+
+		public static string[] Flows(XElement page)
+		{
+			return page.Element("Connects").Elements("Connect").Select(c => (string)c.Attribute("FromSheet")).Distinct()
+				.Select(id => Flow(page, page.Element("Shapes").Elements("Shape").Single(s => (string)s.Attribute("ID") == id))).ToArray();
+		}
+
+		public static string Flow(XElement page, XElement connector)
+		{
+			var glued = page.Element("Connects").Elements("Connect").Where(c => (string)c.Attribute("FromSheet") == (string)connector.Attribute("ID"))
+				.OrderBy(c => (string)c.Attribute("FromCell")).Select(c => (string)page.Element("Shapes").Elements("Shape")
+					.Single(s => (string)s.Attribute("ID") == (string)c.Attribute("ToSheet")).Element("Text"));
+			return (string)connector.Attribute("Master") + " " + string.Join(" > ", glued);
+		}
+
+		// The formula of a shape's (or a page's) cell, or null.
+		public static string Cell(XElement shape, string name)
+		{
+			return (string)shape.Elements("Cell").SingleOrDefault(c => (string)c.Attribute("N") == name)?.Attribute("F");
+		}
+
+		// A form's private field, and a call of its private handler or method, as the form itself makes it.
+		public static T Field<T>(object owner, string name)
+		{
+			for (Type type = owner.GetType(); type != null; type = type.BaseType)
+			{
+				FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+				if (field != null)
+					return (T)field.GetValue(owner);
+			}
+			throw new MissingFieldException(name);
+		}
+
+		public static object Call(object owner, string name)
+		{
+			for (Type type = owner.GetType(); type != null; type = type.BaseType)
+			{
+				MethodInfo method = type.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+				if (method != null)
+					return method.Invoke(owner, method.GetParameters().Length == 0 ? null : new object[] { owner, EventArgs.Empty });
+			}
+			throw new MissingMethodException(name);
 		}
 
 		// Runs job with the console captured; the drawing Visio (the stand-in) shows is what it printed.

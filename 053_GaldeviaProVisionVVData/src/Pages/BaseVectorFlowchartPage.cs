@@ -576,7 +576,7 @@ namespace Galdevia.ProVision.VV.Data.Pages
                 bool lAllowFail = fromElement.Step.CanFail;
                 // Unconditional steps pass on by Fail if they can fail, else by a plain line;
                 // conditional steps pass on by No.
-                FlowType lFlowType = fromElement.Step.IsConditionNull() ? (lAllowFail ? FlowType.Fail : FlowType.Unconditional) : FlowType.No;
+                FlowType lFlowType = fromElement.Step.IsConditionNull() ? (lAllowFail ? FlowType.Fail : FlowType.Next) : FlowType.No;
 
                 DrawFlow(fromElement.Shape, toShape, lFlowType);
 
@@ -586,7 +586,7 @@ namespace Galdevia.ProVision.VV.Data.Pages
                     // terminator steps only draw it when they can fail
                     if (fromElement.Step.FlowchartType != FlowchartType.Terminator || fromElement.Step.CanFail)
                     {
-                        DrawFlow(fromElement.YesShape, toShape, (lAllowFail ? FlowType.Fail : FlowType.Unconditional));
+                        DrawFlow(fromElement.YesShape, toShape, (lAllowFail ? FlowType.Fail : FlowType.Next));
                     }
                 }
             }
