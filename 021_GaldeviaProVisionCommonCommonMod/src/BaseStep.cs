@@ -96,6 +96,7 @@ namespace Galdevia.ProVision.Common.CommonModel
                 case Galdevia.ProVision.Common.CommonData.ProjectType.CCS_Migration:
                 case Galdevia.ProVision.Common.CommonData.ProjectType.MSS_Migration:
                 case Galdevia.ProVision.Common.CommonData.ProjectType.Migration:
+                case Galdevia.ProVision.Common.CommonData.ProjectType.DeviceRenumber:
                     sourceType = ((Project)(object)m_project).SourceConfigPlatform.ToString();
                     return m_stepRow.IsPlatformSupported(sourceType);
 

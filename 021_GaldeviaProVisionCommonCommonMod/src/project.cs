@@ -58,6 +58,14 @@ namespace Galdevia.ProVision.Common.CommonModel
 			get {return false;}
 		}
 
+		/// <summary>
+		/// True when slots are merged by default; the tools supply it.
+		/// </summary>
+		public virtual bool DefaultSlotMerge
+		{
+			get {return false;}
+		}
+
 		// static used for all instances
 		public static bool SavePasswords
 		{

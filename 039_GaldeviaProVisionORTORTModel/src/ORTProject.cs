@@ -61,7 +61,7 @@ namespace Galdevia.ProVision.ORT.ORTModel
       // count check.
       SMTDataset.ProjectPropertiesRow projectPropertiesRow = dataset.ProjectProperties[0];
 
-      int projectType = projectPropertiesRow.ProjectType;
+      string projectType = projectPropertiesRow.ProjectType;
 
       string switchProjectName = null;
       if (dataset.Switches.Rows.Count > 0)

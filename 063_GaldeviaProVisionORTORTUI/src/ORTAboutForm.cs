@@ -24,7 +24,7 @@ namespace Galdevia.ProVision.ORT.ORTUI
 			//
 			InitializeComponent();
 
-			ILicense license = new License();
+			ILicense license = new PVNValidation.LicenseClass();
 			Version exeVersion = Assembly.GetExecutingAssembly().GetName().Version;
 			// Version 1.2.x.y shows as "Renumbering Tool 1.2".
 			m_labelTMT.Text = string.Format(m_labelTMT.Text, exeVersion.Major, exeVersion.Minor);

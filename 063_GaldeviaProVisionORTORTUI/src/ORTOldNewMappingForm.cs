@@ -41,6 +41,15 @@ namespace Galdevia.ProVision.ORT.ORTUI
 		}
 
 		/// <summary>
+		/// A renumbering project has one switch, and its own table is the one renumbered: no table
+		/// is kept as the prevailing one.
+		/// </summary>
+		protected override string FindPrevailingTable()
+		{
+			return null;
+		}
+
+		/// <summary>
 		/// Dispay help file wit the topic.
 		/// </summary>
 		protected override void DisplayHelp()

@@ -117,6 +117,54 @@ namespace Galdevia.ProVision.ORT.ORTUI
 
         #endregion //Constructors
 
+        #region AddControlHandles
+        /// <summary>
+        /// Associate event handlers with contol's events
+        /// </summary>
+        private void AddControlHandles()
+        {
+            // Main menu File command handlers.
+            m_mainFileNew.Click += new EventHandler(FileNew_Click);
+            m_mainFileOpen.Click += new EventHandler(FileOpen_Click);
+            m_mainFileSave.Click += new EventHandler(FileSave_Click);
+            m_mainFileSaveAs.Click += new EventHandler(FileSaveAs_Click);
+            m_mainFileDelORTProj.Click += new EventHandler(FileDeleteProject_Click);
+            m_mainFileProjectProperties.Click += new EventHandler(FileProperties_Click);
+            m_mainFileExit.Click += new EventHandler(FileExit_Click);
+
+            // Main menu View command handlers.
+            m_mainViewSwap.Click += new EventHandler(ViewSwap_Click);
+            m_mainViewDEL.Click += new EventHandler(m_mainViewDEL_Click);
+            m_mainViewSEL.Click += new EventHandler(m_mainViewSEL_Click);
+
+            // Main menu Actions command handlers.
+            m_mainActionsComp.Click += new EventHandler(Complete_Click);
+            m_mainActionsRunNext.Click += new EventHandler(RunNext_Click);
+            m_mainActionsRunAll.Click += new EventHandler(RunAll_Click);
+            m_mainActionsExpertMode.Click += new EventHandler(ExpertMode_Click);
+            m_mainActionsAutoStepMode.Click += new EventHandler(AutoStepMode_Click);
+            m_mainActionsAutoSave.Click += new EventHandler(AutoSave_Click);
+            m_mainActionsOverride.Click += new EventHandler(Override_Click);
+            m_mainActionsUncheck.Click += new EventHandler(UncheckLast_Click);
+            m_mainActionsCurrentStep.Click += new EventHandler(CurrentStep_Click);
+
+            // Main menu Renumbering command handlers (Old/New Mapping is wired by the designer).
+            m_mainRenumbering.DropDownOpening += new EventHandler(m_mainRenumbering_Select);
+            m_mainRenumberRreport.Click += new EventHandler(m_m_mainRenumberRreport_Click);
+            m_mainRenumberRPReport.Click += new EventHandler(m_mainRenumberRPReport_Click);
+            m_viewEstimateReportMenuItem.Click += new EventHandler(m_mainMergeViewCP_Click);
+
+            // Main menu Help command handlers.
+            m_mainHelpContents.Click += new EventHandler(HelpContents_Click);
+            m_mainHelpAbout.Click += new EventHandler(HelpAbout_Click);
+
+            // Closing event cleanup for ORT
+            this.Closed += new EventHandler(SMTMainForm_Closed);
+
+            this.Load += new System.EventHandler(this.SMTMainForm_Load);
+        }
+        #endregion
+
         public void DoOpenProject(string fileName)
         {
             // The form is made visible before the project loads, so this can be called as the

@@ -111,11 +111,11 @@ namespace Galdevia.ProVision.SMT.UI
 				{
 					if ((reportname == tb.TableName))
 					{
-						foreach (DataRow row1 in tb.Rows)
+						foreach (DataRow row1 in tb.Select())
 						{
-							// Deleting inside foreach is allowed here because Delete only marks
-							// the row; AcceptChanges below removes it. A row added but never
-							// accepted would be removed at once and break the loop.
+							// The loop runs over a copy of the rows, so a row added but never
+							// accepted, which Delete removes at once, does not break it; the rows
+							// Delete only marks are removed by AcceptChanges below.
 							if (IsRowEmpty(row1))
 							{
 								row1.Delete();
