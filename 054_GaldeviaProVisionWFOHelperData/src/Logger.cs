@@ -11,7 +11,9 @@ namespace Galdevia.ProVision.WFO_Helper.Data
             SUMMARY,
             WARNING,
             ERROR,
-            UNKNOWN
+            UNKNOWN,
+            Debug,
+            Trace
         };
 
         // No static cstor - want to use ASAP not rely on framework, so below is pseudo-static cstor.

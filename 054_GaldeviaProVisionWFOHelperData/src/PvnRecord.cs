@@ -16,10 +16,7 @@ namespace Galdevia.ProVision.WFO_Helper.Data
 
     public PvnRecord()
     {
-      // The COM record object is created by CLSID, so the COM class must be registered on the
-      // machine.
-      m_record = (PVN.TableRecord)Activator.CreateInstance(
-      Marshal.GetTypeFromCLSID(new Guid("BEA506D1-8C27-4B14-99A6-F6C17F04432D")));
+      m_record = new PVN.TableRecordClass();
     }
 
     public void Read(PVN.Table table)

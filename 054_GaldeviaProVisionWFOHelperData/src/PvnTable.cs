@@ -195,8 +195,7 @@ namespace Galdevia.ProVision.WFO_Helper.Data
           return false;
       }
 
-      m_table = (PVN.Table)Activator.CreateInstance(
-        Marshal.GetTypeFromCLSID(new Guid("C7FF2895-5FA9-43F5-AE6E-2E9A416EE7BE")));
+      m_table = new PVN.TableClass();
 
       if (!m_table.Open(m_sTableName, m_sFile))
         throw new Exception("Cannot open \"" + m_sFile + "\" table.");

@@ -48,7 +48,7 @@ namespace Galdevia.ProVision.WFO_Helper
         /// </summary>
         private void DoTable(bool bAsync)
         {
-            if (WfoData.Instance.Operation != ConfigReader.OPERATION.OPERATION_DELETE)
+            if (WfoData.Instance.Operation != ConfigReader.OPERATION.DELETE)
             {
                 string sLabel = $"Opening ProVison table {WfoData.Instance.CurrentTable} ...";
 
@@ -115,26 +115,26 @@ namespace Galdevia.ProVision.WFO_Helper
                     {
                         sLabel = $"{WfoData.Instance.CurrentTable}: {WfoData.Instance.ChangedCnt} record(s) changed and {WfoData.Instance.AddedCnt} record(s) added";
                         SetLabel(sLabel, false);
-                        Logger.Instance.Log(Logger.Severity.Informational, sLabel);
+                        Logger.Instance.Log(Logger.Severity.INFO, sLabel);
                     }
                     Complete();
                 }
                 else
                 {
-                    if (WfoData.Instance.Operation == ConfigReader.OPERATION.OPERATION_WEB_TO_PVN)
+                    if (WfoData.Instance.Operation == ConfigReader.OPERATION.GET)
                     {
                         // Fetching copies the crawled ports into the table before it is saved
                         // below.
                         WfoData.Instance.WebToPvn(WfoStateMachine.Instance.GetAllPorts(), Importer.Instance.GetTable());
                     }
-                    else if (WfoData.Instance.Operation == ConfigReader.OPERATION.OPERATION_PVN_TO_WEB)
+                    else if (WfoData.Instance.Operation == ConfigReader.OPERATION.SET)
                     {
                         Importer.Instance.GetTable().MarkSent();
                     }
 
                     // Delete only acts on the web side, so the table is not saved and the count is
                     // reported as deleted.
-                    if (WfoData.Instance.Operation != ConfigReader.OPERATION.OPERATION_DELETE)
+                    if (WfoData.Instance.Operation != ConfigReader.OPERATION.DELETE)
                     {
                         Importer.Instance.GetTable().Save();
 
@@ -146,7 +146,7 @@ namespace Galdevia.ProVision.WFO_Helper
                     }
 
                     SetLabel(sLabel, false);
-                    Logger.Instance.Log(Logger.Severity.Informational, sLabel);
+                    Logger.Instance.Log(Logger.Severity.INFO, sLabel);
 
                     Application.DoEvents();
 
@@ -239,16 +239,16 @@ namespace Galdevia.ProVision.WFO_Helper
             }
             catch (Exception)
             {
-                Logger.Instance.Log(Logger.Severity.Error, "Cannot open ProVision table \"" + WfoData.Instance.CurrentTable + "\".");
+                Logger.Instance.Log(Logger.Severity.ERROR, "Cannot open ProVision table \"" + WfoData.Instance.CurrentTable + "\".");
             }
 
             // Prepares what the crawl will push. Sending converts table records to ports. Deleting
             // builds them from the config. Fetching prepares nothing here.
-            if (!WfoData.Instance.Error && WfoData.Instance.Operation == ConfigReader.OPERATION.OPERATION_PVN_TO_WEB)
+            if (!WfoData.Instance.Error && WfoData.Instance.Operation == ConfigReader.OPERATION.SET)
             {
                 WfoData.Instance.PvnToWeb(Importer.Instance.GetTable(), WfoStateMachine.Instance.GetAllPorts());
             }
-            else if (!WfoData.Instance.Error && WfoData.Instance.Operation == ConfigReader.OPERATION.OPERATION_DELETE)
+            else if (!WfoData.Instance.Error && WfoData.Instance.Operation == ConfigReader.OPERATION.DELETE)
             {
                 WfoData.Instance.ConfigToWeb(WfoStateMachine.Instance.GetAllPorts());
             }
@@ -276,7 +276,7 @@ namespace Galdevia.ProVision.WFO_Helper
                 bool bContinue = true;
                 Logger.Severity iLevel;
 
-                if (WfoData.Instance.Operation == ConfigReader.OPERATION.OPERATION_WEB_TO_PVN)
+                if (WfoData.Instance.Operation == ConfigReader.OPERATION.GET)
                 {
                     if (Importer.Instance.Count > 0)
                     {
@@ -286,27 +286,27 @@ namespace Galdevia.ProVision.WFO_Helper
                     {
                         sLabel = $"ProVison table {WfoData.Instance.CurrentTable} is empty.";
                     }
-                    iLevel = Logger.Severity.Informational;
+                    iLevel = Logger.Severity.INFO;
                 }
-                else if (WfoData.Instance.Operation == ConfigReader.OPERATION.OPERATION_PVN_TO_WEB)
+                else if (WfoData.Instance.Operation == ConfigReader.OPERATION.SET)
                 {
                     if (Importer.Instance.Count == 0)
                     {
                         sLabel = $"ProVison table {WfoData.Instance.CurrentTable} is empty.";
                         bContinue = false;
-                        iLevel = Logger.Severity.Warning;
+                        iLevel = Logger.Severity.WARNING;
                     }
                     else if (Importer.Instance.ActiveCount == 0)
                     {
                         sLabel = $"ProVison table {WfoData.Instance.CurrentTable} with {Importer.Instance.Count} record(s) opened has no record to be sent.";
                         bContinue = false;
-                        Logger.Instance.Log(Logger.Severity.Warning, sLabel);
-                        iLevel = Logger.Severity.Warning;
+                        Logger.Instance.Log(Logger.Severity.WARNING, sLabel);
+                        iLevel = Logger.Severity.WARNING;
                     }
                     else
                     {
                         sLabel = $"ProVison table {WfoData.Instance.CurrentTable} with {Importer.Instance.Count} record(s) opened has {Importer.Instance.ActiveCount} record(s) to be sent.";
-                        iLevel = Logger.Severity.Informational;
+                        iLevel = Logger.Severity.INFO;
                     }
                 }
                 else
@@ -314,7 +314,7 @@ namespace Galdevia.ProVision.WFO_Helper
                     // For delete, the count is the number of ports built from the config in
                     // DoWork.
                     sLabel = $"{WfoStateMachine.Instance.GetAllPorts().Count} {WfoData.Instance.CurrentTable} record(s) to be deleted.";
-                    iLevel = Logger.Severity.Informational;
+                    iLevel = Logger.Severity.INFO;
                 }
 
                 SetLabel(sLabel, false);

@@ -16,7 +16,7 @@ namespace Galdevia.ProVision.WFO_Helper
 		static void Main()
 		{
       // Confirm valid PVN license and WFO capability
-      PVNValidation.License License = (PVNValidation.License)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("EB85E92F-C687-4245-95A1-2282DC0932D2")));
+      PVNValidation.License License = new PVNValidation.License();
       // The licence checks run before argument parsing, so an unlicensed start fails with the
       // licence message even when the arguments are wrong.
       if (!License.Valid)
@@ -32,23 +32,23 @@ namespace Galdevia.ProVision.WFO_Helper
 
       var commandLine = Environment.GetCommandLineArgs();
 		  // GetCommandLineArgs puts the executable path at index 0, so six entries means exactly
-		  // five user arguments: server, database, user, password and interface path.
+		  // five user arguments: config folder, driver file name, web admin URL, login and password.
 		  if (6 != commandLine.Length)
 		  {
 		    MessageBox.Show("Cannot run application.\nToo many or not enough command line arguments", "WFO Helper", MessageBoxButtons.OK, MessageBoxIcon.Error);
 		    return;
 		  }
-		  var strServer = commandLine[1];
-		  var strDB = commandLine[2];
-		  var strUser = commandLine[3];
-		  var strPassword = commandLine[4];
-		  var strUiPath = commandLine[5];
+		  var strConfig = commandLine[1];
+		  var strFileName = commandLine[2];
+		  var strUrl = commandLine[3];
+		  var strLogin = commandLine[4];
+		  var strPassword = commandLine[5];
 
 			// Visual styles and text rendering must be set before any window is created, so these
 			// calls stay ahead of constructing the form.
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
-			Application.Run(new WfoHelperForm(strServer, strDB, strUser, strPassword, strUiPath));
+			Application.Run(new WfoHelperForm(strConfig, strFileName, strUrl, strLogin, strPassword));
 		}
 	}
 }

@@ -29,7 +29,7 @@ namespace Galdevia.ProVision.WFO_Helper
         /// </summary>
         public void Crawl()
         {
-            if (WfoStateMachine.Instance.State == WfoStateMachine.WEB_PAGE_STATE.WPS_NONE)
+            if (WfoStateMachine.Instance.State == WfoStateMachine.WEB_PAGE_STATE.WPS_START)
             {
                 Connect();
             }
@@ -196,7 +196,7 @@ namespace Galdevia.ProVision.WFO_Helper
             m_formProcess.SetLabel("Cannot navigate to " + url?.ToString(), false);
 
             string sMessage = string.Format("Error {0} accessing {1} from main web browser.", statusCode.ToString(), url);
-            Logger.Instance.Log(Logger.Severity.Error, sMessage);
+            Logger.Instance.Log(Logger.Severity.ERROR, sMessage);
             cancel = true;
             WfoStateMachine.Instance.Next(null, null);
         }
@@ -208,7 +208,7 @@ namespace Galdevia.ProVision.WFO_Helper
             m_formProcess.SetLabel("Cannot navigate to " + url?.ToString(), false);
 
             string sMessage = string.Format("Error {0} accessing {1} from pop up web browser.", statusCode.ToString(), url);
-            Logger.Instance.Log(Logger.Severity.Error, sMessage);
+            Logger.Instance.Log(Logger.Severity.ERROR, sMessage);
             cancel = true;
             WfoStateMachine.Instance.Next(null, null);
         }

@@ -155,7 +155,7 @@ namespace Galdevia.ProVision.WFO_Helper
                     }
                     else
                     {
-                        Logger.Instance.Log(Logger.Severity.Error, "Could not set login and password.");
+                        Logger.Instance.Log(Logger.Severity.ERROR, "Could not set login and password.");
                         Complete();
                     }
                     break;
@@ -164,7 +164,7 @@ namespace Galdevia.ProVision.WFO_Helper
 
                     if (FindLogError(currentDoc))
                     {
-                        Logger.Instance.Log(Logger.Severity.Error, "Login failed.");
+                        Logger.Instance.Log(Logger.Severity.ERROR, "Login failed.");
                         Complete();
                     }
                     else
@@ -251,7 +251,7 @@ namespace Galdevia.ProVision.WFO_Helper
                     // Export only reads the popup, and a skipped record has nothing to submit.
                     // Both go straight to the next address, and when a data source has no more
                     // addresses they go to the next data source.
-                    if ((WfoData.Instance.Operation == ConfigReader.OPERATION.BulkExport) | bSkip)
+                    if ((WfoData.Instance.Operation == ConfigReader.OPERATION.GET) | bSkip)
                     {
                         if (!GoPortNext(currentDoc))
                         {
@@ -261,7 +261,7 @@ namespace Galdevia.ProVision.WFO_Helper
                             }
                         }
                     }
-                    else if (WfoData.Instance.Operation == ConfigReader.OPERATION.BulkImport)
+                    else if (WfoData.Instance.Operation == ConfigReader.OPERATION.SET)
                     {
                         // The submit reloads the main list page. That load comes back as
                         // WPS_BULK_RECORDING_NEXT, which picks the next address.
@@ -295,8 +295,8 @@ namespace Galdevia.ProVision.WFO_Helper
                 // WPS_USER_LIST.
                 case WEB_PAGE_STATE.WPS_SYSTEM_MENU_INITIAL:
                     WfoData.Instance.ResetCms();
-                    if ((WfoData.Instance.Operation == ConfigReader.OPERATION.BulkImport) ||
-                        (WfoData.Instance.Operation == ConfigReader.OPERATION.BulkDelete))
+                    if ((WfoData.Instance.Operation == ConfigReader.OPERATION.SET) ||
+                        (WfoData.Instance.Operation == ConfigReader.OPERATION.DELETE))
                     {
                         WfoData.Instance.SetCmsInData(m_allPorts);
                     }
@@ -307,8 +307,8 @@ namespace Galdevia.ProVision.WFO_Helper
 
                     WfoData.Instance.AddCmFromWeb(0, " ");
 
-                    if ((WfoData.Instance.Operation == ConfigReader.OPERATION.BulkImport) ||
-                        (WfoData.Instance.Operation == ConfigReader.OPERATION.BulkDelete))
+                    if ((WfoData.Instance.Operation == ConfigReader.OPERATION.SET) ||
+                        (WfoData.Instance.Operation == ConfigReader.OPERATION.DELETE))
                     {
                         WfoData.Instance.ExtractRecordsFromData(m_allPorts, " ");
                         WfoData.Instance.NextCm();
@@ -323,7 +323,7 @@ namespace Galdevia.ProVision.WFO_Helper
                 // Same page-by-page reading for the user list. ClickNext keeps this state, so each
                 // list page comes back here.
                 case WEB_PAGE_STATE.WPS_USER_LIST:
-                    if (WfoData.Instance.Operation == ConfigReader.OPERATION.BulkExport)
+                    if (WfoData.Instance.Operation == ConfigReader.OPERATION.GET)
                     {
                         WfoData.Instance.NextCm();
                     }
@@ -356,14 +356,14 @@ namespace Galdevia.ProVision.WFO_Helper
                         WfoData.Instance.RecordNotChanged();
                     }
 
-                    if ((WfoData.Instance.Operation == ConfigReader.OPERATION.BulkExport) | bSkip)
+                    if ((WfoData.Instance.Operation == ConfigReader.OPERATION.GET) | bSkip)
                     {
                         if (!GoUserNext(currentDoc))
                         {
                             Complete();
                         }
                     }
-                    else if (WfoData.Instance.Operation == ConfigReader.OPERATION.BulkImport)
+                    else if (WfoData.Instance.Operation == ConfigReader.OPERATION.SET)
                     {
                         SubmitChange(popupDoc, WEB_PAGE_STATE.WPS_USER_NEXT);
                     }
@@ -479,7 +479,7 @@ namespace Galdevia.ProVision.WFO_Helper
             }
 
             //  if we come here, we failed
-            Logger.Instance.Log(Logger.Severity.Error,"Could not refresh main web browser");
+            Logger.Instance.Log(Logger.Severity.ERROR,"Could not refresh main web browser");
             Complete();
         }
 
@@ -635,7 +635,7 @@ namespace Galdevia.ProVision.WFO_Helper
                 }
             }
 
-            Logger.Instance.Log(Logger.Severity.Error, "Could not click GO button");
+            Logger.Instance.Log(Logger.Severity.ERROR, "Could not click GO button");
             Complete();
         }
 
@@ -678,7 +678,7 @@ namespace Galdevia.ProVision.WFO_Helper
                     }
                 }
             }
-            Logger.Instance.Log(Logger.Severity.Error, "Could not navigate to Operations menu.");
+            Logger.Instance.Log(Logger.Severity.ERROR, "Could not navigate to Operations menu.");
             Complete();
         }
 
@@ -705,7 +705,7 @@ namespace Galdevia.ProVision.WFO_Helper
                     }
                 }
             }
-            Logger.Instance.Log(Logger.Severity.Error, "Could not navigate to System menu.");
+            Logger.Instance.Log(Logger.Severity.ERROR, "Could not navigate to System menu.");
             Complete();
         }
 
@@ -787,12 +787,12 @@ namespace Galdevia.ProVision.WFO_Helper
         bool ExtractCMs(HtmlDocument currentDoc)
         {
             WfoData.Instance.ResetCms();
-            if ((WfoData.Instance.Operation == ConfigReader.OPERATION.BulkImport)  ||
-                (WfoData.Instance.Operation == ConfigReader.OPERATION.BulkDelete))
+            if ((WfoData.Instance.Operation == ConfigReader.OPERATION.SET)  ||
+                (WfoData.Instance.Operation == ConfigReader.OPERATION.DELETE))
             {
                 WfoData.Instance.SetCmsInData(m_allPorts);
             }
-            else if (WfoData.Instance.Operation == ConfigReader.OPERATION.BulkExport) 
+            else if (WfoData.Instance.Operation == ConfigReader.OPERATION.GET) 
             {
                 m_allPorts = new List<WfoPortData>();
             }
@@ -800,7 +800,7 @@ namespace Galdevia.ProVision.WFO_Helper
             ExtractCmsFromWeb(currentDoc);
             if (WfoData.Instance.CmsOnWebCount == 0)
             {
-                Logger.Instance.Log(Logger.Severity.Error, "No Data Sources getting provisioned found.");
+                Logger.Instance.Log(Logger.Severity.ERROR, "No Data Sources getting provisioned found.");
                 return false;
             }
             else
@@ -870,8 +870,8 @@ namespace Galdevia.ProVision.WFO_Helper
             int iSwitchId = WfoData.Instance.CurrentCmId;
             string sCmName = WfoData.Instance.CurrentCmName;
 
-            if ((WfoData.Instance.Operation == ConfigReader.OPERATION.BulkImport) ||
-                (WfoData.Instance.Operation == ConfigReader.OPERATION.BulkDelete))
+            if ((WfoData.Instance.Operation == ConfigReader.OPERATION.SET) ||
+                (WfoData.Instance.Operation == ConfigReader.OPERATION.DELETE))
             {
                 WfoData.Instance.ExtractRecordsFromData(m_allPorts, sCmName);
             }
@@ -908,7 +908,7 @@ namespace Galdevia.ProVision.WFO_Helper
                     }
                 }
             }
-            Logger.Instance.Log(Logger.Severity.Error, "Could not navigate to Data Source " + sCmName + " web page.");
+            Logger.Instance.Log(Logger.Severity.ERROR, "Could not navigate to Data Source " + sCmName + " web page.");
             return false;
         }
 
@@ -1016,7 +1016,7 @@ namespace Galdevia.ProVision.WFO_Helper
                             (iPosEnd - iPosStart) - cfRADDVALUE.Length);
                         if (sAddress == WfoData.Instance.CurrentPort)
                         {
-                            Logger.Instance.Log(Logger.Severity.Warning, "Address " + WfoData.Instance.CurrentPort + " could not be deleted.");
+                            Logger.Instance.Log(Logger.Severity.WARNING, "Address " + WfoData.Instance.CurrentPort + " could not be deleted.");
                             WfoData.Instance.RecordNotChanged();
                             return;
                         }
@@ -1040,7 +1040,7 @@ namespace Galdevia.ProVision.WFO_Helper
                             (iPosEnd - iPosStart) - cfRADDVALUE.Length);
                         if (sAddress == WfoData.Instance.CurrentPort)
                         {
-                            Logger.Instance.Log(Logger.Severity.Warning, "User " + WfoData.Instance.CurrentPort + " could not be deleted.");
+                            Logger.Instance.Log(Logger.Severity.WARNING, "User " + WfoData.Instance.CurrentPort + " could not be deleted.");
                             WfoData.Instance.RecordNotChanged();
                             return;
                         }
@@ -1058,7 +1058,7 @@ namespace Galdevia.ProVision.WFO_Helper
         {
 
             //  check if web page still correctly on the page, else go to the page
-            if (WfoData.Instance.Operation != ConfigReader.OPERATION.BulkDelete)
+            if (WfoData.Instance.Operation != ConfigReader.OPERATION.DELETE)
             {
                 int iPage = WfoData.Instance.NextPortPage();
                 if (!OnPage(currentDoc, iPage, WEB_PAGE_STATE.WPS_BULK_RECORDING_NEXT))
@@ -1075,12 +1075,12 @@ namespace Galdevia.ProVision.WFO_Helper
             string sPort = WfoData.Instance.CurrentPort;
             bool bOk = false;
 
-            if (WfoData.Instance.Operation == ConfigReader.OPERATION.BulkDelete)
+            if (WfoData.Instance.Operation == ConfigReader.OPERATION.DELETE)
             {
                 if (WfoData.Instance.CurrentPortExists)
                 {
                     bOk = DeletePort(currentDoc, sPort);
-                    Logger.Instance.Log(bOk ? Logger.Severity.Trace : Logger.Severity.Error,
+                    Logger.Instance.Log(bOk ? Logger.Severity.Trace : Logger.Severity.ERROR,
                             bOk ? "Deleting address " + WfoData.Instance.CurrentPort : "Could not delete address " + WfoData.Instance.CurrentPort);
                     if (bOk)
                     {
@@ -1089,17 +1089,17 @@ namespace Galdevia.ProVision.WFO_Helper
                 }
                 else
                 {
-                    Logger.Instance.Log(Logger.Severity.Warning, "Address " + WfoData.Instance.CurrentPort + " does not exist.");
+                    Logger.Instance.Log(Logger.Severity.WARNING, "Address " + WfoData.Instance.CurrentPort + " does not exist.");
                     return GoPortNext(currentDoc);
                 }
             }
-            else if ( (WfoData.Instance.Operation == ConfigReader.OPERATION.BulkExport) ||
+            else if ( (WfoData.Instance.Operation == ConfigReader.OPERATION.GET) ||
                       WfoData.Instance.CurrentPortExists)
             {
                 bOk = EditPort(currentDoc, sPort);
-                Logger.Instance.Log(bOk ? Logger.Severity.Trace : Logger.Severity.Error,
+                Logger.Instance.Log(bOk ? Logger.Severity.Trace : Logger.Severity.ERROR,
                          bOk ? "Displaying data for " + WfoData.Instance.CurrentPort : "Could not display data for " + WfoData.Instance.CurrentPort);
-                if ((WfoData.Instance.Operation == ConfigReader.OPERATION.BulkImport) & bOk)
+                if ((WfoData.Instance.Operation == ConfigReader.OPERATION.SET) & bOk)
                 {
                     WfoData.Instance.RecordChanged();
                 }
@@ -1107,7 +1107,7 @@ namespace Galdevia.ProVision.WFO_Helper
             else
             {
                 bOk = AddPort(currentDoc);
-                Logger.Instance.Log(bOk ? Logger.Severity.Trace : Logger.Severity.Error,
+                Logger.Instance.Log(bOk ? Logger.Severity.Trace : Logger.Severity.ERROR,
                          bOk ? "Adding new address " + WfoData.Instance.CurrentPort : "Could not add new address " + WfoData.Instance.CurrentPort);
                 if (bOk)
                 {
@@ -1117,7 +1117,7 @@ namespace Galdevia.ProVision.WFO_Helper
 
             // Delete has already set WPS_DELETE_PORT in DeletePort and must not be overwritten. An
             // opened edit or add popup is handled first as the simple view.
-            if (bOk && (WfoData.Instance.Operation != ConfigReader.OPERATION.BulkDelete))
+            if (bOk && (WfoData.Instance.Operation != ConfigReader.OPERATION.DELETE))
             {
                 m_wpsState = WEB_PAGE_STATE.WPS_PORT_SIMPLE;
             }
@@ -1131,7 +1131,7 @@ namespace Galdevia.ProVision.WFO_Helper
         bool GoUserNext(HtmlDocument currentDoc)
         {
             //  check if web page still correctly on the page, else go to the page
-            if (WfoData.Instance.Operation != ConfigReader.OPERATION.BulkDelete)
+            if (WfoData.Instance.Operation != ConfigReader.OPERATION.DELETE)
             {
                 int iPage = WfoData.Instance.NextPortPage();
                 if (!OnPage(currentDoc, iPage, WEB_PAGE_STATE.WPS_USER_NEXT))
@@ -1148,12 +1148,12 @@ namespace Galdevia.ProVision.WFO_Helper
             string sPort = WfoData.Instance.CurrentPort;
             bool bOk = false;
 
-            if (WfoData.Instance.Operation == ConfigReader.OPERATION.BulkDelete)
+            if (WfoData.Instance.Operation == ConfigReader.OPERATION.DELETE)
             {
                 if (WfoData.Instance.CurrentPortExists)
                 {
                     bOk = DeleteUser(currentDoc, sPort);
-                    Logger.Instance.Log(bOk ? Logger.Severity.Trace : Logger.Severity.Error,
+                    Logger.Instance.Log(bOk ? Logger.Severity.Trace : Logger.Severity.ERROR,
                             bOk ? "Deleting user " + WfoData.Instance.CurrentPort : "Could not delete user " + WfoData.Instance.CurrentPort);
                     if (bOk)
                     {
@@ -1162,17 +1162,17 @@ namespace Galdevia.ProVision.WFO_Helper
                 }
                 else
                 {
-                    Logger.Instance.Log(Logger.Severity.Warning, "User " + WfoData.Instance.CurrentPort + " does not exist.");
+                    Logger.Instance.Log(Logger.Severity.WARNING, "User " + WfoData.Instance.CurrentPort + " does not exist.");
                     return GoUserNext(currentDoc);
                 }
             }
-            else if ((WfoData.Instance.Operation == ConfigReader.OPERATION.BulkExport) ||
+            else if ((WfoData.Instance.Operation == ConfigReader.OPERATION.GET) ||
                       WfoData.Instance.CurrentPortExists)
             {
                 bOk = EditUser(currentDoc, sPort);
-                Logger.Instance.Log(bOk ? Logger.Severity.Trace : Logger.Severity.Error,
+                Logger.Instance.Log(bOk ? Logger.Severity.Trace : Logger.Severity.ERROR,
                          bOk ? "Displaying data for " + WfoData.Instance.CurrentPort : "Could not display data for " + WfoData.Instance.CurrentPort);
-                if ((WfoData.Instance.Operation == ConfigReader.OPERATION.BulkImport) & bOk)
+                if ((WfoData.Instance.Operation == ConfigReader.OPERATION.SET) & bOk)
                 {
                     WfoData.Instance.RecordChanged();
                 }
@@ -1180,7 +1180,7 @@ namespace Galdevia.ProVision.WFO_Helper
             else
             {
                 bOk = AddUser(currentDoc);
-                Logger.Instance.Log(bOk ? Logger.Severity.Trace : Logger.Severity.Error,
+                Logger.Instance.Log(bOk ? Logger.Severity.Trace : Logger.Severity.ERROR,
                          bOk ? "Adding new user " + WfoData.Instance.CurrentPort : "Could not add new user " + WfoData.Instance.CurrentPort);
                 if (bOk)
                 {
@@ -1188,7 +1188,7 @@ namespace Galdevia.ProVision.WFO_Helper
                 }
             }
 
-            if (bOk && (WfoData.Instance.Operation != ConfigReader.OPERATION.BulkDelete))
+            if (bOk && (WfoData.Instance.Operation != ConfigReader.OPERATION.DELETE))
             {
                 m_wpsState = WEB_PAGE_STATE.WPS_USER;
             }
@@ -1407,7 +1407,7 @@ namespace Galdevia.ProVision.WFO_Helper
                     }
                 }
             }
-            Logger.Instance.Log(Logger.Severity.Error, "Could not display advance web page for " + WfoData.Instance.CurrentPort);
+            Logger.Instance.Log(Logger.Severity.ERROR, "Could not display advance web page for " + WfoData.Instance.CurrentPort);
         }
 
         /// <summary>
@@ -1443,7 +1443,7 @@ namespace Galdevia.ProVision.WFO_Helper
                     }
                 }
             }
-            Logger.Instance.Log(Logger.Severity.Error, "Could not submit data for " + WfoData.Instance.CurrentPort);
+            Logger.Instance.Log(Logger.Severity.ERROR, "Could not submit data for " + WfoData.Instance.CurrentPort);
         }
 
         /// <summary>
@@ -1470,9 +1470,9 @@ namespace Galdevia.ProVision.WFO_Helper
 
         bool ProcessPortData(HtmlDocument currentDoc)
         {
-            Logger.Instance.Log(Logger.Severity.Trace, WfoData.Instance.Operation == ConfigReader.OPERATION.BulkExport ?
+            Logger.Instance.Log(Logger.Severity.Trace, WfoData.Instance.Operation == ConfigReader.OPERATION.GET ?
                 "Getting data from address " + WfoData.Instance.CurrentPort  : "Setting data to address " + WfoData.Instance.CurrentPort );
-            if (WfoData.Instance.Operation == ConfigReader.OPERATION.BulkExport)
+            if (WfoData.Instance.Operation == ConfigReader.OPERATION.GET)
             {
                 WfoData.Instance.GetTableData(this, currentDoc);
                 return true;
@@ -1487,9 +1487,9 @@ namespace Galdevia.ProVision.WFO_Helper
         bool ProcessUserData(HtmlDocument currentDoc, out string sMsg)
         {
             sMsg = "";
-            Logger.Instance.Log(Logger.Severity.Trace, WfoData.Instance.Operation == ConfigReader.OPERATION.BulkExport ?
+            Logger.Instance.Log(Logger.Severity.Trace, WfoData.Instance.Operation == ConfigReader.OPERATION.GET ?
                 "Getting data from user " + WfoData.Instance.CurrentPort : "Setting data to user " + WfoData.Instance.CurrentPort);
-            if (WfoData.Instance.Operation == ConfigReader.OPERATION.BulkExport)
+            if (WfoData.Instance.Operation == ConfigReader.OPERATION.GET)
             {
                 WfoData.Instance.GetTableData(this, currentDoc);
                 return true;
@@ -1597,7 +1597,7 @@ namespace Galdevia.ProVision.WFO_Helper
                     {
                         if (data.RuleType == "Undefined")
                         {
-                            Logger.Instance.Log(Logger.Severity.Warning,
+                            Logger.Instance.Log(Logger.Severity.WARNING,
                                 string.Format("ProVision cannot be used to set Undefined Recording Rule for {0} on {1}. Either remove the rule or define the proper type.", data.Port, data.CM));
                         }
                         else
@@ -1614,7 +1614,7 @@ namespace Galdevia.ProVision.WFO_Helper
                 }
                 else if (data.RuleType == "Undefined")
                 {
-                    Logger.Instance.Log(Logger.Severity.Warning,
+                    Logger.Instance.Log(Logger.Severity.WARNING,
                         string.Format("ProVision cannot be used to set Undefined Recording Rule for {0} on {1}. Either remove the rule or define the proper type.", data.Port, data.CM));
                 }
                 else if ((sCurrentType == "") || (sCurrentType == "None"))
@@ -1954,7 +1954,7 @@ namespace Galdevia.ProVision.WFO_Helper
                 }
             }
 
-            Logger.Instance.Log(Logger.Severity.Error, "Cannot get value from element " + sName + " for " + WfoData.Instance.GetTableObjectType(false, false) + " " + WfoData.Instance.CurrentPort);
+            Logger.Instance.Log(Logger.Severity.ERROR, "Cannot get value from element " + sName + " for " + WfoData.Instance.GetTableObjectType(false, false) + " " + WfoData.Instance.CurrentPort);
             return "";
         }
 
@@ -1985,7 +1985,7 @@ namespace Galdevia.ProVision.WFO_Helper
                 }
             }
 
-            Logger.Instance.Log(Logger.Severity.Error, "Cannot get value from textarea " + sName + " for user " + WfoData.Instance.CurrentPort);
+            Logger.Instance.Log(Logger.Severity.ERROR, "Cannot get value from textarea " + sName + " for user " + WfoData.Instance.CurrentPort);
             return "";
         }
 
@@ -2008,7 +2008,7 @@ namespace Galdevia.ProVision.WFO_Helper
             }
 
             System.Diagnostics.Trace.WriteLine("Cannot set value " + sValue + " to textarea " + sName);
-            Logger.Instance.Log(bLogError ? Logger.Severity.Error : Logger.Severity.Warning, 
+            Logger.Instance.Log(bLogError ? Logger.Severity.ERROR : Logger.Severity.WARNING, 
                 "Cannot set value " + sValue + " to textarea " + sName + " for user " + WfoData.Instance.CurrentPort);
             return false;
         }
@@ -2039,7 +2039,7 @@ namespace Galdevia.ProVision.WFO_Helper
                 }
             }
 
-            Logger.Instance.Log(Logger.Severity.Warning, "Cannot get value for checkbox " + sName + " for user " + WfoData.Instance.CurrentPort);
+            Logger.Instance.Log(Logger.Severity.WARNING, "Cannot get value for checkbox " + sName + " for user " + WfoData.Instance.CurrentPort);
             return "";
         }
 
@@ -2083,7 +2083,7 @@ namespace Galdevia.ProVision.WFO_Helper
             }
 
             System.Diagnostics.Trace.WriteLine("Cannot set value " + sValue + " to checkbox " + sName);
-            Logger.Instance.Log(bLogError ? Logger.Severity.Error : Logger.Severity.Warning, 
+            Logger.Instance.Log(bLogError ? Logger.Severity.ERROR : Logger.Severity.WARNING, 
                 "Cannot set value " + sValue + " to checkbox " + sName + " for user " + WfoData.Instance.CurrentPort);
             return false;
         }
@@ -2104,7 +2104,7 @@ namespace Galdevia.ProVision.WFO_Helper
             }
 
             System.Diagnostics.Trace.WriteLine("Cannot set value " + sValue + " to element " + sName);
-            Logger.Instance.Log(bLogError ? Logger.Severity.Error : Logger.Severity.Warning, 
+            Logger.Instance.Log(bLogError ? Logger.Severity.ERROR : Logger.Severity.WARNING, 
                 "Cannot set value " + sValue + " to element " + sName + " for " + WfoData.Instance.GetTableObjectType(false, false) + " " + WfoData.Instance.CurrentPort);
             return false;
         }
@@ -2144,7 +2144,7 @@ namespace Galdevia.ProVision.WFO_Helper
 
             if (!bUndefOk)
             {
-                Logger.Instance.Log(bUndefWarn ? Logger.Severity.Warning : Logger.Severity.Error,
+                Logger.Instance.Log(bUndefWarn ? Logger.Severity.WARNING : Logger.Severity.ERROR,
                                     "Cannot get radio button value from element " + sName + " for address " + WfoData.Instance.CurrentPort);
             }
             return "";
@@ -2171,7 +2171,7 @@ namespace Galdevia.ProVision.WFO_Helper
             }
 
             System.Diagnostics.Trace.WriteLine("Cannot select RB value " + sValue + " to element " + sName);
-            Logger.Instance.Log(bLogError ? Logger.Severity.Error : Logger.Severity.Warning, 
+            Logger.Instance.Log(bLogError ? Logger.Severity.ERROR : Logger.Severity.WARNING, 
                 "Cannot set radio button value " + sValue + " to element " + sName + " for address " + WfoData.Instance.CurrentPort);
             return false;
         }
@@ -2206,7 +2206,7 @@ namespace Galdevia.ProVision.WFO_Helper
                 }
             }
 
-            Logger.Instance.Log(Logger.Severity.Error, "Cannot get list value from element " + sName + " for address " + WfoData.Instance.CurrentPort);
+            Logger.Instance.Log(Logger.Severity.ERROR, "Cannot get list value from element " + sName + " for address " + WfoData.Instance.CurrentPort);
             return "";
         }
 
@@ -2229,7 +2229,7 @@ namespace Galdevia.ProVision.WFO_Helper
                 }
             }
             System.Diagnostics.Trace.WriteLine("Cannot initialize call to onchange for element " + sName);
-            Logger.Instance.Log(bLogError ? Logger.Severity.Error : Logger.Severity.Warning, 
+            Logger.Instance.Log(bLogError ? Logger.Severity.ERROR : Logger.Severity.WARNING, 
                 "Cannot initialize call to onchange for element " + sName + " for address " + WfoData.Instance.CurrentPort);
             return false;
         }
@@ -2263,7 +2263,7 @@ namespace Galdevia.ProVision.WFO_Helper
                 }
             }
             System.Diagnostics.Trace.WriteLine("Cannot select list value " + sValue + " to element " + sName);
-            Logger.Instance.Log(bLogError ? Logger.Severity.Error : Logger.Severity.Warning, 
+            Logger.Instance.Log(bLogError ? Logger.Severity.ERROR : Logger.Severity.WARNING, 
                 "Cannot select list value " + sValue + " to element " + sName + " for address " + WfoData.Instance.CurrentPort);
             return false;
         }
@@ -2918,17 +2918,17 @@ namespace Galdevia.ProVision.WFO_Helper
             {
                 //  this number may very well be a bit to high
                 int cnt = m_allPorts.Count;
-                if (WfoData.Instance.Operation == ConfigReader.OPERATION.BulkImport)
+                if (WfoData.Instance.Operation == ConfigReader.OPERATION.SET)
                 {
                     cnt = Importer.Instance.ActiveCount;
                 } 
-                else if ((WfoData.Instance.Operation == ConfigReader.OPERATION.BulkDelete))
+                else if ((WfoData.Instance.Operation == ConfigReader.OPERATION.DELETE))
                 {
                     cnt = WfoData.Instance.ChangedCnt;
                 }
                 string sText = WfoData.Instance.GetTableSummary(cnt);
                 m_displayStatus.SetLabel(sText, false);
-                Logger.Instance.Log(Logger.Severity.Info, sText);
+                Logger.Instance.Log(Logger.Severity.INFO, sText);
             }
             m_displayStatus.CompleteCrawl();
          }
@@ -3308,7 +3308,7 @@ namespace Galdevia.ProVision.WFO_Helper
                     }
                 }
             }
-            Logger.Instance.Log(Logger.Severity.Error, "Could not add rule.");
+            Logger.Instance.Log(Logger.Severity.ERROR, "Could not add rule.");
         }
 
 
@@ -3401,7 +3401,7 @@ namespace Galdevia.ProVision.WFO_Helper
                     }
                 }
             }
-            Logger.Instance.Log(Logger.Severity.Error, "Could not find rule type.");
+            Logger.Instance.Log(Logger.Severity.ERROR, "Could not find rule type.");
             return "";
         }
 
@@ -3497,7 +3497,7 @@ namespace Galdevia.ProVision.WFO_Helper
                     }
                 }
             }
-            Logger.Instance.Log(Logger.Severity.Error, "Could not click next page");
+            Logger.Instance.Log(Logger.Severity.ERROR, "Could not click next page");
         }
 
         /// <summary>

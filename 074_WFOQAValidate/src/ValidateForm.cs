@@ -62,7 +62,7 @@ namespace WFO_QA_Validate
         private void OnGetFileVerified(object sender, EventArgs e)
         {
             // Checks the installation of Excel in the User's machine
-            if (Type.GetTypeFromProgID("Excel.Application") == null)
+            if (!MyExcel.ExcelStarts())
             {
                 WindowHelper.DisplayError("Excel is not installed on your machine." +
                                 "Please install it and try again!");

@@ -124,11 +124,22 @@ namespace PVN
 			get { return m_fields[m_cursor].Value; }
 		}
 
-		// The key of a record is the value of its first field.
+		// The key of a record is the value of its first field, but for the table types keyed on more than one
+		// field: the WFO port tables key on "<switch> <port>" (their second, then first field).
 		public string GetKey()
 		{
+			int[] fids;
+			if (KeyFids.TryGetValue(m_type, out fids))
+				return string.Join(" ", Array.ConvertAll(fids, Get));
 			return m_fields.Count == 0 ? string.Empty : m_fields[0].Value;
 		}
+
+		private static readonly Dictionary<string, int[]> KeyFids = new Dictionary<string, int[]>(StringComparer.OrdinalIgnoreCase)
+		{
+			{ "wfo bulk recording", new int[] { 0x2FF00, 0x1FF00 } },
+			{ "wfo meeting", new int[] { 0x2FF00, 0x1FF00 } },
+			{ "wfo on demand", new int[] { 0x2FF00, 0x1FF00 } },
+		};
 
 		public string GetUnicode(int fid, out string error)
 		{

@@ -1,0 +1,232 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Galdevia.ProVision.WFO_Helper;
+using Galdevia.ProVision.WFO_Helper.Data;
+using PVN;
+using ProVision.Tests;
+using WFO_QA_Validate;
+using Xunit;
+
+namespace WFO.Tests
+{
+	// WFO Helper (its data part and its start behind the licence check) and WFO QA Validate, on a config folder,
+	// driver files, PVN tables and workbooks the test writes.
+	public class WfoTests : IDisposable
+	{
+		private const int PORT = 0x1FF00, SWITCH = 0x2FF00, COMMENT = 0x3FF00;
+		private static readonly string[] TABLES = { "wfo bulk recording", "wfo meeting", "wfo on demand", "wfo user" };
+
+		private readonly string m_config = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+		public WfoTests()
+		{
+			Directory.CreateDirectory(m_config);
+			WfoData data = WfoData.Instance;
+			data.Error = data.Warning = data.Cancelled = false;
+			data.Config = m_config;
+			data.FileName = "job";
+		}
+
+		public void Dispose()
+		{
+			Logger.Instance.Stop();
+			Directory.Delete(m_config, true);
+		}
+
+		// GET: the web's ports merged into each table, one changed and one added.
+		[Fact]
+		public void WebToPvnMergesThePortsOfTheFourKinds()
+		{
+			LoadDriver("GET");
+			foreach (string table in TABLES)
+			{
+				bool user = table == "wfo user";
+				WriteTable(table, Record(user, "p1", "old"));
+				List<WfoPortData> ports = new List<WfoPortData> { Port(table, "p1", "new"), Port(table, "p2", "") };
+
+				Importer.Instance.Run(m_config, table);
+				WfoData.Instance.WebToPvn(ports, Importer.Instance.GetTable());
+				Importer.Instance.GetTable().Save();
+
+				Assert.Equal(new[] { 1, 1, 0 }, new[] { WfoData.Instance.AddedCnt, WfoData.Instance.ChangedCnt, WfoData.Instance.NotChangedCnt });
+				Assert.Equal(new[] { "p1:new", "p2:" }, ReadTable(table));
+				WfoData.Instance.NextTable();
+			}
+		}
+
+		// SET: each table's records become web ports, but those marked generated.
+		[Fact]
+		public void PvnToWebSendsTheActiveRecordsOfTheFourKinds()
+		{
+			LoadDriver("SET");
+			foreach (string table in TABLES)
+			{
+				bool user = table == "wfo user";
+				object[] generated = Record(user, "p2", "done").Concat(new object[] { 1, "y" }).ToArray();
+				WriteTable(table, Record(user, "p1", "send"), generated);
+				List<WfoPortData> ports = new List<WfoPortData>();
+
+				Importer.Instance.Run(m_config, table);
+				WfoData.Instance.PvnToWeb(Importer.Instance.GetTable(), ports);
+
+				Assert.Equal(new[] { (user ? " " : "cm1") + " p1 send" }, ports.Select(p => p.CM + " " + p.Port + " " + p.Comment));
+				WfoData.Instance.NextTable();
+			}
+		}
+
+		// The start behind the licence check: the log is started, the driver read and deleted, the processing
+		// window opens the table (an empty one has nothing to send), and the program ends with its warning.
+		[Fact]
+		public void HelperReadsTheDriverAndOpensTheTableInTheProcessingWindow()
+		{
+			File.WriteAllText(Driver(), "<WFOHelperData><Operation>SET</Operation><Table>wfo user</Table></WFOHelperData>");
+
+			string message = Dialogs.Run(() => Application.Run(new WfoHelperForm(m_config, "job", "http://127.0.0.1:1/", "admin", "secret"))).Single();
+
+			Assert.StartsWith("WFO Helper finished with warnings.", message);
+			Assert.False(File.Exists(Driver()));
+			string log = File.ReadAllText(Path.Combine(m_config, "job.csv"));
+			foreach (string line in new[] { "Starting WFO Helper.", "Sending data to WFO.", "Opening ProVison table wfo user ...", "Warning,", "ProVison table wfo user is empty.", "Closing WFO Helper." })
+				Assert.Contains(line, log);
+		}
+
+		[Fact]
+		public void UnknownOperationEndsWithItsError()
+		{
+			File.WriteAllText(Driver(), "<WFOHelperData><Operation>MOVE</Operation><Table>wfo user</Table></WFOHelperData>");
+
+			string message = Dialogs.Run(() => Application.Run(new WfoHelperForm(m_config, "job", "http://127.0.0.1:1/", "admin", "secret"))).Single();
+
+			Assert.StartsWith("WFO Helper terminated with error.", message);
+			Assert.Contains("Error,", File.ReadAllLines(Path.Combine(m_config, "job.csv")).Single(l => l.EndsWith("Unknown operation.")));
+		}
+
+		// A QA workbook with a user missing a mandatory value: the finding is listed and Get Report writes it.
+		[Fact]
+		public void QaValidateListsFindingsAndWritesTheReport()
+		{
+			string workbook = WriteWorkbook("User Import");
+			string customer = Path.Combine(m_config, "Acme");
+			ValidateForm validate = new ValidateForm();
+			validate.Show();
+			Field<TextBox>(validate, "tb_CustomerName").Text = customer;
+			Field<TextBox>(validate, "tb_FileSelected").Text = workbook;
+			List<string> rows = null;
+
+			Dialogs.Run(() => Call(validate, "OnGetFileVerified"), dialog =>
+			{
+				if (dialog is WFO_QA_Validate.ProcessingForm && rows == null && Field<Button>(dialog, "bn_GetReport").Enabled)
+				{
+					rows = Field<DataGridView>(dialog, "dg_ReportGrid").Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow)
+						.Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))).ToList();
+					dialog.BeginInvoke((Action)(() => Call(dialog, "OnGetReportClicked")));
+				}
+			});
+			validate.Close();
+
+			Assert.Equal(new[] { "1|11|Bob|Email is missing. " }, rows);
+			Assert.Contains("1\t11\tBob\tEmail is missing. ", File.ReadAllText(customer + ".xlsx"));
+		}
+
+		[Fact]
+		public void QaValidateRefusesAWrongFileAndMissingInput()
+		{
+			ValidateForm validate = new ValidateForm();
+			validate.Show();
+			Assert.Equal("Please enter a customer name", Dialogs.Run(() => Call(validate, "OnGetFileVerified")).Single());
+			Field<TextBox>(validate, "tb_CustomerName").Text = "Acme";
+			Assert.Equal("Please enter a valid file", Dialogs.Run(() => Call(validate, "OnGetFileVerified")).Single());
+
+			Field<TextBox>(validate, "tb_FileSelected").Text = WriteWorkbook("Users");
+			List<string> messages = Dialogs.Run(() => Call(validate, "OnGetFileVerified"), dialog =>
+			{
+				if (dialog is WFO_QA_Validate.ProcessingForm && Field<Button>(dialog, "bn_Close").Enabled)
+					dialog.BeginInvoke((Action)dialog.Close);
+			});
+			validate.Close();
+
+			Assert.Contains("Please select the right XLS file.", messages);
+		}
+
+		private void LoadDriver(string operation)
+		{
+			Assert.True(Logger.Instance.Start(Path.Combine(m_config, "job.csv")));
+			File.WriteAllText(Driver(), "<WFOHelperData><Operation>" + operation + "</Operation>" + string.Concat(TABLES.Select(t => "<Table>" + t + "</Table>")) + "</WFOHelperData>");
+			WfoData.Instance.Load();
+			Assert.False(File.Exists(Driver()));
+		}
+
+		private string Driver()
+		{
+			return Path.Combine(m_config, "job.drv.hid");
+		}
+
+		private static object[] Record(bool user, string port, string comment)
+		{
+			return user ? new object[] { PORT, port, COMMENT, comment } : new object[] { SWITCH, "cm1", PORT, port, COMMENT, comment };
+		}
+
+		private static WfoPortData Port(string table, string port, string comment)
+		{
+			WfoPortData data = table == "wfo user" ? new WfoUserData { Addresses = "" } : table == "wfo meeting" ? new WfoMeetingData()
+				: table == "wfo on demand" ? (WfoPortData)new WfoOnDemandData() : new WfoBulkRecordingData();
+			data.CM = table == "wfo user" ? " " : "cm1";
+			data.Port = port;
+			data.Comment = comment;
+			return data;
+		}
+
+		private void WriteTable(string name, params object[][] records)
+		{
+			string file = Path.Combine(m_config, name + ".tbl");
+			File.Delete(file);
+			Table table = new TableClass();
+			Assert.True(table.Open(name, file));
+			foreach (object[] fields in records)
+			{
+				TableRecord record = new TableRecordClass();
+				for (int i = 0; i < fields.Length; i += 2)
+					record.Set((int)fields[i], (string)fields[i + 1]);
+				table.Append(record);
+			}
+			table.Close();
+		}
+
+		private IEnumerable<string> ReadTable(string name)
+		{
+			Table table = new TableClass();
+			Assert.True(table.Open(name, Path.Combine(m_config, name + ".tbl")));
+			List<string> records = new List<string>();
+			for (table.First(); !table.Eof; )
+			{
+				TableRecord record = new TableRecordClass();
+				table.Read(record);
+				records.Add(record.Get(PORT) + ":" + record.Get(COMMENT));
+			}
+			table.Close();
+			return records;
+		}
+
+		// The User Import sheet: the column names in row 9 ('*' marks a mandatory column), users from row 10.
+		private string WriteWorkbook(string sheet)
+		{
+			string file = Path.Combine(m_config, "qa.xlsm");
+			File.WriteAllLines(file, new[] { "[Sheet] " + sheet, "", "", "", "", "", "", "", "", "Name*\tEmail*\tPhone", "Anne\tanne@example.com\t", "Bob\t\t555" });
+			return file;
+		}
+
+		private static T Field<T>(object owner, string name)
+		{
+			return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+		}
+
+		private static void Call(object owner, string handler)
+		{
+			owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, new object[] { owner, EventArgs.Empty });
+		}
+	}
+}
