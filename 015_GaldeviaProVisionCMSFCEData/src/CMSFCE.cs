@@ -45,7 +45,7 @@ namespace Galdevia.ProVision.CMSFCE.Data
 		/// Projects live under the per-user app data path while merge templates live under the
 		/// install path; CreateFolder runs on every read.
 		/// </summary>
-		public static string CMSFCEProjectsPath { get { return CreateFolder(Path.Combine(pvAppDataPath,@"Data\CMS-FCE")); } }
+		public static string CMSFCEProjectsPath { get { return CreateFolder(Path.Combine(pvAppDataPath, "Data", "CMS-FCE")); } }
 		public static string CMSFCEMergePath { get { return CreateFolder(Path.Combine(pvInstallPath,@"Data\CMS-FCE")); } }
 		public static string CMSFCEHelpPath  { get { return Path.Combine(pvBinPath, "CMS-FCE.chm"); } }
 		public static string CMSFCEMainSection { get { return "CMS_FCE"; } }

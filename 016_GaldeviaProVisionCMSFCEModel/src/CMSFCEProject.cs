@@ -155,12 +155,12 @@ namespace Galdevia.ProVision.CMSFCE.Model
 			{
 				// Only Translate and Retrieve style projects have a single source device whose
 				// platform is defined.
-				if ((this.CurrentProjectType == ProjectType.Merge) || (this.CurrentProjectType == ProjectType.New))
+				if ((this.CurrentProjectType == ProjectType.Merge) || (this.CurrentProjectType == ProjectType.Estimate))
 				{
 					throw new Exception("This property is not valid for Merge or Estimate project");
 				}
 
-				return ((BaseSwitch)this.m_sourceDevices[0]).DevicePlatformType;
+				return ((BaseDevice)this.m_sourceDevices[0]).DevicePlatformType;
 			}
 		}
 
@@ -179,9 +179,9 @@ namespace Galdevia.ProVision.CMSFCE.Model
 
 			BaseProject.RunProcess(BaseConfig.ZipExe, args, string.Empty);
 
-			// Merge and New projects also archive their reports folder and a .prj folder named
+			// Merge and Estimate projects also archive their reports folder and a .prj folder named
 			// after this project; other types archive the .prj folder of the first CMSs row.
-			if (this.CurrentProjectType == ProjectType.Merge || this.CurrentProjectType == ProjectType.New)
+			if (this.CurrentProjectType == ProjectType.Merge || this.CurrentProjectType == ProjectType.Estimate)
 			{
 				args = string.Format("-rq \"{0}\"  \"{1}\"", fileName, this.ProjectName + ".prj");
 				args2 = string.Format("-rq \"{0}\"  \"{1}\"", fileName, this.ProjectName);
@@ -199,7 +199,7 @@ namespace Galdevia.ProVision.CMSFCE.Model
 			ProjectType projectType = this.CurrentProjectType;
 			bool result = true;
 
-			if (projectType == ProjectType.Merge || projectType == ProjectType.New)
+			if (projectType == ProjectType.Merge || projectType == ProjectType.Estimate)
 			{
 				foreach (CMSFCEcms device in this.SourceDevices)
 					result = result && Directory.Exists(device.ConfigPath);
@@ -326,7 +326,7 @@ namespace Galdevia.ProVision.CMSFCE.Model
 				LoadCMSMerge(templateFileName);
 				CreateCMSSwitches();
 
-				if (projectType == ProjectType.Merge || projectType == ProjectType.New)
+				if (projectType == ProjectType.Merge || projectType == ProjectType.Estimate)
 				{
 					PopulateMergeRule();
 					CreatePVConfig(templateFileName);
@@ -389,7 +389,7 @@ namespace Galdevia.ProVision.CMSFCE.Model
 			this.m_sourceDevices = new ArrayList();
 			this.m_targetDevices = new ArrayList();
 
-			if (projectType == ProjectType.Merge || projectType == ProjectType.New)
+			if (projectType == ProjectType.Merge || projectType == ProjectType.Estimate)
 			{
 				// source CMS
 				string coreCMS = m_projectDataset.ProjectProperties[0].CoreCMS;
@@ -407,7 +407,7 @@ namespace Galdevia.ProVision.CMSFCE.Model
 						this.m_sourceDevices.Add(new CMSFCEcms(this, row));
 				}
 
-				// Merge and New projects require one source row whose "ProjectName - CMSName"
+				// Merge and Estimate projects require one source row whose "ProjectName - CMSName"
 				// equals CoreCMS; otherwise opening or creating fails.
 				if (coreCMSDevice != null)
 					this.m_sourceDevices.Insert(0, coreCMSDevice);
@@ -626,7 +626,7 @@ namespace Galdevia.ProVision.CMSFCE.Model
 			m_projectDataset.ReadXml(Path.Combine(CMSFCEConfig.CMSFCEMergePath, mergeTemplate + ".fcd"));
 
 			ProjectType projectType = this.CurrentProjectType;
-			string projectTypeStr = ((projectType == ProjectType.Merge) || (projectType == ProjectType.New)) ? "Merge" : "Retrieve";
+			string projectTypeStr = ((projectType == ProjectType.Merge) || (projectType == ProjectType.Estimate)) ? "Merge" : "Retrieve";
 
 			// remove unnecessary steps
 			int Count = 0;
@@ -720,7 +720,7 @@ namespace Galdevia.ProVision.CMSFCE.Model
 
 			string targetCMS = Path.GetDirectoryName(Path.Combine(BaseConfig.PVProjectsPath, ((CMSFCEDataset.CMSsRow)m_projectDataset.CMSs.Rows[0]).ConfigPath));
 
-			// Target templates are copied only for Merge, not New, projects.
+			// Target templates are copied only for Merge, not Estimate, projects.
 			if (this.CurrentProjectType == ProjectType.Merge)
 				BaseConfig.CopyFiles(CMSFCEConfig.GetTemplatesPath(mergeTemplate, false), targetCMS, true);
 

@@ -92,7 +92,7 @@ namespace Galdevia.ProVision.CMSFCE.Model
             // No usable ranges gives null, not an empty list, so callers must check for null.
             if (extensionList.Count == 0)
             {
-                Log.Instance().LogEvent(Severity.ERROR, true, "Extension Ranges table is empty!");
+                Log.Instance().LogEvent(Severity.Error, true, "Extension Ranges table is empty!");
                 return null;
             }
 

@@ -206,7 +206,10 @@ namespace Galdevia.ProVision.Common.CommonData
 		Migration,
 		FullTranslation,
 		PartialTranslation,
-		FraudAuthorizationCodes
+		FraudAuthorizationCodes,
+		ESIT,
+		S8700_ESIT,
+		CMS
 	}
 
 	public enum Severity
@@ -227,7 +230,8 @@ namespace Galdevia.ProVision.Common.CommonData
 		Target,
 		CORE,
 		NON_CORE,
-		SwitchType_SE_M_1
+		SwitchType_SE_M_1,
+		Other
 	}
 
 	public enum ValueMode

@@ -9,6 +9,7 @@ using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.Common.CommonUI;
 using Galdevia.ProVision.CMSFCE.Data;
 using Galdevia.ProVision.CMSFCE.Model;
+using Form = System.Windows.Forms.Form;
 namespace Galdevia.ProVision.CMSFCE.UI
 {
 	public partial class BaseMergeForm : Form
@@ -119,7 +120,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
 		{
 			get
 			{
-				return ProjectType.FULL_TO_FULL;
+				return ProjectType.Merge;
 			}
 		}
 
@@ -403,7 +404,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
 			row.ConfigName = configName;
 			row.CMSName = strCMSName;
             row.ProjectName = strProjectName;
-            row.Type = Enum.Format(typeof(SwitchType), SwitchType.SOURCE, "g");
+            row.Type = Enum.Format(typeof(SwitchType), SwitchType.Source, "g");
 
 			//There is no config file at the time of adding the config to the tree view
 			row.ConfigPath = CMSFCEConfig.GetConfigPath(strProjectNameToAdd, strProjectName + " - " + strCMSName, 
@@ -449,7 +450,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
 			row.ConfigName = TARGET_CONFIG;
 			row.CMSName = TARGET_CMS;
             row.ProjectName = strProjectNameToAdd;
-            row.Type = Enum.Format(typeof(SwitchType), SwitchType.TARGET, "g");
+            row.Type = Enum.Format(typeof(SwitchType), SwitchType.Target, "g");
             row.Platform = String.Empty;
 			//There is no config file at the time of adding the config to the tree view
             row.CMSVersion = m_comboBoxTargetVer.SelectedItem.ToString();

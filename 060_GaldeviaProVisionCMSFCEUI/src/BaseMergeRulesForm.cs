@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using Galdevia.ProVision.CMSFCE.Data;
-using Galdevia.ProVision.CMSFCE.Data.ModelHelper;
 using Galdevia.ProVision.CMSFCE.Model;
 
 namespace Galdevia.ProVision.CMSFCE.UI

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Galdevia.ProVision.Common.CommonUI;
 using Galdevia.ProVision.CMSFCE.Model;
 using Galdevia.ProVision.CMSFCE.Data;
-using Galdevia.ProVision.CMSFCE.Data.ModelHelper;
 using Galdevia.ProVision.Common.CommonData;
 
 namespace Galdevia.ProVision.CMSFCE.UI
@@ -74,7 +73,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
 		{
 			get
 			{
-				return ProjectType.CMSStandard;
+				return ProjectType.Retrieve;
 			}
 		}
 

@@ -8,8 +8,8 @@ using System.Threading;
 using Galdevia.ProVision.CMSFCE.Data;
 using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.Common.CommonModel;
-using ApplicationException = Galdevia.ProVision.CMSFCE.Model.ApplicationException;
 using Galdevia.ProVision.Common.CommonUI;
+using Form = System.Windows.Forms.Form;
 
 namespace Galdevia.ProVision.CMSFCE.UI
 {

@@ -112,7 +112,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
 				e.ForeBrush = Brushes.White;
 				e.BackBrush = Brushes.Red;
 			}
-			else if (r.Severity == Severity.Warn.ToString())
+			else if (r.Severity == Severity.Warning.ToString())
 			{
 				e.ForeBrush = Brushes.Black;
 				e.BackBrush = Brushes.Yellow;
@@ -276,12 +276,8 @@ namespace Galdevia.ProVision.CMSFCE.UI
 					for (int i = 1; i < 15; i++)
 						objArgs[i] = Type.Missing;
 
-					// confirm the type
-					Type objAppType = Type.GetTypeFromCLSID(
-					   new Guid("00024500-0000-0000-C000-000000000046"));
-
 					// create an instance
-					object objExcel = (Excel.Application)Activator.CreateInstance(objAppType);
+					object objExcel = (Excel.Application)Microsoft.VisualBasic.Interaction.CreateObject("Excel.Application");
 
 					// invoke members
 					object objWkss =

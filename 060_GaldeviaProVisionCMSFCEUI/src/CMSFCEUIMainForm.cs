@@ -14,6 +14,7 @@ using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.Common.CommonModel;
 using Galdevia.ProVision.CMSFCE.Model;
 using Galdevia.ProVision.CMSFCE.Data;
+using NewOldMappingForm = Galdevia.ProVision.SMT.UI.NewOldMappingForm;
 
 namespace Galdevia.ProVision.CMSFCE.UI
 {
@@ -186,10 +187,6 @@ namespace Galdevia.ProVision.CMSFCE.UI
 			m_mainMergeVMPR.Click += new System.EventHandler(m_mainMergeVMPR_Click);
 
 			m_mainToolsProVision.Click += new System.EventHandler(this.ToolsProVision_Click);
-
-			// Main form events
-			this.Closed += new System.EventHandler(this.CMSFCEMainForm_Closed);
-			this.Load += new System.EventHandler(this.CMSFCEMainForm_Load);
 		}
 
 		/// <summary>
@@ -238,7 +235,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
 		{
 			try
 			{
-				ProjectRetrievalForm form = new ProjectRetrievalForm(m_project, formTitle);
+				ProjectRetrievalForm form = new ProjectRetrievalForm((CMSFCEProject)m_project, formTitle);
 				form.ShowDialog();
 				m_panelStatusText.Text = "Project created";
 			}
@@ -255,7 +252,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
 		{
 			try
 			{
-				CreateNewMergeEstimateForm form = new CreateNewMergeEstimateForm(m_project);
+				CreateNewMergeEstimateForm form = new CreateNewMergeEstimateForm((CMSFCEProject)m_project);
 				form.ShowDialog();
 				m_panelStatusText.Text = "Project created";
 			}
@@ -272,7 +269,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
 		{
 			try
 			{
-				CreateNewMergeProjectForm form = new CreateNewMergeProjectForm(m_project);
+				CreateNewMergeProjectForm form = new CreateNewMergeProjectForm((CMSFCEProject)m_project);
 				form.ShowDialog();
 				m_panelStatusText.Text = "Project created";
 			}
@@ -286,7 +283,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
 		{
 			try
 			{
-				CMSFCEDeleteProjectForm form = new CMSFCEDeleteProjectForm(m_project);
+				CMSFCEDeleteProjectForm form = new CMSFCEDeleteProjectForm((CMSFCEProject)m_project);
 				form.ShowDialog();
 			}
 			catch (System.Exception error)
@@ -406,7 +403,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
 				ProjectType pType = m_project.CurrentProjectType;
 				if ((pType != ProjectType.Merge) && (pType != ProjectType.Estimate))
 				{
-					RetrieveSourcePropertiesForm form = new RetrieveSourcePropertiesForm(m_project);
+					RetrieveSourcePropertiesForm form = new RetrieveSourcePropertiesForm((CMSFCEProject)m_project);
 					form.ShowDialog();
 				}
 			}
@@ -498,7 +495,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
 		{
 			try
 			{
-				FormPropertiesForm form = new FormPropertiesForm(m_project);
+				FormPropertiesForm form = new FormPropertiesForm((CMSFCEProject)m_project);
 				form.ShowDialog();
 			}
 			catch (System.Exception error)
@@ -511,7 +508,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
 		{
 			try
 			{
-				SelectNewOldMappingForm form = new SelectNewOldMappingForm(m_project.ProjectDS);
+				SelectNewOldMappingForm form = new SelectNewOldMappingForm(((CMSFCEProject)m_project).ProjectDS);
 				form.ShowDialog();
 			}
 			catch (System.Exception error)
@@ -661,7 +658,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
 						(reportsRow.Type == "Renumbering Report"))
 					{
 						MultiPagesExcelReport report =
-							new MultiPagesExcelReport(reportsRow.ReportName, false, m_project);
+							new MultiPagesExcelReport(reportsRow.ReportName, false, (CMSFCEProject)m_project);
 						report.DisplayReport();
 						break;
 					}
@@ -873,7 +870,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
 			{
 				// Assumes m_project is always a CMSFCEProject, which the constructor sets.
 				CMSFCEProject project = m_project as CMSFCEProject;
-				if (project.CurrentProjectType == ProjectType.RetrieveSource)
+				if (project.CurrentProjectType == ProjectType.Retrieve)
 				{
 					return "Estimate Retrieve";
 				}
@@ -881,7 +878,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
 				{
 					return "Estimate";
 				}
-				else if (project.CurrentProjectType == ProjectType.RetrieveTarget)
+				else if (project.CurrentProjectType == ProjectType.Retrieve)
 				{
 					return "Merge Retrieve";
 				}

@@ -141,6 +141,78 @@ namespace Galdevia.ProVision.CMSFCE.UI
 		{
 			get{return CMSFCEConfig.CMSFCEMergePath;}
 		}
+
+		/// <summary>
+		/// Lays the report out as ConfigureSpreadsheet formats it: the project header and a blank
+		/// row; for an estimate, its name and header note, each component report passed or failed
+		/// and two blank rows; then each table with its name and header note, its column captions,
+		/// its rows, its result and two blank rows; an estimate ends with its overall result.
+		/// </summary>
+		protected override bool SettingData(ref int iColumnCnt, ref string[,] saRet)
+		{
+			bool summary = m_componentReports.Count > 1;
+			// With a summary the main report has no table, so table i is component report i + 1.
+			int first = summary ? 1 : 0;
+			m_numSummaryHeaders = m_componentReports.Count - 1;
+			m_rowCount = summary ? 2 + m_numSummaryHeaders + 4 : 2;
+			iColumnCnt = 3;
+			foreach (DataTable table in m_reportTables)
+			{
+				m_rowCount += table.Rows.Count + 5;
+				iColumnCnt = Math.Max(iColumnCnt, table.Columns.Count);
+			}
+			if (iColumnCnt > 256)
+			{
+				return false;
+			}
+
+			saRet = new string[m_rowCount, iColumnCnt];
+			SetReportHeader(ref saRet);
+			int iRow = 2;
+			bool pass = true;
+			if (summary)
+			{
+				saRet[iRow++, 0] = ReportTitle((CMSFCEReport)m_componentReports[0]);
+				for (int i = 1; i < m_componentReports.Count; i++)
+				{
+					CMSFCEReport component = (CMSFCEReport)m_componentReports[i];
+					saRet[iRow++, 0] = component.ReportName + " - " + (component.Pass ? STR_PASSED : STR_FAILED);
+					pass &= component.Pass;
+				}
+				iRow += 2;
+			}
+			for (int i = 0; i < m_reportTables.Length; i++)
+			{
+				CMSFCEReport report = (CMSFCEReport)m_componentReports[i + first];
+				DataTable table = m_reportTables[i];
+				saRet[iRow++, 0] = ReportTitle(report);
+				for (int col = 0; col < table.Columns.Count; col++)
+				{
+					saRet[iRow, col] = table.Columns[col].Caption;
+				}
+				iRow++;
+				foreach (DataRow row in table.Rows)
+				{
+					for (int col = 0; col < table.Columns.Count; col++)
+					{
+						saRet[iRow, col] = row[col].ToString();
+					}
+					iRow++;
+				}
+				saRet[iRow, 0] = "Result - " + (report.Pass ? STR_PASSED : STR_FAILED);
+				iRow += 3;
+			}
+			if (summary)
+			{
+				saRet[iRow, 0] = m_reportName + " Result - " + (pass ? STR_PASSED : STR_FAILED);
+			}
+			return true;
+		}
+
+		private static string ReportTitle(CMSFCEReport report)
+		{
+			return report.IsHeaderNull() ? report.ReportName : report.ReportName + " - " + report.HeaderNote;
+		}
 		
 		// Function will add content into the previously generated files
 		protected override bool ConfigureSpreadsheet(int iColumnCnt)

@@ -4,6 +4,7 @@ using System.Data;
 using System.ComponentModel;
 using Galdevia.ProVision.CMSFCE.Data;
 using System.Collections;
+using NewOldMappingForm = Galdevia.ProVision.SMT.UI.NewOldMappingForm;
 
 namespace Galdevia.ProVision.CMSFCE.UI
 
@@ -81,7 +82,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
 
                     // The wording names non-skilled or skilled hunt groups depending on the step's
                     // validation rule.
-                    if (Galdevia.ProVision.CMSFCE.UI.CMSFCEWindowHelper.GetValidationRule(m_step.StepName, m_projectDataset).IndexOf("NonSkilledMapping") >= 0)
+                    if (Galdevia.ProVision.CMSFCE.UI.CMSFCEWindowHelper.GetValidationRule(m_step.StepName, (CMSFCEDataset)m_projectDataset).IndexOf("NonSkilledMapping") >= 0)
                         message = string.Format("The New Value column contains value {0} which is not a non-skilled hunt group in the prevailing form.\n\nPlease correct the value", row[NEW_VALUE].ToString());
                     else
                         message = string.Format("The New Value column contains value {0} which is not a skilled hunt group in the prevailing form.\n\nPlease correct the value", row[NEW_VALUE].ToString());

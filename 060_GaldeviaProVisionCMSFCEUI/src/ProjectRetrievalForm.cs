@@ -50,7 +50,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
 
 		protected override ProjectType ProjType
 		{
-			get{ return ProjectType.Retrieval; }
+			get{ return ProjectType.Retrieve; }
 		}
 
 

@@ -7,6 +7,7 @@ using Galdevia.ProVision.CMSFCE.Data;
 using Galdevia.ProVision.Common.CommonModel;
 using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.Common.CommonUI;
+using NewOldMappingForm = Galdevia.ProVision.SMT.UI.NewOldMappingForm;
 
 namespace Galdevia.ProVision.CMSFCE.UI {
 	/// <summary>
