@@ -170,6 +170,7 @@ namespace Galdevia.ProVision.PVNExcelImporter.Model
             worker.ReportProgress(20);
             if (worker.CancellationPending)
             {
+                e.Cancel = true;
                 return;
             }
 
@@ -297,8 +298,7 @@ namespace Galdevia.ProVision.PVNExcelImporter.Model
             try
             {
                 //Create excel objects
-                Type tyApp = Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")); // excel
-                m_exc = Activator.CreateInstance(tyApp);
+                m_exc = Microsoft.VisualBasic.Interaction.CreateObject("Excel.Application"); // excel
                 if (m_exc == null)
                 {
                     //Could not start excel e.g. it is not installed

@@ -191,6 +191,7 @@ Namespace Microsoft.Office.Interop.Excel
                         Next
                     Next
                 End If
+                Sheet.Book.Application.SheetChange(Sheet, Me)
             End Set
         End Property
 

@@ -80,6 +80,7 @@ Namespace Microsoft.Office.Interop.Excel
         End Sub
 
         Public Sub Save()
+            If mApp.WorkbookBeforeSave(Me, False) Then Return
             PlainText.Write(Me, FullName)
             Saved = True
         End Sub
@@ -96,6 +97,7 @@ Namespace Microsoft.Office.Interop.Excel
 
         ' Close(SaveChanges, Filename, RouteWorkbook)
         Public Sub Close(ParamArray args() As Object) Implements _Workbook.Close
+            If mApp.WorkbookBeforeClose(Me) Then Return
             If args.Length > 0 AndAlso Workbooks.IsArg(args(0)) AndAlso CBool(args(0)) Then
                 If args.Length > 1 AndAlso Workbooks.IsArg(args(1)) Then mFullName = IO.Path.GetFullPath(CStr(args(1)))
                 Save()

@@ -7,10 +7,11 @@ using System.Windows.Forms;
 namespace ProVision.Tests
 {
 	// Answers the modal dialogs a job opens, the way a user does, while the job runs on this thread:
-	// a message box is closed (its text is kept), any other dialog is handed to answer.
+	// a message box is closed (its text is kept), or given the button reply picks for its text, any other
+	// dialog is handed to answer.
 	public static class Dialogs
 	{
-		public static List<string> Run(Action job, Action<Form> answer = null)
+		public static List<string> Run(Action job, Action<Form> answer = null, Func<string, DialogResult> reply = null)
 		{
 			List<string> messages = new List<string>();
 			Timer timer = new Timer { Interval = 50 };
@@ -20,8 +21,12 @@ namespace ProVision.Tests
 				{
 					if (dialog.GetType().Name == "MessageBoxForm")
 					{
-						messages.Add((string)dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog));
-						dialog.Close();
+						string text = (string)dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+						messages.Add(text);
+						if (reply == null)
+							dialog.Close();
+						else
+							dialog.DialogResult = reply(text);
 					}
 					else if (answer != null)
 					{
