@@ -159,7 +159,7 @@ namespace ExcelTools.Tests
 
 			List<string> messages = Dialogs.Run(() => { Call(form, "DisplayHelp"); Call(import, "DisplayHelp"); });
 
-			Assert.Equal(2, messages.Count(m => m == "The ProVision Excel Importer help file '" + Config.HelpPath + "' cannot be found!"));
+			Assert.Equal(2, messages.Count(m => m == "The ProVision Excel Importer help file '" + Galdevia.ProVision.PVNExcelImporter.Model.Config.HelpPath + "' cannot be found!"));
 			form.Dispose();
 			import.Dispose();
 		}
