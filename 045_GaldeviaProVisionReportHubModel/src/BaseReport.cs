@@ -33,7 +33,7 @@ namespace Galdevia.ProVision.ReportHub.Model
                     throw new Exception( "Excel file name not defined." );
                 }
                 // start excel and get application object
-                m_exc = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance( Marshal.GetTypeFromCLSID( new Guid( "00024500-0000-0000-C000-000000000046" ) ) ); // excel instance
+                m_exc = new Microsoft.Office.Interop.Excel.Application(); // excel instance
                 if( m_exc == null )
                 {
                     throw new Exception( "Excel could not be started" );
@@ -44,8 +44,8 @@ namespace Galdevia.ProVision.ReportHub.Model
                 m_objBook = m_objBooks.GetType().InvokeMember( "Open", System.Reflection.BindingFlags.InvokeMethod, null, m_objBooks, parameters );
 
                 // sets the caption of the Excel Application and worksheet
-                char[] delimiterCharacters = { '\\', ':' };
-                // PVNConfig is split on backslash and colon and its last three parts form the
+                char[] delimiterCharacters = { '\\', '/', ':' };
+                // PVNConfig is split on slashes and colon and its last three parts form the
                 // caption, so it must hold at least three such parts or the index goes out of
                 // range.
                 string[] acsConfig = PVNConfig.Split( delimiterCharacters );

@@ -27,7 +27,7 @@ namespace Galdevia.ProVision.ReportHub.Model
         public string GetHardwareId(string terminalNumber)
         {
             string strRet = string.Empty;
-            foreach (Data.PVNRecord record in m_records)
+            foreach (PVNRecord record in m_records)
             {
                 string sError = null;
                 string terminalNumberVal = record.GetUnicode(REGD_TN_FID, out sError);
@@ -51,7 +51,7 @@ namespace Galdevia.ProVision.ReportHub.Model
         public string GetState(string terminalNumber)
         {
             string strRet = string.Empty;
-            foreach (Data.PVNRecord record in m_records)
+            foreach (PVNRecord record in m_records)
             {
                 string sError = null;
                 string terminalNumberVal = record.GetUnicode(REGD_TN_FID, out sError);
@@ -75,7 +75,7 @@ namespace Galdevia.ProVision.ReportHub.Model
         public string GetNode(string terminalNumber)
         {
             string strRet = string.Empty;
-            foreach (Data.PVNRecord record in m_records)
+            foreach (PVNRecord record in m_records)
             {
                 string sError = null;
                 string terminalNumberVal = record.GetUnicode(REGD_TN_FID, out sError);

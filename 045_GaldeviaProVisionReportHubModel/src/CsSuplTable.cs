@@ -26,7 +26,7 @@ namespace Galdevia.ProVision.ReportHub.Model
             bool bRet = false;
             int iFind = pstrTNLoop.IndexOf (" ", 0);
             string strSupl = pstrTNLoop.Substring(0, iFind);
-            foreach (Data.PVNRecord record in m_records)
+            foreach (PVNRecord record in m_records)
             {
                 string sError = null;
                 string strHuntSupl = record.GetUnicode(SUPL_FID, out sError);

@@ -31,7 +31,7 @@ namespace Galdevia.ProVision.ReportHub.Model
         public bool GetCustomCallID(string pCLID, ref string pOutCLineID, ref int ndidnlen)
         {
             bool bRet = false;
-            foreach (Data.PVNRecord record in m_records)
+            foreach (PVNRecord record in m_records)
             {
                 string sError = null;
                 // Reset on each record so a value from a record that did not match never carries
@@ -69,7 +69,7 @@ namespace Galdevia.ProVision.ReportHub.Model
         {
             int iRet = 0;
             saRet = new string[m_records.Count, 3];
-            foreach (Data.PVNRecord record in m_records)
+            foreach (PVNRecord record in m_records)
             {
                 string sError = null;
                 string strEntryVal = record.GetUnicode(ENTRY_FID, out sError);

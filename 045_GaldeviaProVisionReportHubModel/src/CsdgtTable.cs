@@ -27,7 +27,7 @@ namespace Galdevia.ProVision.ReportHub.Model
             saRet = new string[1, 2];
             saRet[0, 0] = "";
             saRet[0, 1] = "";
-            foreach (Data.PVNRecord record in m_records)
+            foreach (PVNRecord record in m_records)
             {
                 string sError = null;
                 string strDMIVal1 = record.GetUnicode(DMI_FID, out sError);

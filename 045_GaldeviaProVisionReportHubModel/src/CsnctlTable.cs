@@ -24,7 +24,7 @@ namespace Galdevia.ProVision.ReportHub.Model
         public string GetFRL(string pNCOS)
         {
             string strRet = string.Empty;
-            foreach (Data.PVNRecord record in m_records)
+            foreach (PVNRecord record in m_records)
             {
                 string sError = null;
                 string strNCOSVal = record.GetUnicode(NCOS_FID, out sError);

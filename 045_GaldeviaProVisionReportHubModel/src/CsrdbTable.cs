@@ -25,7 +25,7 @@ namespace Galdevia.ProVision.ReportHub.Model
         public string SetRoutValues(string strDCNOVal)
         {
             string strRet = string.Empty;
-            foreach (Data.PVNRecord record in m_records)
+            foreach (PVNRecord record in m_records)
             {
                 string sError = null;
                 string strrOUTVal1 = record.GetUnicode(ROUT_FID, out sError);

@@ -167,7 +167,7 @@ namespace Galdevia.ProVision.ReportHub.Model
 				}
 			}
 
-			char[] delimiters = new char[] { '\\', ':' };
+			char[] delimiters = new char[] { '\\', '/', ':' };
 			// Project, device and config are taken from the last three path parts of PVNConfig; a
 			// path with fewer than three parts after splitting on '\' and ':' makes these indexes
 			// go out of range.

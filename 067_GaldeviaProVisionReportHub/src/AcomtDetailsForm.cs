@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Galdevia.ProVision.ReportHub.Model;
 using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.Common.CommonUI;
+using Form = System.Windows.Forms.Form;
 
 namespace Galdevia.ProVision.ReportHub
 {

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using Galdevia.ProVision.ReportHub.Model;
 using Galdevia.ProVision.ReportHub.Data;
-using Interop.PVN;
 using System.IO;
 using System.Threading;
 
@@ -166,7 +165,7 @@ namespace Galdevia.ProVision.ReportHub
                     stationTable.SetButtonData(displayType, aliasDictionary, ref stations, ref num_cols, ref num_rows);                    
 
                     rep.SetLabel(String.Format("Adding {0} to report ...", displayType));
-                    m_report.DisplayTable(i, displayType, num_rows, num_cols, stations);
+                    m_report.DisplayTable(i, displayType, num_cols, num_rows, stations);
                     // Progress runs from 22 up to just under 81, spread evenly over the sheets;
                     // with 4 sheets the steps are 22, 36, 51 and 66, since i starts at 0.
                     worker.ReportProgress(22 + ((59 * (i)) / displayList.Count)); // total 22 + 59 = 81

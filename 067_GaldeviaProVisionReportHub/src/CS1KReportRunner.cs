@@ -504,7 +504,7 @@ namespace Galdevia.ProVision.ReportHub
                     NortelSetsTypes.m_Set[] sets = sts.GetSets();
                     // DIGITAL sets are kept except type 2008 with "MMA" and type 2616 with "FLXA"
                     // in the checked column.
-                    if (IsSetCategory(NortelSetsTypes.eSetCategory.DIGITAL, sets, saRet[iLoopCnt, 1]) &&
+                    if (IsSetCategory(NortelSetsTypes.eSetCategory.NORTEL_DIGITAL, sets, saRet[iLoopCnt, 1]) &&
                         !(saRet[iLoopCnt, 1] == "2008" && saRet[iLoopCnt, 4].Contains("MMA")) &&
                         !(saRet[iLoopCnt, 1] == "2616" && saRet[iLoopCnt, 4].Contains("FLXA")))
                     {
@@ -532,8 +532,8 @@ namespace Galdevia.ProVision.ReportHub
                     NortelSetsTypes.m_Set[] sets = sts.GetSets();
 
                     // IP keeps both IP and VIRTUAL set categories.
-                    if (IsSetCategory(NortelSetsTypes.eSetCategory.IP, sets, saRet[iLoopCnt, 1]) ||
-                        IsSetCategory(NortelSetsTypes.eSetCategory.VIRTUAL, sets, saRet[iLoopCnt, 1]))
+                    if (IsSetCategory(NortelSetsTypes.eSetCategory.NORTEL_IP, sets, saRet[iLoopCnt, 1]) ||
+                        IsSetCategory(NortelSetsTypes.eSetCategory.NORTEL_VIRTUAL, sets, saRet[iLoopCnt, 1]))
                     {
                         saNewArr[ifillRetRows, 0] = saRet[iLoopCnt, 0];
                         saNewArr[ifillRetRows, 1] = saRet[iLoopCnt, 1];
@@ -669,7 +669,7 @@ namespace Galdevia.ProVision.ReportHub
                 {
                     NortelSetsTypes sts = new NortelSetsTypes();
                     NortelSetsTypes.m_Set[] sets = sts.GetSets();
-                    if (IsSetCategory(NortelSetsTypes.eSetCategory.DIGITAL, sets, saRet[iLoopCnt, 1]) &&
+                    if (IsSetCategory(NortelSetsTypes.eSetCategory.NORTEL_DIGITAL, sets, saRet[iLoopCnt, 1]) &&
                         !(saRet[iLoopCnt, 1] == "2008" && saRet[iLoopCnt, 6].Contains("MMA")) &&
                         !(saRet[iLoopCnt, 1] == "2616" && saRet[iLoopCnt, 6].Contains("FLXA")))
                     {
@@ -816,8 +816,8 @@ namespace Galdevia.ProVision.ReportHub
                     NortelSetsTypes sts = new NortelSetsTypes();
                     NortelSetsTypes.m_Set[] sets = sts.GetSets();
 
-                    if (IsSetCategory(NortelSetsTypes.eSetCategory.IP, sets, saRet[iLoopCnt, 1]) ||
-                        IsSetCategory(NortelSetsTypes.eSetCategory.VIRTUAL, sets, saRet[iLoopCnt, 1]))
+                    if (IsSetCategory(NortelSetsTypes.eSetCategory.NORTEL_IP, sets, saRet[iLoopCnt, 1]) ||
+                        IsSetCategory(NortelSetsTypes.eSetCategory.NORTEL_VIRTUAL, sets, saRet[iLoopCnt, 1]))
                     {
                         bool isFlagTryParseInt = false;
                         int iFillCount = 0;
@@ -949,7 +949,7 @@ namespace Galdevia.ProVision.ReportHub
                 {
                     NortelSetsTypes sts = new NortelSetsTypes();
                     NortelSetsTypes.m_Set[] sets = sts.GetSets();
-                    if (IsSetCategory(NortelSetsTypes.eSetCategory.THIRDPARTY_SIP,
+                    if (IsSetCategory(NortelSetsTypes.eSetCategory.NORTEL_UEXT_SIP,
                                       sets, saRet[iLoopCnt, 1]))
                     {
                         int iIndex = -1;

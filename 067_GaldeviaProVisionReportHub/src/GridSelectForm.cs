@@ -7,6 +7,7 @@ using System.Threading;
 using Galdevia.ProVision.ReportHub.Model;
 using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.Common.CommonUI;
+using Form = System.Windows.Forms.Form;
 
 using PVN;
 
@@ -40,13 +41,13 @@ namespace Galdevia.ProVision.ReportHub
         {
             // Populate tables into the Available Tables list
             string hidsConfigPath = Path.Combine(BaseConfig.PVProjectsPath, this.m_detailsData.Config);
-            // Splits on backslash only: the parent folder of the config path is the project
+            // Splits on either slash: the parent folder of the config path is the project
             // folder, and that folder's name is the project name. For example
             // "...\Projects\Plant1\cfg" gives "...\Projects\Plant1" and "Plant1", so the data file
             // becomes "...\Plant1\Plant1.hid".
-            int slash = hidsConfigPath.LastIndexOf('\\');
+            int slash = hidsConfigPath.LastIndexOfAny(new char[] { '\\', '/' });
             string projectPath = hidsConfigPath.Substring(0, slash);
-            slash = projectPath.LastIndexOf('\\');
+            slash = projectPath.LastIndexOfAny(new char[] { '\\', '/' });
             string projName = projectPath.Substring(slash + 1);
 
             // Get the switch device type and family
@@ -62,7 +63,7 @@ namespace Galdevia.ProVision.ReportHub
             PVN.TableClass pvTable = new PVN.TableClass();
             foreach (string table in tables)
             {
-                slash = table.LastIndexOf('\\');
+                slash = table.LastIndexOfAny(new char[] { '\\', '/' });
                 // Cuts off the folder and the ".tbl" extension. For example "C:\x\Alarms.tbl" has
                 // slash 4 and length 15, so it takes 15-4-1-4 = 6 characters from index 5, which
                 // is "Alarms".

@@ -84,9 +84,9 @@ namespace Galdevia.ProVision.ReportHub
             IpoConfigFilePath = m_sCsvFile;
             MappingFilePath = m_sMappingFile;
             PhoneFilePath = m_sTextFile;
-            // The config folder is the part of the CSV path before the last backslash, so the path
-            // must contain at least one backslash.
-            int index = this.m_sCsvFile.LastIndexOf('\\');
+            // The config folder is the part of the CSV path before the last slash, so the path
+            // must contain at least one slash.
+            int index = this.m_sCsvFile.LastIndexOfAny(new char[] { '\\', '/' });
             this.m_sConfig = this.m_sCsvFile.Substring(0, index);
         }
         public override void RunReport()
@@ -291,10 +291,9 @@ namespace Galdevia.ProVision.ReportHub
                         {
                             throw new Exception();
                         }
-                        // The element type is found by name among all loaded assemblies. The first
+                        // The element type is found by name among the model's types. The first
                         // type named UserAECPL is used, and the returned list is typed to it.
-                        Type DataType = AppDomain.CurrentDomain.GetAssemblies()
-                                       .SelectMany(assembly => assembly.GetTypes())
+                        Type DataType = typeof(UserAECPL).Assembly.GetTypes()
                                        .Where(e => e.Name == USERAECPL)
                                        .Select(e => e)
                                        .FirstOrDefault();

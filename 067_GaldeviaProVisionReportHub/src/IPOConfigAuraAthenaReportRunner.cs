@@ -57,10 +57,10 @@ namespace Galdevia.ProVision.ReportHub
             this.IpoConfigFilePath = m_sCsvFile;
             this.PhoneFilePath = m_sTextFile;
             this.MappingFilePath = m_sMappingFile;
-            // The output folder is everything before the last backslash, so the config path must
+            // The output folder is everything before the last slash, so the config path must
             // contain one or Substring gets -1 and throws. WriteCsvReport writes the import CSV
             // into this folder.
-            int index = m_sCsvFile.LastIndexOf('\\');
+            int index = m_sCsvFile.LastIndexOfAny(new char[] { '\\', '/' });
             m_sConfig = m_sCsvFile.Substring(0, index);
                        
         }

@@ -41,9 +41,9 @@ namespace Galdevia.ProVision.ReportHub
         {
             IpoConfigFilePath = this.m_sCsvFile;
             MappingFilePath = this.m_sMappingFile;
-            // Assumes the path contains a backslash. With none, LastIndexOf returns -1 and
+            // Assumes the path contains a slash. With none, LastIndexOf returns -1 and
             // Substring throws.
-            int lastIndex = m_sCsvFile.LastIndexOf('\\');
+            int lastIndex = m_sCsvFile.LastIndexOfAny(new char[] { '\\', '/' });
             m_sConfig = m_sCsvFile.Substring(0,lastIndex);
         }
 

@@ -40,8 +40,8 @@ namespace Galdevia.ProVision.ReportHub
         {
             IpoConfigFilePath = this.m_sCsvFile;
             MappingFilePath = this.m_sMappingFile;
-            // Assumes the path contains a backslash. With none, Substring(0, -1) throws.
-            int lastIndex = m_sCsvFile.LastIndexOf('\\');
+            // Assumes the path contains a slash. With none, Substring(0, -1) throws.
+            int lastIndex = m_sCsvFile.LastIndexOfAny(new char[] { '\\', '/' });
             m_sConfig = m_sCsvFile.Substring(0, lastIndex);
         }
 

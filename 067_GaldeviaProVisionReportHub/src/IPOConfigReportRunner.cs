@@ -108,9 +108,9 @@ namespace Galdevia.ProVision.ReportHub
         {
             IpoConfigFilePath = m_sCsvFile;
             PhoneFilePath = m_sTextFile;
-            // The CSV path must contain a backslash. With none, LastIndexOf gives -1 and Substring
+            // The CSV path must contain a slash. With none, LastIndexOf gives -1 and Substring
             // throws.
-            int nIndex = m_sCsvFile.LastIndexOf('\\');
+            int nIndex = m_sCsvFile.LastIndexOfAny(new char[] { '\\', '/' });
             m_sConfig = m_sCsvFile.Substring(0, nIndex);
         }
         public override void RunReport()
@@ -429,10 +429,8 @@ namespace Galdevia.ProVision.ReportHub
                     }
 
                     line = sr.ReadLine();
-                    // Picks the first loaded type whose simple name equals ClassName, from any
-                    // assembly. A GetTypes failure in any assembly ends in the catch below.
-                    Type type = (from assembly in AppDomain.CurrentDomain.GetAssemblies()
-                                 from t in assembly.GetTypes()
+                    // Picks the first type of the model whose simple name equals ClassName.
+                    Type type = (from t in typeof(CallQueues).Assembly.GetTypes()
                                  where t.Name == ClassName
                                  select t).FirstOrDefault();
 
@@ -504,7 +502,7 @@ namespace Galdevia.ProVision.ReportHub
             CallQueues.PhoneNumber = string.Join(", ",
                                                 from s in lstPortingData
                                                 where s.Item1.Contains(values[0]) && s.Item2 != string.Empty
-                                                select s.Item2).ToArray();
+                                                select s.Item2);
 
             QueueList.Add(CallQueues);
         }
@@ -518,7 +516,7 @@ namespace Galdevia.ProVision.ReportHub
             IVRs.PhoneNumber = string.Join(", ",
                                                 from s in lstPortingData
                                                 where s.Item1.Contains(values[0]) && s.Item2 != string.Empty
-                                                select s.Item2).ToArray();
+                                                select s.Item2);
             // Prompts are taken from columns 12, 14, 16 and 18, and only when column 12 is
             // non-empty. Empty later slots still leave their ", " separators.
             IVRs.PromptName = values[12] != string.Empty ? string.Join(", ", new[] { values[12], values[14], values[16], values[18] }) : string.Empty;

@@ -47,8 +47,8 @@ namespace Galdevia.ProVision.ReportHub
             textFilePath = this.m_sConfig;
             // The config value arrives as the text file path; it is kept in textFilePath and
             // m_sConfig is cut back to its folder, which assumes the path holds at least one
-            // backslash.
-            int posLastSlash = this.m_sConfig.LastIndexOf('\\');
+            // slash.
+            int posLastSlash = this.m_sConfig.LastIndexOfAny(new char[] { '\\', '/' });
             this.m_sConfig = this.m_sConfig.Substring(0, posLastSlash);
         }
 

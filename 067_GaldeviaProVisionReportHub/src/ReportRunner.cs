@@ -245,7 +245,7 @@ namespace Galdevia.ProVision.ReportHub
             warning += "\n" + w;
           MessageBox.Show("Report generated with warning(s).\n" + warning, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
         }
-        char[] splitter = { '\\', ':' };
+        char[] splitter = { '\\', '/', ':' };
         String[] aS = m_sConfig.Split(splitter);
         String cS = Path.GetFileNameWithoutExtension(aS[aS.Length - 3]) + "\\" + Path.GetFileNameWithoutExtension(aS[aS.Length - 2]) + "\\" + Path.GetFileNameWithoutExtension(aS[aS.Length - 1]);
         String file = Path.GetFileName(m_sReportFile);
@@ -559,7 +559,7 @@ namespace Galdevia.ProVision.ReportHub
         }
       }
 
-      char[] splitter = { '\\', ':' };
+      char[] splitter = { '\\', '/', ':' };
       String[] aS = m_sConfig.Split(splitter);
       saDetails[6][0] = Path.GetFileNameWithoutExtension(aS[aS.Length - 3]);
       saDetails[7][0] = Path.GetFileNameWithoutExtension(aS[aS.Length - 2]);

@@ -496,6 +496,8 @@ Namespace Microsoft.Office.Interop.Excel
         Public Property Color As Object
         Public Property ColorIndex As Object
         Public Property FontStyle As Object
+        Public Property ThemeColor As Object
+        Public Property TintAndShade As Object
     End Class
 
     Public Class Interior

@@ -24,7 +24,7 @@ namespace Galdevia.ProVision.Common.CommonUI
 		public const int PROJECT_IMAGE = 0;
 		public const int SWITCH_IMAGE = 2;
 		public const int CONFIG_IMAGE = 4;
-		// The MIMETO report selects devices; its device nodes take this image.
+		// The MIMETO report selects a project's site files; their nodes take this image.
 		public const int MIMETO_DEVICE_IMAGE = 26;
 
 		private const string DEFAULT_DEVICE_EXTENSION = ".swi";
@@ -201,11 +201,27 @@ namespace Galdevia.ProVision.Common.CommonUI
 		}
 
 		/// <summary>
-		/// Projects and their devices of the given kinds; only the devices can be chosen.
+		/// Projects and the site files of each (&lt;project&gt;_&lt;time&gt; with one of the given
+		/// extensions, in the project's folder, as the Cloud Configuration Parser writes them);
+		/// only the files can be chosen. A file node's Tag is its path under the projects folder.
 		/// </summary>
-		public static void PopulateMIMETOTreeView(TreeView tree, string[] deviceExtensions)
+		public static void PopulateMIMETOTreeView(TreeView tree, string[] fileExtensions)
 		{
-			FillTree(tree, deviceExtensions, MIMETO_DEVICE_IMAGE, false);
+			FillTree(tree, new string[0], SWITCH_IMAGE, false);
+			foreach (TreeNode projectNode in tree.Nodes)
+			{
+				foreach (string extension in fileExtensions)
+				{
+					string[] files = Directory.GetFiles(Path.Combine(BaseConfig.PVProjectsPath, (string)projectNode.Tag), projectNode.Text + "_*" + extension);
+					Array.Sort(files, StringComparer.OrdinalIgnoreCase);
+					foreach (string file in files)
+					{
+						TreeNode fileNode = new TreeNode(Path.GetFileName(file), MIMETO_DEVICE_IMAGE, MIMETO_DEVICE_IMAGE);
+						fileNode.Tag = projectNode.Tag + "\\" + Path.GetFileName(file);
+						projectNode.Nodes.Add(fileNode);
+					}
+				}
+			}
 		}
 
 		/// <summary>
@@ -341,11 +357,12 @@ namespace Galdevia.ProVision.Common.CommonUI
 		}
 
 		/// <summary>
-		/// As GetConfig, for a configuration under a device of any kind.
+		/// As GetConfig, for a configuration under a device of any kind; empty when none is
+		/// selected.
 		/// </summary>
 		public static string GetConfigAny(TreeView tree)
 		{
-			return GetConfig(tree);
+			return GetConfig(tree) ?? string.Empty;
 		}
 
 		/// <summary>
@@ -365,9 +382,13 @@ namespace Galdevia.ProVision.Common.CommonUI
 			return (string)node.Tag;
 		}
 
+		/// <summary>
+		/// The selected node's path under the projects folder (its Tag), or its text where it has
+		/// none.
+		/// </summary>
 		public static string GetText(TreeView tree)
 		{
-			return tree.SelectedNode == null ? null : tree.SelectedNode.Text;
+			return tree.SelectedNode == null ? null : (string)tree.SelectedNode.Tag ?? tree.SelectedNode.Text;
 		}
 
 		/// <summary>
