@@ -563,8 +563,11 @@ namespace ReportHub.Tests
 			return Workbook(file);
 		}
 
+		// Mono's file dialog opens in the folder it used last and hangs when that is gone (a test's
+		// folder deleted): it is pointed at the file's folder first.
 		private static void Browse(ReportHubMainForm form, string button, string file)
 		{
+			typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue").Invoke(null, new object[] { "FileDialog", "LastFolder", Path.GetDirectoryName(file) });
 			Dialogs.Run(() => Field<Button>(form, button).PerformClick(), Once(dialog => Dialogs.ChooseFile(dialog, file)));
 		}
 
