@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Galdevia.ProVision.AACCMT.Data;
 using Galdevia.ProVision.AACCMT.UI;
@@ -13,6 +12,7 @@ using Galdevia.ProVision.Common.CommonModel;
 using ProVision.Tests;
 using Xunit;
 using Form = System.Windows.Forms.Form;
+using static ProVision.Tests.Dialogs;
 
 namespace AACCMT.Tests
 {
@@ -220,22 +220,6 @@ namespace AACCMT.Tests
 		private static void Later(Form dialog, Action action)
 		{
 			dialog.BeginInvoke(action);
-		}
-
-		private static T Field<T>(object owner, string name)
-		{
-			for (Type type = owner.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-				if (field != null)
-					return (T)field.GetValue(owner);
-			}
-			throw new MissingFieldException(owner.GetType().Name, name);
-		}
-
-		private static void Call(object owner, string handler)
-		{
-			owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, new object[] { owner, EventArgs.Empty });
 		}
 	}
 }

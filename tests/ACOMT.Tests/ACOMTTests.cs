@@ -4,12 +4,12 @@ using System.ComponentModel;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Galdevia.ProVision.ACOMT.Data;
 using Galdevia.ProVision.ACOMT.UI;
 using ProVision.Tests;
 using Xunit;
+using static ProVision.Tests.Dialogs;
 
 namespace ACOMT.Tests
 {
@@ -153,22 +153,6 @@ namespace ACOMT.Tests
 			canceled.Load(m_workbook);
 			Assert.Equal(0, canceled.ACOData.Rows.Count);
 			Assert.Contains("Warning: Operation Canceled", m_log);
-		}
-
-		private static T Field<T>(object owner, string name)
-		{
-			for (Type type = owner.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-				if (field != null)
-					return (T)field.GetValue(owner);
-			}
-			throw new MissingFieldException(owner.GetType().Name, name);
-		}
-
-		private static void Call(object owner, string handler)
-		{
-			owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, new object[] { owner, EventArgs.Empty });
 		}
 	}
 }

@@ -13,6 +13,7 @@ using Galdevia.ProVision.Common.CommonUI;
 using ProVision.Tests;
 using Xunit;
 using Form = System.Windows.Forms.Form;
+using static ProVision.Tests.Dialogs;
 
 namespace AMT.Tests
 {
@@ -236,22 +237,6 @@ namespace AMT.Tests
 						writer.Write("RIFF " + entry);
 				}
 			}
-		}
-
-		private static T Field<T>(object owner, string name)
-		{
-			for (Type type = owner.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-				if (field != null)
-					return (T)field.GetValue(owner);
-			}
-			throw new MissingFieldException(owner.GetType().Name, name);
-		}
-
-		private static void Call(object owner, string handler)
-		{
-			owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, new object[] { owner, EventArgs.Empty });
 		}
 	}
 }

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Galdevia.ProVision.AS5300MT.Data;
 using Galdevia.ProVision.AS5300MT.UI;
@@ -15,6 +14,7 @@ using Microsoft.Win32;
 using ProVision.Tests;
 using Xunit;
 using Form = System.Windows.Forms.Form;
+using static ProVision.Tests.Dialogs;
 
 namespace AS5300MT.Tests
 {
@@ -293,22 +293,6 @@ namespace AS5300MT.Tests
 		private static void Later(Form dialog, Action action)
 		{
 			dialog.BeginInvoke(action);
-		}
-
-		private static T Field<T>(object owner, string name)
-		{
-			for (Type type = owner.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-				if (field != null)
-					return (T)field.GetValue(owner);
-			}
-			throw new MissingFieldException(owner.GetType().Name, name);
-		}
-
-		private static void Call(object owner, string handler)
-		{
-			owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, new object[] { owner, EventArgs.Empty });
 		}
 	}
 }

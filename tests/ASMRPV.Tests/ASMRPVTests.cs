@@ -12,6 +12,7 @@ using Galdevia.ProVision.Common.CommonDiagramData;
 using Microsoft.Win32;
 using ProVision.Tests;
 using static ProVision.Tests.Diagrams;
+using static ProVision.Tests.Dialogs;
 using Xunit;
 using Form = System.Windows.Forms.Form;
 

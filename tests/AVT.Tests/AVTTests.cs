@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Galdevia.ProVision.AVT.Data;
@@ -12,6 +11,7 @@ using Microsoft.Win32;
 using ProVision.Tests;
 using Xunit;
 using Form = System.Windows.Forms.Form;
+using static ProVision.Tests.Dialogs;
 
 namespace AVT.Tests
 {
@@ -250,17 +250,6 @@ namespace AVT.Tests
 		{
 			if (dialog is ASCIReportResultsForm)
 				Field<Button>(dialog, "mOKButton").PerformClick();
-		}
-
-		private static T Field<T>(object owner, string name)
-		{
-			return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-		}
-
-		private static void Call(object owner, string handler)
-		{
-			MethodInfo method = owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance);
-			method.Invoke(owner, method.GetParameters().Length == 0 ? null : new object[] { owner, EventArgs.Empty });
 		}
 	}
 }

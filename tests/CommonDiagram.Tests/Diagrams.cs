@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Xml.Linq;
 using Galdevia.ProVision.Common.CommonDiagramData;
 using PVN;
@@ -126,29 +125,6 @@ namespace ProVision.Tests
 		public static IEnumerable<string> Texts(XElement page, string master)
 		{
 			return Shapes(page, master).Select(s => (string)s.Element("Text"));
-		}
-
-		public static T Field<T>(object owner, string name)
-		{
-			for (Type type = owner.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-				if (field != null)
-					return (T)field.GetValue(owner);
-			}
-			throw new MissingFieldException(name);
-		}
-
-		// Calls a form's own method, an event handler with the owner and no event data.
-		public static object Call(object owner, string name)
-		{
-			for (Type type = owner.GetType(); type != null; type = type.BaseType)
-			{
-				MethodInfo method = type.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-				if (method != null)
-					return method.Invoke(owner, method.GetParameters().Length == 0 ? null : new object[] { owner, EventArgs.Empty });
-			}
-			throw new MissingMethodException(name);
 		}
 	}
 }

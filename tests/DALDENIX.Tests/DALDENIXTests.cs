@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Galdevia.ProVision.Common.CommonData;
 using Form = System.Windows.Forms.Form;
@@ -12,6 +11,7 @@ using Galdevia.ProVision.DALDENIX.Data;
 using Galdevia.ProVision.DALDENIX.UI;
 using ProVision.Tests;
 using Xunit;
+using static ProVision.Tests.Dialogs;
 
 namespace DALDENIX.Tests
 {
@@ -156,22 +156,6 @@ namespace DALDENIX.Tests
 		private static IEnumerable<string> Tenants(string config)
 		{
 			return BaseDevice.LoadForm(Path.Combine(config, "tenant.tbl")).Select(r => r.Get(DALDENIXDataSet.TENANT_NUMBER_FID) + ":" + r.Get(DALDENIXDataSet.TENANT_DESCRIPTION_FID));
-		}
-
-		private static T Field<T>(object owner, string name)
-		{
-			for (Type type = owner.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-				if (field != null)
-					return (T)field.GetValue(owner);
-			}
-			throw new MissingFieldException(owner.GetType().Name, name);
-		}
-
-		private static void Call(object owner, string handler)
-		{
-			owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, new object[] { owner, EventArgs.Empty });
 		}
 	}
 }

@@ -11,6 +11,7 @@ using PVN;
 using ProVision.Tests;
 using Xunit;
 using static ProVision.Tests.Diagrams;
+using static ProVision.Tests.Dialogs;
 
 namespace ExcelTools.Tests
 {

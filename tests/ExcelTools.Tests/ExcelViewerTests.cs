@@ -9,6 +9,7 @@ using Microsoft.Office.Interop.Excel;
 using ProVision.Tests;
 using Xunit;
 using static ProVision.Tests.Diagrams;
+using static ProVision.Tests.Dialogs;
 using Application = Microsoft.Office.Interop.Excel.Application;
 
 namespace ExcelTools.Tests

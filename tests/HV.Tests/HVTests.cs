@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -19,6 +18,7 @@ using Galdevia.ProVision.HV.UI;
 using Microsoft.Win32;
 using ProVision.Tests;
 using static ProVision.Tests.Diagrams;
+using static ProVision.Tests.Dialogs;
 using Xunit;
 using Form = System.Windows.Forms.Form;
 

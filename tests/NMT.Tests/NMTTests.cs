@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.Common.CommonModel;
@@ -14,6 +13,7 @@ using Microsoft.Win32;
 using ProVision.Tests;
 using Xunit;
 using Form = System.Windows.Forms.Form;
+using static ProVision.Tests.Dialogs;
 
 namespace NMT.Tests
 {
@@ -338,22 +338,6 @@ namespace NMT.Tests
 		private static List<NetTableRecord> ReadTable(string config, string form)
 		{
 			return BaseDevice.LoadForm(Path.Combine(config, form + ".tbl"));
-		}
-
-		private static T Field<T>(object owner, string name)
-		{
-			for (Type type = owner.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-				if (field != null)
-					return (T)field.GetValue(owner);
-			}
-			throw new MissingFieldException(name);
-		}
-
-		private static void Call(object owner, string handler)
-		{
-			owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, new object[] { owner, EventArgs.Empty });
 		}
 	}
 }

@@ -101,30 +101,30 @@ namespace NRV.Tests
 			string config = WriteConfig("8.1");
 			var form = new MainForm(new[] { "-p", "Lab", "-s", "Sw1", "-c", "Cfg1", "-e", "y" }, 0);
 			form.Show();
-			Diagrams.Field<RadioButton>(form, "mRadioDrawSelectedNRConnections").Checked = true;
-			Diagrams.Field<CheckBox>(form, "mCheckHideUnselectedNRs").Checked = true;
-			Diagrams.Field<CheckBox>(form, "mCheckCAC").Checked = false;
-			Diagrams.Field<CheckBox>(form, "mCheckIP").Checked = false;
-			Diagrams.Field<CheckBox>(form, "mCheckIPIGAR").Checked = false;
-			Diagrams.Field<CheckBox>(form, "mCheckIGAR").Checked = false;
+			Dialogs.Field<RadioButton>(form, "mRadioDrawSelectedNRConnections").Checked = true;
+			Dialogs.Field<CheckBox>(form, "mCheckHideUnselectedNRs").Checked = true;
+			Dialogs.Field<CheckBox>(form, "mCheckCAC").Checked = false;
+			Dialogs.Field<CheckBox>(form, "mCheckIP").Checked = false;
+			Dialogs.Field<CheckBox>(form, "mCheckIPIGAR").Checked = false;
+			Dialogs.Field<CheckBox>(form, "mCheckIGAR").Checked = false;
 			string[] offered = null;
 
-			XElement drawing = Diagrams.Shown(() => Dialogs.Run(() => Diagrams.Call(form, "mOKButton_Click"), dialog =>
+			XElement drawing = Diagrams.Shown(() => Dialogs.Run(() => Dialogs.Call(form, "mOKButton_Click"), dialog =>
 			{
 				if (dialog is NetworkRegionSelectionForm)
 				{
-					DataGridView grid = Diagrams.Field<DataGridView>(dialog, "mGrid");
+					DataGridView grid = Dialogs.Field<DataGridView>(dialog, "mGrid");
 					offered = grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value + " " + r.Cells[2].Value).ToArray();
 					grid.ClearSelection();
 					foreach (int row in new[] { 3, 4, 5 })
 						grid.Rows[row].Selected = true;
-					Diagrams.Field<Button>(dialog, "mButtonDeselectHighlighted").PerformClick();
-					dialog.BeginInvoke((Action)Diagrams.Field<Button>(dialog, "mOKButton").PerformClick);
+					Dialogs.Field<Button>(dialog, "mButtonDeselectHighlighted").PerformClick();
+					dialog.BeginInvoke((Action)Dialogs.Field<Button>(dialog, "mOKButton").PerformClick);
 				}
 			}));
 			form.Close();
 
-			Assert.Equal(config, ((string)Diagrams.Call(form, "GetConfig")).Replace('\\', '/'));
+			Assert.Equal(config, ((string)Dialogs.Call(form, "GetConfig")).Replace('\\', '/'));
 			Assert.Equal(DrawCategory.DrawSelectedNRConnections, NRVConfig.Instance.DrawCategory);
 			Assert.True(NRVConfig.Instance.HideUnselectedNRs);
 			Assert.False(NRVConfig.Instance.ShowCAC);
@@ -147,11 +147,11 @@ namespace NRV.Tests
 			loaded.Save();
 			NRTables shown = null;
 
-			Dialogs.Run(() => Diagrams.Call(new MainForm(null, 0), "mViewReportButton_Click"), dialog =>
+			Dialogs.Run(() => Dialogs.Call(new MainForm(null, 0), "mViewReportButton_Click"), dialog =>
 			{
 				if (dialog is Galdevia.ProVision.NRV.UI.ConfigResultsForm)
 				{
-					shown = (NRTables)Diagrams.Field<DataGrid>(dialog, "mGridConnections").DataSource;
+					shown = (NRTables)Dialogs.Field<DataGrid>(dialog, "mGridConnections").DataSource;
 					dialog.Close();
 				}
 			});
@@ -171,7 +171,7 @@ namespace NRV.Tests
 		[Fact]
 		public void HelpWithoutHelpFileSaysWhereItLooked()
 		{
-			string message = Dialogs.Run(() => Diagrams.Call(new MainForm(null, 0), "DisplayHelp")).Single();
+			string message = Dialogs.Run(() => Dialogs.Call(new MainForm(null, 0), "DisplayHelp")).Single();
 
 			Assert.Contains(NRVConfig.Instance.HelpPath, message);
 		}

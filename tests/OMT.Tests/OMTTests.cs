@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.Common.CommonModel;
@@ -10,6 +9,7 @@ using Galdevia.ProVision.OMT.Data;
 using Galdevia.ProVision.OMT.UI;
 using ProVision.Tests;
 using Xunit;
+using static ProVision.Tests.Dialogs;
 
 namespace OMT.Tests
 {
@@ -172,22 +172,6 @@ namespace OMT.Tests
 		private List<NetTableRecord> Subscribers()
 		{
 			return BaseDevice.LoadForm(Path.Combine(m_config, OMTDataSet.SUBSCRIBER_FORM + ".tbl"));
-		}
-
-		private static T Field<T>(object owner, string name)
-		{
-			for (Type type = owner.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-				if (field != null)
-					return (T)field.GetValue(owner);
-			}
-			throw new MissingFieldException(owner.GetType().Name, name);
-		}
-
-		private static void Call(object owner, string handler)
-		{
-			owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, new object[] { owner, EventArgs.Empty });
 		}
 	}
 }

@@ -12,6 +12,7 @@ using Microsoft.Win32;
 using ProVision.Tests;
 using Xunit;
 using static ProVision.Tests.Diagrams;
+using static ProVision.Tests.Dialogs;
 using Button = System.Windows.Forms.Button;
 using Form = System.Windows.Forms.Form;
 

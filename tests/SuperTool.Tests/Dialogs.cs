@@ -54,6 +54,30 @@ namespace ProVision.Tests
 			All(dialog).OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
 		}
 
+		// A form's own field (a control), looked up from its class down to its bases.
+		public static T Field<T>(object owner, string name)
+		{
+			for (Type type = owner.GetType(); type != null; type = type.BaseType)
+			{
+				FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+				if (field != null)
+					return (T)field.GetValue(owner);
+			}
+			throw new MissingFieldException(name);
+		}
+
+		// Calls a form's own method, an event handler with the owner and no event data.
+		public static object Call(object owner, string name)
+		{
+			for (Type type = owner.GetType(); type != null; type = type.BaseType)
+			{
+				MethodInfo method = type.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+				if (method != null)
+					return method.Invoke(owner, method.GetParameters().Length == 0 ? null : new object[] { owner, EventArgs.Empty });
+			}
+			throw new MissingMethodException(name);
+		}
+
 		private static IEnumerable<Control> All(Control parent)
 		{
 			foreach (Control child in parent.Controls)

@@ -4,7 +4,6 @@ using System.Data;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Galdevia.ProVision.Common.CommonData;
@@ -16,6 +15,7 @@ using ProVision.Tests;
 using static ProVision.Tests.Diagrams;
 using Xunit;
 using Form = System.Windows.Forms.Form;
+using static ProVision.Tests.Dialogs;
 
 namespace TV.Tests
 {
@@ -395,23 +395,6 @@ namespace TV.Tests
 		private static string SubText(XElement shape, string name)
 		{
 			return (string)shape.Element("Shapes").Elements("Shape").Single(s => ((string)s.Attribute("Name")).StartsWith(name)).Element("Text");
-		}
-
-		private static T Field<T>(object owner, string name)
-		{
-			for (Type type = owner.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-				if (field != null)
-					return (T)field.GetValue(owner);
-			}
-			throw new MissingFieldException(name);
-		}
-
-		private static void Call(object owner, string name)
-		{
-			MethodInfo method = owner.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance);
-			method.Invoke(owner, new object[] { owner, EventArgs.Empty });
 		}
 	}
 }

@@ -126,31 +126,31 @@ namespace VV.Tests
 			Diagrams.WriteForm(mConfig, mForms.Vector, VECTORS.Concat(new[] { Step("3", "1", "goto", "vector", "9", "", "Broken") }).ToArray());
 			var form = new MainForm(new[] { "-p", "Lab", "-s", "Sw1", "-c", "Cfg1", "-e", "y" }, 0);
 			form.Show();
-			Diagrams.Field<CheckBox>(form, "mCheckDrawAllVectors").Checked = false;
-			Diagrams.Field<CheckBox>(form, "mCheckShowFailFlows").Checked = false;
-			Diagrams.Field<RadioButton>(form, "mRadioMultiA4Page").Checked = true;
+			Dialogs.Field<CheckBox>(form, "mCheckDrawAllVectors").Checked = false;
+			Dialogs.Field<CheckBox>(form, "mCheckShowFailFlows").Checked = false;
+			Dialogs.Field<RadioButton>(form, "mRadioMultiA4Page").Checked = true;
 			string[] warnings = null;
 
-			XElement drawing = Diagrams.Shown(() => Dialogs.Run(() => Diagrams.Call(form, "mOKButton_Click"), dialog =>
+			XElement drawing = Diagrams.Shown(() => Dialogs.Run(() => Dialogs.Call(form, "mOKButton_Click"), dialog =>
 			{
 				if (dialog is Galdevia.ProVision.VV.UI.ConfigResultsForm)
 				{
-					warnings = Diagrams.Field<DataGrid>(dialog, "mGridLog").DataSource is VVDataset d ? d.EventLog.Select(e => e.Message).ToArray() : null;
-					dialog.BeginInvoke((Action)Diagrams.Field<Button>(dialog, "mOKButton").PerformClick);
+					warnings = Dialogs.Field<DataGrid>(dialog, "mGridLog").DataSource is VVDataset d ? d.EventLog.Select(e => e.Message).ToArray() : null;
+					dialog.BeginInvoke((Action)Dialogs.Field<Button>(dialog, "mOKButton").PerformClick);
 				}
 				else if (dialog is VectorSelectionForm)
 				{
-					DataGridView grid = Diagrams.Field<DataGridView>(dialog, "mGrid");
+					DataGridView grid = Dialogs.Field<DataGridView>(dialog, "mGrid");
 					grid.ClearSelection();
 					grid.Rows[1].Selected = true;
 					grid.Rows[2].Selected = true;
-					Diagrams.Field<Button>(dialog, "mButtonDeselectHighlighted").PerformClick();
-					dialog.BeginInvoke((Action)Diagrams.Field<Button>(dialog, "mOKButton").PerformClick);
+					Dialogs.Field<Button>(dialog, "mButtonDeselectHighlighted").PerformClick();
+					dialog.BeginInvoke((Action)Dialogs.Field<Button>(dialog, "mOKButton").PerformClick);
 				}
 			}));
 			form.Close();
 
-			Assert.Equal(mConfig, ((string)Diagrams.Call(form, "GetConfig")).Replace('\\', '/'));
+			Assert.Equal(mConfig, ((string)Dialogs.Call(form, "GetConfig")).Replace('\\', '/'));
 			Assert.Equal(new[] { "Vector 3 step 1 goes to vector 9, which the configuration does not have." }, warnings);
 			Assert.False(VVConfig.Instance.DrawAllVectors);
 			Assert.Equal(Layout.MultiA4Page, VVConfig.Instance.Layout);
@@ -171,11 +171,11 @@ namespace VV.Tests
 			loaded.Save();
 			VVTables shown = null;
 
-			Dialogs.Run(() => Diagrams.Call(new MainForm(null, 0), "mViewReportButton_Click"), dialog =>
+			Dialogs.Run(() => Dialogs.Call(new MainForm(null, 0), "mViewReportButton_Click"), dialog =>
 			{
 				if (dialog is Galdevia.ProVision.VV.UI.ConfigResultsForm)
 				{
-					shown = (VVTables)Diagrams.Field<DataGrid>(dialog, "mGridVectors").DataSource;
+					shown = (VVTables)Dialogs.Field<DataGrid>(dialog, "mGridVectors").DataSource;
 					dialog.Close();
 				}
 			});
@@ -205,7 +205,7 @@ namespace VV.Tests
 		[Fact]
 		public void HelpWithoutHelpFileSaysWhereItLooked()
 		{
-			string message = Dialogs.Run(() => Diagrams.Call(new MainForm(null, 0), "DisplayHelp")).Single();
+			string message = Dialogs.Run(() => Dialogs.Call(new MainForm(null, 0), "DisplayHelp")).Single();
 
 			Assert.Contains(VVConfig.Instance.HelpPath, message);
 		}

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Galdevia.ProVision.WFO_Helper;
 using Galdevia.ProVision.WFO_Helper.Data;
@@ -10,6 +9,7 @@ using PVN;
 using ProVision.Tests;
 using WFO_QA_Validate;
 using Xunit;
+using static ProVision.Tests.Dialogs;
 
 namespace WFO.Tests
 {
@@ -217,16 +217,6 @@ namespace WFO.Tests
 			string file = Path.Combine(m_config, "qa.xlsm");
 			File.WriteAllLines(file, new[] { "[Sheet] " + sheet, "", "", "", "", "", "", "", "", "Name*\tEmail*\tPhone", "Anne\tanne@example.com\t", "Bob\t\t555" });
 			return file;
-		}
-
-		private static T Field<T>(object owner, string name)
-		{
-			return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-		}
-
-		private static void Call(object owner, string handler)
-		{
-			owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, new object[] { owner, EventArgs.Empty });
 		}
 	}
 }
