@@ -90,10 +90,11 @@ namespace Galdevia.ProVision.AACCMT.UI
                 m_buttonAssign.Enabled = false;
             }
 
-            // The SIP options are hidden in the designer and shown only here. The grid is made
-            // read-only so row selection is the only input.
+            // The SIP options are hidden in the designer and shown only here; the name flag starts from
+            // the button checked there. The grid is made read-only so row selection is the only input.
             if (m_SIPloading)
             {
+                mData.SIPnameArrange = m_FLradioButton.Checked;
                 m_FLradioButton.Visible = true;
                 m_LFradioButton.Visible = true;
                 m_CMNamegroupBox.Visible = true;
@@ -179,12 +180,8 @@ namespace Galdevia.ProVision.AACCMT.UI
 
         private void m_LFradioButton_CheckedChanged(object sender, EventArgs e)
         {
-            if (m_LFradioButton.Checked)
-            {
-                // Only the last-first choice writes this flag. The first-last button, the designer
-                // default, has no handler.
-                mData.SIPnameArrange = false;
-            }
+            // Runs when the last-first button is checked or unchecked, so the flag follows the pair.
+            mData.SIPnameArrange = !m_LFradioButton.Checked;
         }
 
         /// <summary>

@@ -172,6 +172,7 @@ namespace Galdevia.ProVision.AACCMT.UI
                 {
                     mConfig.Task = AACCMTConfig.TASK.Load;
                     mConfig.LoadingSIP = true;
+                    mConfig.SIPConfig = m_txtWorkBook.Text;
                 }
             }
             else
@@ -229,9 +230,6 @@ namespace Galdevia.ProVision.AACCMT.UI
             if (fileDlg.ShowDialog() == DialogResult.OK)
             {
                 m_txtWorkBook.Text = fileDlg.FileName;
-                // Only a browsed path is stored in mConfig.SIPConfig; typed text is validated on
-                // Next but not stored here.
-                mConfig.SIPConfig = m_txtWorkBook.Text;
             }
         }
         private void m_txtdomain_hover(object sender, EventArgs e)

@@ -111,10 +111,12 @@ namespace AACCMT.Tests
 			Assert.Equal(new[] { "100:Smith, Johnny:9608SIP", "101:bad_name!:9611" }, Stations());
 		}
 
-		// Load: the marked agents go into the Users sheet with split names and counted login IDs; a DN already
-		// in the sheet is flagged.
-		[Fact]
-		public void LoadAppendsMarkedAgentsToTheSipWorkbook()
+		// Load: the marked agents go into the Users sheet with names split in the order the map dialog's buttons
+		// choose (first-last by default) and counted login IDs; a DN already in the sheet is flagged.
+		[Theory]
+		[InlineData(false, "Smith\tJohn")]
+		[InlineData(true, "John\tSmith")]
+		public void LoadAppendsMarkedAgentsToTheSipWorkbook(bool lastFirst, string firstLast)
 		{
 			string workbook = Path.Combine(m_root, "sip.xls");
 			File.WriteAllLines(workbook, new[] { "[Sheet] Users", "SIP Config Tool", "\t\tFirst\tLast\tCapability\tLogin\t\t\t\t\tPersonal DN", "\t\tAl\tOld\tA\t4000\t\t\t\t\t101" });
@@ -126,7 +128,11 @@ namespace AACCMT.Tests
 			data.Read(m_config);
 			foreach (DataRow row in data.Station.Rows)
 				row["Model"] = "Load_Me";
-			data.SIPnameArrange = false;
+			MapDialog map = new MapDialog(data);
+			map.Show();
+			if (lastFirst)
+				Field<RadioButton>(map, "m_LFradioButton").Checked = true;
+			map.Dispose();
 			data.SIPloginID = "5000";
 
 			CreateTable create = new CreateTable(m_config, data);
@@ -137,7 +143,7 @@ namespace AACCMT.Tests
 			});
 
 			string[] rows = File.ReadAllLines(workbook);
-			Assert.Equal("\t\tJohn\tSmith\tA\t5000\tEnglish\t\t\t\t100\t\t100@example.com\tCall_Centre_Administrator\tMPC_Off \tAgent_Template\t\t\tDefault Supervisor(0)\t\t\t\tYes\t1", rows[4]);
+			Assert.Equal("\t\t" + firstLast + "\tA\t5000\tEnglish\t\t\t\t100\t\t100@example.com\tCall_Centre_Administrator\tMPC_Off \tAgent_Template\t\t\tDefault Supervisor(0)\t\t\t\tYes\t1", rows[4]);
 			Assert.Equal("\t\t\tbad_name!\tA\t5001\tEnglish\t\t\t\t101\t\t101@example.com\tCall_Centre_Administrator\tMPC_Off \tAgent_Template\t\t\tDefault Supervisor(0)\t\t\t\tYes\t1", rows[5]);
 			Assert.Contains("Warning: Possible duplicate agent station discovered:\n Station 101 added in row #5 also found in row #3", m_log);
 		}
