@@ -91,6 +91,14 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
                 // on this path.
                 systemPath = System.IO.Path.Combine(m_confPath, msgId + "BODY_TEXT.BD.txt");
             }
+            else if (msgFormat == IMAPI_MESSAGE_TYPE.IMAPI_MESSAGE_TYPE_VOICE)
+            {
+                // Named as the senders (033) take a message's audio: "Audio_", the message time in
+                // seconds since 1970, ".wav" (e.g. 12Audio_1706715900.wav); an audio file without
+                // the time is taken for a split part.
+                long stamp = (long)(GetMessageDate(m_msgType, m_headerData) - new DateTime(1970, 1, 1)).TotalSeconds;
+                systemPath = System.IO.Path.Combine(m_confPath, msgId + MSG_FORMAT.Audio.ToString() + "_" + stamp + ".wav");
+            }
             else
             {
                 systemPath = System.IO.Path.Combine(m_confPath, msgId + msgFormat.ToString() + GetFileExtension(msgFormat));
@@ -280,7 +288,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
         }
 
         /// <summary>
-        /// Voice and binary parts get no extension.
+        /// Binary parts get no extension; voice parts are named in GetMsgComponent.
         /// </summary>
         private string GetFileExtension(IMAPI_MESSAGE_TYPE msgFormat)
         {

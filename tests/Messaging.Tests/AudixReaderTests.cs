@@ -12,6 +12,7 @@ using MMSIMAPCOM;
 using ProVision.Tests;
 using Xunit;
 using OperationEndHandler = Galdevia.ProVision.Messaging.AudixReader.AudixReader.OperationEndHandler;
+using MmEndHandler = Galdevia.ProVision.Messaging.MmsMessaging.OperationEndHandler;
 using StatusBar = Galdevia.ProVision.Messaging.Common.MessagingUI.StatusBar;
 
 namespace Messaging.Tests
@@ -108,14 +109,14 @@ namespace Messaging.Tests
 
 			string cfg = m_store.Path("cfg"), mailbox = Path.Combine(cfg, "100@audix1");
 			Assert.Equal("audix1", File.ReadAllText(Path.Combine(cfg, "AudixConfig.txt")).Trim());
-			Assert.Equal(new[] { "12Header.txt", "12IMAPI_MESSAGE_TYPE_VOICE" },
+			Assert.Equal(new[] { "12Audio_1706715900.wav", "12Header.txt" },
 				Directory.GetFiles(Path.Combine(mailbox, "Messages/IncomingMessage")).Select(Path.GetFileName).OrderBy(f => f));
 			Assert.Equal(new[] { "13BODY_TEXT.BD.txt", "13Header.txt", "13IMAPI_MESSAGE_TYPE_FAX.tif" },
 				Directory.GetFiles(Path.Combine(mailbox, "Messages/ArchivedMessage")).Select(Path.GetFileName).OrderBy(f => f));
 			Assert.Equal(new[] { "Greeting1", "Greeting2", "GreetingMap.txt", "RecordedName" },
 				Directory.GetFiles(Path.Combine(mailbox, "Greetings")).Select(Path.GetFileName).OrderBy(f => f));
 			Assert.Equal(File.ReadAllBytes(m_store.Path("store/audix1/100/received/00000012/voice.wav")),
-				File.ReadAllBytes(Path.Combine(mailbox, "Messages/IncomingMessage/12IMAPI_MESSAGE_TYPE_VOICE")));
+				File.ReadAllBytes(Path.Combine(mailbox, "Messages/IncomingMessage/12Audio_1706715900.wav")));
 			Assert.Contains("Mailbox 101 has no recorded name.", File.ReadAllText(Path.Combine(cfg, "Log.xml")));
 
 			AudixMsgHeader header = new AudixMsgHeader(new MailboxDetails("100@audix1", "200", null), "Upload");
@@ -132,6 +133,27 @@ namespace Messaging.Tests
 			Dictionary<GREETING_TYPE, string> files = map.GetGreetingFileMap(greetings, MM_VERSION.VERSION_5_2);
 			Assert.Equal(Path.Combine(greetings, "Greeting1.wav"), files[GREETING_TYPE.GT_TUI_ANY]);
 			Assert.Equal(Path.Combine(greetings, "Greeting2.wav"), files[GREETING_TYPE.GT_TUI_ANY + 1]);
+		}
+
+		// MM Sender's engine converts the retrieved voice message to mu-law and uploads it to mailbox 200 as its audio part.
+		[Fact]
+		public void RetrievedVoiceMessageConvertedAndUploadedToMm()
+		{
+			Run("Retrieve");
+			MmsMessagingImpl mm = new MmsMessagingImpl();
+			mm.ProgressEvent += () => { };
+			MsgFilter filter = MmsMessagingImpl.GetMessageFilter(DateTime.Now, false, true, true, true, true, true, true, true, true, true);
+			MessagingStore.RunJob(h => mm.OperationConvertEnd += new MmEndHandler(h),
+				() => mm.Convert(filter, new LinkedList<string>(new[] { "100" }), m_store.Path("cfg"), "mulaw", Config.AUDIO_FORMATS[0]));
+			mm.MessagingSet.AddTargetSystem(new MmsCommsImpl("localhost", "mm.example.com", 143, 389, "ts", "secret", false, false, 0));
+			AudixCommsImpl audix = new AudixCommsImpl("audix1");
+			audix.AddSubMapping("100", "200", "mm.example.com");
+			mm.MessagingSet.AddSourceSystem(audix);
+
+			Assert.Equal(new[] { "Upload operation completed." }, MessagingStore.RunJob(h => mm.OperationEnd += new MmEndHandler(h),
+				() => mm.Upload(filter, new LinkedList<string>(new[] { "100" }), mm.SendConfigPath, false)));
+			string audio = Directory.GetFiles(m_store.Path("store/localhost/200/Messages/00000001"), "*-Audio-*").Single();
+			Assert.Equal(7, BitConverter.ToInt16(File.ReadAllBytes(audio), 20));
 		}
 
 		// Sizes in seconds (a fax page 40, text 2 KB a second) per item, and the workbook in the config.
