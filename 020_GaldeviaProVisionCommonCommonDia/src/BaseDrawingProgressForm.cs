@@ -232,6 +232,8 @@ namespace Galdevia.ProVision.Common.CommonDiagramUI
 
     private void mDrawingThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
+      // The dataset may outlive this form (TV draws its open project): its progress no longer comes here.
+      Dataset.ProgressChanged -= new ProgressChangedEventHandler(DiagramDrawing_ProgressChanged);
       // DoWork exceptions arrive in e.Error; the form closes either way, including after a cancel.
       if (e.Error != null)
       {

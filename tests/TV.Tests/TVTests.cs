@@ -221,7 +221,8 @@ namespace TV.Tests
 
 		// Draw, with the direct-connected layout and unmatched trunks not drawn: Sw2's server is
 		// asked for first; the network page has both switches, the PSTN cloud and a trunk for the
-		// H.323 and the CO trunk groups; the Trunk Listing lists the unmatched trunks.
+		// H.323 and the CO trunk groups; the Trunk Listing lists the unmatched trunks. A second Draw
+		// draws again, and Change Current to Sw1's config then keeps the project open.
 		[Fact]
 		public void DrawGivesNetworkAndTrunkListingPages()
 		{
@@ -242,6 +243,15 @@ namespace TV.Tests
 			Assert.Equal("Trunk Viewer - Net", SubText(Shapes(pages[0], "Top Panel").Single(), "Title"));
 			Assert.Equal(new[] { "TG3 TAC 103 (4) <-- tie --> unmatched", "TG6 TAC 206 (4) <-- tie --> unmatched" }, Texts(pages[1], "Unmatched Entry"));
 			Assert.Empty(Shapes(pages[1], "Matched Entry"));
+
+			List<string> messages = null;
+			XElement again = Diagrams.Shown(() => messages = Run(form, "mToolsDraw_Click", null));
+			Assert.Empty(messages);
+			Assert.Equal(new[] { "Trunk View", "Trunk Listing" }, again.Element("Pages").Elements("Page").Select(p => (string)p.Attribute("Name")));
+			ConfigNode(form, CFG2).Checked = false;
+			Assert.Empty(Run(form, "mFileChangeCurrent_Click", null));
+			Assert.Equal("Net", Dataset(form).Title[0].CustomerName);
+			Assert.Equal(new[] { "Sw1" }, Dataset(form).GetDeviceList());
 		}
 
 		// With the cloud layout chosen in the options, the drawing is the cloud page: the switches
