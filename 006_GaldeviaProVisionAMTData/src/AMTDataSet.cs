@@ -293,6 +293,8 @@ namespace Galdevia.ProVision.AMT.Data {
                     {
                         DoLog("Error", "No announcement property file found.");
                         Directory.Delete(Path.Combine(sTargetCMConfig, SOURCE_ANN_DIRECTORY), true);
+                        Canceled = true;
+                        ReportProgress(100, "Loading announcement files failed");
                         return false;
                     }
 
@@ -326,6 +328,8 @@ namespace Galdevia.ProVision.AMT.Data {
                     {
                         DoLog("Error", "No announcement wav file found to migrate.");
                         Directory.Delete(Path.Combine(sTargetCMConfig, SOURCE_ANN_DIRECTORY), true);
+                        Canceled = true;
+                        ReportProgress(100, "Loading announcement files failed");
                         return false;
                     }
 

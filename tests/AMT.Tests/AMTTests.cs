@@ -175,8 +175,13 @@ namespace AMT.Tests
 			WriteZip(m_zip, "M1/Welcome.wav");
 			AMTDataSet data = new AMTDataSet();
 			Assert.True(data.LoadSourceCM(m_source));
+			// The estimate ends (100 %, which ends the dialog) with its failure; only Log stays.
+			System.ComponentModel.ProgressChangedEventHandler ended = (sender, e) => m_log.Add(e.ProgressPercentage + "%: " + e.UserState);
+			AMTDataSet.ProgressChanged += ended;
 			Assert.False(data.LoadAnnZip(m_target));
-			Assert.Contains("Error: No announcement property file found.", m_log);
+			AMTDataSet.ProgressChanged -= ended;
+			Assert.Equal(new[] { "Error: No announcement property file found.", "100%: Loading announcement files failed" }, m_log.Skip(m_log.Count - 2));
+			Assert.True(data.Canceled);
 
 			File.Delete(Path.Combine(m_source, "announcement.tbl"));
 			Assert.False(new AMTDataSet().LoadSourceCM(m_source));
