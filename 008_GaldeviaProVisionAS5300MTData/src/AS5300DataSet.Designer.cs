@@ -283,6 +283,7 @@ namespace Galdevia.ProVision.AS5300MT.Data
             if (m_loginname_name.Count == 0)
             {
                 DoLog("Info", "No user found in domain " + m_Domain);
+                ReportProgress(100, "No user found in domain");
                 return;
             }
 

@@ -212,7 +212,7 @@ namespace AS5300MT.Tests
 			Assert.Contains("SIP user 3000@example.com skipped as already present.", m_log);
 		}
 
-		// Error paths: no model table, no server, a cancelled estimate.
+		// Error paths: no model table, no server or no users, a cancelled estimate.
 		[Fact]
 		public void NoModelTableStopsTheEstimate()
 		{
@@ -225,7 +225,7 @@ namespace AS5300MT.Tests
 		}
 
 		[Fact]
-		public void UnreachableServerStopsTheEstimate()
+		public void UnreachableServerOrEmptyDomainStopsTheEstimate()
 		{
 			AS5300DataSet data = new AS5300DataSet();
 
@@ -234,6 +234,14 @@ namespace AS5300MT.Tests
 			Assert.Contains(m_log, l => l.StartsWith("Web request user:getUsersByDomain failed:"));
 			Assert.True(data.ExceptionHandled);
 			Assert.Equal(0, data.Station.Count);
+
+			// A domain without users ends the estimate (100 %, which ends the dialog) with its failure.
+			ProgressChangedEventHandler ended = (sender, e) => m_log.Add(e.ProgressPercentage + "%: " + e.UserState);
+			AS5300DataSet.ProgressChanged += ended;
+			using (AS5300Server server = new AS5300Server())
+				new AS5300DataSet().ConnectAndProcess(server.Host, server.Port, "admin", "secret", "empty.example.com");
+			AS5300DataSet.ProgressChanged -= ended;
+			Assert.Equal(new[] { "No user found in domain empty.example.com", "100%: No user found in domain" }, m_log.Skip(m_log.Count - 2));
 		}
 
 		[Fact]
