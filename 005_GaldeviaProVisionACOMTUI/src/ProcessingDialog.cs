@@ -159,16 +159,9 @@ namespace Galdevia.ProVision.ACOMT.UI
         private string getFileName(string m_sConfig)
         {
             string result;
-            // Example: "site.xlsx" becomes "site_log.xlsx". Replace changes every ".xlsx" in the
-            // path, and any other path comes back unchanged. A null path throws.
-            if (m_sConfig.Contains(".xlsx"))
-            {
-                result = m_sConfig.Replace(".xlsx", "_log.xlsx");
-            }
-            else
-            {
-                result = m_sConfig;
-            }
+            // Example: "site.xlsx" becomes "site_log.xlsx" and "site.xls" "site_log.xls": "_log" goes
+            // before the extension, whatever it is.
+            result = Path.ChangeExtension(m_sConfig, null) + "_log" + Path.GetExtension(m_sConfig);
             return result;
         }
         private void DisplayHelp()

@@ -25,7 +25,7 @@ namespace ACOMT.Tests
 		public ACOMTTests()
 		{
 			Directory.CreateDirectory(m_dir);
-			m_workbook = Path.Combine(m_dir, "site.xlsx");
+			m_workbook = Path.Combine(m_dir, "site.xls");
 			File.WriteAllLines(m_workbook, new[]
 			{
 				"[Sheet] Site",
@@ -45,8 +45,8 @@ namespace ACOMT.Tests
 			Directory.Delete(m_dir, true);
 		}
 
-		// Load the site, tick through a CSV (a known and an unknown extension), export the ticked rows to a CSV
-		// and to the PCM file, through the main form.
+		// Load the site (an .xls workbook; the reports go to site_log.xls/), tick through a CSV (a known and an
+		// unknown extension), export the ticked rows to a CSV and to the PCM file, through the main form.
 		[Fact]
 		public void LoadChooseAndExportFromMainForm()
 		{
@@ -78,6 +78,8 @@ namespace ACOMT.Tests
 					}
 					dialog.BeginInvoke((Action)(() =>
 					{
+						if (!export)
+							Field<Button>(dialog, "mButtonReport").PerformClick();
 						Field<Button>(dialog, "mButtonLog").PerformClick();
 						Field<Button>(dialog, export ? "m_buttonCancel" : "m_buttonNext").PerformClick();
 					}));
@@ -100,7 +102,8 @@ namespace ACOMT.Tests
 			Assert.Equal(3, loaded);
 			Assert.Contains("Extensions=3", summary);
 			Assert.Contains("Queues=1", summary);
-			Assert.Equal(2, Directory.GetFiles(Path.Combine(m_dir, "site_log.xlsx"), "Log Report_*.xls").Length);
+			Assert.Equal(2, Directory.GetFiles(Path.Combine(m_dir, "site_log.xls"), "Log Report_*.xls").Length);
+			Assert.Single(Directory.GetFiles(Path.Combine(m_dir, "site_log.xls"), "Site Estimate Report_*.xls"));
 			string[] expected = { "102,Site,ExtnSIP,,,Bob,,,,,,,,,,,,,,,,,,", "999,,ExtnSIP,unknownSip,0,Name,FullName,5,VoiceMailEmail,FALSE,,,None,,,,NonLicensedUserPackage,,,,,,," };
 			Assert.Equal(expected, File.ReadAllLines(ticked));
 			Assert.Equal(expected, File.ReadAllLines(pcm));
