@@ -26,6 +26,7 @@ namespace Ccp.Tests
 		private const string CSV = "smgr1,smgr2,seq-orig,seq-term,Lakeside,cm01,presence01,y,lakeside.example\n";
 		// The first field of each table's rules (the 076 rule: field N has FID N << 16).
 		private const int FIRST_FIELD = 1 << 16;
+		private static readonly string[] PORTAL_TABLES = { "orgastruktur", "standort", "stammdaten", "berechtigungen", "vdn" };
 
 		private readonly string m_root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 		private readonly object m_projectsPath = BaseConfig.PVRegKey.GetValue("ProjectsPath");
@@ -79,9 +80,20 @@ namespace Ccp.Tests
 		[Fact]
 		public void SendCreatesProjectTablesAndKeepsJson()
 		{
+			MySQLConnect portal = Portal();
+			foreach (string table in PORTAL_TABLES)
+			{
+				portal.SrubTable(table);
+			}
 			Assert.Empty(Dialogs.Run(() => { Open(); Send(); }));
 
 			Assert.Contains("Success!", Field<TextBox>("m_textBoxOutput").Text);
+			// The customer portal (MariaDB on this machine) gets the organization, location, stations and agents, and VDNs.
+			Assert.Equal(new[] { "P100|Lakeside Agency|5551230000" }, PortalRows("orgastruktur"));
+			Assert.Equal(new[] { "B7|Lakeside Agency|555|DC East" }, PortalRows("standort"));
+			Assert.Equal(new[] { "jane.doe@lakeside.example|Jane|Doe|5551230001|J179_BA|P", "office@lakeside.example||Office VM|5551230009|J179|P",
+				"|Jane|Doe|3001|J179CC|P", "|Rick|Roe|3002|J179CC|P" }, PortalRows("stammdaten"));
+			Assert.Equal(new[] { "5551230100|1|1|Main VDN" }, PortalRows("vdn"));
 			Assert.Equal(new[] { "5551230001", "5551230009", "5551230050" }, Records("Switch.swi", "station-detail").Select(r => r[FIRST_FIELD]));
 			Assert.True(File.Exists(Path.Combine(m_project, "Switch.swi", "Config.cfg", "model.tbl")));
 			Assert.Equal(new[] { "5551230001@tenant.cloud.example", "5551230009@tenant.cloud.example" }, Records("Session Manager.smi", "sip user").Select(r => r[FIRST_FIELD]));
@@ -154,12 +166,7 @@ namespace Ccp.Tests
 		[Fact]
 		public void ScrubEmptiesCustomerPortalTables()
 		{
-			MySQLConnect portal = new MySQLConnect();
-			Sql(portal, "CREATE TABLE IF NOT EXISTS orgastruktur (producer_number VARCHAR(32), name VARCHAR(64), publish_number VARCHAR(32))",
-				"CREATE TABLE IF NOT EXISTS standort (booth_code VARCHAR(32), name VARCHAR(64), area_code VARCHAR(32), data_center VARCHAR(64))",
-				"CREATE TABLE IF NOT EXISTS stammdaten (email VARCHAR(255), first_name VARCHAR(64), last_name VARCHAR(64), phone VARCHAR(32), template VARCHAR(32), type VARCHAR(8))",
-				"CREATE TABLE IF NOT EXISTS berechtigungen (phone VARCHAR(32), profile VARCHAR(32), cos VARCHAR(8), cor VARCHAR(8))",
-				"CREATE TABLE IF NOT EXISTS vdn (extension VARCHAR(32), destination VARCHAR(32), vector VARCHAR(8), name VARCHAR(64))");
+			MySQLConnect portal = Portal();
 			portal.Insert_Orgastruktur(new MySQLConnect.Orgastruktur("P100", "Lakeside Agency", "5551230000"));
 			portal.Insert_Standort(new MySQLConnect.Standort("B7", "Lakeside Agency", "555", "DC East"));
 			portal.Insert_Stammdaten(new MySQLConnect.Stammdaten("jane.doe@lakeside.example", "Jane", "Doe", "5551230001", "J179_BA", "P"));
@@ -174,7 +181,7 @@ namespace Ccp.Tests
 			}));
 
 			Assert.Contains("MySQL database tables are now empty.", Field<TextBox>("m_textBoxOutput").Text);
-			foreach (string table in new[] { "orgastruktur", "standort", "stammdaten", "berechtigungen", "vdn" })
+			foreach (string table in PORTAL_TABLES)
 			{
 				Assert.Equal(0L, Sql(portal, "SELECT COUNT(*) FROM " + table));
 			}
@@ -265,6 +272,32 @@ namespace Ccp.Tests
 			}
 			table.Close();
 			return records.ToArray();
+		}
+
+		// The customer portal database, its tables made by 028's schema file (shipped to out/).
+		private static MySQLConnect Portal()
+		{
+			MySQLConnect portal = new MySQLConnect();
+			Sql(portal, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "custportal.sql")));
+			return portal;
+		}
+
+		// A portal table's rows, each its values joined by '|', in the order they were inserted.
+		private static string[] PortalRows(string table)
+		{
+			List<string> rows = new List<string>();
+			using (MySqlConnection connection = new MySqlConnection(new MySQLConnect().ConnectionString))
+			{
+				connection.Open();
+				using (MySqlDataReader reader = new MySqlCommand("SELECT * FROM " + table, connection).ExecuteReader())
+				{
+					while (reader.Read())
+					{
+						rows.Add(string.Join("|", Enumerable.Range(0, reader.FieldCount).Select(reader.GetString)));
+					}
+				}
+			}
+			return rows.ToArray();
 		}
 
 		private static object Sql(MySQLConnect portal, params string[] statements)

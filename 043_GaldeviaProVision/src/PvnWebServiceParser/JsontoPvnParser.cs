@@ -166,6 +166,8 @@ namespace Galdevia.ProVision.PvnWebServiceParser
 
             CmsTableParser cmsParser = new CmsTableParser(agency, AuraDevice.CMS, rulesXmlLocation, resultsLocation, this.m_BgWkr, configPath, skipNewData);
             cmsParser.CreateTables();
+
+            new CustPortalParser(agency, AuraDevice.CP, resultsLocation, m_BgWkr).CreateTables();
         }
 
         private void ScrubDb()
