@@ -131,7 +131,7 @@ namespace Galdevia.ProVision.TMT.UI
                 DialogResult result = WindowHelper.DisplayConfirmation("The archived TMT project and/or its Source and Target Switches already exist!" + 
                     "\n\n\tProject:\t{0}\n\tSource:\t{1}\n\tTarget:\t{2}" +
                     "\n\nDo you want to proceed and replace the existing files?",
-                    System.IO.Path.GetFileNameWithoutExtension(m_project), m_treeSource.Nodes[0].Nodes[0].FullPath, m_treeTarget.Nodes[0].Nodes[0].FullPath);
+                    System.IO.Path.GetFileNameWithoutExtension(m_project), m_treeSource.SelectedNode.Parent.FullPath, m_treeTarget.SelectedNode.Parent.FullPath);
                     
                 // Answering No returns to the form; any answer other than Yes or No cancels the
                 // whole restore.

@@ -193,12 +193,13 @@ namespace TMT.Tests
 
 		// Runs a handler of the form. Each dialog it opens is answered once, after the timer's turn (an answer may
 		// open a message box in turn); a dialog still open 5 s after its answer is closed, so the test goes on.
-		protected List<string> Run(string handler, Action<Form> answer = null)
+		// A message box is closed, or given the button reply picks for its text.
+		protected List<string> Run(string handler, Action<Form> answer = null, Func<string, DialogResult> reply = null)
 		{
-			return Run(() => Call(m_form, handler), answer);
+			return Run(() => Call(m_form, handler), answer, reply);
 		}
 
-		protected static List<string> Run(Action job, Action<Form> answer)
+		protected static List<string> Run(Action job, Action<Form> answer, Func<string, DialogResult> reply = null)
 		{
 			Dictionary<Form, DateTime> answered = new Dictionary<Form, DateTime>();
 			return Dialogs.Run(job, dialog =>
@@ -215,7 +216,7 @@ namespace TMT.Tests
 				{
 					dialog.Close();
 				}
-			});
+			}, reply);
 		}
 
 		// Completes the review, runs the Preparation and the Collection topics: the mappings are filled.

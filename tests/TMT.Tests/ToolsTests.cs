@@ -35,7 +35,8 @@ namespace TMT.Tests
 			Assert.Contains("Lab.prj/Target Sw1.swi/Target Sw1.swi.hid", entries);
 		}
 
-		// Restore: the archive's project and switches come back where they were, and the project is opened.
+		// Restore over the archive's existing switches, with a project without switches first in the tree: the warning
+		// names the archive's source and target switches; Yes brings back their files, and the project is opened.
 		[Fact]
 		public void RestoreBringsBackAndOpensProject()
 		{
@@ -44,17 +45,20 @@ namespace TMT.Tests
 			string archive = Path.Combine(m_root, "Lab.tma");
 			Project.Archive(archive);
 			File.Delete(ProjectFile);
-			Directory.Delete(Path.Combine(BaseConfig.PVProjectsPath, "Lab.prj"), true);
+			File.Delete(Path.Combine(BaseConfig.PVProjectsPath, SourceConfig, "cabinet.tbl"));
+			Directory.Delete(Path.Combine(BaseConfig.PVProjectsPath, TargetConfig), true);
+			Directory.CreateDirectory(Path.Combine(BaseConfig.PVProjectsPath, "Empty.prj"));
 			NewForm();
 
-			Assert.Empty(Run("ToolsRestore_Click", dialog =>
+			string message = Run("ToolsRestore_Click", dialog =>
 			{
 				if (dialog.GetType().Name == "ArchivePropertiesForm")
 					Field<Button>(dialog, "m_buttonOK").PerformClick();
 				else
 					ChooseFile(dialog, archive);
-			}));
+			}, text => DialogResult.Yes).Single();
 
+			Assert.Contains("\tSource:\tLab\\Sw1\n\tTarget:\tLab\\Target Sw1\n", message);
 			Assert.True(File.Exists(ProjectFile));
 			Assert.Equal(new[] { "1", "2" }, ReadForm(SourceConfig, "cabinet", NUMBER));
 			Assert.True(Directory.Exists(Path.Combine(BaseConfig.PVProjectsPath, TargetConfig)));
