@@ -154,7 +154,7 @@ namespace Galdevia.ProVision.NRV.Data
                 int kbits;
                 if (type == ConnectionType.Limited && bandwidth.Length == 2 && int.TryParse(bandwidth[0], out kbits) && (bandwidth[1] == "kbits" || bandwidth[1] == "mbits"))
                 {
-                    connection["BandwidthKbits"] = bandwidth[1] == "mbits" ? kbits * 1000 : kbits;
+                    connection["BandwidthKbits"] = bandwidth[1] == "mbits" ? kbits * 1024 : kbits;
                 }
                 for (int i = 1; i <= 4; i++)
                 {

@@ -50,8 +50,9 @@ namespace NRV.Tests
 
 		// Both layouts draw every region (the master by the switch's release, with the letters of
 		// what the region holds) and its direct connections, glued to their regions; a line's weight
-		// grows with the bandwidth (no limit and PSTN widest, dynamic in the middle), a forced IGAR
-		// connection is greyed out when IGAR connections are not drawn, and the CAC values are shown.
+		// grows with the bandwidth (no limit, PSTN and 2 Mbit/s widest, dynamic in the middle), a
+		// forced IGAR connection is greyed out when IGAR connections are not drawn, and the CAC
+		// values are shown.
 		// Stacked regions are reached by right-angle lines.
 		[Theory]
 		[InlineData(Layout.ConcentricCircles, "8.1", "Network Region7_1", "")]
@@ -70,7 +71,7 @@ namespace NRV.Tests
 			var regions = Diagrams.Shapes(page, master).ToDictionary(s => (string)s.Element("Text"), s => (string)s.Element("Shapes").Elements("Shape").Last().Element("Text"));
 			Assert.Equal(new Dictionary<string, string> { { "NR 1 Core1", "PMC" }, { "NR 2 Core2", "" }, { "NR 3 Core3", "I" }, { "NR 4 Branch", "GL" }, { "NR 5 Lonely", "" }, { "NR 9 ", "" } }, regions);
 			var connections = Diagrams.Shapes(page, "Connection").OrderBy(c => Regions(Diagrams.Flow(page, c))).ToArray();
-			Assert.Equal(new[] { "1-2 NoLimit 7", "1-3 256:Kbits 4", "1-9  7", "2-3 Dynamic 4 grey", "3-4 2:Mbits 6" }, connections.Select(c =>
+			Assert.Equal(new[] { "1-2 NoLimit 7", "1-3 256:Kbits 4", "1-9  7", "2-3 Dynamic 4 grey", "3-4 2:Mbits 7" }, connections.Select(c =>
 				Regions(Diagrams.Flow(page, c)) + " " + (string)c.Element("Text") + " " + Math.Round(double.Parse(Diagrams.Cell(c, "LineWeight"), CultureInfo.InvariantCulture) * 72)
 				+ (Diagrams.Cell(c, "LineColor") == "14" ? " grey" : "")));
 			Assert.Equal(routed, string.Join(" ", connections.Where(c => Diagrams.Cell(c, "ShapeRouteStyle") == "1").Select(c => Regions(Diagrams.Flow(page, c)))));
@@ -162,7 +163,7 @@ namespace NRV.Tests
 			Assert.Equal("4|5|lsp1|True|True|False|True|False", Columns(shown.NetworkRegion.FindByRegion(4), "Region", "MediaGateways", "MediaServers", "StubNR", "HasSurvProcInclLSPs", "HasSurvProcExclLSPs", "HasGateways", "HasExternalReference"));
 			Assert.True((bool)shown.NetworkRegion.FindByRegion(9)["HasExternalReference"]);
 			Assert.Equal(new[] { "1|2|NoLimit|1|NoLimit|||n|OK", "1|3|Limited|1|256:Kbits|256||y|Missing", "2|3|Dynamic|1|Dynamic|||f|Missing",
-				"3|4|Limited|2|2:Mbits|2000||n|Different", "2|4|Indirect|1|||3|n|Missing", "1|9|pstn|pstn||||n|Missing" },
+				"3|4|Limited|2|2:Mbits|2048||n|Different", "2|4|Indirect|1|||3|n|Missing", "1|9|pstn|pstn||||n|Missing" },
 				shown.Connection.Select(c => Columns(c, "RegionA", "RegionB", "Type", "CodecSet", "CAC", "BandwidthKbits", "InterveningRegion1", "IGAR", "ReverseStatus")));
 			Assert.Equal(new[] { "3" }, Rows(shown.InterveningRegion));
 		}
