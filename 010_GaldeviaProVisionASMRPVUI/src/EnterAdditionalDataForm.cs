@@ -359,10 +359,10 @@ namespace Galdevia.ProVision.ASM_RPV.UI
                     else if ((fileLine == 8))
                     {
                         string[] fileValues = new string[7];
-                        int tempRow = 0;
                         fileValues = fileLineString.Split(new Char[] { ',' });
                         if (!fileValues[0].Equals(null) && (!fileValues[0].Equals("")))
                         {
+                            int tempRow = sipEntityDataGrid[fileLine - 1].Rows.Add();
                             for (int cols = 0; cols < (sipEntityDataGrid[fileLine - 1].ColumnCount); cols++)
                             {
                                 sipEntityDataGrid[fileLine - 1].Rows[tempRow].Cells[cols].Value = fileValues[cols];

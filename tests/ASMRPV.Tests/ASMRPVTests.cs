@@ -95,11 +95,14 @@ namespace ASMRPV.Tests
 		}
 
 		// With "Draw All with additional data" the locations are chosen (Paris unticked), then the
-		// data entered; the chosen locations and the values land in SelectedLocations.txt and
-		// SipEntityData.txt, and only the entities of those locations are drawn, less the unticked.
+		// data entered beside the CM range saved before; the chosen locations and the values land in
+		// SelectedLocations.txt and SipEntityData.txt, and only the entities of those locations are
+		// drawn, less the unticked.
 		[Fact]
 		public void AdditionalDataSavesChosenLocationsAndValuesAndDrawsOnlyThose()
 		{
+			File.WriteAllLines(Path.Combine(mConfig, "SipEntityData.txt"), new[] { "System Manager", ",,,", "CM", "Gateway", "MM", "Other", "Session Manager",
+				"SIP Trunk", "Voice Portal", "CM Range", "CM-Berlin,+4930100,3000-3999,", ",,," });
 			var form = new MainForm(new[] { "-p", "Lab", "-s", "Edge", "-c", "Main" }, 0);
 			form.Show();
 			Field<RadioButton>(form, "mRadioDrawSelectedSipEntities").Checked = true;
@@ -140,10 +143,10 @@ namespace ASMRPV.Tests
 			Assert.Equal(new[] { "Berlin", "Berlin", RPVTables.NO_LOCATION }, File.ReadAllLines(Path.Combine(mRoot, "Projects", "SelectedLocations.txt")));
 			string[] data = File.ReadAllLines(Path.Combine(mConfig, "SipEntityData.txt"));
 			Assert.Equal(new[] { "System Manager", "smgr1,,,", "CM", "1,CM-Berlin,6.3,,", "2,CM-Paris,,,", "Gateway", "MM", "Other", "Session Manager", "SM1,,",
-				"SIP Trunk", "0,Trunk1,,", "Voice Portal", "CM Range", "CM-Berlin,+4930123,4000-4999,", ",,," }, data);
+				"SIP Trunk", "0,Trunk1,,", "Voice Portal", "CM Range", "CM-Berlin,+4930100,3000-3999,", "CM-Berlin,+4930123,4000-4999,", ",,," }, data);
 			XElement page = drawing.Element("Pages").Elements("Page").Single();
 			Assert.Equal(new[] { "Berlin" }, Texts(page, "Location"));
-			Assert.Equal(new[] { "SM1\nSession Manager 10.0.0.5", "CM-Berlin\nCM 10.0.0.10\n6.3\n+4930123\n4000-4999" }, Texts(page, "SIP Entity"));
+			Assert.Equal(new[] { "SM1\nSession Manager 10.0.0.5", "CM-Berlin\nCM 10.0.0.10\n6.3\n+4930100\n3000-3999\n+4930123\n4000-4999" }, Texts(page, "SIP Entity"));
 			Assert.Equal(new[] { "System Manager\nsmgr1" }, Texts(page, "System Manager"));
 			Assert.Equal(new[] { "TLS 5061/5061: SM1 - CM-Berlin" }, Links(page, "Entity Link"));
 			Assert.Equal(new[] { "Routing Policy View - Globex" }, Texts(page, "Top Panel"));
