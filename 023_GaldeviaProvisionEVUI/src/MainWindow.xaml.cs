@@ -1287,6 +1287,10 @@ namespace Galdevia.Provision.EV.UI
                 string restStrTV = cmToolSelectedConfigPath.Remove(0, indexProjTV + 5);
                 int indexSwitchTV = restStrTV.IndexOf(".swi");
                 strTVFirstSwitch = restStrTV.Remove(indexSwitchTV);
+                // The first config's switch is recorded once, beside its config, so the uniqueness
+                // test of every later pick sees it.
+                selectedTVSwitch[selectedSwitchNo] = strTVFirstSwitch;
+                selectedSwitchNo++;
             }
             else
             {
@@ -1348,11 +1352,6 @@ namespace Galdevia.Provision.EV.UI
                 }
 
             }
-
-            // The first config's switch is written into the switch list on every click. This
-            // happens before the uniqueness test below, so that test always sees it.
-            selectedTVSwitch[selectedSwitchNo] = strTVFirstSwitch;
-            selectedSwitchNo++;
 
             if (tvSelectedConfigFile.Content != null)
             {
