@@ -106,8 +106,8 @@ namespace Galdevia.ProVision.WFO_Helper
 
         /// <summary>
         /// Builds a fresh pop-up browser with its DocumentCompleted handler attached, at a
-        /// different position and size from the designer one. The internal pop-up reference is
-        /// reset to null.
+        /// different position and size from the designer one, and hooks it as Connect hooked the
+        /// first one.
         /// </summary>
         private void AddPopUp()
         {
@@ -122,7 +122,7 @@ namespace Galdevia.ProVision.WFO_Helper
             this.Controls.Add(m_webBrowserPopup);
             this.PerformLayout();
 
-            m_wbInternalPopup = null;
+            ConnectPopUp();
         }
 
         private void m_Navigated(object sender, WebBrowserNavigatedEventArgs e)
@@ -199,6 +199,16 @@ namespace Galdevia.ProVision.WFO_Helper
             Logger.Instance.Log(Logger.Severity.ERROR, sMessage);
             cancel = true;
             WfoStateMachine.Instance.Next(null, null);
+        }
+
+        /// <summary>
+        /// The edit and add links open a new window. It is cancelled, and the pop-up browser loads
+        /// its URL rebuilt with the current token and record (GetPopUpURL) instead.
+        /// </summary>
+        private void m_wbInternal_NewWindow3(ref object ppDisp, ref bool cancel, uint dwFlags, string urlContext, string url)
+        {
+            cancel = true;
+            NavigatePopUp(WfoStateMachine.Instance.GetPopUpURL(m_webBrowserMain.Document, url));
         }
 
         private void m_wbInternalPopup_NavigateError(object sender, ref object url, ref object frame, ref object statusCode, ref bool cancel)
