@@ -420,6 +420,8 @@ namespace Galdevia.ProVision.HSMT.Data {
 
         //Applying phonebackup data to database
         private bool LoadPhoneBackupData(string sCMConfig) {
+            // The contacts of an earlier estimate in this session go.
+            PvnAsmSipUser.Instance.PrivateContacts.Clear();
             //Loading Phone Back Up Files
             if (!string.IsNullOrEmpty(HSMTConfig.Instance.HSMTPhoneBckupFilePath)) {
 

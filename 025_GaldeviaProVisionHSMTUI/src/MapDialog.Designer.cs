@@ -94,7 +94,6 @@ namespace Galdevia.ProVision.HSMT.UI
             this.mColLastName,
             this.mColModel,
             this.mColDomain});
-            this.m_dataGridView.DataSource = this.mStationBindingSource;
             this.m_dataGridView.Dock = System.Windows.Forms.DockStyle.Fill;
             this.m_dataGridView.Location = new System.Drawing.Point(0, 0);
             this.m_dataGridView.Name = "m_dataGridView";

@@ -44,8 +44,9 @@ namespace Galdevia.ProVision.HSMT.UI
             mColModel.DisplayMember = MODEL_NAME_COL;
             mColModel.ValueMember = MODEL_NAME_COL;
 
-            //load the data
+            //load the data; the grid is bound once its source has the data (Mono binds no column before)
             mStationBindingSource.DataSource = mData.Station;
+            m_dataGridView.DataSource = mStationBindingSource;
 
             // With no models there is nothing to assign.
             if (mData.Model.Count == 0)

@@ -74,7 +74,6 @@ namespace HSMT.Tests
 			m_config.HSMTPhoneBckupFilePath = zip;
 			m_config.HSMTCvsFilePath = csv;
 			m_config.HSMTUseStationPassword = true;
-			PvnAsmSipUser.Instance.PrivateContacts.Clear();
 			HSMTDataSet.LogEvent += Logged;
 		}
 
@@ -144,16 +143,27 @@ namespace HSMT.Tests
 
 		// Migrate: the stations with a model become SIP stations of the target CM and SIP users of
 		// the SMGR config, with the button and contact of the phone backup; the security codes are
-		// shipped encrypted; the subscribers report lands in the target config.
+		// shipped encrypted; the subscribers report lands in the target config. The estimate runs
+		// twice, as after Next, Cancel, Next; model and domain are given in the map grid.
 		[Fact]
 		public void MigrateWritesStationsSipUsersAndSecurityCodes()
 		{
+			Assert.True(new HSMTDataSet().LoadSourceCM(m_source));
 			Estimate();
-			foreach (HSMTDataSet.StationRow station in m_data.Station)
+			MapDialog map = new MapDialog(m_data);
+			map.Show();
+			DataGridView grid = Field<DataGridView>(map, typeof(MapDialog), "m_dataGridView");
+			grid.SelectAll();
+			Field<ComboBox>(map, typeof(MapDialog), "m_comboBoxModel").SelectedValue = "SIP-9641";
+			Call(map, typeof(MapDialog), "m_buttonAssignClick");
+			foreach (DataGridViewRow row in grid.Rows)
 			{
-				station["Model"] = "SIP-9641";
-				station["Domain"] = "example.com";
+				grid.CurrentCell = row.Cells["mColDomain"];
+				grid.BeginEdit(true);
+				grid.EditingControl.Text = "example.com";
+				grid.EndEdit();
 			}
+			map.Close();
 			m_config.Target = HSMTConfig.TARGET.Station;
 			m_config.Replace = HSMTConfig.REPLACE.ReplaceExisiting;
 			CreateTable create = new CreateTable(m_target, m_source, m_asm, m_data);
