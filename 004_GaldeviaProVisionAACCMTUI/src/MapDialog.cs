@@ -249,9 +249,8 @@ namespace Galdevia.ProVision.AACCMT.UI
                 {
                     MessageBox.Show(@"Cannot continue." + "\n" + @"No model has been assigned.", @"Error",
                                     MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                    // Next has DialogResult OK set in the designer, so the click would close the
-                    // dialog; None keeps it open until a model is assigned.
                     DialogResult = DialogResult.None;
+                    return;
                 }
             }
 
@@ -283,8 +282,7 @@ namespace Galdevia.ProVision.AACCMT.UI
                             {
                                 MessageBox.Show(@"Cannot continue." + "\n A LoginID is required.", @"Error",
                                                 MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                                // Same as above: None cancels the OK close, and the return leaves
-                                // SIPloginID unset.
+                                // The return leaves SIPloginID unset.
                                 DialogResult = DialogResult.None;
                                 return;
                             }
@@ -302,6 +300,7 @@ namespace Galdevia.ProVision.AACCMT.UI
                         break;
                 }
             }
+            DialogResult = DialogResult.OK;
         }
 
         /// <summary>

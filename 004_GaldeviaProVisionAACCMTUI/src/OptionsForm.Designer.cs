@@ -193,7 +193,6 @@ namespace Galdevia.ProVision.AACCMT.UI
             // 
             // mOKButton
             // 
-            this.mOKButton.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.mOKButton.Location = new System.Drawing.Point(17, 10);
             this.mOKButton.Margin = new System.Windows.Forms.Padding(2);
             this.mOKButton.Name = "mOKButton";

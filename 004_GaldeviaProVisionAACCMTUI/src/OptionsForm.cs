@@ -183,9 +183,11 @@ namespace Galdevia.ProVision.AACCMT.UI
             {
                 MessageBox.Show(ErrorStr, "", MessageBoxButtons.OK);
                 m_bNext = false;
-                // The Next button's DialogResult is OK, so clearing it to None here keeps the
-                // dialog open after an error.
                 this.DialogResult = DialogResult.None;
+            }
+            else
+            {
+                this.DialogResult = DialogResult.OK;
             }
         }
 

@@ -136,10 +136,12 @@ namespace Galdevia.ProVision.AMT.UI
 
                 if (MessageBox.Show("Some information/s are missing..." + "\n" + strMsgList, "Error",MessageBoxButtons.OK, MessageBoxIcon.Warning) == DialogResult.OK)
                 {
-                    // Without this, the OK button's DialogResult would close the form after this
-                    // handler. None keeps it open for correction.
                     DialogResult = DialogResult.None;
                 }
+            }
+            else
+            {
+                DialogResult = DialogResult.OK;
             }
            
 
@@ -211,7 +213,6 @@ namespace Galdevia.ProVision.AMT.UI
             // m_buttonOK
             // 
             m_buttonOK.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
-            m_buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             m_buttonOK.Location = new System.Drawing.Point(17, 6);
             m_buttonOK.Margin = new System.Windows.Forms.Padding(2);
             m_buttonOK.Name = "m_buttonOK";

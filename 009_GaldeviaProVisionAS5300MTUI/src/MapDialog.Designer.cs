@@ -225,7 +225,6 @@ namespace Galdevia.ProVision.AS5300MT.UI
             // m_buttonNext
             // 
             this.m_buttonNext.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.m_buttonNext.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.m_buttonNext.Location = new System.Drawing.Point(297, 11);
             this.m_buttonNext.Margin = new System.Windows.Forms.Padding(2);
             this.m_buttonNext.Name = "m_buttonNext";

@@ -114,13 +114,13 @@ namespace Galdevia.ProVision.AS5300MT.UI
             {
                 if (!string.IsNullOrEmpty(row["Model"].ToString()))
                 {
+                    DialogResult = DialogResult.OK;
                     return;
                 }
             }
 
             MessageBox.Show(@"Cannot continue." + "\n" + @"No model has been assigned.", @"Error",
                             MessageBoxButtons.OK, MessageBoxIcon.Hand);
-            // Next has DialogResult OK, so None keeps the dialog open.
             DialogResult = DialogResult.None;
         }
 

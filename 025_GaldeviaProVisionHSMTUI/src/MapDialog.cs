@@ -124,16 +124,15 @@ namespace Galdevia.ProVision.HSMT.UI
             {
                 MessageBox.Show(@"Cannot continue." + "\n" + @"No model has been assigned.", @"Error",
                                 MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                // Next has DialogResult OK, so None keeps the dialog open.
                 DialogResult = DialogResult.None;
                 return;
             }
 
             using (OptionForm options = new OptionForm())
             {
-                if (options.ShowDialog(this) != DialogResult.OK)
+                if (options.ShowDialog(this) == DialogResult.OK)
                 {
-                    DialogResult = DialogResult.None;
+                    DialogResult = DialogResult.OK;
                 }
             }
         }

@@ -245,8 +245,6 @@ namespace Galdevia.ProVision.CART.UI
 
 				if (!Common.CommonUI.WindowHelper.ValidateProjectName(m_textProjectName.Text))
 				{
-					// OK carries DialogResult.OK, which would close the form; resetting it to None
-					// keeps the dialog open.
 					this.DialogResult = DialogResult.None;
 					return;
 				}
@@ -267,6 +265,7 @@ namespace Galdevia.ProVision.CART.UI
 				// This is set only after every step succeeded, so callers can rely on Cancelled
 				// being false only when the name and the source were read.
 				cancelled = false;
+				this.DialogResult = DialogResult.OK;
 			}
 			catch (Exception ex)
 			{
@@ -446,7 +445,6 @@ namespace Galdevia.ProVision.CART.UI
             // 
             // m_buttonOK
             // 
-            this.m_buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.m_buttonOK.Enabled = false;
             this.m_buttonOK.Location = new System.Drawing.Point(285, 393);
             this.m_buttonOK.Name = "m_buttonOK";

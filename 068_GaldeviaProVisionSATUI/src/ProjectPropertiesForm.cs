@@ -236,9 +236,6 @@ namespace Galdevia.ProVision.SAT.UI
                     if (String.IsNullOrEmpty(initialConfigName))
                     {
                         MessageBox.Show("For follow-up audit, please select initial config.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                        // m_buttonOK has DialogResult OK, so the form would close after this
-                        // handler. Setting None keeps the dialog open so the user can pick an
-                        // initial config.
                         this.DialogResult = DialogResult.None;
                         return;
                     }
@@ -258,6 +255,7 @@ namespace Galdevia.ProVision.SAT.UI
                 // This is the only place Cancelled becomes false. Every early return and every
                 // exception leave it true.
                 this.cancelled = false;                
+                this.DialogResult = DialogResult.OK;
             }
             catch (Exception ex)
             {
@@ -526,7 +524,6 @@ namespace Galdevia.ProVision.SAT.UI
             // 
             // m_buttonOK
             // 
-            this.m_buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.m_buttonOK.Enabled = false;
             this.m_buttonOK.Location = new System.Drawing.Point(282, 411);
             this.m_buttonOK.Name = "m_buttonOK";

@@ -242,8 +242,6 @@ namespace Galdevia.ProVision.SCT.UI
                 if (!String.IsNullOrEmpty(m_textSwitchLogin.Text) && String.IsNullOrEmpty(m_textSwitchPassword.Text))
                 {
                     MessageBox.Show("Switch Password not entered", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    // The OK button's DialogResult is OK, so the form would close after this
-                    // handler. Setting None keeps it open for correction.
                     DialogResult = DialogResult.None;
                     return;
                 }
@@ -275,6 +273,7 @@ namespace Galdevia.ProVision.SCT.UI
 
                 // Cleared only after every check has passed and the reminder has been shown.
                 cancelled = false;
+                DialogResult = DialogResult.OK;
             }
             catch (Exception exc)
             {
@@ -456,7 +455,6 @@ namespace Galdevia.ProVision.SCT.UI
             // 
             // m_buttonOK
             // 
-            this.m_buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.m_buttonOK.Enabled = false;
             this.m_buttonOK.Location = new System.Drawing.Point(181, 466);
             this.m_buttonOK.Name = "m_buttonOK";

@@ -88,9 +88,10 @@ namespace Galdevia.ProVision.TMT.UI
         {
             // CanProcessRestore maps the overwrite prompt onto the dialog result: None keeps the
             // dialog open, Cancel closes it without restoring, OK goes on to restore.
-            DialogResult = CanProcessRestore();
-            if( DialogResult != DialogResult.OK )
+            DialogResult result = CanProcessRestore();
+            if( result != DialogResult.OK )
             {
+                DialogResult = result;
                 return;
             }
 
@@ -103,6 +104,7 @@ namespace Galdevia.ProVision.TMT.UI
             try
             {
                 TMTProject.Restore(m_fileName);
+                DialogResult = DialogResult.OK;
             }
             catch( Exception ex )
             {

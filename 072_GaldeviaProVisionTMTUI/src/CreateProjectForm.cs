@@ -293,9 +293,10 @@ namespace Galdevia.ProVision.TMT.UI
 
             string projectPath = Path.Combine(Config.TMTProjectsPath, m_comboProjectName.Text + ".tmt");
             // None keeps the dialog open so the user can change the name, while Cancel closes it.
-            base.DialogResult = CanProcessProject(projectPath);
-            if (base.DialogResult != DialogResult.OK)
+            DialogResult rc = CanProcessProject(projectPath);
+            if (rc != DialogResult.OK)
             {
+                base.DialogResult = rc;
                 return;
             }
 
@@ -307,9 +308,10 @@ namespace Galdevia.ProVision.TMT.UI
 
             // The project file check runs before this one, so declining to replace the project
             // never reaches the switch prompt.
-            base.DialogResult = CanProcessTargetConfig(target);
-            if (base.DialogResult != DialogResult.OK)
+            rc = CanProcessTargetConfig(target);
+            if (rc != DialogResult.OK)
             {
+                base.DialogResult = rc;
                 return;
             }
 
@@ -329,6 +331,7 @@ namespace Galdevia.ProVision.TMT.UI
                 PlatformType targetPlatform = (PlatformType)Enum.Parse(typeof(PlatformType), m_comboTargetPlatform.Text);
 
                 m_project.Create(projectPath, m_comboPlatformMigration.Text, sourcePlatform, source, targetPlatform, target, m_textDescription.Text);
+                base.DialogResult = DialogResult.OK;
             }
             catch (Exception exception)
             {

@@ -294,7 +294,6 @@ namespace Galdevia.ProVision.TMT.UI
 			// 
 			// m_buttonOK
 			// 
-			this.m_buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.m_buttonOK.Enabled = false;
 			this.m_buttonOK.Location = new System.Drawing.Point(288, 456);
 			this.m_buttonOK.Name = "m_buttonOK";

@@ -115,12 +115,12 @@ namespace Galdevia.ProVision.TMT.UI
 
 				m_properties.SourceConfig = GetConfig( m_treeSource );
 				m_properties.TargetConfig = GetConfig( m_treeTarget );
+				this.DialogResult = DialogResult.OK;
 			}
 			catch( Exception except )
 			{
 				WindowHelper.DisplayError( except.Message );
-				// OK's DialogResult would otherwise close the dialog; None keeps it open after the
-				// error. Fields assigned before the failure stay changed.
+				// None keeps the dialog open after the error. Fields assigned before the failure stay changed.
 				this.DialogResult = DialogResult.None;
 			}
 		}
