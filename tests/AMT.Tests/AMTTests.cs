@@ -73,9 +73,17 @@ namespace AMT.Tests
 
 			int estimated = -1;
 			string refused = null;
+			bool clicked = false;
 			HashSet<Form> answered = new HashSet<Form>();
 			List<string> messages = Dialogs.Run(() => Call(form, "mOKButton_Click"), dialog =>
 			{
+				if (dialog is ConfigureMediaServer && clicked && refused == null)
+				{
+					// A later tick after the refused OK: the dialog is still open; the UUID is given.
+					refused = "refused";
+					Field<DataGridView>(dialog, "m_dataGridViewAMS").Rows[0].Cells[2].Value = "uuid-1";
+					Later(dialog, () => Field<Button>(dialog, "m_buttonOK").PerformClick());
+				}
 				if (answered.Contains(dialog))
 					return;
 				if (dialog is ProcessingDialog && !Field<System.ComponentModel.BackgroundWorker>(dialog, "mLoadThread").IsBusy && Field<Button>(dialog, "mButtonLog").Enabled)
@@ -116,14 +124,12 @@ namespace AMT.Tests
 				}
 				else if (dialog is ConfigureMediaServer)
 				{
-					// OK is refused while the row has no namespace UUID; then the UUID is given.
+					// OK is refused while the row has no namespace UUID.
 					answered.Add(dialog);
 					Later(dialog, () =>
 					{
 						Field<Button>(dialog, "m_buttonOK").PerformClick();
-						refused = dialog.Visible ? "refused" : "closed";
-						Field<DataGridView>(dialog, "m_dataGridViewAMS").Rows[0].Cells[2].Value = "uuid-1";
-						Field<Button>(dialog, "m_buttonOK").PerformClick();
+						clicked = true;
 					});
 				}
 			});
