@@ -246,9 +246,8 @@ namespace Galdevia.ProVision.AACCMT.UI
                 {
                     MessageBox.Show(@"Cannot continue." + "\n" + @"No model has been assigned.", @"Error",
                                     MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                    // Next has DialogResult OK set in the designer, so the click would close the
-                    // dialog; None keeps it open until a model is assigned.
                     DialogResult = DialogResult.None;
+                    return;
                 }
             }
 
@@ -280,8 +279,7 @@ namespace Galdevia.ProVision.AACCMT.UI
                             {
                                 MessageBox.Show(@"Cannot continue." + "\n A LoginID is required.", @"Error",
                                                 MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                                // Same as above: None cancels the OK close, and the return leaves
-                                // SIPloginID unset.
+                                // The return leaves SIPloginID unset.
                                 DialogResult = DialogResult.None;
                                 return;
                             }
@@ -299,6 +297,7 @@ namespace Galdevia.ProVision.AACCMT.UI
                         break;
                 }
             }
+            DialogResult = DialogResult.OK;
         }
 
         /// <summary>
