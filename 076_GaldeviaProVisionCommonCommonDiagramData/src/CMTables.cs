@@ -69,10 +69,11 @@ namespace Galdevia.ProVision.Common.CommonDiagramData
             CircuitPacks.PrimaryKey = new DataColumn[] { CircuitPacks.Columns["CabinetNumber"] };
             RoutePattern.PrimaryKey = new DataColumn[] { RoutePattern.Columns["Route"] };
             // Vector Viewer: the vectors' steps, a record a step (the fields of SAT's vector form, then the vector's
-            // name), and the VDNs (the vector number is field 7, as in 028's vdn rules).
+            // name), and the VDNs (the field IDs Report Hub's VdnTable names, as in 028's vdn rules; the vector number is
+            // the destination's value).
             Add(Vector, "vector", null, "Vector:int", "StepNumber:int", "StepName", "Destination", "DestinationType", "StepCondition",
                 "FromDay", "FromHr", "FromMin", "ToDay", "ToHr", "ToMin", "Name");
-            Add(Vdn, "vdn", null, "Extension", "Name", "VectorNumber:int:70000");
+            Add(Vdn, "vdn", null, "Extension::8005FF01", "Name::8003FF02", "VectorNumber:int:807EFF05");
             // Network Region Viewer: the connections of each region to the others (the fields of CART's form, then the
             // intervening regions), the codec sets (a record a codec), the IP interfaces and the registered IP phones.
             Add(IPNetworkRegionParameters, "ip-network-region parameters", null, "Region:int", "DstRegion:int", "CodecSet", "DirectWan",

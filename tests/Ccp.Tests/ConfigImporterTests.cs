@@ -6,10 +6,12 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Galdevia.ProVision.Common.CommonData;
+using Galdevia.ProVision.Common.CommonUI;
 using Galdevia.ProVision.Importer;
 using Galdevia.ProVision.PvnConfigImporterUI;
 using Galdevia.ProVision.PvnData;
 using Galdevia.ProVision.PvnWebServiceParser;
+using Galdevia.ProVision.ReportHub;
 using Microsoft.Win32;
 using MySqlConnector;
 using ProVision.Tests;
@@ -24,8 +26,9 @@ namespace Ccp.Tests
 	{
 		private static readonly string[] SETTINGS = { "JSON_Location", "SMGR_Location", "EXIST_BUTTON_VALUE", "SKIP_BUTTON_VALUE", "EXIST_PROJ_INDEX" };
 		private const string CSV = "smgr1,smgr2,seq-orig,seq-term,Lakeside,cm01,presence01,y,lakeside.example\n";
-		// The first field of each table's rules (the 076 rule: field N has FID N << 16).
-		private const int FIRST_FIELD = 1 << 16;
+		// The first field of each table's rules (the 076 rule: field N has FID N << 16), and the IDs the first commit
+		// names: a station's extension and name, an avm user's mailbox.
+		private const int FIRST_FIELD = 1 << 16, EXTENSION = unchecked((int)0x8005FF00), NAME = unchecked((int)0x8003FF00), MAILBOX = 0x10FF01;
 
 		private readonly string m_root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 		private readonly object m_projectsPath = BaseConfig.PVRegKey.GetValue("ProjectsPath");
@@ -82,12 +85,12 @@ namespace Ccp.Tests
 			Assert.Empty(Dialogs.Run(() => { Open(); Send(); }));
 
 			Assert.Contains("Success!", Field<TextBox>("m_textBoxOutput").Text);
-			Assert.Equal(new[] { "5551230001", "5551230009", "5551230050" }, Records("Switch.swi", "station-detail").Select(r => r[FIRST_FIELD]));
+			Assert.Equal(new[] { "5551230001", "5551230009", "5551230050" }, Records("Switch.swi", "station-detail").Select(r => r[EXTENSION]));
 			Assert.True(File.Exists(Path.Combine(m_project, "Switch.swi", "Config.cfg", "model.tbl")));
 			Assert.Equal(new[] { "5551230001@tenant.cloud.example", "5551230009@tenant.cloud.example" }, Records("Session Manager.smi", "sip user").Select(r => r[FIRST_FIELD]));
 			// "Pri SMGR" (the 7th field) comes from the CSV.
 			Assert.All(Records("Session Manager.smi", "sip user communication profile"), r => Assert.Equal("smgr1", r[7 << 16]));
-			Assert.Equal(new[] { "5551230001", "5551230009" }, Records("Galdevia Messaging.ami", "avm user").Select(r => r[FIRST_FIELD]));
+			Assert.Equal(new[] { "5551230001", "5551230009" }, Records("Galdevia Messaging.ami", "avm user").Select(r => r[MAILBOX]));
 			Assert.Equal("sup1", Records("Call Management System.sai", "cms users").Single()[FIRST_FIELD]);
 			string json = File.ReadAllText(Directory.GetFiles(m_project, "Lakeside_Agency_*.txt").Single());
 			Assert.Contains("\"agencyName\": \"Lakeside Agency\"", json);
@@ -101,6 +104,7 @@ namespace Ccp.Tests
 		{
 			Dialogs.Run(() => { Open(); Send(); });
 			m_form.Close();
+			int[] counts = KeyedCounts();
 			File.WriteAllText(m_json, File.ReadAllText(m_json).Replace("\"name\": \"Doe,Jane\", \"email\"", "\"name\": \"Doe,Janet\", \"email\""));
 
 			foreach (bool skip in new[] { true, false })
@@ -118,10 +122,28 @@ namespace Ccp.Tests
 
 				Dictionary<int, string>[] stations = Records("Switch.swi", "station-detail");
 				Assert.Equal(3, stations.Length);
-				// "Name" is the 3rd field.
-				Assert.Equal(skip ? "Doe,Jane" : "Doe,Janet", stations.Single(r => r[FIRST_FIELD] == "5551230001")[3 << 16]);
+				Assert.Equal(skip ? "Doe,Jane" : "Doe,Janet", stations.Single(r => r[EXTENSION] == "5551230001")[NAME]);
 				Assert.Equal(2, Records("Session Manager.smi", "sip user").Length);
+				Assert.Equal(counts, KeyedCounts());
 			}
+		}
+
+		// The chain: Report Hub's Agent Skill Usage and VDN Usage by Vector read the agents, skills and VDNs Send
+		// wrote into the CM config (the vectors are the CM's own, written here as Report Hub reads them).
+		[Fact]
+		public void ReportHubReadsWhatSendWrote()
+		{
+			File.WriteAllText(m_json, File.ReadAllText(m_json).Replace("\"destination\": \"1\"", "\"destination\": \"Vector Number\""));
+			Dialogs.Run(() => { Open(); Send(); });
+			string cm = Path.Combine(m_project, "Switch.swi", "Config.cfg");
+			RecordTable vectors = new RecordTable(Path.Combine(cm, "vector.tbl"));
+			Assert.True(vectors.Open());
+			vectors.Append(new Dictionary<int, string> { { unchecked((int)0x8003FF01), "1" }, { 0x1FF01, "Main" } });
+			vectors.Close();
+
+			List<string[]> skills = Report(cm, "Agent Skill Usage by Skill Report")["Agent Skills"];
+			Assert.Equal(new[] { "10 Sales 1 3001 Doe,Jane", "10 Sales 2 3002 Roe,Rick" }, skills.Skip(1).Select(r => string.Join(" ", r.Skip(2))));
+			Assert.Equal(new[] { "1", "Main", "5551230100", "Main VDN" }, Report(cm, "VDN Usage by Vector Report")["VDN Usage by Vector"].Last());
 		}
 
 		[Fact]
@@ -208,6 +230,35 @@ namespace Ccp.Tests
 				table.Close();
 			}
 			Assert.Empty(Records(Path.Combine(m_root, "cfg", "vdn.tbl")));
+		}
+
+		// The rows of the tables whose rules named no key at first (each Send added them all again).
+		private int[] KeyedCounts()
+		{
+			return new[] { "avm user address", "avm department", "avm user message options" }.Select(t => Records("Galdevia Messaging.ami", t).Length)
+				.Concat(new[] { "cms agent groups", "cms agent group members" }.Select(t => Records("Call Management System.sai", t).Length)).ToArray();
+		}
+
+		// Runs the report from Report Hub's main form on the config; the saved workbook's sheets (the Excel stand-in's
+		// plain text: "[Sheet] name", then rows of tab-separated cells).
+		private static Dictionary<string, List<string[]>> Report(string config, string report)
+		{
+			ReportHubMainForm hub = new ReportHubMainForm();
+			hub.Show();
+			Dialogs.Field<ComboBox>(hub, "mComboBoxReport").SelectedItem = report;
+			WindowHelper.SelectTreeNode(Dialogs.Field<TreeView>(hub, "m_treeViewConfigs"), "Lakeside_Agency", "Switch", "Config");
+			Dialogs.Run(() => Dialogs.Field<Button>(hub, "mButtonOK").PerformClick());
+			hub.Close();
+			Dictionary<string, List<string[]>> book = new Dictionary<string, List<string[]>>();
+			List<string[]> rows = null;
+			foreach (string line in File.ReadAllLines(Directory.GetFiles(config, report + " *").Single()))
+			{
+				if (line.StartsWith("[Sheet] "))
+					book.Add(line.Substring(8), rows = new List<string[]>());
+				else
+					rows.Add(line.Split('\t'));
+			}
+			return book;
 		}
 
 		private void Open()

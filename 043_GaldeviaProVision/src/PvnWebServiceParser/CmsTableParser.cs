@@ -339,7 +339,7 @@ namespace Galdevia.ProVision.PvnWebServiceParser
                 
         /// <summary>
         /// Writes one row per user, always with the same group name, which comes from the first
-        /// user id. There is no duplicate check, so a site with n users adds n identical rows.
+        /// user id. The rules' key (ACD and group name) makes each row replace the one before.
         /// </summary>
         void CreateCmsAgentGroups()
         {
