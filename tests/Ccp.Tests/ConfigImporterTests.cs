@@ -246,8 +246,7 @@ namespace Ccp.Tests
 				.Concat(new[] { "cms agent groups", "cms agent group members" }.Select(t => Records("Call Management System.sai", t).Length)).ToArray();
 		}
 
-		// Runs the report from Report Hub's main form on the config; the saved workbook's sheets (the Excel stand-in's
-		// plain text: "[Sheet] name", then rows of tab-separated cells).
+		// Runs the report from Report Hub's main form on the config; the saved workbook's sheets.
 		private static Dictionary<string, List<string[]>> Report(string config, string report)
 		{
 			ReportHubMainForm hub = new ReportHubMainForm();
@@ -256,16 +255,7 @@ namespace Ccp.Tests
 			WindowHelper.SelectTreeNode(Dialogs.Field<TreeView>(hub, "m_treeViewConfigs"), "Lakeside_Agency", "Switch", "Config");
 			Dialogs.Run(() => Dialogs.Field<Button>(hub, "mButtonOK").PerformClick());
 			hub.Close();
-			Dictionary<string, List<string[]>> book = new Dictionary<string, List<string[]>>();
-			List<string[]> rows = null;
-			foreach (string line in File.ReadAllLines(Directory.GetFiles(config, report + " *").Single()))
-			{
-				if (line.StartsWith("[Sheet] "))
-					book.Add(line.Substring(8), rows = new List<string[]>());
-				else
-					rows.Add(line.Split('\t'));
-			}
-			return book;
+			return Dialogs.Workbook(Directory.GetFiles(config, report + " *").Single());
 		}
 
 		private void Open()

@@ -617,21 +617,6 @@ namespace ReportHub.Tests
 			};
 		}
 
-		// The Excel stand-in's plain text: "[Sheet] name", then its rows, cells separated by tabs.
-		private static Dictionary<string, List<string[]>> Workbook(string file)
-		{
-			Dictionary<string, List<string[]>> book = new Dictionary<string, List<string[]>>();
-			List<string[]> rows = null;
-			foreach (string line in File.ReadAllLines(file))
-			{
-				if (line.StartsWith("[Sheet] "))
-					book.Add(line.Substring(8), rows = new List<string[]>());
-				else
-					rows.Add(line.Split('\t'));
-			}
-			return book;
-		}
-
 		private static string Cell(List<string[]> rows, int row, int column)
 		{
 			return row <= rows.Count && column <= rows[row - 1].Length ? rows[row - 1][column - 1] : "";

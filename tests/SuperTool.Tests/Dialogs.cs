@@ -78,6 +78,21 @@ namespace ProVision.Tests
 			throw new MissingMethodException(name);
 		}
 
+		// A workbook the Excel stand-in saved, in its plain text: "[Sheet] name", then its rows, cells separated by tabs.
+		public static Dictionary<string, List<string[]>> Workbook(string file)
+		{
+			Dictionary<string, List<string[]>> book = new Dictionary<string, List<string[]>>();
+			List<string[]> rows = null;
+			foreach (string line in System.IO.File.ReadAllLines(file))
+			{
+				if (line.StartsWith("[Sheet] "))
+					book.Add(line.Substring(8), rows = new List<string[]>());
+				else
+					rows.Add(line.Split('\t'));
+			}
+			return book;
+		}
+
 		private static IEnumerable<Control> All(Control parent)
 		{
 			foreach (Control child in parent.Controls)
