@@ -173,7 +173,8 @@ namespace Galdevia.ProVision.TV.Data
             {
                 ConnectionRow connection = (ConnectionRow)Connection.Rows.Find(new object[] { values[0], values[1] });
                 string farEnd = (string)values[2];
-                if (connection != null && (farEnd.StartsWith("<") || TrunkGroup.Rows.Find(new object[] { farEnd, values[3] }) != null))
+                if (connection != null && (farEnd.StartsWith("<") || TrunkGroup.Rows.Find(new object[] { farEnd, values[3] }) != null)
+                    && !(farEnd == TVConfig.TV_UNMATCHED_MAPPING && !connection.TGB_SwitchName.StartsWith("<") && !platforms.ContainsKey(connection.TGB_SwitchName)))
                 {
                     connection.TGB_SwitchName = farEnd;
                     connection.TGB_GroupNumber = (int)values[3];

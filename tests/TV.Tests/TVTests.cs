@@ -182,13 +182,17 @@ namespace TV.Tests
 			Assert.Contains(new[] { "Error", "", "Cannot process passwords" }, LogItems(form));
 		}
 
-		// Change Current keeps the configs still ticked, under the new name; Sync reads the configs
-		// again. The far ends chosen stay where their trunk groups do.
+		// Change Current adds the configs ticked, matching their H.323 groups both ways, and keeps
+		// the configs still ticked, under the new name; Sync reads the configs again. The far ends
+		// chosen stay where their trunk groups do.
 		[Fact]
 		public void ChangeCurrentAndSyncKeepFarEndsChosen()
 		{
-			TVMainForm form = NewProject("Net", CFG1, CFG2);
+			TVMainForm form = NewProject("Net", CFG1);
 			Match(form, "Sw1", 2, "<adjunct>", null);
+			ConfigNode(form, CFG2).Checked = true;
+			Run(form, "mFileChangeCurrent_Click", null);
+			string[] added = Rows(Dataset(form).TVTables.Connection);
 			WriteForm("Sw1", mForms.TrunkGroup, TrunkGroup("2", "5", "co", "BT", "102", "PRI/BRI", ""), TrunkGroup("4", "2", "tie", "", "104", "", ""));
 
 			Run(form, "mFileSync_Click", null);
@@ -197,6 +201,7 @@ namespace TV.Tests
 			Field<TextBox>(form, "mProjectNameText").Text = "Net2";
 			Run(form, "mFileChangeCurrent_Click", null);
 
+			Assert.Equal(new[] { "Sw1 1 Sw2 5  H.323 0", "Sw1 2 <adjunct> 0  co 0", "Sw1 3 <unmatched> 0  tie 0", "Sw2 5 Sw1 1  H.323 0", "Sw2 6 <unmatched> 0  tie 0" }, added);
 			Assert.Equal(new[] { "Sw1 2 <adjunct> 0  co 0", "Sw1 4 <unmatched> 0  tie 0", "Sw2 5 <unmatched> 0  H.323 0", "Sw2 6 <unmatched> 0  tie 0" }, synced);
 			Assert.Equal(new[] { "Sw1 2 <adjunct> 0  co 0", "Sw1 4 <unmatched> 0  tie 0" }, Rows(Dataset(form).TVTables.Connection));
 			Assert.Equal("Net2", Dataset(form).Title[0].CustomerName);
