@@ -133,7 +133,7 @@ namespace Galdevia.ProVision.ReportHub
       if (m_labelOperation.InvokeRequired)
       {
         SetTextCallback d = new SetTextCallback(SetLabel);
-        this.Invoke(d, new object[] { sText });
+        m_labelOperation.Invoke(d, new object[] { sText });
       }
       else
       {

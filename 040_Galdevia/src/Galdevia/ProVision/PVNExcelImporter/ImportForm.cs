@@ -141,7 +141,7 @@ namespace Galdevia.ProVision.PVNExcelImporter
 			if (m_labelOperation.InvokeRequired)
 			{
 				SetTextCallback st = new SetTextCallback(SetLabel);
-				Invoke(st, new object[] {sText});
+				m_labelOperation.Invoke(st, new object[] {sText});
 			}
 			else
 				m_labelOperation.Text = sText;
