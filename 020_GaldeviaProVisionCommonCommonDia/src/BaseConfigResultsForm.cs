@@ -69,6 +69,7 @@ namespace Galdevia.ProVision.Common.CommonDiagramUI
       if (ReportExists(mConfig.Report))
       {
         mDataset.LoadFromReport();
+        BindGridsAgain(this);
         mLabelLoadedFromReport.Visible = true;
         mLabelSuccess.Visible = false;
         mLabelError.Visible = false;
@@ -93,6 +94,22 @@ namespace Galdevia.ProVision.Common.CommonDiagramUI
       }
     }
 
+
+    /// <summary>
+    /// Mono's DataGrid shows no rows merged into a table it is already bound to; a new binding
+    /// context binds each grid again.
+    /// </summary>
+    static void BindGridsAgain(Control parent)
+    {
+      foreach (Control control in parent.Controls)
+      {
+        if (control is DataGrid)
+        {
+          control.BindingContext = new BindingContext();
+        }
+        BindGridsAgain(control);
+      }
+    }
 
     void DisplayHelp()
     {

@@ -139,7 +139,8 @@ namespace NRV.Tests
 		}
 
 		// View Report reloads the saved report: the codec sets, locations, regions with what they
-		// hold, connections (with the state of the reverse direction) and intervening regions.
+		// hold, connections (with the state of the reverse direction) and intervening regions; the
+		// connections' grid shows its rows.
 		[Fact]
 		public void ViewReportReloadsSavedReport()
 		{
@@ -147,12 +148,16 @@ namespace NRV.Tests
 			loaded.Load(WriteConfig("8.1"));
 			loaded.Save();
 			NRTables shown = null;
+			int gridRows = 0;
 
 			Dialogs.Run(() => Dialogs.Call(new MainForm(null, 0), "mViewReportButton_Click"), dialog =>
 			{
 				if (dialog is Galdevia.ProVision.NRV.UI.ConfigResultsForm)
 				{
-					shown = (NRTables)Dialogs.Field<DataGrid>(dialog, "mGridConnections").DataSource;
+					DataGrid grid = Dialogs.Field<DataGrid>(dialog, "mGridConnections");
+					Dialogs.Field<TabControl>(dialog, "mTabControl").SelectedTab = (TabPage)grid.Parent;
+					gridRows = grid.VisibleRowCount;
+					shown = (NRTables)grid.DataSource;
 					dialog.Close();
 				}
 			});
@@ -165,6 +170,7 @@ namespace NRV.Tests
 			Assert.Equal(new[] { "1|2|NoLimit|1|NoLimit|||n|OK", "1|3|Limited|1|256:Kbits|256||y|Missing", "2|3|Dynamic|1|Dynamic|||f|Missing",
 				"3|4|Limited|2|2:Mbits|2048||n|Different", "2|4|Indirect|1|||3|n|Missing", "1|9|pstn|pstn||||n|Missing" },
 				shown.Connection.Select(c => Columns(c, "RegionA", "RegionB", "Type", "CodecSet", "CAC", "BandwidthKbits", "InterveningRegion1", "IGAR", "ReverseStatus")));
+			Assert.Equal(6, gridRows);
 			Assert.Equal(new[] { "3" }, Rows(shown.InterveningRegion));
 		}
 
