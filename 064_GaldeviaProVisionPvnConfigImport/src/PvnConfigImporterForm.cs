@@ -394,7 +394,7 @@ namespace Galdevia.ProVision.PvnConfigImporterUI
                 String sAgencyName = jObject.agencyName;
                 String sDataCenter = jObject.dataCenter;
                 String sCM = jObject.cm;
-                String sCMS = jObject.cms.number;
+                String sCMS = jObject.cms?.number;
 
                 String sTextOutput = String.Format("Agency Name: {0}\r\nData Center: {1}\r\nCM: {2}\r\nCMS: {3}", sAgencyName, sDataCenter, sCM, sCMS);
                 OutputAppendText(sTextOutput);

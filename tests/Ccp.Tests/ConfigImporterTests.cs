@@ -14,6 +14,7 @@ using Galdevia.ProVision.PvnWebServiceParser;
 using Galdevia.ProVision.ReportHub;
 using Microsoft.Win32;
 using MySqlConnector;
+using Newtonsoft.Json.Linq;
 using ProVision.Tests;
 using Xunit;
 using Form = System.Windows.Forms.Form;
@@ -107,6 +108,20 @@ namespace Ccp.Tests
 			string json = File.ReadAllText(Directory.GetFiles(m_project, "Lakeside_Agency_*.txt").Single());
 			Assert.Contains("\"agencyName\": \"Lakeside Agency\"", json);
 			Assert.EndsWith(",\"SmgrUserCommProfile\":\"" + CSV.Trim() + "\"}", json);
+
+			// A site without a contact centre is sent as one with empty lists, portal included.
+			m_form.Close();
+			Directory.Delete(m_project, true);
+			foreach (string table in PORTAL_TABLES)
+			{
+				portal.SrubTable(table);
+			}
+			WithoutContactCentre();
+			Assert.Empty(Dialogs.Run(() => { Open(); Send(); }));
+
+			Assert.Contains("Success!", Field<TextBox>("m_textBoxOutput").Text);
+			Assert.Equal(new[] { "jane.doe@lakeside.example|Jane|Doe|5551230001|J179_BA|P", "office@lakeside.example||Office VM|5551230009|J179|P" }, PortalRows("stammdaten"));
+			Assert.Single(Directory.GetFiles(m_project, "Lakeside_Agency_*.txt"));
 		}
 
 		// A second Send into the project keeps (Skip) or overwrites (Replace) the records whose key
@@ -170,6 +185,11 @@ namespace Ccp.Tests
 
 			Assert.Contains("Agency Name: Lakeside Agency\r\nData Center: DC East\r\nCM: cm01\r\nCMS: cms01", Field<TextBox>("m_textBoxOutput").Text);
 			Assert.Equal(m_json, PVNConfigImporterBase.GetSubKeyValue("JSON_Location"));
+
+			// A site without a contact centre: its CMS is empty.
+			WithoutContactCentre();
+			Dialogs.Run(() => Call("m_BrowseButton_Click"), dialog => ChooseFile(dialog, m_json));
+			Assert.EndsWith("CM: cm01\r\nCMS: " + Environment.NewLine, Field<TextBox>("m_textBoxOutput").Text);
 		}
 
 		[Fact]
@@ -244,6 +264,16 @@ namespace Ccp.Tests
 		{
 			return new[] { "avm user address", "avm department", "avm user message options" }.Select(t => Records("Galdevia Messaging.ami", t).Length)
 				.Concat(new[] { "cms agent groups", "cms agent group members" }.Select(t => Records("Call Management System.sai", t).Length)).ToArray();
+		}
+
+		// The site JSON without its contact centre: no "cms", "agentIds" or "VDNs" section.
+		private void WithoutContactCentre()
+		{
+			JObject site = JObject.Parse(File.ReadAllText(m_json));
+			site.Remove("cms");
+			site.Remove("agentIds");
+			site.Remove("VDNs");
+			File.WriteAllText(m_json, site.ToString());
 		}
 
 		// Runs the report from Report Hub's main form on the config; the saved workbook's sheets.

@@ -87,6 +87,7 @@ namespace Galdevia.ProVision.PvnWebServiceParser
             }
 
             // Create entries for all AgentIds
+            if (m_TorsarixAgency.agentIds == null) { return; }
             foreach( var agentId in m_TorsarixAgency.agentIds)
             {
                 string name = agentId.name;
@@ -112,6 +113,7 @@ namespace Galdevia.ProVision.PvnWebServiceParser
 
         void CreateVdns()
         {
+            if (m_TorsarixAgency.VDNs == null) { return; }
             foreach( var vdn in m_TorsarixAgency.VDNs)
             {
                 MySQLConnect.Vdn dbVdn = new MySQLConnect.Vdn(vdn.Extension, vdn.destination, vdn.vectorNumber, vdn.name);
