@@ -219,7 +219,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         private string FindOtherPartyAddress(string subAddress, UploadSubscriberData sData, WebInterface systemDetails)
         {
             MailboxDetails mD;
-            if (sData.GetMailboxDetails(subAddress, out mD))
+            if (sData.GetMailboxDetails(subAddress, m_mailboxDetails.Company, out mD))
                 return mD.MailAddress;
             else if (subAddress.IndexOf("@") > 0)
             {

@@ -87,6 +87,10 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     foreach (string filePath in Directory.GetFiles(msgFolder, "" + m_msgHeader.MessageID + "*"))
                     {
                         string fileName = Path.GetFileName(filePath);
+                        if (!Regex.IsMatch(fileName, string.Format(@"^{0}\D", m_msgHeader.MessageID)))
+                        {
+                            continue;
+                        }
 
                         // .vox audio is copied unchanged. Only other audio files go through the
                         // converter.
@@ -179,6 +183,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 // The pattern returns every file of this message ID, including the header and body
                 // text. The count of these files drives the flag passed to ComposeMessage.
                 string[] files = Directory.GetFiles(configFilePath, "" + m_msgHeader.MessageID + "*");
+                files = Array.FindAll(files, f => Regex.IsMatch(Path.GetFileName(f), string.Format(@"^{0}\D", m_msgHeader.MessageID)));
 
                 bCallerIdCalcSuccess = m_msgHeader.GetMessageSource(sData, mmsConnection, out string fromHandle, out string fromCaption, out callerIdAAM);
 

@@ -20,13 +20,15 @@ namespace Messaging.Tests
 	// The jobs of Audix Reader's main form on an Audix system the IMAPI stand-in keeps: "audix1" (service imapi,
 	// password secret) with mailbox 100 (a received voice message, a saved text and fax message, busy and no
 	// answer greetings, a recorded name) and an empty mailbox 101.
-	public class AudixReaderTests : IDisposable
+	public class AudixReaderTests : IClassFixture<OLServer>, IDisposable
 	{
+		private readonly OLServer m_server;
 		private readonly MessagingStore m_store = new MessagingStore();
 		private readonly AudixReaderForm m_form = new AudixReaderForm();
 
-		public AudixReaderTests()
+		public AudixReaderTests(OLServer server)
 		{
+			m_server = server;
 			m_store.Write("store/audix1/system.txt", "Service = imapi", "Password = secret");
 			m_store.Write("store/audix1/100/subscriber.txt", "SwitchLocation = 1", "CallType = BUSY", "Busy = 1", "NoAnswer = 2");
 			m_store.Write("store/audix1/100/received/00000012/header.txt", "DeliveryTime = 2024-01-31 15:45:00", "DaylightSaving = 0",
@@ -135,13 +137,23 @@ namespace Messaging.Tests
 			Assert.Equal(Path.Combine(greetings, "Greeting2.wav"), files[GREETING_TYPE.GT_TUI_ANY + 1]);
 		}
 
-		// MM Sender's engine converts the retrieved voice message to mu-law and uploads it to mailbox 200 as its audio part.
+		// MM Sender's engine converts the retrieved voice message to mu-law and uploads it to mailbox 200 as its audio part;
+		// messages 7 and 71 each take only their own files, also where a date leaves 71 out.
 		[Fact]
 		public void RetrievedVoiceMessageConvertedAndUploadedToMm()
 		{
+			m_store.Write("store/audix1/100/received/00000007/header.txt", "DeliveryTime = 2024-02-01 10:00:00");
+			m_store.Wave("store/audix1/100/received/00000007/voice.wav", 800);
+			m_store.Write("store/audix1/100/received/00000071/header.txt", "DeliveryTime = 2024-01-30 11:00:00", "FileName = memo.doc");
+			m_store.Wave("store/audix1/100/received/00000071/voice.wav", 800);
+			m_store.Write("store/audix1/100/received/00000071/binary", "memo");
 			Run("Retrieve");
 			MmsMessagingImpl mm = new MmsMessagingImpl();
 			mm.ProgressEvent += () => { };
+			MessagingStore.RunJob(h => mm.OperationConvertEnd += new MmEndHandler(h), () => mm.Convert(MmsMessagingImpl.GetMessageFilter(new DateTime(2024, 2, 1),
+				true, true, true, true, true, true, true, true, true, true), new LinkedList<string>(new[] { "100" }), m_store.Path("cfg"), "since", Config.AUDIO_FORMATS[0]));
+			Assert.Equal(new[] { "7Audio_1706781600.wav", "7Header.txt" },
+				Directory.GetFiles(m_store.Path("since/100@audix1/Messages/IncomingMessage")).Select(Path.GetFileName).OrderBy(f => f));
 			MsgFilter filter = MmsMessagingImpl.GetMessageFilter(DateTime.Now, false, true, true, true, true, true, true, true, true, true);
 			MessagingStore.RunJob(h => mm.OperationConvertEnd += new MmEndHandler(h),
 				() => mm.Convert(filter, new LinkedList<string>(new[] { "100" }), m_store.Path("cfg"), "mulaw", Config.AUDIO_FORMATS[0]));
@@ -154,6 +166,34 @@ namespace Messaging.Tests
 				() => mm.Upload(filter, new LinkedList<string>(new[] { "100" }), mm.SendConfigPath, false)));
 			string audio = Directory.GetFiles(m_store.Path("store/localhost/200/Messages/00000001"), "*-Audio-*").Single();
 			Assert.Equal(7, BitConverter.ToInt16(File.ReadAllBytes(audio), 20));
+			Assert.Equal(new[] { "0-_-71memo.doc 1-Audio-71Audio_1706612400.wav", "0-Audio-12Audio_1706715900.wav", "0-Audio-7Audio_1706781600.wav",
+				"0-Fax-13IMAPI_MESSAGE_TYPE_FAX.tif 1-BODY_TEXT-13BODY_TEXT.BD.txt" }, Directory.GetDirectories(m_store.Path("store/localhost/200/Messages"))
+				.Select(m => string.Join(" ", Directory.GetFiles(m, "*-*").Select(Path.GetFileName).OrderBy(f => f))).OrderBy(m => m));
+		}
+
+		// Officelinx Sender's engine migrates mailboxes 100 and 101 to 400 and 300 of Acme: the message from mapped 101
+		// goes from mailbox 300, the one from unmapped 200 from the outside number.
+		[Fact]
+		public void RetrievedMessageOfMappedSenderMigratedToOfficelinx()
+		{
+			m_store.Write("store/audix1/100/received/00000005/header.txt", "DeliveryTime = 2024-02-01 10:00:00", "SubscriberHandle = 101");
+			m_store.Wave("store/audix1/100/received/00000005/voice.wav", 800);
+			Run("Retrieve");
+			m_store.Write("cfg/config_metadata", "AudioFormat=" + Config.AUDIO_FORMATS[0], "AudioFileExtension=.wav");
+			OLMessagingImpl ol = new OLMessagingImpl();
+			ol.ProgressEvent += () => { };
+			AudixCommsImpl audix = new AudixCommsImpl("audix1");
+			audix.AddSubMapping("100", "400", "ol.example.com", "Acme");
+			audix.AddSubMapping("101", "300", "ol.example.com", "Acme");
+			ol.MessagingSet.AddSourceSystem(audix);
+			ol.MessagingSet.AddTargetSystem(new OLWebImpl(m_server.Host, "ol.example.com", "admin", "secret", true, true, 0));
+			MsgFilter filter = MmsMessagingImpl.GetMessageFilter(DateTime.Now, false, true, false, false, false, true, false, false, false, false);
+
+			Assert.Equal(new[] { "Migrate operation completed." }, MessagingStore.RunJob(h => ol.OperationEnd += new OLOperationEndHandler(h),
+				() => ol.Migrate(filter, new LinkedList<string>(new[] { "100", "101" }), m_store.Path("cfg"), @"\\ol\share\cfg", false, null)));
+			List<string> sent = m_server.Changes.Where(c => c.StartsWith("POST messages/migrate")).ToList();
+			Assert.Contains(sent, c => c.Contains("\"CallerIDNumber\":\"300\"") && c.Contains("\"MsgAddress\":\"1300\",\"MsgAddrType\":1"));
+			Assert.Contains(sent, c => c.Contains("\"MsgAddress\":\"200\",\"MsgAddrType\":5"));
 		}
 
 		// Sizes in seconds (a fax page 40, text 2 KB a second) per item, and the workbook in the config.
