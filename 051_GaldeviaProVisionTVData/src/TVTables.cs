@@ -176,6 +176,13 @@ namespace Galdevia.ProVision.TV.Data
                 if (connection != null && (farEnd.StartsWith("<") || TrunkGroup.Rows.Find(new object[] { farEnd, values[3] }) != null)
                     && !(farEnd == TVConfig.TV_UNMATCHED_MAPPING && !connection.TGB_SwitchName.StartsWith("<") && !platforms.ContainsKey(connection.TGB_SwitchName)))
                 {
+                    ConnectionRow partner = (ConnectionRow)Connection.Rows.Find(new object[] { connection.TGB_SwitchName, connection.TGB_GroupNumber });
+                    if (partner != null && partner.TGB_SwitchName == connection.TGA_SwitchName && partner.TGB_GroupNumber == connection.TGA_GroupNumber
+                        && (farEnd != connection.TGB_SwitchName || (int)values[3] != connection.TGB_GroupNumber))
+                    {
+                        partner.TGB_SwitchName = TVConfig.TV_UNMATCHED_MAPPING;
+                        partner.TGB_GroupNumber = 0;
+                    }
                     connection.TGB_SwitchName = farEnd;
                     connection.TGB_GroupNumber = (int)values[3];
                     connection.PSTNCloud = (string)values[4];

@@ -184,7 +184,7 @@ namespace TV.Tests
 
 		// Change Current adds the configs ticked, matching their H.323 groups both ways, and keeps
 		// the configs still ticked, under the new name; Sync reads the configs again. The far ends
-		// chosen stay where their trunk groups do.
+		// chosen stay where their trunk groups do, and one chosen leaves its new match unmatched.
 		[Fact]
 		public void ChangeCurrentAndSyncKeepFarEndsChosen()
 		{
@@ -193,6 +193,12 @@ namespace TV.Tests
 			ConfigNode(form, CFG2).Checked = true;
 			Run(form, "mFileChangeCurrent_Click", null);
 			string[] added = Rows(Dataset(form).TVTables.Connection);
+			Match(form, "Sw1", 1, "<ignore>", null);
+			ConfigNode(form, CFG2).Checked = false;
+			Run(form, "mFileChangeCurrent_Click", null);
+			ConfigNode(form, CFG2).Checked = true;
+			Run(form, "mFileChangeCurrent_Click", null);
+			string[] ignored = Rows(Dataset(form).TVTables.Connection);
 			WriteForm("Sw1", mForms.TrunkGroup, TrunkGroup("2", "5", "co", "BT", "102", "PRI/BRI", ""), TrunkGroup("4", "2", "tie", "", "104", "", ""));
 
 			Run(form, "mFileSync_Click", null);
@@ -202,6 +208,7 @@ namespace TV.Tests
 			Run(form, "mFileChangeCurrent_Click", null);
 
 			Assert.Equal(new[] { "Sw1 1 Sw2 5  H.323 0", "Sw1 2 <adjunct> 0  co 0", "Sw1 3 <unmatched> 0  tie 0", "Sw2 5 Sw1 1  H.323 0", "Sw2 6 <unmatched> 0  tie 0" }, added);
+			Assert.Equal(new[] { "Sw1 1 <ignore> 0  H.323 0", "Sw1 2 <adjunct> 0  co 0", "Sw1 3 <unmatched> 0  tie 0", "Sw2 5 <unmatched> 0  H.323 0", "Sw2 6 <unmatched> 0  tie 0" }, ignored);
 			Assert.Equal(new[] { "Sw1 2 <adjunct> 0  co 0", "Sw1 4 <unmatched> 0  tie 0", "Sw2 5 <unmatched> 0  H.323 0", "Sw2 6 <unmatched> 0  tie 0" }, synced);
 			Assert.Equal(new[] { "Sw1 2 <adjunct> 0  co 0", "Sw1 4 <unmatched> 0  tie 0" }, Rows(Dataset(form).TVTables.Connection));
 			Assert.Equal("Net2", Dataset(form).Title[0].CustomerName);
