@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -7,6 +6,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Xml;
+using ProVision.Tests;
 
 namespace AS5300MT.Tests
 {
@@ -30,16 +30,7 @@ namespace AS5300MT.Tests
 			string certs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono/httplistener");
 			Directory.CreateDirectory(certs);
 			m_cer = Path.Combine(certs, port + ".cer");
-			ProcessStartInfo info = new ProcessStartInfo("makecert", string.Format("-r -n CN=127.0.0.1 -sv \"{0}\" \"{1}\"", Path.ChangeExtension(m_cer, ".pvk"), m_cer))
-			{
-				UseShellExecute = false,
-				RedirectStandardOutput = true
-			};
-			using (Process process = Process.Start(info))
-			{
-				process.StandardOutput.ReadToEnd();
-				process.WaitForExit();
-			}
+			Certificate.Make(m_cer, "CN=127.0.0.1");
 
 			m_listener.Prefixes.Add("https://" + Host + ":" + Port + "/UserService/");
 			m_listener.Start();

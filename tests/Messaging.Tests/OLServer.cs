@@ -8,6 +8,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Newtonsoft.Json.Linq;
+using ProVision.Tests;
 
 namespace Messaging.Tests
 {
@@ -36,7 +37,7 @@ namespace Messaging.Tests
 			Directory.CreateDirectory(certs);
 			string cer = Path.Combine(certs, port + ".cer");
 			// A name of its own (the port), so that a certificate a killed run left trusted is not taken for it.
-			Run("makecert", string.Format("-r -n \"CN=127.0.0.1,OU={2}\" -sv \"{0}\" \"{1}\"", Path.ChangeExtension(cer, ".pvk"), cer, port));
+			Certificate.Make(cer, "CN=127.0.0.1,OU=" + port);
 			m_files.Add(cer);
 			m_files.Add(Path.ChangeExtension(cer, ".pvk"));
 			string trust = Path.Combine(config, ".mono/new-certs/Trust");
