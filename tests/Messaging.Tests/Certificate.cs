@@ -16,18 +16,19 @@ namespace ProVision.Tests
 			{
 				// makecert keeps a key file that is already there
 				File.Delete(pvk);
-				ProcessStartInfo info = new ProcessStartInfo("makecert", string.Format("-r -n \"{0}\" -sv \"{1}\" \"{2}\"", subject, pvk, cer))
-				{
-					UseShellExecute = false,
-					RedirectStandardOutput = true
-				};
-				using (Process process = Process.Start(info))
-				{
-					process.StandardOutput.ReadToEnd();
-					process.WaitForExit();
-				}
+				Run("makecert", string.Format("-r -n \"{0}\" -sv \"{1}\" \"{2}\"", subject, pvk, cer));
 			}
 			while (LeadingZero(File.ReadAllBytes(pvk)));
+		}
+
+		public static void Run(string tool, string arguments)
+		{
+			ProcessStartInfo info = new ProcessStartInfo(tool, arguments) { UseShellExecute = false, RedirectStandardOutput = true };
+			using (Process process = Process.Start(info))
+			{
+				process.StandardOutput.ReadToEnd();
+				process.WaitForExit();
+			}
 		}
 
 		// The key's numbers (modulus, P, Q, DP, DQ, InverseQ, D) stand little-endian after the 44 bytes of

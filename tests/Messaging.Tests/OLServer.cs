@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -44,7 +43,7 @@ namespace Messaging.Tests
 			string[] trusted = Directory.Exists(trust) ? Directory.GetFiles(trust) : new string[0];
 			string pem = Path.GetTempFileName();
 			File.WriteAllText(pem, "-----BEGIN CERTIFICATE-----\n" + Convert.ToBase64String(File.ReadAllBytes(cer), Base64FormattingOptions.InsertLineBreaks) + "\n-----END CERTIFICATE-----\n");
-			Run("cert-sync", "--quiet --user \"" + pem + "\"");
+			Certificate.Run("cert-sync", "--quiet --user \"" + pem + "\"");
 			File.Delete(pem);
 			m_files.AddRange(Directory.GetFiles(trust).Except(trusted));
 
@@ -57,16 +56,6 @@ namespace Messaging.Tests
 		{
 			m_listener.Close();
 			m_files.ForEach(File.Delete);
-		}
-
-		private static void Run(string tool, string arguments)
-		{
-			ProcessStartInfo info = new ProcessStartInfo(tool, arguments) { UseShellExecute = false, RedirectStandardOutput = true };
-			using (Process process = Process.Start(info))
-			{
-				process.StandardOutput.ReadToEnd();
-				process.WaitForExit();
-			}
 		}
 
 		private void Serve()
