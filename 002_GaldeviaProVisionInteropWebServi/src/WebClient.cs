@@ -29,7 +29,7 @@ namespace Galdevia.ProVision.Interop.WebServiceClient
                 HttpWebRequest httpWReq = (HttpWebRequest)WebRequest.Create(url);       //Create HTTP WebRequest
 
                 // Create byte array copy of data being sent in request stream
-                Byte[] byteEntityData = System.Text.Encoding.ASCII.GetBytes(entityXmlData);
+                Byte[] byteEntityData = System.Text.Encoding.UTF8.GetBytes(entityXmlData);
 
                 HttpWebResponse httpWResp;
 
@@ -56,17 +56,20 @@ namespace Galdevia.ProVision.Interop.WebServiceClient
                 //Close request stream
                 reqStream.Close();
                 //Get HTTPWebResponse
-                httpWResp = (HttpWebResponse)httpWReq.GetResponse();
-
-                if (httpWResp.StatusCode == HttpStatusCode.OK)
+                using (httpWResp = (HttpWebResponse)httpWReq.GetResponse())
                 {
-                    StreamReader reader = new StreamReader(httpWResp.GetResponseStream());
-                    //Get response text to return
-                    string responseData = reader.ReadToEnd();
-                    return responseData;
+                    if (httpWResp.StatusCode == HttpStatusCode.OK)
+                    {
+                        using (StreamReader reader = new StreamReader(httpWResp.GetResponseStream()))
+                        {
+                            //Get response text to return
+                            string responseData = reader.ReadToEnd();
+                            return responseData;
+                        }
+                    }
+                    else
+                        return null;
                 }
-                else
-                    return null;
             }
             catch (WebException we)
             {

@@ -39,5 +39,33 @@ namespace Libraries.Tests
 				listener.Close();
 			}
 		}
+
+		// A name with an accent reaches the server as sent (UTF-8, as the content type says).
+		[Fact]
+		public void PostsNonAsciiXmlAsUtf8()
+		{
+			string url = "http://127.0.0.1:" + MimetoWebClientTests.FreePort() + "/users/";
+			var listener = new HttpListener();
+			listener.Prefixes.Add(url);
+			listener.Start();
+			try
+			{
+				Task<string> server = Task.Run(() =>
+				{
+					HttpListenerContext context = listener.GetContext();
+					string posted = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
+					context.Response.Close();
+					return posted;
+				});
+
+				new Galdevia.ProVision.Interop.WebServiceClient.WebClient().GetWebMethod(url, "admin", "secret", "example.com", "<user name=\"Jos\u00e9\"/>");
+
+				Assert.Equal("<user name=\"Jos\u00e9\"/>", server.Result);
+			}
+			finally
+			{
+				listener.Close();
+			}
+		}
 	}
 }
