@@ -209,7 +209,7 @@ namespace Galdevia.ProVision.AACCMT.UI
       catch (Exception ex)
       {
         MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-        this.m_animationControl.StopAnimation();
+        this.Invoke(new MethodInvoker(this.LoadComplete));
       }
     }
 

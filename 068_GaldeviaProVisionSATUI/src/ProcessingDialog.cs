@@ -218,7 +218,7 @@ namespace Galdevia.ProVision.SAT.UI
       catch (Exception ex)
       {
         MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-        m_animationControl.StopAnimation();
+        this.Invoke(new MethodInvoker(m_animationControl.StopAnimation));
       }
     }
 
