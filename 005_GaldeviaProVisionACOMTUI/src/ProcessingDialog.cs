@@ -249,13 +249,17 @@ namespace Galdevia.ProVision.ACOMT.UI
             catch (Exception ex)
             {
                 MessageBox.Show(ex.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                m_animationControl.StopAnimation();
-                // An exception whose message contains Press "Report" still enables the Report
-                // button, so the user can open the summary after a failure.
-                if (ex.Message.Contains(@"Press ""Report"""))
+                this.Invoke((MethodInvoker)delegate
                 {
-                    mButtonReport.Enabled = true;
-                }
+                    m_animationControl.StopAnimation();
+                    mButtonLog.Enabled = true;
+                    // An exception whose message contains Press "Report" still enables the Report
+                    // button, so the user can open the summary after a failure.
+                    if (ex.Message.Contains(@"Press ""Report"""))
+                    {
+                        mButtonReport.Enabled = true;
+                    }
+                });
             }
         }
 
@@ -702,6 +706,7 @@ namespace Galdevia.ProVision.ACOMT.UI
             this.MinimumSize = new Size(797, 397);
             this.Name = "ProcessingDialog";
             this.Text = "Galdevia Cloud Office Migration Tool";
+            this.FormClosing += new FormClosingEventHandler(this.ProcessingDialog_FormClosing);
             this.FormClosed += new FormClosedEventHandler(this.ProcessingDialog_FormClosed);
             this.Load += new EventHandler(this.ProcessingDialog_Load);
             this.mLogPanel.ResumeLayout(false);
