@@ -314,10 +314,9 @@ namespace Galdevia.ProVision.AMT.Data {
                     foreach (string sourceAnnLocaction in sourceAnnLocactions)
                     {
                         // Each location is expected as a direct subfolder, for example
-                        // SourceAnns\M1\. If a location folder is missing, GetFiles throws. The
-                        // outer catch then treats that as a malformed zip, even when another
-                        // location would have had files.
-                        if (Directory.GetFiles(sTargetCMConfig + "\\SourceAnns\\" + sourceAnnLocaction + "\\", "*.wav").Length != 0)
+                        // SourceAnns\M1\. A location without a matching folder is skipped, so
+                        // the other locations are still checked.
+                        if (Directory.Exists(sTargetCMConfig + "\\SourceAnns\\" + sourceAnnLocaction + "\\") && Directory.GetFiles(sTargetCMConfig + "\\SourceAnns\\" + sourceAnnLocaction + "\\", "*.wav").Length != 0)
                         {
                             fileFound = 1;
                             break;

@@ -194,6 +194,19 @@ namespace AMT.Tests
 			Assert.Contains("Warning: Table announcement cannot be opened (either already opened or not there).", m_log);
 		}
 
+		// A source location with no folder in the zip (a group location) is passed over; the wav files
+		// of the other locations are still found.
+		[Fact]
+		public void LocationWithoutFolderInTheZipIsPassedOver()
+		{
+			NetTableRecord group = Announcement("3000", "Group");
+			group.Set(Fid("ANN_SOURCE_FID"), "G1");
+			Save(m_source, "announcement", group, Announcement("3001", "Welcome"));
+			AMTDataSet data = new AMTDataSet();
+
+			Assert.True(data.LoadSourceCM(m_source) && data.LoadAnnZip(m_target));
+		}
+
 		private void Migrate(AMTConfig.REPLACE replace)
 		{
 			AMTDataSet data = new AMTDataSet();
