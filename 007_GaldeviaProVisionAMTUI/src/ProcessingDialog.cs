@@ -104,9 +104,6 @@ namespace Galdevia.ProVision.AMT.UI
             bool bFoundData = true;
             try
             {
-                // Set before loading so the 100% report from whichever step finishes last can run
-                // LoadComplete.
-                m_bFinalProcessingCall = true;
                 // Each step runs only if the previous one found data. The first step that finds
                 // none stops the chain.
                 bFoundData = mData.LoadSourceCM(SourceCMConfig);
@@ -117,9 +114,18 @@ namespace Galdevia.ProVision.AMT.UI
 
                 if (!bFoundData)
                 {
-                    mData.Log.AddLogRow("Warning", "Operation stopped.");
-                    m_animationControl.StopAnimation();
+                    this.Invoke((MethodInvoker)delegate
+                    {
+                        mData.Log.AddLogRow("Warning", "Operation stopped.");
+                        m_animationControl.StopAnimation();
+                    });
                 }
+                // Set once all steps are done so LoadComplete runs only after the last step.
+                this.Invoke((MethodInvoker)delegate
+                {
+                    m_bFinalProcessingCall = true;
+                    LoadComplete();
+                });
             }
             catch (Exception)
             {
