@@ -102,11 +102,20 @@ namespace Galdevia.ProVision.AMT.UI
 
             if (string.IsNullOrEmpty(strRegexText) == false)
             {
+                // An invalid pattern is reported to the user and leaves the grid as it was.
+                Regex regex;
+                try
+                {
+                    regex = new Regex(strRegexText);
+                }
+                catch (ArgumentException ex)
+                {
+                    MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
+
                 m_dataGridViewRenameAnn.Rows.Clear();
                 bool havematch = false;
-                // An invalid pattern throws ArgumentException here, after the grid has already
-                // been cleared.
-                Regex regex = new Regex(strRegexText);
 
                 foreach (KeyValuePair<string, string> dicAnn in m_dicTarAnnName)
                 {
