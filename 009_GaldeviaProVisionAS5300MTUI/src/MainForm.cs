@@ -291,7 +291,7 @@ namespace Galdevia.ProVision.AS5300MT.UI
             regKey.SetValue(REG_SUBKEY_HOST, mHostNameText.Text, Microsoft.Win32.RegistryValueKind.String);
             regKey.SetValue(REG_SUBKEY_PORT, mPortText.Text, Microsoft.Win32.RegistryValueKind.String);
             regKey.SetValue(REG_SUBKEY_USERNAME, mUsernameText.Text, Microsoft.Win32.RegistryValueKind.String);
-            regKey.SetValue(REG_SUBKEY_PSWD, mPasswordText.Text, Microsoft.Win32.RegistryValueKind.String);
+            regKey.SetValue(REG_SUBKEY_PSWD, string.Empty, Microsoft.Win32.RegistryValueKind.String);
             regKey.SetValue(REG_SUBKEY_DOMAIN, mDomainText.Text, Microsoft.Win32.RegistryValueKind.String);
             string strEncPassword = string.Empty;
             // The encrypted value overwrites the value written above.
