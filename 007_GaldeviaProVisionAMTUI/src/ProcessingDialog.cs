@@ -219,11 +219,14 @@ namespace Galdevia.ProVision.AMT.UI
             catch (Exception exc)
             {
                 MessageBox.Show(exc.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);//lint !e666 We are calling from another thread.
-                m_animationControl.StopAnimation();
-                // A failure whose message asks the user to press Report re-enables that button, so
-                // the summary can still be opened.
-                if (exc.Message.Contains("Press \"Report\""))                
-                    mButtonReport.Enabled = true;
+                this.Invoke((MethodInvoker)delegate
+                {
+                    m_animationControl.StopAnimation();
+                    // A failure whose message asks the user to press Report re-enables that button, so
+                    // the summary can still be opened.
+                    if (exc.Message.Contains("Press \"Report\""))                
+                        mButtonReport.Enabled = true;
+                });
             }
         }
         private void DiagramDrawing_ProgressChanged(object sender, ProgressChangedEventArgs e)

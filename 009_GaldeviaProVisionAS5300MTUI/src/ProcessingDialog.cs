@@ -168,13 +168,16 @@ namespace Galdevia.ProVision.AS5300MT.UI
 			catch (Exception ex)
 			{
 				MessageBox.Show(ex.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-				m_animationControl.StopAnimation();
-				// Report is enabled after a failure only when the exception message contains this
-				// exact text.
-				if (ex.Message.Contains("Press \"Report\""))
-                {
-					mButtonReport.Enabled = true;
-                }
+				Invoke((MethodInvoker)delegate
+				{
+					m_animationControl.StopAnimation();
+					// Report is enabled after a failure only when the exception message contains this
+					// exact text.
+					if (ex.Message.Contains("Press \"Report\""))
+					{
+						mButtonReport.Enabled = true;
+					}
+				});
 			}
 		}
 
