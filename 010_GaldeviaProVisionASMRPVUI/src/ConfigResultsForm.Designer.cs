@@ -289,6 +289,8 @@ namespace Galdevia.ProVision.ASM_RPV.UI
             this.tabDialPattern.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.dataGridRoutingPolicy)).EndInit();
             this.tabRoutingPolicy.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridCMRange)).EndInit();
+            this.tabCMRange.ResumeLayout(false);
             this.tabPageSipEntityLink.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.mGridSipEntityLink)).EndInit();
             this.ResumeLayout(false);
