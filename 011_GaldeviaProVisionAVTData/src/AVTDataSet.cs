@@ -169,7 +169,7 @@ namespace Galdevia.ProVision.AVT.Data
                 {
                     smList.Add(row);
                 }
-                else if (node != null && node.NicIPs.Contains(smgr + "|"))
+                else if (node != null && node.NicIPs.Contains(row.PrimarySMGR + "|"))
                 {
                     smList.Add(row);
                 }
