@@ -84,8 +84,7 @@ namespace Galdevia.ProVision.AVT.Data.AVTDiagramPages
                 smCmIndex.Add(smRow.IPAddress, AllIndex);
                 AllIndex++;
                 // FindByIPAddress may return null when a manager has no Nodes row. lNodes would
-                // then hold a null, and reading Product or IPAddress on it while drawing would
-                // throw.
+                // then hold a null, which the manager drawing loop skips.
                 lNodes.Add(smNodeRow);
             }
             foreach (CommunicationManagerRow cmRow in m_diagramDrawer.AVTDataset.AVTables.CommunicationManager.Rows)
@@ -509,6 +508,8 @@ namespace Galdevia.ProVision.AVT.Data.AVTDiagramPages
                 }
                     
                 NodesRow tempNode = lNodes[i];
+                if (tempNode == null)
+                    continue;
                 m_diagramDrawer.AVTDataset.ReportProgress(66, "Drawing {0}:{1}", new object[] { tempNode.Product, lNodes[i].IPAddress });
                 Shape tempTemplate;
                 if (tempNode.Product == PRODUCT_ASM || tempNode.Product == PRODUCT_ASM1)
@@ -579,8 +580,9 @@ namespace Galdevia.ProVision.AVT.Data.AVTDiagramPages
                 }
 
                 NodesRow tempNode = m_diagramDrawer.AVTDataset.AVTables.Nodes.FindByIPAddress(smNode.IPAddress);
-                // FindByIPAddress is not checked for null here, so every system manager needs a
-                // Nodes row.
+                // A system manager with no Nodes row is not drawn.
+                if (tempNode == null)
+                    continue;
                 m_diagramDrawer.AVTDataset.ReportProgress(66, "Drawing {0}:{1}", new object[] { tempNode.Product, tempNode.IPAddress });
                 Shape tempShape = mPage.Drop(smgrMaster, tempminX2, smgrY);
                 lhnrNodesList.Add(tempNode.IPAddress);
