@@ -144,13 +144,13 @@ namespace Galdevia.ProVision.AVT.Data.AVTDiagramPages
                                     }
                                     else if (node.Product == PRODUCT_ASM || node.Product == PRODUCT_ASM1)
                                     {
-                                        // Assumes every ASM node has a SessionManager row; a
-                                        // missing row throws here.
+                                        // An ASM node without a SessionManager row shows an
+                                        // empty SM 100 address.
                                         SessionManagerRow asmRow = m_diagramDrawer.AVTDataset.AVTables.SessionManager.FindByIPAddress(node.IPAddress);
                                         shape.Text = LABEL_RELEASE + node.Version + "\n"
                                                         + "Platform: " + node.Hardware + "\n"
                                                         + "Mgmt IP Address: " + node.IPAddress + "\n"
-                                                        + "SM 100 IP Address: " + asmRow.SM100IpAddr + "\n"
+                                                        + "SM 100 IP Address: " + asmRow?.SM100IpAddr + "\n"
                                                         + "Seid: " + node.SEID;
                                     }
                                     else if (node.Product == PRODUCT_CM)
