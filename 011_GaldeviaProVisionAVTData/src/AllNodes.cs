@@ -211,10 +211,10 @@ namespace Galdevia.ProVision.AVT.Data
 
       foreach (XmlNode xnIp in xnIps)
       {
-         // The value must be in "ip/prefix" form. Without a slash IndexOf gives -1 and Remove
-         // throws outside the try.
+         // The value is normally in "ip/prefix" form. Without a slash the whole value is taken
+         // as the IP.
          int iFindCIDR = xnIp.InnerXml.ToString().IndexOf('/');
-         string sIP = xnIp.InnerXml.ToString().Remove(iFindCIDR);
+         string sIP = (iFindCIDR < 0) ? xnIp.InnerXml.ToString() : xnIp.InnerXml.ToString().Remove(iFindCIDR);
 
         try
         {

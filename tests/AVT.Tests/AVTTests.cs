@@ -155,6 +155,22 @@ namespace AVT.Tests
 			Assert.Equal("10.1.0.20>10.1.0.30", string.Join(",", dataset.AVTables.EntityLink.Select(l => l.NearIP + ">" + l.FarIP)));
 		}
 
+		// A card address without a prefix ("10.1.1.20", not "10.1.1.20/24"), on a card with no name,
+		// is taken whole.
+		[Fact]
+		public void NicAddressWithoutPrefixIsTakenWhole()
+		{
+			string xml = Write("nic.xml", @"<inventory>
+<node><ip>10.1.0.20</ip><product>Session Manager</product><nic><ipmask>10.1.1.20</ipmask></nic></node>
+<node><ip>10.1.0.30</ip><product>Communication Manager</product><nic><ipmask>10.1.1.30</ipmask></nic></node>
+</inventory>");
+			var dataset = new AVTDataSet();
+
+			dataset.Load(xml);
+
+			Assert.Equal("10.1.1.20|,10.1.1.30|", string.Join(",", dataset.AVTables.Nodes.Select(n => n.NicIPs)));
+		}
+
 		// "View Report File" writes Report_<time>.xls beside the inventory, with a sheet for each tab
 		// of the results: the log, the nodes, the system and session managers, the links and LHNR.
 		[Fact]
