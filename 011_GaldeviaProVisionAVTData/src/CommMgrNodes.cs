@@ -93,11 +93,11 @@ namespace Galdevia.ProVision.AVT.Data
                 XmlNodeList nLName = GetNodesFromBaseNode(chN, nodeName);
                 // Takes the card name from the first "nicname" tag; a card with no such tag gets
                 // an empty name and never fills the eth1 or eth2 slot.
-                string ethN = (nLName != null ? nLName[0].InnerXml.ToString() : "");
+                string ethN = (nLName != null && nLName.Count > 0 ? nLName[0].InnerXml.ToString() : "");
                 foreach (XmlNode nN in nL)
                 {
                     int intgr = nN.InnerXml.ToString().IndexOf("/");
-                    string ipAdd = nN.InnerXml.ToString().Remove(intgr);
+                    string ipAdd = (intgr >= 0 ? nN.InnerXml.ToString().Remove(intgr) : nN.InnerXml.ToString());
 
                     try
                     {

@@ -151,7 +151,7 @@ namespace Galdevia.ProVision.AVT.Data
                 XmlNodeList nLName = GetNodesFromBaseNode(chN, nodeName);
                 // Uses the first "nicname" under the card; when none exists the name is empty, so
                 // the eth1 and eth2 slots stay unset.
-                string ethN = (nLName != null ? nLName[0].InnerXml.ToString() : "");
+                string ethN = (nLName != null && nLName.Count > 0 ? nLName[0].InnerXml.ToString() : "");
                 foreach (XmlNode nN in nL)
                 {
                     int intgr = nN.InnerXml.ToString().IndexOf("/");
