@@ -155,7 +155,7 @@ namespace Galdevia.ProVision.AVT.Data
                 foreach (XmlNode nN in nL)
                 {
                     int intgr = nN.InnerXml.ToString().IndexOf("/");
-                    string ipAdd = nN.InnerXml.ToString().Remove(intgr);
+                    string ipAdd = (intgr >= 0 ? nN.InnerXml.ToString().Remove(intgr) : nN.InnerXml.ToString());
 
                     try
                     {
