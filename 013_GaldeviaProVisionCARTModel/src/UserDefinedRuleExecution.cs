@@ -170,6 +170,8 @@ namespace Galdevia.ProVision.CART.Model
                     NoEntryFound = false;
                     foreach (PVN.TableRecord record in rowDataBlock.stepTableRecords)
                     {
+                        NoEntryFound = false;
+                        skipRecordsInd = 0;
                         // Check if the IP-Interface Entry for a Circuit-pack exists if False go to next Record
                         #region EnsureuniqueSlots
                         ///Check if the IP-Interface for ( slot , port ) exists
@@ -490,13 +492,14 @@ namespace Galdevia.ProVision.CART.Model
                                             rowDataBlock.stepResultStrArray = new string[targetDataBlock.stepResultRecords.Count];
                                             // This step depends on step 6 (index 5) holding a
                                             // "True"/"False" string for every matched record.
-                                            // Every entry read must parse as bool, otherwise the
-                                            // exception handler ends the rule.
+                                            // A null entry counts as false. Every other entry read
+                                            // must parse as bool, otherwise the exception handler
+                                            // ends the rule.
                                             UserDefinedRuleExecution secondRDB = ruleStepDatablocks[5] as UserDefinedRuleExecution;
-                                            // If step 6 has more entries than there are matched
-                                            // records, the counts no longer line up and the step
-                                            // fails without comparing anything.
-                                            if (secondRDB.stepResultStrArray.Length > targetDataBlock.stepResultRecords.Count)
+                                            // If step 6's entry count differs from the number of
+                                            // matched records, the counts no longer line up and the
+                                            // step fails without comparing anything.
+                                            if (secondRDB.stepResultStrArray.Length != targetDataBlock.stepResultRecords.Count)
                                                 rowDataBlock.stepResult = false;
                                             else
                                             {
@@ -504,7 +507,7 @@ namespace Galdevia.ProVision.CART.Model
                                                 for (int index2 = 0; index2 < targetDataBlock.stepResultRecords.Count; index2++)
                                                 {
                                                     string val = null; ;
-                                                    bool stepResult = bool.Parse(secondRDB.stepResultStrArray[index2]);
+                                                    bool stepResult = secondRDB.stepResultStrArray[index2] != null && bool.Parse(secondRDB.stepResultStrArray[index2]);
 
                                                     while (index1 < keyDataBlock.stepResultStrArray.Length && (keyDataBlock.stepResultStrArray[index1] == null || keyDataBlock.stepResultStrArray[index1] == "")) index1++;//Record was not selected
                                                     if (index1 < keyDataBlock.stepResultStrArray.Length && keyDataBlock.stepResultStrArray[index1] != null && keyDataBlock.stepResultStrArray[index1] != "")
@@ -573,17 +576,16 @@ namespace Galdevia.ProVision.CART.Model
                                         // For other tables, any non-empty fid passes.
                                         // skipRecordsInd is set by an earlier "contains" step and
                                         // shifts the start. Example: skipRecordsInd 2 starts at
-                                        // fid[1]. The index can then run past the end of the array
-                                        // on the last iterations.
+                                        // fid[1]. The loop stops at the end of the array.
                                         string fid = null;
-                                        for (int innerCount = 0; innerCount < targetDataBlock.fidArray.Length; innerCount++)
+                                        for (int innerCount = 0; innerCount + Math.Max(skipRecordsInd - 1, 0) < targetDataBlock.fidArray.Length; innerCount++)
                                         {
                                             if (skipRecordsInd != 0) fid = targetDataBlock.fidArray[innerCount + skipRecordsInd - 1];
                                             else fid = targetDataBlock.fidArray[innerCount];
 
 
-                                            // skipRecordsInd is not reset between records, so the
-                                            // offset from one record carries over to the next.
+                                            // skipRecordsInd is reset at the start of each record, so
+                                            // the offset from one record does not carry over.
                                             rowDataBlock.StepResult = !rowDataBlock.IsFieldEmpty(targetDataBlock.stepResultRecord, ToHex(fid));
                                             if (rowDataBlock.StepResult == true)
                                                 break;
@@ -597,7 +599,7 @@ namespace Galdevia.ProVision.CART.Model
                             }
                             else if (rowDataBlock.CheckType == "isEmpty")
                             {
-                                if (rowDataBlock.fidArray != null)
+                                if (targetDataBlock.fidArray != null)
                                 {
                                     // For route-pattern, only the positions that the previous step
                                     // filled in are tested. Any one of them being non-empty fails
@@ -928,18 +930,18 @@ namespace Galdevia.ProVision.CART.Model
                                 }
                                 else if (targetDataBlock.stepResultStr == null && targetDataBlock.stepResultStrArray != null)
                                 {
-                                    // This branch handles a target with only an array result. The
-                                    // tested value is the target's stepResultStr, which is null
-                                    // here, so IsValueIn returns false.
+                                    // This branch handles a target with only an array result. Each
+                                    // non-null value of the array is tested, and the first one
+                                    // found in the list passes the step.
                                     rowDataBlock.stepResult = false;
                                     foreach (string resultValue in targetDataBlock.stepResultStrArray)
                                     {
                                         if (resultValue != null)
                                         {
                                             if (rowDataBlock.Arg2.Contains("fid00"))
-                                                rowDataBlock.stepResult = rowDataBlock.IsValueIn(targetDataBlock.stepResultStr, keyDataBlock.stepResultStr);
+                                                rowDataBlock.stepResult = rowDataBlock.IsValueIn(resultValue, keyDataBlock.stepResultStr);
                                             else
-                                                rowDataBlock.stepResult = rowDataBlock.IsValueIn(targetDataBlock.stepResultStr, rowDataBlock.Arg2);
+                                                rowDataBlock.stepResult = rowDataBlock.IsValueIn(resultValue, rowDataBlock.Arg2);
                                         }
                                         if (rowDataBlock.stepResult == true)
                                             break;
