@@ -582,6 +582,7 @@ namespace Galdevia.ProVision.CART.Model
                         {
                             RuleExecution.Instance.DoLog(CARTSeverity.FAILED, ruleStep.TopicName, ruleStep.StepName, "No records found to execute step! Either form aar digit-conversion not available in config or no data in that form.");
                             RuleExecution.Instance.DoSummaryLog(string.Empty, "Step failed as no record was found in the form aar digit-conversion!");
+                            return CARTSuccess.DEPENDEDCHKFAIL;
                         }
 
                         // The route is compared as exact text, so "012" and "12" do not match each
@@ -664,6 +665,7 @@ namespace Galdevia.ProVision.CART.Model
                         if (null == CMTables.CMTableData.CMPartitionRouteTable || CMTables.CMTableData.CMPartitionRouteTable.Rows.Count == 0)
                         {
                             RuleExecution.Instance.DoLog(CARTSeverity.FAILED, ruleStep.TopicName, ruleStep.StepName, "partition-route-table is empty.");
+                            return CARTSuccess.DEPENDEDCHKFAIL;
                         }
                         // The route is compared as exact text, so "012" and "12" do not match each
                         // other.
