@@ -145,9 +145,9 @@ namespace Galdevia.ProVision.CART.Model
                     if (returnValue == CARTSuccess.Failure)
                     {
                         // Maps blocked boards back to the announcements stored on them, so failed
-                        // records are extensions, not boards. A row with a null GroupOrBoard would
-                        // throw here and fall to the general catch.
-                        var announcements = CMTables.CMTableData.CMAnnouncement.Where(rec => failedPorts.Contains(rec.GroupOrBoard.ToLower()));
+                        // records are extensions, not boards. A row with a null GroupOrBoard is
+                        // skipped.
+                        var announcements = CMTables.CMTableData.CMAnnouncement.Where(rec => rec.GroupOrBoard != null && failedPorts.Contains(rec.GroupOrBoard.ToLower()));
                         foreach (var announcement in announcements)
                         {
                             RuleExecution.Instance.DoLog(ruleStep.StepSeverity, ruleStep.TopicName, ruleStep.StepName,
