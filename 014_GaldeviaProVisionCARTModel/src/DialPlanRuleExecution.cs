@@ -287,11 +287,11 @@ namespace Galdevia.ProVision.CART.Model
                 // are built as a cross join filtered on Route, so the cost grows with analysis
                 // rows times route pattern rows. They are also lazy, so every Contains call in the
                 // loops below runs the whole join again.
-                var allAarRoutePatternList = CMTableData.CMAarAnalysis.AsEnumerable().SelectMany(aar => CMTableData.CMRoutePattern.AsEnumerable(), (aar, rp) => new { aar = aar, rp = rp }).Where(a => a.aar.RoutePattern == a.rp.Route && !OptimDialedStringList.Contains(a.aar.DialedString)).Select(a => a.rp.Route).Distinct();
-                var allAarTrunkgroupList =  CMTableData.CMAarAnalysis.AsEnumerable().SelectMany(aar => CMTableData.CMRoutePattern.AsEnumerable(),   (aar, rp) => new { aar = aar, rp = rp }).Where(a => a.aar.RoutePattern == a.rp.Route && !OptimDialedStringList.Contains(a.aar.DialedString)).Select(a => a.rp.TGNumber).Distinct();
+                var allAarRoutePatternList = CMTableData.CMAarAnalysis == null ? Enumerable.Empty<string>() : CMTableData.CMAarAnalysis.AsEnumerable().SelectMany(aar => CMTableData.CMRoutePattern.AsEnumerable(), (aar, rp) => new { aar = aar, rp = rp }).Where(a => a.aar.RoutePattern == a.rp.Route && !OptimDialedStringList.Contains(a.aar.DialedString)).Select(a => a.rp.Route).Distinct();
+                var allAarTrunkgroupList =  CMTableData.CMAarAnalysis == null ? Enumerable.Empty<string>() : CMTableData.CMAarAnalysis.AsEnumerable().SelectMany(aar => CMTableData.CMRoutePattern.AsEnumerable(),   (aar, rp) => new { aar = aar, rp = rp }).Where(a => a.aar.RoutePattern == a.rp.Route && !OptimDialedStringList.Contains(a.aar.DialedString)).Select(a => a.rp.TGNumber).Distinct();
 
-                var allArsRoutePatternList = CMTableData.CMArsAnalysis.AsEnumerable().SelectMany(ars => CMTableData.CMRoutePattern.AsEnumerable(), (ars, rp) => new { ars = ars, rp = rp }).Where(a => a.ars.RoutePattern == a.rp.Route && !OptimDialedStringList.Contains(a.ars.DialedString)).Select(a => a.rp.Route).Distinct();
-                var allArsTrunkgroupList = CMTableData.CMArsAnalysis.AsEnumerable().SelectMany(ars => CMTableData.CMRoutePattern.AsEnumerable(), (ars, rp) => new { ars = ars, rp = rp }).Where(a => a.ars.RoutePattern == a.rp.Route && !OptimDialedStringList.Contains(a.ars.DialedString)).Select(a => a.rp.TGNumber).Distinct();
+                var allArsRoutePatternList = CMTableData.CMArsAnalysis == null ? Enumerable.Empty<string>() : CMTableData.CMArsAnalysis.AsEnumerable().SelectMany(ars => CMTableData.CMRoutePattern.AsEnumerable(), (ars, rp) => new { ars = ars, rp = rp }).Where(a => a.ars.RoutePattern == a.rp.Route && !OptimDialedStringList.Contains(a.ars.DialedString)).Select(a => a.rp.Route).Distinct();
+                var allArsTrunkgroupList = CMTableData.CMArsAnalysis == null ? Enumerable.Empty<string>() : CMTableData.CMArsAnalysis.AsEnumerable().SelectMany(ars => CMTableData.CMRoutePattern.AsEnumerable(), (ars, rp) => new { ars = ars, rp = rp }).Where(a => a.ars.RoutePattern == a.rp.Route && !OptimDialedStringList.Contains(a.ars.DialedString)).Select(a => a.rp.TGNumber).Distinct();
 
                 var allRoutePatternList = CMTableData.CMRoutePattern.AsEnumerable().Select(rp => rp.Route).Distinct();
 
@@ -352,7 +352,7 @@ namespace Galdevia.ProVision.CART.Model
                             RuleExecution.Instance.DoLog(ruleStep.StepSeverity, ruleStep.TopicName, ruleStep.StepName, String.Format("Step failed as ARS Analysis configured to use mix of SIP OPTIM and SIP non-OPTIM traffic.For Station Extn: {0} using RoutePattern: {1}", stationRecord.Extension, stSIPTrunk));
                             stepResult = CARTSuccess.ExecutionPartSuccess;
                         }
-                        else if ((CMTableData.CMArsAnalysis != null || CMTableData.CMArsAnalysis.Rows.Count >0 ) && (CMTableData.CMAarAnalysis.AsEnumerable().Where(a => a.RoutePattern == stSIPTrunk).Select(a => a.RoutePattern).Distinct().Count()) > 0)
+                        else if ((CMTableData.CMAarAnalysis != null && CMTableData.CMAarAnalysis.Rows.Count >0 ) && (CMTableData.CMAarAnalysis.AsEnumerable().Where(a => a.RoutePattern == stSIPTrunk).Select(a => a.RoutePattern).Distinct().Count()) > 0)
                         {
                             RuleExecution.Instance.DoLog(ruleStep.StepSeverity, ruleStep.TopicName, ruleStep.StepName, String.Format("Step failed as AAR Analysis configured to use mix of SIP OPTIM and SIP non-OPTIM traffic.For Station Extn: {0} using RoutePattern: {1}", stationRecord.Extension, stSIPTrunk));
                             stepResult = CARTSuccess.ExecutionPartSuccess;
