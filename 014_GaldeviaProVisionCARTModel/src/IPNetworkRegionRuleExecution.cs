@@ -911,7 +911,7 @@ namespace Galdevia.ProVision.CART.Model
                         // each failing region only once.
                         if (!ruleStep.FailedRecordsList.Contains(ipNetRegionRecord.NetworkRegion.ToString()))
                         {
-                            RuleExecution.Instance.DoLog(CARTSeverity.CompleteSuccess, ruleStep.TopicName,
+                            RuleExecution.Instance.DoLog(ruleStep.StepSeverity, ruleStep.TopicName,
                                 ruleStep.StepName, string.Format("Step failed for: {0} = {1}",
                                 ruleStep.KeyFieldValue, ipNetRegionRecord.NetworkRegion.ToString()));
                             ruleStep.FailedRecordsList.Add(ipNetRegionRecord.NetworkRegion.ToString());
