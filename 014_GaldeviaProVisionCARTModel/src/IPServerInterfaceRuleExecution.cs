@@ -152,7 +152,7 @@ namespace Galdevia.ProVision.CART.Model
                         // Media-gateway regions are stored as text, so the integer region is
                         // turned into its string form for the comparison. For example, region 5
                         // matches a gateway whose NetworkRegion is "5".
-                        var resultMg = CMTables.CMTableData.CMMediaGateway.Where(mg => mg.NetworkRegion == nrs.ToString().Trim());
+                        var resultMg = CMTables.CMTableData.CMMediaGateway?.Where(mg => mg.NetworkRegion == nrs.ToString().Trim());
                         if (resultMg != null && resultMg.Any())
                         {
                             ruleResult = CARTSuccess.STEP_FAILED;
@@ -165,14 +165,13 @@ namespace Galdevia.ProVision.CART.Model
                             }
                         }
                         // Cabinet regions are integers and compare directly with the procr region.
-                        var cabinetResult = CMTables.CMTableData.CMCabinet.Where(rec => rec.IPNetworkRegion == nrs);
+                        var cabinetResult = CMTables.CMTableData.CMCabinet?.Where(rec => rec.IPNetworkRegion == nrs);
 
                         if (cabinetResult != null && cabinetResult.Any())
                         {
-                            // Only the first cabinet found in this region has its circuit packs
-                            // examined. Other cabinets in the same region do not affect the
-                            // result.
-                            var cp = CMTables.CMTableData.CMCircuitPacks.Where(rec => rec.Cabinet == cabinetResult.FirstOrDefault().Cabinet && MediaList.Contains(rec.Code));
+                            // Every cabinet found in this region has its circuit packs
+                            // examined.
+                            var cp = CMTables.CMTableData.CMCircuitPacks?.Where(rec => cabinetResult.Any(cab => cab.Cabinet == rec.Cabinet) && MediaList.Contains(rec.Code));
                             if (cp != null && cp.Any())
                             {
                                 ruleResult = CARTSuccess.STEP_FAILED;
@@ -645,6 +644,7 @@ namespace Galdevia.ProVision.CART.Model
                     RuleExecution.Instance.DoSummaryLog(String.Empty,
                         "Step failed as no record was found in the form Ip-network-map");
                     ruleResult = CARTSuccess.STEP_FAILED;
+                    return ruleResult;
                 }
                 // A map row with an empty or null ToIp is incomplete. It is reported by its FromIp
                 // value.
