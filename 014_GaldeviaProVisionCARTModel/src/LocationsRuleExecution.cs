@@ -56,7 +56,7 @@ namespace Galdevia.ProVision.CART.Model
 
         /// <summary>
         /// Checks that every location has a proxy selection route pattern whose route pattern row
-        /// names a trunk group that exists. Returns UNKNOWN when Locations or TrunkGroup is empty,
+        /// names a SIP trunk group. Returns UNKNOWN when Locations or TrunkGroup is empty,
         /// FAIL if any location fails, and ERROR on an exception.
         /// </summary>
         private static CARTSuccess RunNoProxySelectionRouteSipTrunk(RuleStepDetails ruleStep)
@@ -89,16 +89,13 @@ namespace Galdevia.ProVision.CART.Model
                     // Fetching all the sip trunks
                     sipTrunkGroups = CMTables.CMTableData.CMTrunkGroup.Where(tg => tg.GroupType.ToLower() == "sip").Select(tg => tg.GroupNumber).Distinct().ToList();
                     // With no SIP groups the step passes without examining any location. The SIP
-                    // list is used only as this gate; the later trunk check accepts any group
-                    // type.
+                    // list is also used by the later trunk check, which accepts only SIP
+                    // groups.
                     if(sipTrunkGroups == null || sipTrunkGroups.Count == 0)
                     {
                         RuleExecution.Instance.DoLog(CARTSeverity.INFO, ruleStep.TopicName, ruleStep.StepName, "No SIP Trunks are present.");
                         return isStepPassed;
                     }
-
-                    // Fetching all the trunk groups
-                    var trunkGroups = CMTables.CMTableData.CMTrunkGroup.Select(tg => tg.GroupNumber).Distinct().ToList();
 
                     // The first failing location does not stop the loop, so every location ends up
                     // in exactly one of the two lists.
@@ -126,7 +123,7 @@ namespace Galdevia.ProVision.CART.Model
                             }).FirstOrDefault();
 
                         // A pattern that is missing from RoutePattern, has an empty TGNumber, or
-                        // names a group missing from TrunkGroup all count as invalid.
+                        // names a group that is not a SIP trunk group all count as invalid.
                         if (rp == null)
                         {
                             valid = false;
@@ -135,7 +132,7 @@ namespace Galdevia.ProVision.CART.Model
                         {
                             // Match is exact and ordinal, so "7" and "07" are treated as different
                             // groups.
-                            if(trunkGroups.Contains(rp.trunkGroup))
+                            if(sipTrunkGroups.Contains(rp.trunkGroup))
 
                             {
                                 valid = true;
