@@ -568,7 +568,7 @@ namespace Galdevia.ProVision.CART.Model
                     {
                         bSkippedSome = true;
                     }
-                    else if (step == CARTSuccess.NoMatch || step == CARTSuccess.Exception)
+                    else if (step == CARTSuccess.NoMatch || step == CARTSuccess.Exception || step == CARTSuccess.FailedAll)
                     {
                         bFailedSome = true;
                         stepCount++;
