@@ -63,11 +63,15 @@ namespace Galdevia.ProVision.CART.Model
                     {
                         RuleExecution.Instance.DoLog(CARTSeverity.warning, ruleStep.TopicName, ruleStep.StepName, "No records found to execute step! Either form Sip Location is not available in config or no data in that form.");
                         RuleExecution.Instance.DoSummaryLog(string.Empty, "Step failed as no record was found in the form sip location!");
-                        // Returning here skips the restore at the end, so the config switched to
-                        // for this site stays selected; a missing 'Sip Location' form on any site
-                        // also ends the whole check, while a missing IP Network Region form only
-                        // marks that site and moves on.
-                        return CARTSuccess.exception;
+                        // A missing 'Sip Location' form, like a missing IP Network Region form,
+                        // only marks that site and moves on.
+                        stepStatus = CARTSuccess.exception;
+                        LogStepCompletedForConfig(ruleStep, stepStatus);
+                        if (success != CARTSuccess.failFewRecords)
+                        {
+                            success = stepStatus;
+                        }
+                        continue;
                     }
 
                     if (cmTable.CMIPNetworkRegion == null || cmTable.CMIPNetworkRegion.Rows.Count == 0)
@@ -76,6 +80,10 @@ namespace Galdevia.ProVision.CART.Model
                         RuleExecution.Instance.DoSummaryLog(string.Empty, "Step failed as no record was found in the form IP Network Region!");
                         stepStatus = CARTSuccess.exception;
                         LogStepCompletedForConfig(ruleStep, stepStatus);
+                        if (success != CARTSuccess.failFewRecords)
+                        {
+                            success = stepStatus;
+                        }
                     }
                     else
                     {
