@@ -8,7 +8,7 @@ namespace Galdevia.ProVision.CART.Model
 {
     public static class TrunkGroupRuleExecution
     {
-        public const int STEP_COUNT = 13;
+        public const int STEP_COUNT = 14;
 
         /// <summary>
         /// Runs the one trunk-group rule whose text matches the step name after trimming. The match
@@ -834,8 +834,8 @@ namespace Galdevia.ProVision.CART.Model
         {
             CARTSuccess success = CARTSuccess.PASSED;
             List<String> TgType = new List<string> { "did", "cpe" };
-            // passed is kept across loop iterations. A direction that matches none of the three
-            // cases leaves it at the value from the previous group, or true for the first group.
+            // passed is set for every group. A direction that matches none of the three cases
+            // sets it to true.
             bool passed = true;
 
             try
@@ -884,6 +884,9 @@ namespace Galdevia.ProVision.CART.Model
                                 break;
                             case "two-way":
                                 passed = (cor.CallingPartyRestriction == "none" && cor.CalledPartyRestriction == "none");
+                                break;
+                            default:
+                                passed = true;
                                 break;
                         }
                     }
