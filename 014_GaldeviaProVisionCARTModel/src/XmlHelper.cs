@@ -326,7 +326,7 @@ namespace Galdevia.ProVision.CART.Model
                 stepDataBlock.FidID = returnData.fidName.Value;
                 stepDataBlock.FidValue = returnData.fidValue.Value;
 
-                if (returnData.check.Value != null)
+                if (returnData.check != null)
                 {
                     // Split on single spaces. For example, "5 gt 10" gives ArgsFirst "5",
                     // CheckType "gt" and ArgsSecond "10". With two tokens, ArgsSecond stays unset.
@@ -452,7 +452,7 @@ namespace Galdevia.ProVision.CART.Model
                     userDefinedRuleStepDetails.StepSeverity = CARTSeverity.Unknown;
                 }
 
-                if (returnData.check.Value != null)
+                if (returnData.check != null)
                 {
                     // Same layout as the predefined check: argument, check type, then an optional
                     // second argument.
