@@ -494,8 +494,12 @@ namespace Galdevia.ProVision.CMSFCE.Model
 				// Each table that is not a typed table of CMSFCEDataset gets a placeholder row of
 				// single spaces when it is a report. ReverseReportFormatting removes the last row
 				// on open, so the two must stay paired or a real report row is lost.
+				int rowCount = t.Rows.Count;
 				FormatReportsForSaving(t);
 				ds.Merge(t);
+
+				if (t.Rows.Count > rowCount)
+					t.Rows.RemoveAt(rowCount);
 			}
 
 			if (bLog)
@@ -507,7 +511,7 @@ namespace Galdevia.ProVision.CMSFCE.Model
 			if (bLog)
 				Log.Instance().LogEvent(true, msg);
 
-			// Rows appended by FormatReportsForSaving stay in the live report tables after saving.
+			// Rows appended by FormatReportsForSaving are removed from the live report tables once merged.
 			ApplyChangesToTables();
 		}
 

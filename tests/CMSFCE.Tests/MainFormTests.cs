@@ -280,6 +280,22 @@ namespace CMSFCE.Tests
 			Assert.Equal(new object[] { "Login ID, 3", "Login ID, 2", "5", "100" }, report.Rows[0].ItemArray);
 		}
 
+		// Saving again leaves the report tables as they are: the placeholder row each save writes stays out of them.
+		[Fact]
+		public void SavingTwiceAddsNoReportRows()
+		{
+			CreateMergeProject("Merged", "m_mainFileNewMP");
+			Click("m_mainActionsComp");
+			Dialogs.Run(() => Click("m_mainActionsRunNext"));
+			DataTable report = Project.ProjectDS.Tables["Login ID Capacity"];
+			int rows = report.Rows.Count;
+
+			Project.Save(false);
+			Project.Save(false);
+
+			Assert.Equal(rows, report.Rows.Count);
+		}
+
 		// Actions > Run All, topic by topic: the estimate's steps; then the merge's: the mapping step shows the login IDs of
 		// the source ACD (CMS2's ACD 3) with their new IDs from the mapping workbook, those of the target ACD (CMS1's ACD 1)
 		// unchanged; on OK CMS2's IDs are renumbered, then merged into the target ACD of the target CMS, and the merge report
