@@ -178,6 +178,7 @@ namespace Galdevia.ProVision.DALDENIX.UI
                 // A new list is created for each qualifying selection. A source change therefore
                 // never reuses the previous tenant list.
                 lTenant = new List<string>();
+                comboBox_TenantNo.DataSource = null;
                 DALDENIXDataSet DBSet = new DALDENIXDataSet();
                 // LoadSourceTenant replaces lTenant through the out parameter. The list created
                 // just above it is discarded.

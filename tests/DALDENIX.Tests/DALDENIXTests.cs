@@ -129,6 +129,24 @@ namespace DALDENIX.Tests
 			form.Dispose();
 		}
 
+		// A source with tenants, then one without, then the target: no tenant of the first source is left to migrate.
+		[Fact]
+		public void SourceWithoutTenantsClearsTheTenantList()
+		{
+			string empty = Path.Combine(m_root, "Lab.prj", "Sw1.swi", "Empty.cfg");
+			Directory.CreateDirectory(empty);
+			SaveTenants(empty);
+			MainForm form = new MainForm(new string[0], 0);
+			form.Show();
+			WindowHelper.SelectTreeNode(Field<TreeView>(form, "mSourceCMProjectTree"), "Lab", "Sw1", "Src");
+			Dialogs.Run(() => WindowHelper.SelectTreeNode(Field<TreeView>(form, "mSourceCMProjectTree"), "Lab", "Sw1", "Empty"));
+			WindowHelper.SelectTreeNode(Field<TreeView>(form, "mCMProjectTree"), "Lab", "Sw1", "Tgt");
+
+			Assert.Empty(Field<ComboBox>(form, "comboBox_TenantNo").Items);
+			Assert.False(Field<Button>(form, "mOKButton").Enabled);
+			form.Close();
+		}
+
 		[Fact]
 		public void CancelStopsTheEstimate()
 		{
