@@ -128,8 +128,11 @@ namespace Galdevia.ProVision.DALDENIX.UI
                 // governed by LoadComplete and the Canceled flag.
                 if (!bResult)
                 {
-                    this.mData.Log.AddLogRow("Warning", "Operation stopped.");
-                    m_animationControl.StopAnimation();
+                    this.Invoke((MethodInvoker)delegate
+                    {
+                        this.mData.Log.AddLogRow("Warning", "Operation stopped.");
+                        m_animationControl.StopAnimation();
+                    });
                 }
             }
             catch (Exception)
@@ -232,11 +235,14 @@ namespace Galdevia.ProVision.DALDENIX.UI
             {
                 MessageBox.Show(ex.ToString(), "Error",
                     MessageBoxButtons.OK,MessageBoxIcon.Error);
-                m_animationControl.StopAnimation();
-                // Only failures whose message tells the user to press Report enable the Report
-                // button.
-                if(ex.Message.Contains("Press \"Report\""))
-                    mButtonReport.Enabled =true;
+                this.Invoke((MethodInvoker)delegate
+                {
+                    m_animationControl.StopAnimation();
+                    // Only failures whose message tells the user to press Report enable the Report
+                    // button.
+                    if(ex.Message.Contains("Press \"Report\""))
+                        mButtonReport.Enabled =true;
+                });
             }
         }
 
