@@ -509,7 +509,7 @@ namespace Galdevia.ProVision.Common.CommonModel
                                     Log.Instance().LogEvent(Severity.Warning, true, "No new value found in selected mapping excel file for record with keys: {0} {1} in form {2} of cms {3}", new object[] { acdNo, val, formName, aSwitch.DeviceName });
                                 }
                             }
-                            else if (formName.Equals("cms agent group members"))
+                            else if (formName.Equals("cms agent group members") && key.Equals("Login IDs"))
                             {
                                 Dictionary<string, string> currentInnerDict = new Dictionary<string, string>();
                                 excelData.TryGetValue("Login IDs", out currentInnerDict);
@@ -1218,7 +1218,7 @@ namespace Galdevia.ProVision.Common.CommonModel
             switch (filterMode)
             {
                 case FilterMode.NotEqual:
-                    return !inVal.Equals(filterVal);
+                    return inVal.Equals(filterVal);
 
                 /*
                  * This operation is required in case of
@@ -1243,7 +1243,7 @@ namespace Galdevia.ProVision.Common.CommonModel
                     return ((filterVal.IndexOf(inVal) <= -1));
 
                 case FilterMode.Contain:
-                    return (inVal.IndexOf(filterVal) > -1);
+                    return (inVal.IndexOf(filterVal) <= -1);
 
                 case FilterMode.IsNumeric:
                     try
