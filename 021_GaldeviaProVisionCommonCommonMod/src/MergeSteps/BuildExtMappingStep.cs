@@ -89,12 +89,13 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
         protected override bool ExecutePrevailingRule(string formName)
         {
             ArrayList fields = m_stepParam.StepFields;
+            BaseDevice formCoreSwitch = this.FindSwitchWithCoreForm(AbstractDataset.Instance.GetMergeRule(formName));
           
             for ( int i = 0; i < m_sourceSwitches.Count; i++ )
             {
                 BaseDevice aSwitch = (BaseDevice) m_sourceSwitches[i];
 
-                if (aSwitch.DeviceName == m_coreFormSwitch.DeviceName)
+                if (formCoreSwitch != null && aSwitch.DeviceName == formCoreSwitch.DeviceName)
                 {
                     continue;
                 }
@@ -287,7 +288,8 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                 {
                     if (m_usedList.Contains(val))
                     {
-                        invalidList.Add(val);
+                        if (!invalidList.Contains(val))
+                            invalidList.Add(val);
                     }
                     else
                     {
@@ -296,7 +298,8 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                 }
                 else
                 {
-                    invalidList.Add(val);
+                    if (!invalidList.Contains(val))
+                        invalidList.Add(val);
                 }
             }
         }
@@ -307,9 +310,10 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             {
                 Pair pair = (Pair) m_validExtRanges[i];
                 // The comparison is ordinal-like string order, not numeric. Within a range of
-                // fixed length, "2000".."2999" correctly holds "2500", but a shorter or longer
-                // value can also fall between the bounds by string order.
-                if (String.Compare(val, pair.First.ToString()) >= 0
+                // fixed length, "2000".."2999" correctly holds "2500"; a shorter or longer
+                // value is rejected by the length check.
+                if (val.Length == pair.First.ToString().Length
+                    && String.Compare(val, pair.First.ToString()) >= 0
                     && String.Compare(val, pair.Second.ToString()) <= 0)
                 {
                     return true;
@@ -328,6 +332,12 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 
             MergeRule mergeRule = AbstractDataset.Instance.GetMergeRule(stepParam.FormName);
             m_coreFormSwitch = this.FindSwitchWithCoreForm(mergeRule);
+
+            if (m_coreFormSwitch == null)
+            {
+                LogEvent(Severity.Error, true, "No switch holds the core form {0}.", stepParam.FormName);
+                return false;
+            }
 
             ArrayList dialPlanDataList = m_coreFormSwitch.ExtractMultArrayFields(stepParam.FormName,
                 fieldsToSearch);
@@ -415,6 +425,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                 }
 
                 oldNewList.Add(invalidList[i], m_strIndex);
+                m_usedList.Add(m_strIndex, null);
                 LogEvent(Severity.Info, false, "Map extension {0} to {1}", invalidList[i], m_strIndex);
 
                 if (!this.IncrementStrIndex())
