@@ -148,7 +148,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 					if (formName.Equals("cms agent group members"))
 					{
 						string dummy = "";
-						if (!agentGrp.ContainsKey(keyValue3) || !CheckValueInExcel(keyValue4, formName, aSwitch.DeviceName, out dummy))
+						if (agentGrp == null || !agentGrp.ContainsKey(keyValue3) || !CheckValueInExcel(keyValue4, formName, aSwitch.DeviceName, out dummy))
 						{
 							isExcelDataMatch = false;
 							string message = String.Format("Record with key: {0} {1} {2} in form '{3}' of {4} is not part of merge process as either Agent Group Name {1} or Agent ID {2} not found in selected mapping excel",
