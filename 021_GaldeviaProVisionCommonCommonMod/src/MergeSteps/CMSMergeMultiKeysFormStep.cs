@@ -438,6 +438,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
         {
             TableRecords coreRecords = null;
             TableRecords aRecords = null;
+            ArrayList sourceRecordSets = new ArrayList();
             bool sameKey = false;
             bool updated = false;
             for (int i = 0; i < m_sourceSwitches.Count; i++)
@@ -450,19 +451,20 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                     m_mergedRecords = new TableRecords();
                     if (coreRecords == null || coreRecords.Count == 0)
                     {
-                        // An empty core or source form ends the update early, leaving the merged
+                        // An empty core form ends the update early, leaving the merged
                         // records empty.
                         return true;
                     }
                 }
                 else
                 {
-                    // With several non-core switches only the last one read is compared.
+                    // Each non-core switch with a non-empty form is compared; empty ones are skipped.
                     aRecords = BaseDevice.OpenForm(aSwitch.GetPath(formName));
                     if (aRecords == null || aRecords.Count == 0)
                     {
-                        return true;
+                        continue;
                     }
+                    sourceRecordSets.Add(aRecords);
                 }
             }
             foreach (TableRecord coreRecord in coreRecords)
@@ -470,9 +472,11 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                 string acdSourceValue = coreRecord.Get(Field.GetFid(((Field)fields[0]).Fid));
                 string key1sourceVal = coreRecord.Get(Field.GetFid(((Field)fields[1]).Fid));
 
-                sameKey = false;
                 updated = false;
-                foreach (TableRecord aRecord in aRecords)
+                foreach (TableRecords sourceRecords in sourceRecordSets)
+                {
+                sameKey = false;
+                foreach (TableRecord aRecord in sourceRecords)
                 {
                     string targetVal = m_targetACDNumber;                    
                     string key1TargetVal = aRecord.Get(Field.GetFid(((Field)fields[1]).Fid));
@@ -515,6 +519,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                     {
                         break;
                     }
+                }
                 }
                 if (updated)
                 {
