@@ -74,20 +74,29 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             bool retVal = true;
             StepField field = (StepField)m_stepParam.StepFields[0];
 
-            // The core switch must be met before the other switches for its keys to be in
-            // m_CoreEntries; a source listed earlier is appended with no duplicate check.
+            // The core switch is processed before the other switches so its keys are in
+            // m_CoreEntries before any source is appended.
+            for (int i = 0; i < m_sourceSwitches.Count; i++)
+            {
+                BaseDevice coreCandidate = (BaseDevice)m_sourceSwitches[i];
+
+                if (m_coreFormSwitch != null && coreCandidate.DeviceName == m_coreFormSwitch.DeviceName)
+                {
+                    // Uses the source list's own device object for the core switch so the file
+                    // path comes from the same instance being iterated.
+                    m_coreFormSwitch = coreCandidate;
+                    // This copies the core file over the target before any source is appended.
+                    ProcessCoreForm(formName, field.Name);
+                }
+            }
+
             for (int i = 0; i < m_sourceSwitches.Count; i++)
             {
                 BaseDevice deviceToMerge = (BaseDevice)m_sourceSwitches[i];
 
-                if (deviceToMerge.DeviceName == m_coreFormSwitch.DeviceName)
+                if (m_coreFormSwitch != null && deviceToMerge.DeviceName == m_coreFormSwitch.DeviceName)
                 {
-                    // Uses the source list's own device object for the core switch so the file
-                    // path comes from the same instance being iterated.
-                    m_coreFormSwitch = deviceToMerge;
-                    // This copies the core file over the target, so it also overwrites anything
-                    // earlier sources appended to the target.
-                    ProcessCoreForm(formName, field.Name);
+                    // The core switch was already processed before this loop.
                 }
                 else
                 {
