@@ -35,7 +35,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             {
                 // The core switch's records are not validated; only candidate switches are checked
                 // against the spreadsheet.
-                if (deviceToMerge.DeviceName == m_coreFormSwitch.DeviceName)
+                if (m_coreFormSwitch != null && deviceToMerge.DeviceName == m_coreFormSwitch.DeviceName)
                     continue;
 
                 const bool prevailing = false;
