@@ -42,10 +42,14 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             // stepFields[1]: Optional field to check before the user-defined values is changed.
             StepField stepField = (StepField)stepFields[1];
 
-            // FindSwitchWithCoreForm may return null, and the DeviceName comparison below
-            // dereferences the result with no check.
+            // FindSwitchWithCoreForm may return null when no switch holds the core form, and the
+            // form is then skipped.
             MergeRule mergeRule = AbstractDataset.Instance.GetMergeRule(formName);
             m_coreFormSwitch = FindSwitchWithCoreForm(mergeRule);
+            if (m_coreFormSwitch == null)
+            {
+                return true;
+            }
             int iRecords = 0;
 
             foreach (BaseDevice aSwitch in m_sourceSwitches)
