@@ -156,12 +156,15 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 				tmpCols = cols;
 			else
 			{
-				// With no columns given, the array is sized for all sources but one and only its
-				// first slot is filled, from the second source switch. This needs at least two
-				// sources.
+				// With no columns given, the array is sized for all sources but one and each slot
+				// is named after a source switch after the first, in source order. This needs at
+				// least one source.
 				tmpCols = new string[m_sourceSwitches.Count - 1];
-				BaseDevice bSw = (BaseDevice)m_sourceSwitches[1];
-				tmpCols[0] = bSw.DeviceName;
+				for( int j = 1; j < m_sourceSwitches.Count; j++ )
+				{
+					BaseDevice bSw = (BaseDevice)m_sourceSwitches[j];
+					tmpCols[j - 1] = bSw.DeviceName;
+				}
 			}
 			AddReport(reportName, tmpCols);
 		}
