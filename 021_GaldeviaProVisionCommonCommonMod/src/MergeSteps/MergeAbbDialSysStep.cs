@@ -168,7 +168,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             foreach (TableRecord tr in tableRecords)
             {
                 bool modified = false;
-                for (int i = ibase; i < size; i++)
+                for (int i = ibase; i < ibase + size; i++)
                 {
                     // Slots that FilterRecord returns true for keep their values. Every other slot
                     // gets both the group index and the filter value.
@@ -226,9 +226,9 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
         {
             while (m_usedList.Contains(m_index.ToString()))
             {
-                // The check allows m_index to go one past m_max before running out. For example,
-                // with max 10 and 10 already used, index 11 can still be taken.
-                if (m_index <= m_max)
+                // The check keeps m_index from going past m_max before running out. For example,
+                // with max 10 and 10 already used, no further index can be taken.
+                if (m_index < m_max)
                     m_index++;
                 else
                 {
