@@ -108,10 +108,9 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             ArrayList fields, int index, string formName, string switchName)
         {
             //find available index
-            int newIndex = 0;
-            // SortedList keys come in ascending order, so this finds the lowest free slot from 0.
-            // For example, with used slots 0, 1 and 3, the new slot is 2. The search starts at 0
-            // and not at arrayBase.
+            int newIndex = m_stepParam.FieldArrayIndexBase;
+            // SortedList keys come in ascending order, so this finds the lowest free slot from the
+            // array index base. For example, with base 0 and used slots 0, 1 and 3, the new slot is 2.
             foreach (int defIndex in m_usedList.Keys)
             {
                 if(defIndex!=newIndex)

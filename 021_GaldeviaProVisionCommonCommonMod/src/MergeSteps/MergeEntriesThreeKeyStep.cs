@@ -65,7 +65,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             ArrayList fields, int index, string formName, string switchName)
         {
             //find available index
-            int newIndex = 0;
+            int newIndex = m_stepParam.FieldArrayIndexBase;
             // This finds the lowest free slot, in the same way as the one-key version.
             foreach (int defIndex in m_usedList.Keys)
             {

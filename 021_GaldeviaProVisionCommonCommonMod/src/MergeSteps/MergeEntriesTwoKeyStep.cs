@@ -60,7 +60,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             ArrayList fields, int index, string formName, string switchName)
         {
             //find available index
-            int newIndex = 0;
+            int newIndex = m_stepParam.FieldArrayIndexBase;
             foreach (int defIndex in m_usedList.Keys)
             {
                 if (defIndex != newIndex)
