@@ -44,7 +44,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                 // The core switch's entries were already loaded into m_usedList by
                 // ProcessCoreForm. Reading them again here would report every one of them as a
                 // conflict with itself.
-                if( device.DeviceName == m_coreFormSwitch.DeviceName)
+                if( m_coreFormSwitch != null && device.DeviceName == m_coreFormSwitch.DeviceName)
                     continue; // do not process core form switch
 
                 SortedList list = device.ReadMultiArrayForm(formName, 
@@ -117,6 +117,8 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             // When there is no core switch, the list stays as it was left by the caller.
             m_usedList = m_coreFormSwitch.ReadMultiArrayForm(formName, 
                     (StepField)stepFields[0], m_formFields);
+            if( m_usedList == null)
+                m_usedList = new SortedList();
 
             return true;
         }
