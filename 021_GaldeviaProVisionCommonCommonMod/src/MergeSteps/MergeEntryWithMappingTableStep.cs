@@ -104,9 +104,12 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                 }
                 m_report.AddEmptyLine();
             }
-            // The save result is ignored. The method returns true even when writing the target
-            // form fails.
-            BaseDevice.SaveForm(coreRecs, m_targetSwitch.GetPath(formName));
+            // The method returns false when writing the target form fails.
+            if (!BaseDevice.SaveForm(coreRecs, m_targetSwitch.GetPath(formName)))
+            {
+                LogEvent(Severity.Error, true, "Form {0} could not be saved", formName);
+                return false;
+            }
             return true;
         }
 
