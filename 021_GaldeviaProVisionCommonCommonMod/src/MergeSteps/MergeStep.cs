@@ -91,6 +91,11 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
         protected virtual bool ExecuteWinRule(string formName)
 		{
 			bool success = true;
+            if (m_coreFormSwitch == null)
+            {
+                LogEvent(Severity.Warning, true, "Form '{0}' does not exist", formName);
+                return success;
+            }
             string fromPath = m_coreFormSwitch.GetPath(formName);
 			// A missing core form is only a warning; the step still succeeds and the target keeps
 			// whatever it had.
