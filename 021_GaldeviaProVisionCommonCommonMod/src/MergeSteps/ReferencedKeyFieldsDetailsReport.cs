@@ -512,11 +512,11 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                         return false;
                     }
 
-                    if (i == 0)
+                    if (i == 0 || keyValueList == null)
                     {
                         keyValueList = oneKeyList;
                     }
-                    else
+                    else if (oneKeyList != null)
                     {
                         IDictionaryEnumerator ide = oneKeyList.GetEnumerator();
                         while (ide.MoveNext())
@@ -527,6 +527,8 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                         }
                     }
                 }
+                if (keyValueList == null)
+                    continue;
                 // The capacity check sums key counts across all devices. It is not a count of
                 // distinct keys over all devices.
                 mappingKeyCount += keyValueList.Count;
@@ -943,7 +945,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                 }
                 // j starts at the array index base, and the element is read at fid + j. An index
                 // base of 1 therefore reads from the base fid plus 1.
-                for (int j = firstElem; j < numberOfFields; j++)
+                for (int j = firstElem; j < firstElem + numberOfFields; j++)
                 {
                     string currentFieldValue = record.Get(fid + j);
 
@@ -1030,7 +1032,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                     else
                         numberOfFields = field.FieldArraySize;
                 }
-                for (int j = firstElem; j < numberOfFields; j++)
+                for (int j = firstElem; j < firstElem + numberOfFields; j++)
                 {
                     string currentFieldValue = record.Get(fid + j);
 
