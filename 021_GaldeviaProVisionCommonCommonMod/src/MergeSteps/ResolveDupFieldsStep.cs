@@ -31,6 +31,11 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             // Switches are compared by device name, so the core switch is never modified by this
             // step.
             BaseDevice sourceSwitch = this.FindSwitchWithCoreForm(mergeRule);           
+            if (sourceSwitch == null)
+            {
+                this.LogEvent(Severity.Error, true, "No switch holds the core form {0}", new object[] { formName });
+                return false;
+            }
             foreach (BaseDevice switch2 in this.m_sourceSwitches)
             {
                 if (sourceSwitch.DeviceName != switch2.DeviceName)
