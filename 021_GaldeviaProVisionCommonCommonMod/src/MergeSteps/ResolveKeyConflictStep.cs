@@ -105,7 +105,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 			}
 
 			//copy the old new mapping table
-			if (m_stepParam.IsOutputNull() == false)
+			if (m_stepParam.IsOutputNull() == false && m_coreFormSwitch != null)
 			{
 				// The mapping table is written even when the prevailing rule failed or was not
 				// applied, using whatever m_usedList holds at that point.
@@ -130,7 +130,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 			{
 				BaseDevice aDevice = (BaseDevice)m_sourceSwitches[i];
 				// skip us, since we cannot conflict with ourselves
-				if (aDevice.DeviceName == m_coreFormSwitch.DeviceName)
+				if (m_coreFormSwitch != null && aDevice.DeviceName == m_coreFormSwitch.DeviceName)
 					continue;
 
 				SortedList keys = null;
