@@ -215,9 +215,9 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
       {
         string accessCode = (string)sInfo.accessCode[i];
 
-        // IndexOf accepts the access code anywhere in the value, but the hunt group is always read
-        // at offset accessCode.Length. The first access code that matches wins.
-        if (oldDialCodeVal.Length >= accessCode.Length + sInfo.huntGroupLen && oldDialCodeVal.IndexOf(accessCode, 0) != -1)
+        // The access code must start the value, and the hunt group is read at offset
+        // accessCode.Length. The first access code that matches wins.
+        if (oldDialCodeVal.Length >= accessCode.Length + sInfo.huntGroupLen && oldDialCodeVal.StartsWith(accessCode, StringComparison.Ordinal))
         {
           // Example: with access code "8" and huntGroupLen 3, "8012" yields "012". After TrimStart
           // this is looked up as "12", and a result of "7" is padded to "007".
@@ -228,9 +228,9 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             return null;
           }
           newHuntGroupNum = newHuntGroupNum.PadLeft(sInfo.huntGroupLen, '0');
-          // Replace substitutes every occurrence of the old hunt group digits, not just the one at
-          // the offset.
-          return oldDialCodeVal.Replace(oldHuntGroupNum, newHuntGroupNum);
+          // Only the hunt group digits at the offset are substituted.
+          return oldDialCodeVal.Substring(0, accessCode.Length) + newHuntGroupNum
+            + oldDialCodeVal.Substring(accessCode.Length + sInfo.huntGroupLen);
         }
       }
       return null;
