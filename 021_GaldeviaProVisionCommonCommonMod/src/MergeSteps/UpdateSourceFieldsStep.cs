@@ -132,9 +132,9 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 
 			if (numStepFields == 2)
 			{
-				// This is the same step field as the target, so the filter and update field lists
-				// are built from one field.
-				filterAgainstStepField = (StepField)m_stepParam.StepFields[1];
+				// The first step field is the filter; the second is the target that gets
+				// updated.
+				filterAgainstStepField = (StepField)m_stepParam.StepFields[0];
 				filterAgainstFormFields.Add(filterAgainstStepField.Name);
 				filterAgainstFormFields = BaseDevice.GetFormFields(m_stepParam.FormName, filterAgainstFormFields);
 			}
@@ -203,8 +203,8 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 						for (;recFid < recFidUp;recFid++)
 						{
 							// A slot is updated only when its paired filter slot exists and passes
-							// the filter. The value itself is read without a Has check.
-							if (record.Has(filterFid) && !IsFiltered(record, filterFid, filterAgainstStepField))
+							// the filter, and only when the target slot exists.
+							if (record.Has(filterFid) && record.Has(recFid) && !IsFiltered(record, filterFid, filterAgainstStepField))
 							{
 								string val = record.Get(recFid);
 								if (OnProcessField(ref val, targetStepField))
