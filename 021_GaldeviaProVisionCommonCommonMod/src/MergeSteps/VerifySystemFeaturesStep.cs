@@ -57,6 +57,10 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
         for (int j=1; j < lists.Count;j++)
         {
           ArrayList list2 = (ArrayList)lists[j];
+          if (i >= list2.Count)
+          {
+            continue;
+          }
           // Do not perform a reference check, 
           // since the first may be referenced and the second not
           if (p1.First.ToString() == ((Pair)list2[i]).First.ToString() &&
