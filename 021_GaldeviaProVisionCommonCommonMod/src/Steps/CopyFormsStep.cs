@@ -169,9 +169,9 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
                             }                            
                             else
                             {
-                                // Same-layout locations copy without overwrite, so an existing
-                                // target locations file makes this throw, and the step fails.
-                                File.Copy(formPath, targetPath);
+                                // Same-layout locations copy, overwriting any existing
+                                // target locations file.
+                                File.Copy(formPath, targetPath, true);
                             }
                         }
                         else
