@@ -194,7 +194,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
 		protected override bool OnFilterRecord(StepParameter param, PVN.TableRecord record)
 		{
 			ArrayList fieldParams = param.StepFields;
-			if (fieldParams.Count < 1)
+			if (fieldParams == null || fieldParams.Count < 1)
 			{
 				return true;
 			}
