@@ -82,9 +82,11 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
             StepField uiToken = (StepField)stepFields[0];
             int fldKey = Field.GetFid(uiToken.Fid);
             strKey = tr.Get(fldKey);
-            // The key must parse as an integer; an empty or non-numeric key throws
-            // FormatException.
-            int nKey = Int32.Parse(strKey);
+            // The key must parse as an integer; a record with an empty or non-numeric key
+            // is kept.
+            int nKey;
+            if (!Int32.TryParse(strKey, out nKey))
+                return false;
 
             // Iterate all the remaining delete paramenter
             for (int i = 1; i < parameters.Count; i++)
@@ -134,10 +136,10 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
                             if (strVal != null && strVal != String.Empty)
                                 return false;
                         }
-                        else if (strVal.ToUpper() != uiToken.Value.ToUpper())
+                        else if (strVal == null || strVal.ToUpper() != uiToken.Value.ToUpper())
                         {
                             // FT 225035 Tenant Disused data being imported into COS group entries when Tenants are identical
-                            if (!(nArraySize > 1 && nKey == iArray && strVal.Contains("y")))
+                            if (!(nArraySize > 1 && nKey == iArray && strVal != null && strVal.Contains("y")))
                                 return false;
                         }
                     }
