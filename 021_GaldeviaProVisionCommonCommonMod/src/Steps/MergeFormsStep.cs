@@ -101,7 +101,10 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
 				return false;
 			}
 
-			MergeForms(firstRecords, secondRecords, firstFields, secondFields);
+			if (!MergeForms(firstRecords, secondRecords, firstFields, secondFields))
+			{
+				return false;
+			}
 			// The first form is saved before the second file is deleted, so a failed save throws
 			// before any data is lost.
 			firstRecords.Save(firstFormPath);
@@ -110,25 +113,27 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
 			return true;
 		}
 		
-		protected void MergeForms(TableRecords firstRecords, TableRecords seconfRrecords, ArrayList firstFields, ArrayList secondFields)
+		protected bool MergeForms(TableRecords firstRecords, TableRecords seconfRrecords, ArrayList firstFields, ArrayList secondFields)
 		{
 			StepField firstField = null;
 			if ((firstFields == null) || (firstFields.Count == 0))
 			{		
 				// With no key fields only the first record of each form is merged.
-				TableRecord firstRecord = (TableRecord) firstRecords[0];
-				TableRecord secondRecord = (TableRecord) seconfRrecords[0];
+				TableRecord firstRecord = firstRecords.Count > 0 ? (TableRecord) firstRecords[0] : null;
+				TableRecord secondRecord = seconfRrecords.Count > 0 ? (TableRecord) seconfRrecords[0] : null;
 
 				if (firstRecord != null && secondRecord != null)
 				{
 					MergeRecords(firstRecord, secondRecord);
 					Log.Instance().LogEvent(Severity.Info, m_stepRow, false, "Records are merged");
-					return;
+					return true;
 				}
+
+				Log.Instance().LogEvent(Severity.Error, m_stepRow, true, "No records to merge!");
+				return false;
 			}
 			
-			// Only the first key field is used for matching; firstFields is null here when the
-			// no-key branch above found a missing first record.
+			// Only the first key field is used for matching.
 			firstField = (StepField) firstFields[0];
 
 			foreach(TableRecord firstRecord in firstRecords)
@@ -153,6 +158,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
 						keyValue);
 				}
 			}
+			return true;
 		}
 
 		/// <summary>
