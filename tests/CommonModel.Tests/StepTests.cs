@@ -100,6 +100,23 @@ namespace CommonModel.Tests
 			Assert.Equal(new[] { "4" }, TestDataset.ReadKeys(sw.GetPath("cor")));
 		}
 
+		// Two records with the same sort value are both renumbered, in form order.
+		[Fact]
+		public void RenumberFieldsNumbersEqualSortValues()
+		{
+			TestDataset ds = new TestDataset();
+			TestSwitch sw = new TestSwitch(m_root, "core");
+			ds.AddStep("RenumberFields", "cor");
+			ds.Steps[0].StepParameters[0] = new TestParam("cor", new TestStepField("Key", TestDataset.KeyFid), new TestStepField("No", "0x0002ff00"));
+			TestDataset.WriteForm(sw.GetPath("cor"), "7", "7");
+
+			Assert.True(new TestProject(sw).Run());
+
+			TableRecords records = BaseDevice.OpenForm(sw.GetPath("cor"));
+			Assert.Equal("1", records[0].Get(Field.GetFid("0x0002ff00")));
+			Assert.Equal("2", records[1].Get(Field.GetFid("0x0002ff00")));
+		}
+
 		private static void WriteField(string path, int fid, string value)
 		{
 			PVN.Table table = new PVN.TableClass();

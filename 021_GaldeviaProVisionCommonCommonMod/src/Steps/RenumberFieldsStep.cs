@@ -57,8 +57,8 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
 
 		/// <summary>
 		/// Assigns 1, 2, 3... to the renumber field in the order of the sort field's values,
-		/// compared as strings, so "10" sorts before "9". Duplicate sort values make SortedList.Add
-		/// throw.
+		/// compared as strings, so "10" sorts before "9". Records with equal sort values keep
+		/// their form order.
 		/// </summary>
 		private void RenumberFields(TableRecords records, StepField sortField, StepField renumberField)
 		{
@@ -69,15 +69,21 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
 			foreach(TableRecord record in records)
 			{		
 				string value = record.Get(sortFid);
-				keyValues.Add(value, record);
+				ArrayList group = (ArrayList) keyValues[value];
+				if (group == null)
+				{
+					group = new ArrayList();
+					keyValues.Add(value, group);
+				}
+				group.Add(record);
 			}
 
 			// Renumber
 			int number = 1;
 			int renumberFid = GetFid(renumberField.Fid);
-			foreach (string value in keyValues.Keys)
+			foreach (ArrayList group in keyValues.Values)
+			foreach (TableRecord record in group)
 			{
-				TableRecord record = (TableRecord) keyValues[value];
 				string oldValue = record.Get(renumberFid);
 				record.Set(renumberFid, number.ToString());
 				BaseDevice.SetGenerated(record, false);
