@@ -117,6 +117,20 @@ namespace CommonModel.Tests
 			Assert.Equal("2", records[1].Get(Field.GetFid("0x0002ff00")));
 		}
 
+		// A split that adds no record leaves the form as it was.
+		[Fact]
+		public void SplitRecordWithoutKeysKeepsRecords()
+		{
+			TestDataset ds = new TestDataset();
+			TestSwitch sw = new TestSwitch(m_root, "core");
+			ds.AddStep("SplitRecord", "cor", "cor");
+			TestDataset.WriteForm(sw.GetPath("cor"), "", "5");
+
+			Assert.True(new TestProject(sw).Run());
+
+			Assert.Equal(new[] { "", "5" }, TestDataset.ReadKeys(sw.GetPath("cor")));
+		}
+
 		private static void WriteField(string path, int fid, string value)
 		{
 			PVN.Table table = new PVN.TableClass();

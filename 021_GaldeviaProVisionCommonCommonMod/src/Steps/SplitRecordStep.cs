@@ -70,8 +70,12 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps {
 
         private bool SplitRecord(TableRecords records, ArrayList firstFields, ArrayList secondFields, int arraySize) {
             // Only the first record is split. If the form has no records, or the first parameter
-            // has no fields, this throws.
+            // has an empty field list, this throws.
+            if (firstFields == null) {
+                return false;
+            }
             TableRecord recordFirst = records[0];
+            int recordCount = records.Count;
             StepField firstField = (StepField)firstFields[0];
             m_index = 0;
             while (m_index < arraySize) {
@@ -101,7 +105,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps {
 
             // Once at least one record has been added, the source record is cleared rather than
             // removed, so it stays at index 0.
-            if (records.Count > 1) {
+            if (records.Count > recordCount) {
                 recordFirst.Clear();
                 return true;
             }
