@@ -20,10 +20,14 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
 			}
 			else if (switchPlatform == PlatformType.CMG)
 			{
-				// On a CMG switch, a selection other than CMG or CMGd logs nothing and still
-				// returns true.
+				// A CMG switch accepts a CMG or CMGd selection.
 				if ((selectedPlatform == PlatformType.CMG || selectedPlatform == PlatformType.CMGd))
 					Log.Instance().LogEvent(m_stepRow, true, "Selected source platform matches the switch platform");
+				else
+				{
+					Log.Instance().LogEvent(m_stepRow, true, "Selected source platform {0} mismatches switch platform.", selectedPlatform);
+					valid = false;
+				}
 			}
 			else if (switchPlatform == PlatformType.CMZ)
 			{
