@@ -129,8 +129,8 @@ namespace Galdevia.ProVision.Common.CommonUI
 
 			// write to the screen
 			Rectangle srcRect = new Rectangle(nSourceLeft, 0, nFrameWidth, nFrameHeight);
-			Graphics g = this.CreateGraphics();
-			g.DrawImage(m_bitmap, 0, 0, srcRect, GraphicsUnit.Pixel);
+			using (Graphics g = this.CreateGraphics())
+				g.DrawImage(m_bitmap, 0, 0, srcRect, GraphicsUnit.Pixel);
 		}
 
 		/// <summary>
