@@ -325,10 +325,10 @@ namespace Galdevia.ProVision.Common.CommonUI
         protected virtual bool PopulateSpreadsheet(int iColumnCnt, string[,] saRet)
         {
             // Need to split into sections, we will do in groups of MAX rows at once     
-            int iInterval = ((m_rowCount + 1) / ROWS_AT_ONCE);
-            // Batch count rounds up. For example, m_rowCount 700 gives 701 / 333 = 2 with a
+            int iInterval = (m_rowCount / ROWS_AT_ONCE);
+            // Batch count rounds up. For example, m_rowCount 700 gives 700 / 333 = 2 with a
             // remainder, so 3 batches.
-            if (((m_rowCount + 1) % ROWS_AT_ONCE) != 0)
+            if ((m_rowCount % ROWS_AT_ONCE) != 0)
             {
                 // Covers the partial batch left by the remainder.
                 ++iInterval;
