@@ -954,7 +954,7 @@ namespace Galdevia.ProVision.Common.CommonUI
 			// This takes the text from the last dot onward as the extension. The comparisons are
 			// exact and case-sensitive.
 			int index = fileName.LastIndexOf(".");
-			string currentExt = fileName.Substring(index,(fileName.Length-index));
+			string currentExt = index >= 0 ? fileName.Substring(index,(fileName.Length-index)) : string.Empty;
 
 			// For archives, a name ending in the project extension has that extension replaced
 			// rather than appended. Any other extension that does not match gets the archive
