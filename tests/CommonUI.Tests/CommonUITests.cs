@@ -86,6 +86,22 @@ namespace CommonUI.Tests
 			Assert.Equal(new[] { "", "Name\tValue", "a\t1", "b\t2" }, File.ReadAllLines(report.File).Skip(1));
 		}
 
+		// A table of 26 columns, whose end column is AA, is written too.
+		[Fact]
+		public void WideTableReportWritesWorkbook()
+		{
+			File.WriteAllText(Path.Combine(m_root, "Template.txt"), "");
+			DataSet data = new DataSet();
+			DataTable rules = data.Tables.Add("Rules");
+			for (int i = 1; i <= 26; i++)
+				rules.Columns.Add("C" + i);
+			TableReport report = new TableReport(data, m_root);
+
+			Dialogs.Run(report.DisplayReport);
+
+			Assert.EndsWith("\tC26", File.ReadAllLines(report.File)[2]);
+		}
+
 		private class TableReport : DisplayTableInExcelReport
 		{
 			private readonly string m_templateFolder;
