@@ -31,14 +31,26 @@ namespace Galdevia.ProVision.HSMT.Data
                     {
                         foreach (X509Certificate2 cert in store.Certificates)
                         {                          
-                            sRSACryptoServiceProveriderXml = cert.PrivateKey.ToXmlString(true);
-                            break;
+                            if (!cert.HasPrivateKey)
+                            {
+                                continue;
+                            }
+                            try
+                            {
+                                sRSACryptoServiceProveriderXml = cert.PrivateKey.ToXmlString(true);
+                                break;
+                            }
+                            catch (Exception exc)
+                            {
+                                DoLog("Warning", "Unable to read private key of certificate " + cert.Subject + ": " + exc.Message);
+                            }
                         }
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception exc)
             {
+                DoLog("Warning", "Unable to read certificate store: " + exc.Message);
             }
             finally
             {
