@@ -162,6 +162,7 @@ namespace Galdevia.ProVision.HSMT.Data
                     {
                         if (n.NodeType != XmlNodeType.Element) continue;
                         var element = n as XmlElement;
+                        if (!string.IsNullOrEmpty(buttonType) && element.GetAttribute("button-type") != buttonType) continue;
 
                         var cmStation = new CMStationButton
                         {
