@@ -98,10 +98,10 @@ namespace Galdevia.ProVision.HSMT.UI
                 }
                 else
                 {
-                    mData.Log.AddLogRow("Warning", "Operation stopped.");
+                    LogAdded("Warning", "Operation stopped.");
                     // The final-call flag stays false here, so LoadComplete never runs for this
                     // path. The animation has to be stopped directly.
-                    m_animationControl.StopAnimation();
+                    Invoke((MethodInvoker)(() => m_animationControl.StopAnimation()));
                 }
             }
             catch (Exception)
@@ -196,13 +196,16 @@ namespace Galdevia.ProVision.HSMT.UI
             catch (Exception ex)
             {
                 MessageBox.Show(ex.ToString(), @"Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                m_animationControl.StopAnimation();
-                // Matched by substring, so the thrown message must keep this exact phrase for
-                // Report to become usable after a failure.
-                if (ex.Message.Contains("Press \"Report\""))
+                Invoke((MethodInvoker)(() =>
                 {
-                    mButtonReport.Enabled = true;
-                }
+                    m_animationControl.StopAnimation();
+                    // Matched by substring, so the thrown message must keep this exact phrase for
+                    // Report to become usable after a failure.
+                    if (ex.Message.Contains("Press \"Report\""))
+                    {
+                        mButtonReport.Enabled = true;
+                    }
+                }));
             }
         }
 

@@ -180,7 +180,7 @@ namespace Galdevia.ProVision.CART.UI
                 // Because the exception is caught here, the completed handler always runs without
                 // an error, and the dialog still closes.
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                m_animationControl.StopAnimation();
+                Invoke((MethodInvoker)(() => m_animationControl.StopAnimation()));
             }
         }
         
