@@ -314,7 +314,7 @@ namespace Galdevia.ProVision.HV.Data
             
             // Takes the first "n.x.y" form, for example "6.2.1" out of "latest 6.2.1". A newer
             // listed version than fmv means not compatible.
-            Regex regExpress = new Regex(@"[0-9]+\.[\w]\.[\w]", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            Regex regExpress = new Regex(@"[0-9]+\.[\w]+\.[\w]+", RegexOptions.IgnoreCase | RegexOptions.Singleline);
             MatchCollection matchVer = regExpress.Matches(mgFW);
 
             if (matchVer.Count < 1)
@@ -363,7 +363,7 @@ namespace Galdevia.ProVision.HV.Data
             }
             
 
-            Regex regExpress = new Regex(@"[0-9]+\.[\w]\.[\w]", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            Regex regExpress = new Regex(@"[0-9]+\.[\w]+\.[\w]+", RegexOptions.IgnoreCase | RegexOptions.Singleline);
             MatchCollection matchVer = regExpress.Matches(mgFW);
 
             if (matchVer.Count < 1)
@@ -510,7 +510,6 @@ namespace Galdevia.ProVision.HV.Data
             //Update the overriddencmnode in the downloaded data..
             foreach (XmlNode _node in overridenNodeList)
             {
-                MessageBox.Show("ok");
 
                 // DataRowID is inserted unquoted, so it is compared as a number.
                 string dataRowId = _node["DataRowID"].InnerText;

@@ -237,6 +237,19 @@ namespace HV.Tests
 			Assert.Contains(dataset.EventLog, e => e.Severity == "Warning" && e.Message.StartsWith("3 component(s) failed"));
 		}
 
+		// A gateway firmware with a part of two digits is compared too: 41.13.4 is later than 41.3.4.
+		[Fact]
+		public void GatewayBelowTwoDigitFirmwareGivesErrorRow()
+		{
+			string config = WriteConfig("n");
+			File.WriteAllText(CompatibilityFile, SERVER_DATA.Replace("latest 41.3.4", "latest 41.13.4"));
+			var dataset = new HVDiagramDataset();
+
+			dataset.Load(config);
+
+			Assert.Contains("Error 2 Media Gateway 5 g450 41.3.4 Most Recent Version 41.13.4", Rows(dataset.HVDataSet.CompatibilityData));
+		}
+
 		// Download from the report: Merge keeps the rows the user overrode and takes the rest from
 		// the server; Overwrite replaces the file with the server's data.
 		[Fact]
