@@ -279,22 +279,27 @@ namespace Galdevia.ProVision.HV.Data
             System.Collections.ArrayList cabinetPNs = new System.Collections.ArrayList();
             foreach (DS.CabinetRow cabinetRow in cabinets)
             {
-                // The PN columns are read only when at least one carrier PN is non-null; reading a
-                // null typed column would throw.
+                // The PN columns are read only when at least one carrier PN is non-null, and a
+                // null carrier PN is treated as empty; reading a null typed column would throw.
                 if (!cabinetRow.IsCarrierA_PNNull() | !cabinetRow.IsCarrierB_PNNull() | !cabinetRow.IsCarrierC_PNNull() | !cabinetRow.IsCarrierD_PNNull() | !cabinetRow.IsCarrierE_PNNull())
                 {
-                    if (cabinetRow.CarrierA_PN != string.Empty)
-                        cabinetPNs.Add(cabinetRow.CarrierA_PN);
+                    string pnA = cabinetRow.IsCarrierA_PNNull() ? string.Empty : cabinetRow.CarrierA_PN;
+                    string pnB = cabinetRow.IsCarrierB_PNNull() ? string.Empty : cabinetRow.CarrierB_PN;
+                    string pnC = cabinetRow.IsCarrierC_PNNull() ? string.Empty : cabinetRow.CarrierC_PN;
+                    string pnD = cabinetRow.IsCarrierD_PNNull() ? string.Empty : cabinetRow.CarrierD_PN;
+                    string pnE = cabinetRow.IsCarrierE_PNNull() ? string.Empty : cabinetRow.CarrierE_PN;
+                    if (pnA != string.Empty)
+                        cabinetPNs.Add(pnA);
                     // Each carrier is compared only with the previous one, so a PN repeated on
                     // carriers that are not next to each other is added twice.
-                    if (cabinetRow.CarrierB_PN != string.Empty && cabinetRow.CarrierA_PN != cabinetRow.CarrierB_PN)
-                        cabinetPNs.Add(cabinetRow.CarrierB_PN);
-                    if (cabinetRow.CarrierC_PN != string.Empty && cabinetRow.CarrierB_PN != cabinetRow.CarrierC_PN)
-                        cabinetPNs.Add(cabinetRow.CarrierC_PN);
-                    if (cabinetRow.CarrierD_PN != string.Empty && cabinetRow.CarrierC_PN != cabinetRow.CarrierD_PN)
-                        cabinetPNs.Add(cabinetRow.CarrierD_PN);
-                    if (cabinetRow.CarrierE_PN != string.Empty && cabinetRow.CarrierD_PN != cabinetRow.CarrierE_PN)
-                        cabinetPNs.Add(cabinetRow.CarrierE_PN);
+                    if (pnB != string.Empty && pnA != pnB)
+                        cabinetPNs.Add(pnB);
+                    if (pnC != string.Empty && pnB != pnC)
+                        cabinetPNs.Add(pnC);
+                    if (pnD != string.Empty && pnC != pnD)
+                        cabinetPNs.Add(pnD);
+                    if (pnE != string.Empty && pnD != pnE)
+                        cabinetPNs.Add(pnE);
                 }
 
             }
