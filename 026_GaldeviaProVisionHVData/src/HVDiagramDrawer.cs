@@ -81,21 +81,24 @@ namespace Galdevia.ProVision.HV.Data
                             continue;
                              }
                         }
-                        // When every location so far has had no data, the run is cancelled. This
-                        // check runs only after a location that was not skipped.
-                        if (switchLocations.Count == nodata)
-                        {
-                            message = "There is no data for any of the locations";
-                            MessageBox.Show(message, "No Data", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                            Cancel();
-                        }
                     }
                    
-                    // Control reaches here even after cancellation, so the location page is still
-                    // requested. Only locations skipped by continue get no page.
-                    ReportProgress(25, "Drawing Location {0}...,", location);
-                    DPC.HVLocationViewDiagramPage.Draw(this);
+                    // The location page is requested only while the run has not been cancelled.
+                    // Locations skipped by continue get no page.
+                    if (!Cancelled)
+                    {
+                        ReportProgress(25, "Drawing Location {0}...,", location);
+                        DPC.HVLocationViewDiagramPage.Draw(this);
+                    }
 
+                }
+                // When every location has had no data, the run is cancelled. This
+                // check runs once all locations have been visited.
+                if (switchLocations.Count == nodata)
+                {
+                    message = "There is no data for any of the locations";
+                    MessageBox.Show(message, "No Data", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    Cancel();
                 }
             }
 
