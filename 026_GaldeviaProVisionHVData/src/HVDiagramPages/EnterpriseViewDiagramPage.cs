@@ -150,6 +150,7 @@ namespace Galdevia.ProVision.HV.Data.HVDiagramPages
                     if (RowRackElements % 3 == 0)
                     {
                         if (cabinet.Layout != "five-carrier" &&
+                            cabinet.Layout != "G600" &&
                             cabinet.Layout != "G650-rack-mount-stack")
                         {
                             CalculateNewCoordinates("Rack_Small", ref RackCurrentX, ref RackCurrentY, ref G3rCurrentX, ref G3rCurrentY);
@@ -158,6 +159,7 @@ namespace Galdevia.ProVision.HV.Data.HVDiagramPages
                         }
                     }
                     if (cabinet.Layout != "five-carrier" &&
+                        cabinet.Layout != "G600" &&
                         cabinet.Layout != "G650-rack-mount-stack")
                     {
                         RowRackElements++;
@@ -645,11 +647,11 @@ namespace Galdevia.ProVision.HV.Data.HVDiagramPages
                 || Platform == 12 || Platform == 25 || Platform == 28)//CM systems we accept
             {
                 // When a server type is set in the config but the dataset's SelectedServer is
-                // null, the Contains call below is reached with a null string.
+                // null, an empty string is used, so no server is drawn.
                 if (m_diagramDrawer.HVDataset.SelectedServer != null ||
                     HVConfig.Instance.VAASserverType != null)
                 {
-                    string customerOptionSelectedServer = m_diagramDrawer.HVDataset.SelectedServer;
+                    string customerOptionSelectedServer = m_diagramDrawer.HVDataset.SelectedServer ?? string.Empty;
                     if (customerOptionSelectedServer.Contains("D1")) //D1
                     {
                         platformMaster = GetMaster("Not Supported");
@@ -1188,55 +1190,55 @@ namespace Galdevia.ProVision.HV.Data.HVDiagramPages
             }
             else
             {
-                if (!mediaGateway.IsSlot_V1_ModuleNull() &
+                if (!mediaGateway.IsSlot_V1_ModuleNull() &&
                     (mediaGateway.Slot_V1_Module.Contains("S8300") |
                     mediaGateway.Slot_V1_Module.Contains("S8400")))
                 {
                     platformLabel = mediaGateway.Slot_V1_Module;
                 }
-                else if (!mediaGateway.IsSlot_V2_ModuleNull() &
+                else if (!mediaGateway.IsSlot_V2_ModuleNull() &&
                     (mediaGateway.Slot_V2_Module.Contains("S8300") ||
                     mediaGateway.Slot_V2_Module.Contains("S8400")))
                 {
                     platformLabel = mediaGateway.Slot_V2_Module;
                 }
-                else if (!mediaGateway.IsSlot_V3_ModuleNull() &
+                else if (!mediaGateway.IsSlot_V3_ModuleNull() &&
                     (mediaGateway.Slot_V3_Module.Contains("S8300") ||
                     mediaGateway.Slot_V3_Module.Contains("S8400")))
                 {
                     platformLabel = mediaGateway.Slot_V3_Module;
                 }
-                else if (!mediaGateway.IsSlot_V4_ModuleNull() &
+                else if (!mediaGateway.IsSlot_V4_ModuleNull() &&
                     (mediaGateway.Slot_V4_Module.Contains("S8300") ||
                     mediaGateway.Slot_V4_Module.Contains("S8400")))
                 {
                     platformLabel = mediaGateway.Slot_V4_Module;
                 }
-                else if (!mediaGateway.IsSlot_V5_ModuleNull() &
+                else if (!mediaGateway.IsSlot_V5_ModuleNull() &&
                     (mediaGateway.Slot_V5_Module.Contains("S8300") ||
                     mediaGateway.Slot_V5_Module.Contains("S8400")))
                 {
                     platformLabel = mediaGateway.Slot_V5_Module;
                 }
-                else if (!mediaGateway.IsSlot_V6_ModuleNull() &
+                else if (!mediaGateway.IsSlot_V6_ModuleNull() &&
                     (mediaGateway.Slot_V6_Module.Contains("S8300") ||
                     mediaGateway.Slot_V6_Module.Contains("S8400")))
                 {
                     platformLabel = mediaGateway.Slot_V6_Module;
                 }
-                else if (!mediaGateway.IsSlot_V7_ModuleNull() &
+                else if (!mediaGateway.IsSlot_V7_ModuleNull() &&
                     (mediaGateway.Slot_V7_Module.Contains("S8300") ||
                     mediaGateway.Slot_V7_Module.Contains("S8400")))
                 {
                     platformLabel = mediaGateway.Slot_V7_Module;
                 }
-                else if (!mediaGateway.IsSlot_V8_ModuleNull() &
+                else if (!mediaGateway.IsSlot_V8_ModuleNull() &&
                     (mediaGateway.Slot_V8_Module.Contains("S8300") ||
                     mediaGateway.Slot_V8_Module.Contains("S8400")))
                 {
                     platformLabel = mediaGateway.Slot_V8_Module;
                 }
-                else if (!mediaGateway.IsSlot_V9_ModuleNull() &
+                else if (!mediaGateway.IsSlot_V9_ModuleNull() &&
                     (mediaGateway.Slot_V9_Module.Contains("S8300") ||
                     mediaGateway.Slot_V9_Module.Contains("S8400")))
                 {
