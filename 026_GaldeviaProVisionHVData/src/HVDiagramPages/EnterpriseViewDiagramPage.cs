@@ -541,10 +541,11 @@ namespace Galdevia.ProVision.HV.Data.HVDiagramPages
             // height. Otherwise it moves by a fixed 0.05.
             yCoordinate -= (shapeDropped.Height > (platformMaster.PageHeight / 2) ? shapeDropped.Height : 0.05);
             yCoordinate -= RACK_CABINET_LABEL_SPACING;
-            // Platform 28 is drawn once unless the selected server label already says Duplex.
-            // Every other platform is drawn as a duplex pair, and " Duplex" is added to the label
-            // only once.
-            if (customerOptions.Platform != 28 ||
+            // Platforms 4, 5, 25 and 28 are drawn once unless the selected server label already
+            // says Duplex. Every other platform is drawn as a duplex pair, and " Duplex" is added to
+            // the label only once.
+            if ((customerOptions.Platform != 4 && customerOptions.Platform != 5 &&
+                customerOptions.Platform != 25 && customerOptions.Platform != 28) ||
                 ServerLabel.Contains("Duplex"))
             {
                 if (!ServerLabel.Contains("Duplex"))

@@ -311,7 +311,7 @@ namespace Galdevia.ProVision.HV.Data.HVDiagramPages
             yCoordinate -= (platformShape.Height > (platformMaster.PageHeight / 2.0) ? platformShape.Height : platformMaster.PageHeight / 2.0);
             yCoordinate -= RACK_CABINET_LABEL_SPACING;
 
-            if (customerOptions.Platform != 6 && customerOptions.Platform != 8 && customerOptions.Platform == 28 && !ServerLabel.Contains("Duplex"))
+            if ((customerOptions.Platform == 4 || customerOptions.Platform == 5 || customerOptions.Platform == 25 || customerOptions.Platform == 28) && !ServerLabel.Contains("Duplex"))
             {
                 DrawMediaServerLabel(customerOptions, ServerLabel, savexCoordinate, yCoordinate);
                 return;
@@ -1282,39 +1282,39 @@ namespace Galdevia.ProVision.HV.Data.HVDiagramPages
             }
 
             // Check each V1 - V9 slot, starting with V1 to get the platform (if applicable)
-            if (!mediaGateway.IsSlot_V1_ModuleNull() & (mediaGateway.Slot_V1_Module.Contains("S8300") | mediaGateway.Slot_V1_Module.Contains("S8400")))
+            if (!mediaGateway.IsSlot_V1_ModuleNull() && (mediaGateway.Slot_V1_Module.Contains("S8300") | mediaGateway.Slot_V1_Module.Contains("S8400")))
             {
                 platformAvailable = mediaGateway.Slot_V1_Module;
             }
-            else if (!mediaGateway.IsSlot_V2_ModuleNull() & (mediaGateway.Slot_V2_Module.Contains("S8300") | mediaGateway.Slot_V2_Module.Contains("S8400")))
+            else if (!mediaGateway.IsSlot_V2_ModuleNull() && (mediaGateway.Slot_V2_Module.Contains("S8300") | mediaGateway.Slot_V2_Module.Contains("S8400")))
             {
                 platformAvailable = mediaGateway.Slot_V2_Module;
             }
-            else if (!mediaGateway.IsSlot_V3_ModuleNull() & (mediaGateway.Slot_V3_Module.Contains("S8300") | mediaGateway.Slot_V3_Module.Contains("S8400")))
+            else if (!mediaGateway.IsSlot_V3_ModuleNull() && (mediaGateway.Slot_V3_Module.Contains("S8300") | mediaGateway.Slot_V3_Module.Contains("S8400")))
             {
                 platformAvailable = mediaGateway.Slot_V3_Module;
             }
-            else if (!mediaGateway.IsSlot_V4_ModuleNull() & (mediaGateway.Slot_V4_Module.Contains("S8300") | mediaGateway.Slot_V4_Module.Contains("S8400")))
+            else if (!mediaGateway.IsSlot_V4_ModuleNull() && (mediaGateway.Slot_V4_Module.Contains("S8300") | mediaGateway.Slot_V4_Module.Contains("S8400")))
             {
                 platformAvailable = mediaGateway.Slot_V4_Module;
             }
-            else if (!mediaGateway.IsSlot_V5_ModuleNull() & (mediaGateway.Slot_V5_Module.Contains("S8300") | mediaGateway.Slot_V5_Module.Contains("S8400")))
+            else if (!mediaGateway.IsSlot_V5_ModuleNull() && (mediaGateway.Slot_V5_Module.Contains("S8300") | mediaGateway.Slot_V5_Module.Contains("S8400")))
             {
                 platformAvailable = mediaGateway.Slot_V5_Module;
             }
-            else if (!mediaGateway.IsSlot_V6_ModuleNull() & (mediaGateway.Slot_V6_Module.Contains("S8300") | mediaGateway.Slot_V6_Module.Contains("S8400")))
+            else if (!mediaGateway.IsSlot_V6_ModuleNull() && (mediaGateway.Slot_V6_Module.Contains("S8300") | mediaGateway.Slot_V6_Module.Contains("S8400")))
             {
                 platformAvailable = mediaGateway.Slot_V6_Module;
             }
-            else if (!mediaGateway.IsSlot_V7_ModuleNull() & (mediaGateway.Slot_V7_Module.Contains("S8300") | mediaGateway.Slot_V7_Module.Contains("S8400")))
+            else if (!mediaGateway.IsSlot_V7_ModuleNull() && (mediaGateway.Slot_V7_Module.Contains("S8300") | mediaGateway.Slot_V7_Module.Contains("S8400")))
             {
                 platformAvailable = mediaGateway.Slot_V7_Module;
             }
-            else if (!mediaGateway.IsSlot_V8_ModuleNull() & (mediaGateway.Slot_V8_Module.Contains("S8300") | mediaGateway.Slot_V8_Module.Contains("S8400")))
+            else if (!mediaGateway.IsSlot_V8_ModuleNull() && (mediaGateway.Slot_V8_Module.Contains("S8300") | mediaGateway.Slot_V8_Module.Contains("S8400")))
             {
                 platformAvailable = mediaGateway.Slot_V8_Module;
             }
-            else if (!mediaGateway.IsSlot_V9_ModuleNull() & (mediaGateway.Slot_V9_Module.Contains("S8300") | mediaGateway.Slot_V9_Module.Contains("S8400")))
+            else if (!mediaGateway.IsSlot_V9_ModuleNull() && (mediaGateway.Slot_V9_Module.Contains("S8300") | mediaGateway.Slot_V9_Module.Contains("S8400")))
             {
                 platformAvailable = mediaGateway.Slot_V9_Module;
             }
