@@ -107,6 +107,7 @@ namespace Galdevia.ProVision.Importer
             // This walks the source's own cursor and leaves it at End. Fields of this record that
             // are absent from rec are kept, because Set only overwrites or adds.
             rec.Begin();
+            this.Begin();
             while (!rec.End)
             {
                 int iFid = rec.fid;

@@ -94,6 +94,7 @@ namespace Galdevia.ProVision.WFO_Helper.Data
     public void Replace(PvnRecord rec)
     {
       rec.Begin();
+      Begin();
       while (!rec.End)
       {
         int fid = rec.fid;
