@@ -161,7 +161,8 @@ namespace Galdevia.ProVision.Messaging.Common.MessagingData
         {
             // Example: with 500 free, a request of 10 and a threshold of 100, 490 > 100 gives
             // true.
-            if(Config.GetFreeDiskSpace(Directory.GetDirectoryRoot(path)) - reqSize
+            ulong freeSpace = Config.GetFreeDiskSpace(Directory.GetDirectoryRoot(path));
+            if(freeSpace > reqSize && freeSpace - reqSize
                 > s_diskThreshold)
             {
                 return true;

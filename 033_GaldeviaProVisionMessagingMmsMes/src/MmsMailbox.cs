@@ -304,7 +304,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
       // bytes gives 1 + 1 = 2 MB.
       UInt64 filesSizeMb = 1 + Config.GetDirectorySize(Path.Combine(m_configPath, m_extension)) / 1048576u;
       // See if user has enough disk space for the files to convert.
-      if ((Config.GetFreeDiskSpace(Directory.GetCurrentDirectory()) - filesSizeMb) < PersistData.DiskThreshold)
+      if (Config.GetFreeDiskSpace(Directory.GetCurrentDirectory()) < filesSizeMb + PersistData.DiskThreshold)
       {
         // Setting m_bDelete exposes, through MarkedForDeletion, that this mailbox did not complete
         // conversion.
