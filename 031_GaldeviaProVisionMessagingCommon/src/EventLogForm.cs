@@ -182,8 +182,10 @@ namespace Galdevia.ProVision.Messaging.Common.MessagingUI {
 
         private void EventLogForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Closing only hides the form, so it can be shown again. The grid is unbound and the
+            // Closing by the user only hides the form, so it can be shown again. The grid is unbound and the
             // handler detached while hidden; ShowForm binds and attaches them again.
+            if (e.CloseReason != CloseReason.UserClosing)
+                return;
             e.Cancel = true;
             m_logBindSource.ListChanged -= new ListChangedEventHandler(m_logBindSource_ListChanged);
             m_gridEventLog.DataSource = null;
