@@ -263,9 +263,8 @@ namespace Galdevia.ProVision.Common.CommonModel
             process.StartInfo.WorkingDirectory = path;
             process.StartInfo.CreateNoWindow = true;
             process.StartInfo.UseShellExecute = false;
-            // Standard error is redirected so it can go into the exception text. It is read only
-            // after exit, so a tool that fills the stderr pipe buffer could block until the
-            // timeout.
+            // Standard error is redirected so it can go into the exception text. It is read while
+            // the tool runs, so a tool that fills the stderr pipe buffer does not block.
             process.StartInfo.RedirectStandardError = true;
 
             bool bProcessStarted = process.Start();
@@ -273,6 +272,7 @@ namespace Galdevia.ProVision.Common.CommonModel
             {
                 throw new Exception(string.Format("Failed to start the {0} process!", exeName));
             }
+            System.Threading.Tasks.Task<string> errorText = process.StandardError.ReadToEndAsync();
 
             bool bProcessCompleted = process.WaitForExit(300000);
             if (bProcessCompleted == false)
@@ -284,7 +284,7 @@ namespace Galdevia.ProVision.Common.CommonModel
 
             if (process.ExitCode != 0)
             {
-                string errorString = process.StandardError.ReadToEnd();
+                string errorString = errorText.Result;
                 throw new Exception(string.Format("The {0} process failed: {1}", exeName, errorString));
             }
         }

@@ -43,8 +43,8 @@ namespace Galdevia.ProVision.Messaging.Common.MessagingUI
             m_process.StartInfo.WorkingDirectory = path;
             m_process.StartInfo.CreateNoWindow = true;
             m_process.StartInfo.UseShellExecute = false;
-            // Standard error is redirected but never read, so a tool that writes a lot to it can
-            // block.
+            // Standard error is redirected and drained asynchronously once the process starts, so
+            // a tool that writes a lot to it does not block.
             m_process.StartInfo.RedirectStandardError = true;
             m_waitForm = new PleaseWaitForm(waitFormHeading, waitFormMessage);
             Thread waitFormThread = new Thread(new ThreadStart(DisplayWaitForm));
@@ -59,6 +59,7 @@ namespace Galdevia.ProVision.Messaging.Common.MessagingUI
                 {
                     throw new Exception(string.Format("Failed to start the {0} process!", toolName));
                 }
+                m_process.BeginErrorReadLine();
                 m_process.WaitForExit();
                 // Deregistering before closing keeps a late cancel from killing a process that has
                 // already exited.
