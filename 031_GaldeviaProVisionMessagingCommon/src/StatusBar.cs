@@ -64,6 +64,10 @@ namespace Galdevia.ProVision.Messaging.Common.MessagingUI
                 RunCallback callback = new RunCallback(MoveStatusBarToPosition);
                 this.Invoke(callback, new object[] { });
             }
+            else
+            {
+                MoveStatusBarToPosition();
+            }
         }
         public void Display()
         {
