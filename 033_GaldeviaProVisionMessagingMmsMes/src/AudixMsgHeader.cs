@@ -60,7 +60,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         { 
             // This parses the string built by MessageDate and can throw if the stored zone text is
             // not in a form DateTime.Parse accepts.
-            messageDate = DateTime.Parse(MessageDate);
+            messageDate = DateTime.Parse(MessageDate, System.Globalization.CultureInfo.InvariantCulture);
             return filter.IsMsgFiltered(m_msgHeader); 
         }
 
