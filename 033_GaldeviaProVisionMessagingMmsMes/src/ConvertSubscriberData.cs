@@ -43,7 +43,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 					}
 
 					// Entries accepted before a throw stay in the list.
-					if (m_mailboxList.Contains(sub))
+					if (m_mailboxList.Contains(sub.Trim()))
 					{
                         throw new Exception(string.Format(SUB_READ_DUP, sub));
 					}
