@@ -442,13 +442,13 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     {
                         ///when EAG should not set Forced tutorial
                         Dictionary<string, string> aamGrtMap = m_greetingMap.GetGrtMapTag(srcPath);
-                        // TryGetValue sets ServiceEnable to null when the tag is absent, and
-                        // Contains would then throw, so the whole migration returns false.
+                        // TryGetValue sets ServiceEnable to null when the tag is absent, which is
+                        // treated as not enabled.
                         string ServiceEnable = "";
                         aamGrtMap.TryGetValue("EAG_GRT_ENABLED", out ServiceEnable);
                         // The location is changed only when an Extended Absence greeting exists
                         // and the map tag contains "TRUE" (case-sensitive).
-                        bool eagForEnabledService = ServiceEnable.Contains("TRUE");
+                        bool eagForEnabledService = ServiceEnable != null && ServiceEnable.Contains("TRUE");
 
                         if (SetForcedTutorialNLocValue(olsConnection, msgFilter.SetForcedTutorial, eagFound && eagForEnabledService))
                         {
