@@ -110,6 +110,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 			// ClearUploadFlags and the report and retrieve paths do not reset it and keep adding
 			// to the previous total.
 			m_currentOperationProgress = 0;
+			m_mailboxList.Clear();
 			string sourceMachine = ConfigUtility.GetSourceMachine(sourceConfigPath);
 
 			ConvertSubscriberData sData = new ConvertSubscriberData();
@@ -145,8 +146,8 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 MmsMailbox m = new MmsMailbox(sourceConfigPath, dataFolder + "@" + sourceMachine);
                 m.LoadMailboxItems(null, "Conversion");
                 // Every loaded mailbox is kept in the instance list, including one loaded just
-                // before a cancel. ExpungeMailboxList later walks this list, and it grows across
-                // calls.
+                // before a cancel. ExpungeMailboxList later walks this list, which is emptied at
+                // the start of each call.
                 m_mailboxList.AddLast(m);
 						
                 if(OperationCancelled) break;
