@@ -508,6 +508,8 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         // Each PlayedIf fills slot x, and only a PlayGreeting that follows a Rule element advances
         // x. If the file holds more than 9 rules, indexing slot 9 throws IndexOutOfRangeException,
         // and no catch is present here.
+        try
+        {
         while (xmlRead.Read())
         {
           if (xmlRead.NodeType == XmlNodeType.Element)
@@ -529,6 +531,11 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
               rules = false;
             }
           }
+        }
+        }
+        finally
+        {
+          xmlRead.Close();
         }
 
         aamOptGreetingRules_unWrap(mailboxNumber, aam_opt_greeting_rules);
