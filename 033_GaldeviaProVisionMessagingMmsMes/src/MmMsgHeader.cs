@@ -377,7 +377,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
             // sees.
             if (!DateTime.TryParse(mDate, out fmtDate))
             {
-                DateTime.TryParseExact(mDate, expectedFmt, null, System.Globalization.DateTimeStyles.None, out fmtDate);
+                DateTime.TryParseExact(mDate, expectedFmt, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AllowWhiteSpaces, out fmtDate);
             }
 
             return fmtDate;
