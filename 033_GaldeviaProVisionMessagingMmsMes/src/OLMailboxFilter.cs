@@ -31,8 +31,8 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 			m_sAfterDate = "";
 		}
 		/// <summary>
-		/// This overload sets only the six flags; bNoDate is not used, and the cut-off keeps the
-		/// value 0 and the after-date stays null instead of -1 and "".
+		/// This overload sets the six flags; when bNoDate is set, the cut-off is -1 and the
+		/// after-date is "", as in the default constructor.
 		/// </summary>
 		public OLMailboxFilter(bool bAudio, bool bFax, bool bEmail, bool bIncoming, bool bGreetings, bool bRecName, bool bNoDate)
 		{
@@ -42,6 +42,11 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 			m_bRetrieveIncoming = bIncoming;
 			m_bRetrieveRecordedName = bRecName;
 			m_bRetrieveVoice = bAudio;
+			if(bNoDate)
+			{
+				m_lDateTimeCutOff = -1;
+				m_sAfterDate = "";
+			}
 		}
 
 		public bool RetrieveEmail
