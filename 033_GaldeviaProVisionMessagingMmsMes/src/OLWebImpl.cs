@@ -1815,6 +1815,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
             jsonMsgInput = jsonMsgInput.Replace("strUrgent", isUrgent ? "true" : "false");
             jsonMsgInput = jsonMsgInput.Replace("strRead", isNew ? "false" : "true");
             jsonMsgInput = jsonMsgInput.Replace("strPrivate", isPrivate ? "true" : "false");
+            callerID = (callerID ?? "").Replace(@"""", @"\""");
             jsonMsgInput = jsonMsgInput.Replace("strCallerId", callerID);
             jsonMsgInput = jsonMsgInput.Replace("mailboxid", mailboxId);
             // Backslashes are removed from the subject so it cannot form a JSON escape inside the
