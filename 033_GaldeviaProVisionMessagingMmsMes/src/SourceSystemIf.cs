@@ -298,6 +298,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     regKey.SetValue(REG_SUBKEY_SUBMAP_COMPANY + index.ToString(), kvp.Value.Value[1]);
                     index++;
                 }
+                regKey.DeleteValue(REG_SUBKEY_SUBMAP_FROM + index.ToString(), false);
             }
             else
             {
@@ -309,6 +310,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     regKey.SetValue(REG_SUBKEY_SUBMAP_TARGET + index.ToString(), kvp.Value.Value);
                     index++;
                 }
+                regKey.DeleteValue(REG_SUBKEY_SUBMAP_FROM + index.ToString(), false);
             }
         }
 
