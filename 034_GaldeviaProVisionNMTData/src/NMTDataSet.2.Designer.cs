@@ -167,7 +167,7 @@ namespace Galdevia.ProVision.NMT.Data {
                                             }
                                             else
                                             {
-                                                buttonMatch.Add(Tuple.Create(Data1, iShdnButton));
+                                                buttonMatch.Add(Tuple.Create(sShdn, iShdnButton));
                                                 string sType = "brdg-appr";
                                                 string tmpstr;
 
@@ -353,7 +353,7 @@ namespace Galdevia.ProVision.NMT.Data {
                                             }
                                             else
                                             {
-                                                buttonMatch.Add(Tuple.Create(Data1, iShdnButton));
+                                                buttonMatch.Add(Tuple.Create(sShdn, iShdnButton));
                                                 if (NMTConfig.Instance.IsGfMigration)
                                                 {
                                                     iShdnButton++; 
