@@ -55,6 +55,11 @@ namespace Galdevia.ProVision.NMT.Data
 
             string filename = Path.Combine(sConfig, "coverage path.tbl");
             List<NetTableRecord> tableRecs = OpenForm(filename, true/*for modify*/);
+            if (tableRecs == null)
+            {
+                DoLog("Error", "Table coverage path cannot be opened.");
+                return;
+            }
 
             // In replace mode every existing record is dropped here, so the per-path duplicate
             // check below never finds a match.
@@ -515,7 +520,7 @@ namespace Galdevia.ProVision.NMT.Data
                                             pvRec.Set(LINE_APPEARANCE_FID, "abrdg-appr");
                                         }
                                         pvRec.Set(LINE_APPEARANCE_BTN_FID, "1");
-                                        pvRec.Set(LINE_APPEARANCE_EXT_FID, Row.OrigDN);
+                                        pvRec.Set(LINE_APPEARANCE_EXT_FID, string.IsNullOrEmpty(Row.OrigDN) ? Row.OrigDN : ChangedExtension(Row.OrigDN));
                                     }
 
                                     if (!string.IsNullOrEmpty(Row.OrigDN))
