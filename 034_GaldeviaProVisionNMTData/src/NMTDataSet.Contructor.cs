@@ -139,11 +139,11 @@ namespace Galdevia.ProVision.NMT.Data
                 ReportProgress(100, "Loading Aliases failed");
                 return;
             }
-            // The field counter is not reset between records, so each record is read from where
-            // the previous one stopped.
-            int i = 0;
+            // The field counter is reset for each record, so each record is read from its first
+            // field.
             foreach (NetTableRecord alias in aliasStation)
             {
+                int i = 0;
                 string irregardless = null;
                 do
                 {
@@ -510,15 +510,15 @@ namespace Galdevia.ProVision.NMT.Data
             }
             List<int> firstPkups = new List<int>();
             List<int> groupNums = new List<int>();
-            // The first record takes up to 25 groups: all of them when there are fewer than 24,
+            // The first record takes up to 25 groups: all of them when there are 25 or fewer,
             // otherwise indices 0 to 24. For example, with 30 groups it takes the first 25 sorted
             // numbers and leaves 5 for the records that follow.
-            for (int i = 0; i <= (pkupGrps.Count < 24 ? pkupGrps.Count - 1 : 24); i++)
+            for (int i = 0; i <= (pkupGrps.Count < 25 ? pkupGrps.Count - 1 : 24); i++)
             {
                 firstPkups.Add(pkupGrps[i]);
                 groupNums.Add(i);
             }
-            List<int> restgroupNums = new List<int>(groupNums);
+            List<int> restgroupNums = new List<int>(firstPkups);
             foreach (int pkup in firstPkups)
             {
                 pkupGrps.Remove(pkup);
@@ -825,6 +825,11 @@ namespace Galdevia.ProVision.NMT.Data
             NetTableRecord newNtr = new NetTableRecord();
             int index = 0;
             DataRow[] users = AbbrDialUser.Select("ListNum='" + ListNum + "'");
+            if (users.Length == 0)
+            {
+                DoLog("Error", "No user for abbreviated-dialing personal list " + ListNum);
+                return;
+            }
             // A personal list belongs to one extension, so a list shared by several users is
             // skipped entirely.
             if (users.Length > 1)
