@@ -15,6 +15,10 @@ namespace Galdevia.ProVision.NMT.Data {
                 System.Collections.Generic.List<NortelDnb> DNBs = nortelCustConfig.GetDNBs();
                 System.Collections.Generic.List<NortelDnb> DNBs_NotAssigned = nortelCustConfig.GetDNBs_NotAssigned();
 
+                if (!nortelCustConfig.GetAllSets().Contains(nortelSet))
+                {
+                    continue;
+                }
                 System.Collections.Generic.List<NortelKey> nDNKeys = nortelSet.Keys.FindAll(x => ((x.Type.Equals("MCR") || x.Type.Equals("MCN") || ((x.Type.Equals("SCR") || x.Type.Equals("SCN")) && !(short.Parse(x.KeyNum) > 9)))));
                 if (nDNKeys == null)
                 {
@@ -125,7 +129,7 @@ namespace Galdevia.ProVision.NMT.Data {
                     /* Make sure there's a DN for the ACD agent */
 
                     System.Collections.Generic.List<NortelKey> nKeys = nortelSet.Keys.FindAll(x => x.Type.Equals("ACD") && short.Parse(x.KeyNum).Equals(0));
-                    if (nKeys == null)
+                    if (nKeys.Count == 0)
                     {
                         return false;
                     }
@@ -349,7 +353,7 @@ namespace Galdevia.ProVision.NMT.Data {
                     j++;
                     ReportProgress(iProgress, "Creating Virtual Stations");
                 }
-                return;
+                continue;
             }
         }
 
@@ -364,6 +368,10 @@ namespace Galdevia.ProVision.NMT.Data {
                 {
                     int iProgress = j * COV_ANS_GRP_MEM_MAX_CM63 / m_lSHobj.Count;
                     j++;
+                    if (!DNBs_Assigned.Exists(x => x.DN.Equals(shObj.ContactDnb.DN) && x.TN.Equals(shObj.ContactDnb.TN)))
+                    {
+                        continue;
+                    }
                     int iNumOfVirtuals = -1;
                     int iLastKeyNum = -1;
                     if (shObj.SHset.sType.Equals("Virtual"))
@@ -392,6 +400,8 @@ namespace Galdevia.ProVision.NMT.Data {
                                     DoLog("Warning", "Create short hunt stations: Cannot find data for TN '" + shObj.RealSet.sTN + "' - key '" + (iLastKeyNum + i) + "'");
                                     m_lMissingKeyData.Add(shObj.RealSet.sTN + "-" + (iLastKeyNum + i));
                                 }
+                                i += 9;
+                                iVdn++;
                                 continue;
                             }
                             string sDN = nSHskey.Data1;
@@ -440,6 +450,7 @@ namespace Galdevia.ProVision.NMT.Data {
             nullCovPath.index = "1";
             lCovPath.Add(nullCovPath);
             this.CoveragePath.AddCoveragePathRow("1", "", false.ToString(), false.ToString(), false.ToString(), true.ToString(), "", "", "", "", "", "");
+            int iLastCovPath = 0;
 
             foreach (System.Collections.Generic.KeyValuePair<string, NortelCustConfig> kvCustomers in m_dCustConfig)
             {
@@ -463,6 +474,7 @@ namespace Galdevia.ProVision.NMT.Data {
                     DoLog("Error", string.Format("Cannot create CM coverage paths. Please check the provided Coverage Path number - {0}.", CMCovPath));
                     return;
                 }
+                iCovPath = Math.Max(iCovPath, iLastCovPath);
 
                 int i = 0;
                 System.Collections.Generic.List<string> orphanedHUNTs = new System.Collections.Generic.List<string>();
@@ -605,6 +617,7 @@ namespace Galdevia.ProVision.NMT.Data {
                     throw new Exception("Failed to migrate data \nCoverage Paths limit exceeded 10000 supported by Communication Manager \nPress \"Report\" for details");
                 }
                 DoLog("Info", "Created coverage paths: " + iCovPath);
+                iLastCovPath = iCovPath;
             }
         }
     }
