@@ -117,7 +117,8 @@ namespace Galdevia.ProVision.NMT.Data
 
             ///Type None
             case "DWC":
-              data1 = sInfo[1];
+              if (sInfo.Length > 1)
+                data1 = sInfo[1];
               break;
 
             ///Type TN Ch Data1 (opt) Data2 (opt) Data3(opt)
