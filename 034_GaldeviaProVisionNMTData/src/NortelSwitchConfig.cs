@@ -623,10 +623,13 @@ namespace Galdevia.ProVision.NMT.Data
             dCustData.Add(NUM_CUSTS, GetNumberOfCustomers());
 
             List<NetTableRecord> lRecSys = GetTableRecords("cs scl");
-            int iNumSysSCL;
-            // This throws if 'cs scl' is not loaded, because the helper iterates the list without
-            // a null check.
-            int iNumIndSCL = GetTotalIndSpeedCallLists(lRecSys, out iNumSysSCL);
+            int iNumSysSCL = 0;
+            int iNumIndSCL = 0;
+            // If 'cs scl' is not loaded, both counts stay at zero.
+            if (lRecSys == null)
+                DoLog("Warning", "Table 'cs scl' has not been loaded. Speed call lists will not be counted.");
+            else
+                iNumIndSCL = GetTotalIndSpeedCallLists(lRecSys, out iNumSysSCL);
 
             foreach (KeyValuePair<string, NortelCustConfig> kvp in dCustConfig)
             {
