@@ -149,8 +149,8 @@ namespace Galdevia.ProVision.NRV.Data.Pages
         {
             int lConnectionsToBeDrawn = mDiagramDrawer.ConnectionsToBeDrawn();
             // Connection budget per page; if there are at least as many regions as the maximum,
-            // this is zero or negative and the division below would fail.
-            int lMaxConns = mDiagramDrawer.MaxShapesAndConnections - mNetworkRegions.Length;
+            // one connection per page is still allowed.
+            int lMaxConns = Math.Max(1, mDiagramDrawer.MaxShapesAndConnections - mNetworkRegions.Length);
             int lDiagrams = 0;
             int lConnLeftovers = 0;
             int lPagenum = mDiagramDrawer.PageNumber;
@@ -322,7 +322,7 @@ namespace Galdevia.ProVision.NRV.Data.Pages
         {
             // Must match the per-page budget computed in OnDraw so the start index lands on the
             // same page boundary.
-            int lDefaultMaxConns = mDiagramDrawer.MaxShapesAndConnections - mNetworkRegions.Length;
+            int lDefaultMaxConns = Math.Max(1, mDiagramDrawer.MaxShapesAndConnections - mNetworkRegions.Length);
             NRTables.ConnectionRow[] connections = mDiagramDrawer.NRVDataset.NRTables.Connection.GetDirectConnections();
             bool lNormalRun = pIndexVal == 0 && pRemainingVal == 0;
             bool lComplete = pRemainingVal != 0;
@@ -370,10 +370,10 @@ namespace Galdevia.ProVision.NRV.Data.Pages
             {
                 // The connector is dropped at the origin and then positioned by gluing both ends
                 // to region shapes.
-                Shape shape = mPage.Drop(mMasterConnection, 0, 0);
-
                 ShapeConnector shape1 = networkRegionShapes[connection.NetworkRegionRowByNetworkRegion_Connection_A];
                 ShapeConnector shape2 = networkRegionShapes[connection.NetworkRegionRowByNetworkRegion_Connection_B];
+
+                Shape shape = mPage.Drop(mMasterConnection, 0, 0);
                 
                 // Stacked-layout regions ask for right-angle routing with horizontal text, which
                 // keeps lines between columns readable.
