@@ -179,7 +179,12 @@ namespace Galdevia.ProVision.OMT.UI
                 cMax++;
             }
             sRange = "A1";
-            string s2 = (cMax).ToString() + m_rowCount.ToString();
+            string sCol = string.Empty;
+            for (int n = iColumnCnt + 1; n > 0; n = (n - 1) / 26)
+            {
+                sCol = (char)('A' + (n - 1) % 26) + sCol;
+            }
+            string s2 = sCol + m_rowCount.ToString();
             oRange = GetRange(m_objSheet, sRange, s2);
             AutoFitColumns(oRange);
             //========           END           ============
@@ -236,7 +241,7 @@ namespace Galdevia.ProVision.OMT.UI
             {
                 return;
             }
-            if (i < charLength)
+            if (i >= 0 && i < charLength)
             {
                 SetRangeBold(oRange, 0, i, true);
             }
