@@ -123,7 +123,7 @@ namespace Galdevia.ProVision.OMT.UI
             {
                 // Exceptions from loading are reported here and do not leave the worker.
                 MessageBox.Show(ex.Message, @"Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                m_animationControl.StopAnimation();
+                Invoke(new MethodInvoker(LoadComplete));
             }
         }
 
