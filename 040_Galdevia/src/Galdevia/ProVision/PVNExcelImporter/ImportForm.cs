@@ -119,6 +119,19 @@ namespace Galdevia.ProVision.PVNExcelImporter
 			}
 		}
 
+		protected override void OnFormClosing(FormClosingEventArgs e)
+		{
+			// While the worker runs, a close request becomes a cancel request. Completed closes
+			// the form once the importer has stopped.
+			if (m_threadImportExcel.IsBusy)
+			{
+				e.Cancel = true;
+				m_buttonCancel.Enabled = false;
+				m_threadImportExcel.CancelAsync();
+			}
+			base.OnFormClosing(e);
+		}
+
 		private void m_threadImportExcel_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
 		{
 			// ProgressBar throws if the percentage is outside Minimum..Maximum, which is 0..100
