@@ -138,6 +138,8 @@ namespace Galdevia.ProVision.PvnWebServiceParser
             {
                 return;
             }
+            bool matched = m_TorsarixAgency.voicemail.Any(v => sUserName == v.officeVoicemailBox);
+            bool defaultWritten = false;
                 foreach (VoiceMail voicemail in m_TorsarixAgency.voicemail)
                 {
                     if (sUserName == voicemail.officeVoicemailBox)
@@ -200,9 +202,12 @@ namespace Galdevia.ProVision.PvnWebServiceParser
 
                     ClosePvnTable(ref table);
                     }
-                    else
+                    else if (!matched)
                     {
                         PvnTable table = CreatePvnTable("avm user address");
+                        if (!defaultWritten)
+                        {
+                        defaultWritten = true;
                         UpdatePvnRecord("user_name", sUserName);
                         UpdatePvnRecord("address", station.email);
                         UpdatePvnRecord("type", "Email");
@@ -238,6 +243,7 @@ namespace Galdevia.ProVision.PvnWebServiceParser
                         UpdatePvnRecord("msg_light_assignment", "n");
                         UpdatePvnRecord("generated", "n");
                         UpdatePvnTable(ref table, "offlnxaddress-torsarix");
+                        }
 
                         if (building == "MSA")
                         {
