@@ -21,8 +21,7 @@ namespace Galdevia.ProVision.ReportHub.Data
             
         /// <summary>
         /// Joins the types with ", " and caps the result at 31 characters: a longer list keeps its
-        /// first 28 and adds "...". With no types and not Unsupported, sTypes stays null and Length
-        /// throws.
+        /// first 28 and adds "...". With no types and not Unsupported, it returns an empty string.
         /// </summary>
         public String Name
         {
@@ -41,6 +40,8 @@ namespace Galdevia.ProVision.ReportHub.Data
                         sTypes += sType;
                     }
                 }
+                if (sTypes == null)
+                    return "";
                 if (sTypes.Length <= 31)
                     return sTypes;
                 return sTypes.Substring(0, 28) + "...";
