@@ -93,7 +93,16 @@ namespace Galdevia.ProVision.ReportHub.Data
                                         if (buttonChild.Name == "Name")
                                             button.Name = buttonChild.InnerText;
                                         else if (buttonChild.Name == "FID")
-                                            button.Fid = Convert.ToInt32(buttonChild.InnerText, 16);
+                                        {
+                                            try
+                                            {
+                                                button.Fid = Convert.ToInt32(buttonChild.InnerText, 16);
+                                            }
+                                            catch (Exception ex)
+                                            {
+                                                m_listErrors.Add(String.Format("{0}\n{1}", sButtonsFile, ex.Message));
+                                            }
+                                        }
                                         else if (buttonChild.Name == "Feature")
                                             button.Feature = buttonChild.InnerText;
                                     }
