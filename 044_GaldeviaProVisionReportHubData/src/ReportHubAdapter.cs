@@ -79,6 +79,8 @@ namespace Galdevia.ProVision.ReportHub.Data
 
                 XmlReaderSettings settings = new XmlReaderSettings();
                 settings.DtdProcessing = DtdProcessing.Ignore; 
+                settings.ValidationType = ValidationType.Schema;
+                settings.ValidationFlags |= XmlSchemaValidationFlags.ProcessSchemaLocation | XmlSchemaValidationFlags.ProcessInlineSchema;
                 settings.ValidationEventHandler += new ValidationEventHandler(ReportHubValidationEventHandler);
                 XmlReader reader = XmlReader.Create(fi.FullName, settings);
                 // Reset per file so an error in one file does not drop the next.
