@@ -23,9 +23,10 @@ namespace Galdevia.ProVision.ReportHub.Model
                     if (!string.IsNullOrEmpty(extn))
                     {
                         string name = r.GetUnicode(130817 + i, out sError);
-                        // The alias name is the key, so a repeated name throws, even across
+                        // The alias name is the key, so a repeated name keeps its first extension, even across
                         // records.
-                        aliases.Add(name, extn);
+                        if (!string.IsNullOrEmpty(name) && !aliases.ContainsKey(name))
+                            aliases.Add(name, extn);
                     }
                 }
                 //Probably we dont want to break after first record. User might use multiple templates.
