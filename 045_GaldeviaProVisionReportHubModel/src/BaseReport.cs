@@ -182,6 +182,10 @@ namespace Galdevia.ProVision.ReportHub.Model
                     iEmpty = i;
                 }
             }
+            if( iEmpty < 0 )
+            {
+                iEmpty = objTableSheets.Length;
+            }
 
             // copy the worksheet
             object[] parameters1 = new object[ 1 ];
