@@ -460,12 +460,11 @@ namespace Galdevia.ProVision.SAT.Model
                     return result;
                 }
                 var sysParamForVector = CMTables.CMFollowupDataAdapter.CMSystemParametersCustomerOptions.First();
-                // With both vectoring options off, the step returns No_Result at once. Because
-                // this return is inside the follow-up block, the current-config audit below is
-                // skipped as well.
+                // With both vectoring options off, the snapshot audit is skipped and the
+                // current-config audit below still runs.
                 if (RuleExecution.IsOff(sysParamForVector._VectoringBasic_) && RuleExecution.IsOff(sysParamForVector._VectoringPrompting_))
                 {
-                    return result;
+                    goto PostUpgradeAudit;
                 }
                 if (CMTables.CMFollowupDataAdapter.CMVector == null || CMTables.CMFollowupDataAdapter.CMVector.Count < 1)
                 {
@@ -504,14 +503,12 @@ namespace Galdevia.ProVision.SAT.Model
                                 }
                             }
                         }
-                        // A vector already placed in bothCollectAndRouteToSteps by a route-to step
-                        // moves to routeToStepOnly on reaching a collect step. So, as the code
-                        // stands, routeToStepOnly ends up holding the vectors that have both kinds
-                        // of step.
-                        if (bothCollectAndRouteToSteps.Contains(vectorRow.Vector.ToString()))
+                        // A vector already placed in routeToStepOnly by a route-to step moves to
+                        // bothCollectAndRouteToSteps on reaching a collect step.
+                        if (routeToStepOnly.Contains(vectorRow.Vector.ToString()))
                         {
-                            bothCollectAndRouteToSteps.Remove(vectorRow.Vector.ToString());
-                            routeToStepOnly.Add(vectorRow.Vector.ToString());
+                            routeToStepOnly.Remove(vectorRow.Vector.ToString());
+                            bothCollectAndRouteToSteps.Add(vectorRow.Vector.ToString());
                         }
                         else if (!collectStepOnly.Contains(vectorRow.Vector.ToString()))
                         {
@@ -551,15 +548,15 @@ namespace Galdevia.ProVision.SAT.Model
                                     }
                                 }
                             }
-                            // A vector already in collectStepOnly moves to routeToStepOnly once a
-                            // risky route-to appears. A vector seen for the first time here goes
-                            // into bothCollectAndRouteToSteps. Only a first sighting adds to
+                            // A vector already in collectStepOnly moves to bothCollectAndRouteToSteps
+                            // once a risky route-to appears. A vector seen for the first time here
+                            // goes into routeToStepOnly. Only a first sighting adds to
                             // failRecordsCount, so a vector that moves between lists is not
                             // counted twice.
                             if (collectStepOnly.Contains(vectorRow.Vector.ToString()))
                             {
                                 collectStepOnly.Remove(vectorRow.Vector.ToString());
-                                routeToStepOnly.Add(vectorRow.Vector.ToString());
+                                bothCollectAndRouteToSteps.Add(vectorRow.Vector.ToString());
                             }
                             else if (!collectStepOnly.Contains(vectorRow.Vector.ToString()))
                             {
@@ -567,7 +564,7 @@ namespace Galdevia.ProVision.SAT.Model
                                 {
                                     if (!routeToStepOnly.Contains(vectorRow.Vector.ToString()))
                                     {
-                                        bothCollectAndRouteToSteps.Add(vectorRow.Vector.ToString());
+                                        routeToStepOnly.Add(vectorRow.Vector.ToString());
                                         failRecordsCount++;
                                     }
                                 }
@@ -592,6 +589,7 @@ namespace Galdevia.ProVision.SAT.Model
                 }
             }
             // POST UPGRADE REALTIME AUDIT
+            PostUpgradeAudit:
             result = SATSuccess.No_Result;
             failRecordString = string.Empty;
             stepFailedRecords = string.Empty;
@@ -645,10 +643,10 @@ namespace Galdevia.ProVision.SAT.Model
                             }
                         }
                     }
-                    if (bothCollectAndRouteToSteps.Contains(vectorRow.Vector.ToString()))
+                    if (routeToStepOnly.Contains(vectorRow.Vector.ToString()))
                     {
-                        bothCollectAndRouteToSteps.Remove(vectorRow.Vector.ToString());
-                        routeToStepOnly.Add(vectorRow.Vector.ToString());
+                        routeToStepOnly.Remove(vectorRow.Vector.ToString());
+                        bothCollectAndRouteToSteps.Add(vectorRow.Vector.ToString());
                     }
                     else if (!collectStepOnly.Contains(vectorRow.Vector.ToString()))
                     {
@@ -686,12 +684,12 @@ namespace Galdevia.ProVision.SAT.Model
                             }
                         }
                         // Same moves as the initial pass: collect followed by a risky route-to
-                        // ends in routeToStepOnly, and a risky route-to seen first goes into
-                        // bothCollectAndRouteToSteps.
+                        // ends in bothCollectAndRouteToSteps, and a risky route-to seen first goes
+                        // into routeToStepOnly.
                         if (collectStepOnly.Contains(vectorRow.Vector.ToString()))
                         {
                             collectStepOnly.Remove(vectorRow.Vector.ToString());
-                            routeToStepOnly.Add(vectorRow.Vector.ToString());
+                            bothCollectAndRouteToSteps.Add(vectorRow.Vector.ToString());
                         }
                         else if (!collectStepOnly.Contains(vectorRow.Vector.ToString()))
                         {
@@ -699,7 +697,7 @@ namespace Galdevia.ProVision.SAT.Model
                             {
                                 if (!routeToStepOnly.Contains(vectorRow.Vector.ToString()))
                                 {
-                                    bothCollectAndRouteToSteps.Add(vectorRow.Vector.ToString());
+                                    routeToStepOnly.Add(vectorRow.Vector.ToString());
                                     failRecordsCount++;
                                 }
                             }

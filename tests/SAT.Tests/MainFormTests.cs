@@ -80,6 +80,23 @@ namespace SAT.Tests
 			table.Close();
 		}
 
+		// A form of the current config, one record a row (field IDs 1 << 16 on).
+		private void WriteTable(string form, params string[][] records)
+		{
+			Table table = new TableClass();
+			Assert.True(table.Open(form, Path.Combine(m_config, form + ".tbl")));
+			foreach (string[] values in records)
+			{
+				TableRecord record = new TableRecordClass();
+				for (int i = 0; i < values.Length; i++)
+				{
+					record.Set((i + 1) << 16, values[i]);
+				}
+				table.Append(record);
+			}
+			table.Close();
+		}
+
 		[Fact]
 		public void StartStopsAtLicenceMessage()
 		{
@@ -132,6 +149,20 @@ namespace SAT.Tests
 			Assert.Contains("No Records present in the selected config", messages.Single());
 			Assert.Equal(SATSuccess.NoRecords.ToString(), CMTables.ReportData.StepRunState.Single().Success);
 			Assert.Contains(Log("RemoteAccess"), m => m == "status remote-access table is empty.");
+		}
+
+		// Vector 1 collects and routes to 91..., vector 2 only routes to 91..., vector 3 only collects: the
+		// report row lists them as both, collect only and route-to only.
+		[Fact]
+		public void VectorStepSortsCollectAndRouteToVectors()
+		{
+			WriteTable("system-parameters customer-options", new[] { "n", "y", "y" });
+			WriteTable("vector", new[] { "1", "1", "collect" }, new[] { "1", "2", "route-to", "9123" }, new[] { "2", "1", "route-to", "9155" }, new[] { "3", "1", "collect" });
+			NewProject(false);
+
+			RunStep("Additional Security Measures from SAT Report", "Check for Vectors with collect digits and route-to");
+
+			Assert.Equal(new object[] { "1", "3", "2" }, CMTables.ReportData.VectorWithCOllectDigitsStep.Single().ItemArray);
 		}
 
 		// A follow-up audit also reads the initial config; what it found that the current config no
