@@ -127,6 +127,7 @@ namespace Galdevia.ProVision.SAT.Model
             #endregion
 
             #region run on exinting config
+            success = SATSuccess.Pass;
             if (CMTables.CMTableDataAdapter.CMTrunkGroup == null || CMTables.CMTableDataAdapter.CMTrunkGroup.Count < 1)
             {
                 RuleExecution.Instance.DoLog(SATSeverity.Critical, "Limit Incoming Calls", "Check if FRL is lowest for incoming TIE trunks", "trunk-group is empty.");
@@ -344,6 +345,9 @@ namespace Galdevia.ProVision.SAT.Model
             ArrayList corNotExist1 = new ArrayList();
 
             ArrayList tgValidated1 = new ArrayList();
+
+            CMTables.ReportData.IncomingCORRestrictionsStep.Clear();
+            CMTables.ReportData.IncomingCORRestrictionsTrunkGroups.Rows.Clear();
 
             foreach (SATDataset.CMTrunkGroupRow tgRow in CMTables.CMTableDataAdapter.CMTrunkGroup)
             {
