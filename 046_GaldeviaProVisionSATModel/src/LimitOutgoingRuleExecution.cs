@@ -516,8 +516,10 @@ namespace Galdevia.ProVision.SAT.Model
             }
 
 
-            // Unlike the other checks, the status is not reset after the snapshot pass. A snapshot
-            // Fail would still be returned if the current config had no matching rows.
+            // As in the other checks, the status is reset after the snapshot pass, so only the
+            // current config decides the returned status.
+            stepStatus = SATSuccess.Pass;
+
             if (CMTables.CMTableDataAdapter.CMSystemParametersCDR == null || CMTables.CMTableDataAdapter.CMSystemParametersCDR.Count < 1)
             {
                 RuleExecution.Instance.DoLog(SATSeverity.Information, "Limit Outgoing Calls", "Check CDR Account Code settings", "system-parameters-cdr is empty.");
