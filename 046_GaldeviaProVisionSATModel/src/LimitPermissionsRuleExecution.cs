@@ -397,8 +397,8 @@ namespace Galdevia.ProVision.SAT.Model
 
                 }
             }
-            // Returns FailConfigError as soon as any COS failed. In that case the follow-up
-            // comparison below does not run for this step.
+            // Sets FailConfigError as soon as any COS failed. The follow-up comparison below
+            // still runs for this step.
             if (allPass == false)
             {
                 if (failedCount > 5)
@@ -406,7 +406,7 @@ namespace Galdevia.ProVision.SAT.Model
                     stepFailed += "...( " + failedCount.ToString() + " records)";
                 }
                 stepFailedRecords = "Cos/Cos-groups: " + stepFailed;
-                return SATSuccess.FailConfigError;
+                success = SATSuccess.FailConfigError;
             }
             // The comparison runs only when the initial audit recorded failures. ChangesMade is
             // cleared first, so it reflects only this run.
@@ -685,7 +685,7 @@ namespace Galdevia.ProVision.SAT.Model
                     SATFollowupDataset.CMCORRow row = CMTables.CMFollowupDataAdapter.CMCOR.FindByCOR(InitialCor);
                     // "all" is matched ignoring case. Every other restriction-override value
                     // passes.
-                    if (row.RestrictionOverride.Equals("all", StringComparison.CurrentCultureIgnoreCase))
+                    if (row != null && row.RestrictionOverride.Equals("all", StringComparison.CurrentCultureIgnoreCase))
                     {
                         success = SATSuccess.FailConfigError;
                         CMTables.ReportFollowupData.RestrictionOverrideStep.AddRestrictionOverrideStepRow(row.COR.ToString(), row.Description, row.RestrictionOverride);
@@ -710,7 +710,7 @@ namespace Galdevia.ProVision.SAT.Model
                 int InitialCor = corUsed.COR;
                 //Get COR by assosiated Cor
                 SATDataset.CMCORRow row = CMTables.CMTableDataAdapter.CMCOR.FindByCOR(InitialCor);
-                if (row.RestrictionOverride.Equals("all", StringComparison.CurrentCultureIgnoreCase) )
+                if (row != null && row.RestrictionOverride.Equals("all", StringComparison.CurrentCultureIgnoreCase) )
                 {
                     success = SATSuccess.FailConfigError;
                     if (failedCount < 5)
@@ -949,7 +949,7 @@ namespace Galdevia.ProVision.SAT.Model
                     {
                         success = SATSuccess.FailIncompleteData;
                         // Make Entry in DataTable only it is not already added.
-                        if (CMTables.ReportFollowupData.COSRestrictionsStep.AsEnumerable().Where(records => records.COS == sCosGroup).Select(records => new { Check = true }).FirstOrDefault() == null)
+                        if (CMTables.ReportFollowupData.TrunkToTrunkStepCOS.AsEnumerable().Where(records => (string)records["COS"] == sCosGroup).Select(records => new { Check = true }).FirstOrDefault() == null)
                             CMTables.ReportFollowupData.TrunkToTrunkStepCOS.AddTrunkToTrunkStepCOSRow(sCosGroup, "null");
                     }
                     else
@@ -962,7 +962,7 @@ namespace Galdevia.ProVision.SAT.Model
                                 RuleExecution.Instance.DoLog(SATSeverity.Warning, "Limit Calling Permissions", "Check Trunk-to-Trunk transfer settings", String.Format("Initial Config: COS Group {0}, COS {1} is not defined in config.", sCosGroup, sCOS));
                                 success = SATSuccess.FailMissingData;
                                 // Make Entry in DataTable only it is not already added.
-                                if (CMTables.ReportFollowupData.COSRestrictionsStep.AsEnumerable().Where(records => records.COS == sCosGroup).Select(records => new { Check = true }).FirstOrDefault() == null)
+                                if (CMTables.ReportFollowupData.TrunkToTrunkStepCOS.AsEnumerable().Where(records => (string)records["COS"] == sCosGroup).Select(records => new { Check = true }).FirstOrDefault() == null)
                                     CMTables.ReportFollowupData.TrunkToTrunkStepCOS.AddTrunkToTrunkStepCOSRow(sCosGroup, "null");
                                 continue;
                             }
@@ -986,12 +986,12 @@ namespace Galdevia.ProVision.SAT.Model
                             // Make Entry in DataTable only it is not already added.
                             if (empty == false && !string.IsNullOrEmpty(sCosGroup))
                             {
-                                if (CMTables.ReportFollowupData.COSRestrictionsStep.AsEnumerable().Where(records => records.COS == sCosGroup).Select(records => new { Check = true }).FirstOrDefault() == null)
+                                if (CMTables.ReportFollowupData.TrunkToTrunkStepCOS.AsEnumerable().Where(records => (string)records["COS"] == sCosGroup).Select(records => new { Check = true }).FirstOrDefault() == null)
                                     CMTables.ReportFollowupData.TrunkToTrunkStepCOS.AddTrunkToTrunkStepCOSRow(sCosGroup, sValPass);
                             }
                             else if (!string.IsNullOrEmpty(sCOS))
                             {
-                                if (CMTables.ReportFollowupData.COSRestrictionsStep.AsEnumerable().Where(records => records.COS == sCOS).Select(records => new { Check = true }).FirstOrDefault() == null)
+                                if (CMTables.ReportFollowupData.TrunkToTrunkStepCOS.AsEnumerable().Where(records => (string)records["COS"] == sCOS).Select(records => new { Check = true }).FirstOrDefault() == null)
                                     CMTables.ReportFollowupData.TrunkToTrunkStepCOS.AddTrunkToTrunkStepCOSRow(sCOS, sValPass);
                             }
                         }
@@ -1048,7 +1048,7 @@ namespace Galdevia.ProVision.SAT.Model
                 {
                     success = SATSuccess.FailIncompleteData;
                     // Make Entry in DataTable only it is not already added.
-                    if (CMTables.ReportData.COSRestrictionsStep.AsEnumerable().Where(records => records.COS == sCosGroup).Select(records => new { Check = true }).FirstOrDefault() == null)
+                    if (CMTables.ReportData.TrunkToTrunkStepCOS.AsEnumerable().Where(records => (string)records["COS"] == sCosGroup).Select(records => new { Check = true }).FirstOrDefault() == null)
                         CMTables.ReportData.TrunkToTrunkStepCOS.AddTrunkToTrunkStepCOSRow(sCosGroup, "null");
                 }
                 else
@@ -1061,7 +1061,7 @@ namespace Galdevia.ProVision.SAT.Model
                             RuleExecution.Instance.DoLog(SATSeverity.Warning, "Limit Calling Permissions", "Check Trunk-to-Trunk transfer settings", String.Format("COS Group {0}, COS {1} is not defined in config.", sCosGroup, sCOS));
                             success = SATSuccess.FailMissingData;
                             // Make Entry in DataTable only it is not already added.
-                            if (CMTables.ReportData.COSRestrictionsStep.AsEnumerable().Where(records => records.COS == sCosGroup).Select(records => new { Check = true }).FirstOrDefault() == null)
+                            if (CMTables.ReportData.TrunkToTrunkStepCOS.AsEnumerable().Where(records => (string)records["COS"] == sCosGroup).Select(records => new { Check = true }).FirstOrDefault() == null)
                                 CMTables.ReportData.TrunkToTrunkStepCOS.AddTrunkToTrunkStepCOSRow(sCosGroup, "null");
                             continue;
                         }
@@ -1085,7 +1085,7 @@ namespace Galdevia.ProVision.SAT.Model
                         // Make Entry in DataTable only it is not already added.
                         if (empty == false && !string.IsNullOrEmpty(sCosGroup))
                         {
-                            if (CMTables.ReportData.COSRestrictionsStep.AsEnumerable().Where(records => records.COS == sCosGroup).Select(records => new { Check = true }).FirstOrDefault() == null)
+                            if (CMTables.ReportData.TrunkToTrunkStepCOS.AsEnumerable().Where(records => (string)records["COS"] == sCosGroup).Select(records => new { Check = true }).FirstOrDefault() == null)
                             {
                                 failedCount++;
                                 if (stepFailed == null)
@@ -1101,7 +1101,7 @@ namespace Galdevia.ProVision.SAT.Model
                         }
                         else if (!string.IsNullOrEmpty(sCOS))
                         {
-                            if (CMTables.ReportData.COSRestrictionsStep.AsEnumerable().Where(records => records.COS == sCOS).Select(records => new { Check = true }).FirstOrDefault() == null)
+                            if (CMTables.ReportData.TrunkToTrunkStepCOS.AsEnumerable().Where(records => (string)records["COS"] == sCOS).Select(records => new { Check = true }).FirstOrDefault() == null)
                             {
                                 failedCount++;
                                 if (stepFailed == null)

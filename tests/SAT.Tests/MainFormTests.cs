@@ -165,6 +165,19 @@ namespace SAT.Tests
 			Assert.Equal(new object[] { "1", "3", "2" }, CMTables.ReportData.VectorWithCOllectDigitsStep.Single().ItemArray);
 		}
 
+		// A used COR that the COR table lacks is passed over; COR 1, which overrides all, is reported.
+		[Fact]
+		public void RestrictionOverrideStepPassesOverUndefinedCor()
+		{
+			WriteTable("cor", new[] { "1", "0", "outward", "Staff", "n", "n", "all" });
+			WriteTable("list usage cor", new[] { "9" }, new[] { "1" });
+			NewProject(false);
+
+			RunStep("Limit Calling Permissions", "Check Restriction Override settings in COR");
+
+			Assert.Equal(new object[] { "1", "Staff", "all" }, CMTables.ReportData.RestrictionOverrideStep.Single().ItemArray);
+		}
+
 		// A follow-up audit also reads the initial config; what it found that the current config no
 		// longer has goes to the step's ChangesMade table.
 		[Fact]
