@@ -635,7 +635,7 @@ namespace Galdevia.ProVision.SAT.Model
                             join sba in CMTables.CMFollowupDataAdapter.CMStationButtons.AsEnumerable()
                             on st.Extension equals sba.Extension
                             where sba.ButtonAssignment.ToLower() == "brdg-appr" &&
-                            sba.ButtonAssignment.ToLower() != "exclusion"
+                            !CMTables.CMFollowupDataAdapter.CMStationButtons.AsEnumerable().Any(ex => ex.Extension == st.Extension && ex.ButtonAssignment.ToLower() == "exclusion")
                             select new
                             {
                                 extension = st.Extension
@@ -668,7 +668,7 @@ namespace Galdevia.ProVision.SAT.Model
                                 join sba in CMTables.CMTableDataAdapter.CMStationButtons.AsEnumerable()
                                 on st.Extension equals sba.Extension
                                 where sba.ButtonAssignment.ToLower() == "brdg-appr" && 
-                                sba.ButtonAssignment.ToLower() != "exclusion"
+                                !CMTables.CMTableDataAdapter.CMStationButtons.AsEnumerable().Any(ex => ex.Extension == st.Extension && ex.ButtonAssignment.ToLower() == "exclusion")
                                 select new
                                 {
                                     extension = st.Extension
