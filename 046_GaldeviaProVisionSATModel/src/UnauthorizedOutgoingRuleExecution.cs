@@ -905,6 +905,7 @@ namespace Galdevia.ProVision.SAT.Model
                     }
                     else
                     {
+                        tempSuccess = SATSuccess.OK;
                         foreach (SATDataset.CMTollRow tollRow in results)
                         {
                             if (tollRow.TollList.Equals("X", StringComparison.CurrentCultureIgnoreCase))
@@ -912,12 +913,12 @@ namespace Galdevia.ProVision.SAT.Model
                                 if (tollRow.RCL.Equals("X", StringComparison.CurrentCultureIgnoreCase) ||
                                 tollRow.CDRFEAC.Equals("X", StringComparison.CurrentCultureIgnoreCase))
                                 {
-                                    tempSuccess = SATSuccess.OK; continue;
+                                    continue;
                                 }
                             }
 
-                            // Set before the bookkeeping here, which gives the same outcome as the
-                            // snapshot pass.
+                            // Set before the bookkeeping here; any failing toll entry makes the
+                            // row fail.
                             tempSuccess = SATSuccess.Failed;
                             if (failedCounter < FRL_RISK_LIMIT_VAL)
                             {
@@ -1276,9 +1277,9 @@ namespace Galdevia.ProVision.SAT.Model
                 if (results == null || results.Length == 0)
                 {
                     RuleExecution.Instance.DoLog(SATSeverity.Error, "Unauthorized Outgoing Calls", step, "Route Pattern " + route + " is not defined.");
-                    // An undefined route is logged but ends the whole check with OK. Routes later
-                    // in the list are not examined, and failures already found are overridden.
-                    success = SATSuccess.OK; return success;
+                    // An undefined route is logged and skipped. Routes later in the list are
+                    // still examined, and failures already found are kept.
+                    continue;
                 }
                 foreach (SATDataset.CMRoutePatternRow row in results)
                 {
@@ -1388,9 +1389,9 @@ namespace Galdevia.ProVision.SAT.Model
                 if (results == null || results.Length == 0)
                 {
                     RuleExecution.Instance.DoLog(SATSeverity.Error, "Unauthorized Outgoing Calls", step, string.Format("Initial Config: Route Pattern {0} is not defined.", route));
-                    // As in the current check, an undefined route ends the check with OK and skips
-                    // the remaining routes.
-                    success = SATSuccess.OK; return success;
+                    // As in the current check, an undefined route is skipped and the remaining
+                    // routes are still examined.
+                    continue;
                 }
                 foreach (SATFollowupDataset.CMRoutePatternRow row in results)
                 {
