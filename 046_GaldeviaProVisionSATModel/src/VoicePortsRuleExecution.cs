@@ -265,6 +265,11 @@ namespace Galdevia.ProVision.SAT.Model
                         {
                             // Get CosGroup Values
                             var cosRow = (SATFollowupDataset.CMCOSRow)CMTables.CMFollowupDataAdapter.CMCOS.Rows.Find(sCOS);
+                            if (cosRow == null)
+                            {
+                                res = SATSuccess.Incomplete;
+                                continue;
+                            }
                             sRestrictCallFwdOffNet = cosRow.RestrictCallFwdOffNet;
                             sExtendedForwardingAll = cosRow.ExtendedForwardingAll;
                             sExtendedForwardingBDA = cosRow.ExtendedForwardingBDA;
@@ -380,6 +385,11 @@ namespace Galdevia.ProVision.SAT.Model
                     {
                         // Get CosGroup Values
                         var cosRow = (SATDataset.CMCOSRow)CMTables.CMTableDataAdapter.CMCOS.Rows.Find(sCOS);
+                        if (cosRow == null)
+                        {
+                            res = SATSuccess.Incomplete;
+                            continue;
+                        }
                         sRestrictCallFwdOffNet = cosRow.RestrictCallFwdOffNet;
                         sExtendedForwardingAll = cosRow.ExtendedForwardingAll;
                         sExtendedForwardingBDA = cosRow.ExtendedForwardingBDA;
@@ -436,9 +446,8 @@ namespace Galdevia.ProVision.SAT.Model
                     sRecords = sRecords + CORS_BEGIN + iCount + " records)";
 
                 stepFailedRecords = STR_COS + @": " + sRecords;
-                // Returning here skips the initial-versus-current comparison below. A COS finding
-                // therefore leaves COSVRPStepChangesMade untouched.
-                return SATSuccess.FailedCorrectible;
+                // The initial-versus-current comparison below still runs after a COS finding.
+                res = SATSuccess.FailedCorrectible;
             }
 
             if (RuleExecution.Instance.ExecuteFollowupAudit && CMTables.ReportFollowupData.COSVRPStep.Count > 0)
@@ -530,10 +539,8 @@ namespace Galdevia.ProVision.SAT.Model
                             }
                         }
 
-                        // bRecordLessCheck is never reset for each station. Once one station has a
-                        // hit, every later analog station gets a row here, even with no
-                        // permissions.
-                        if (!bRecordLessCheck)
+                        // Only a station with at least one permission hit gets a row here.
+                        if (iOnCount > 0)
                         {
                             if (iOnCount > 5)
                             {
@@ -608,9 +615,8 @@ namespace Galdevia.ProVision.SAT.Model
                         }
                     }
 
-                    // bRecLessCheck is shared across stations, so after the first hit every later
-                    // analog station is also listed and counted.
-                    if (!bRecLessCheck)
+                    // Only a station with at least one permission hit is listed and counted.
+                    if (iOnCount > 0)
                     {
                         if (iCount < 5)
                         {
@@ -911,6 +917,11 @@ namespace Galdevia.ProVision.SAT.Model
                         {
                             // Get CosGroup Values
                             var cosRow = (SATFollowupDataset.CMCOSRow)CMTables.CMFollowupDataAdapter.CMCOS.Rows.Find(sCos);
+                            if (cosRow == null)
+                            {
+                                res = SATSuccess.Incomplete;
+                                continue;
+                            }
                             sRestrictCallFwdOffNet = cosRow.DataPrivacy;
                             sExtendedForwardingAll = cosRow.ConsolePermissions;
                             sExtendedForwardingBDA = cosRow.CallForwardAllCalls;
@@ -1039,6 +1050,11 @@ namespace Galdevia.ProVision.SAT.Model
                     {
                         // Get CosGroup Values
                         var cosRow = (SATDataset.CMCOSRow)CMTables.CMTableDataAdapter.CMCOS.Rows.Find(sCos);
+                        if (cosRow == null)
+                        {
+                            res = SATSuccess.Incomplete;
+                            continue;
+                        }
                         sRestrictCallFwdOffNet = cosRow.DataPrivacy;
                         sExtendedForwardingAll = cosRow.ConsolePermissions;
                         sExtendedForwardingBDA = cosRow.CallForwardAllCalls;
@@ -1174,7 +1190,8 @@ namespace Galdevia.ProVision.SAT.Model
                         }
 
                         // Calling party must be outward restricted
-                        if (!string.Equals(corRow.CallingPartyRestrictions, "outward", StringComparison.CurrentCultureIgnoreCase))
+                        bool bOutwardMissing = !string.Equals(corRow.CallingPartyRestrictions, "outward", StringComparison.CurrentCultureIgnoreCase);
+                        if (bOutwardMissing)
                             bRecordLessCheck = false;
 
                         var sImmediateCORS = (string)null;
@@ -1199,9 +1216,8 @@ namespace Galdevia.ProVision.SAT.Model
                             }
                         }
 
-                        // The flag is shared across hunt groups, so after the first hit every
-                        // later sip-adjunct group is recorded.
-                        if (!bRecordLessCheck)
+                        // Only a group with an unrestricted COR or a permission hit is recorded.
+                        if (bOutwardMissing || iOnCount > 0)
                         {
                             if (iOnCount > 5)
                             {
@@ -1268,7 +1284,8 @@ namespace Galdevia.ProVision.SAT.Model
                     }
 
                     // Calling party must be outward restricted
-                    if (!string.Equals(corRow.CallingPartyRestrictions, "outward", StringComparison.CurrentCultureIgnoreCase))
+                    bool bOutwardMissing = !string.Equals(corRow.CallingPartyRestrictions, "outward", StringComparison.CurrentCultureIgnoreCase);
+                    if (bOutwardMissing)
                         bRecLessCheck = false;
 
                     string sImmediateCORS = null;
@@ -1293,7 +1310,7 @@ namespace Galdevia.ProVision.SAT.Model
                         }
                     }
 
-                    if (!bRecLessCheck)
+                    if (bOutwardMissing || iOnCount > 0)
                     {
                         if (iCount < 5)
                         {
