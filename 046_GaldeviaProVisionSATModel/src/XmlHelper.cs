@@ -67,7 +67,7 @@ namespace Galdevia.ProVision.SAT.Model
             RuleExecution.Instance.RuleName = topic;
             /// Getting the RuleType from XML..
             var ruleTypes = from elements in xmlSAT.Elements("rules").Elements("rule")
-                            where (string)elements.Attribute("name") != null
+                            where (string)elements.Attribute("name") != null && (string)elements.Attribute("name") == topic
                             from steps in elements.Elements("steps").Elements("step")
                             select new { elements, steps };
             /// Get the Step element from XML based on the step name..
@@ -75,9 +75,9 @@ namespace Galdevia.ProVision.SAT.Model
                            where (string)p.steps.Attribute("name") == step
                            select new { severity = p.steps.Attribute("ruleType") };
 
-            // Only the step name is matched, across every named rule, so the topic does not narrow
-            // the search. If several rules share a step name, the last one in document order sets
-            // the severity.
+            // The step name is matched only within the named rule for the topic. If the same topic
+            // and step pair appears more than once, the last one in document order sets the
+            // severity.
             foreach (var specificStep in stepData)
             {
                 /// Creating an instance out of RuleExecution..
