@@ -509,7 +509,7 @@ namespace Galdevia.ProVision.CART.Model
                     // Breaking here skips AfterTopic for the cancelled topic and leaves every
                     // later topic's slots at their default values, so callers must not treat those
                     // as real outcomes.
-                    if (Instance.StopExecution)
+                    if (Instance.StopExecution && (!Instance.ExecutionStopped || result[topicIndex].Contains(CARTSuccess.Canceled)))
                     {
                         break;
                     }

@@ -305,7 +305,7 @@ namespace Galdevia.ProVision.SAT.Model
                     // Leaving here skips AfterTopic for the cancelled topic, and later topics keep
                     // their default results. StopExecution is read, not ExecutionStopped, so a
                     // request made during the final step still ends the outer loop.
-                    if (Instance.StopExecution)
+                    if (Instance.StopExecution && (!Instance.ExecutionStopped || success[t].Contains(SATSuccess.Cancelled)))
                     {
                         break;
                     }

@@ -277,7 +277,7 @@ namespace Galdevia.ProVision.SCT.Model
                     }
                     // Breaking here skips AfterTopic for the interrupted topic and leaves later
                     // topics' slots at their default value.
-                    if (Instance.StopExecution)
+                    if (Instance.StopExecution && (!Instance.ExecutionStopped || success[index].Contains(SCTSuccess.Cancelled)))
                         break;
                     this.AfterTopic(topic, success[index]);
                 }
