@@ -57,10 +57,9 @@ namespace Galdevia.ProVision.SCT.Model
         /// <param name="step">Step Name</param>
         public static void PopulateStepData(string topic, string step)
         {
-            // Filters by step name only; the topic argument is not used in the match, so a step
-            // name that appears under several rules matches each of them.
+            // Filters by topic and step name, so only the step under the given rule matches.
             var query = from rules in xmlSCT.Elements("rules").Elements("rule")
-                        where ((string)rules.Attribute("name") != null)
+                        where ((string)rules.Attribute("name") == topic)
                         from steps in rules.Elements("steps").Elements("step")
                         select new { TopicName = rules, StepName = steps } into stp
                         where (string)stp.StepName.Attribute("name") == step
