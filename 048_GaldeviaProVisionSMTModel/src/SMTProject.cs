@@ -560,8 +560,9 @@ public virtual string GetReportFilePath(string reportName, string subDirName, st
 				// explicitly.
 				if (ds.GetType().GetProperty(table.TableName, table.GetType()) == null)
 				{
-					FormatReportsForSaving(table);
-					ds.Merge(table);
+					DataTable saveTable = table.Copy();
+					FormatReportsForSaving(saveTable);
+					ds.Merge(saveTable);
 				}
 			}
 			if (bLog)

@@ -235,6 +235,20 @@ namespace SMT.Tests
 			Assert.Equal(new object[] { "Group Number, 3", "Group Number, 3", "6", "8000" }, report.Rows[0].ItemArray);
 		}
 
+		// Run Next with Auto Save on saves the project after the step: the report keeps only its own rows (the blank row that
+		// closes it in the file is not added to it).
+		[Fact]
+		public void AutoSaveKeepsReportRows()
+		{
+			CreateMergeProject("Merged", "m_mainFileNewMP");
+			Click("m_mainActionsComp");
+
+			Dialogs.Run(() => Click("m_mainActionsRunNext"));
+
+			Assert.True(Project.Saved);
+			Assert.Equal(new object[] { "Group Number, 3" }, Project.ProjectDS.Tables["Hunt Group Capacity"].Rows.Cast<DataRow>().Select(r => r[0]));
+		}
+
 		// Actions > Run All, topic by topic: the estimate's steps; then the merge's: the mapping step asks for new numbers of
 		// Sw2's hunt groups 2 and 3 (Sw1, the core, keeps its numbers), the feature access codes are taken from the core
 		// switch, and the merge report is written.
