@@ -184,7 +184,7 @@ namespace Galdevia.ProVision.SMT.Model
 			int capacity = -1;//defined no max
 
 			// This is an ordinal string comparison, so "10.0" sorts below "5.1" and "6.0" already
-			// passes here; the "6.0" branch below is reached only by versions below "5.1".
+			// passes here; the "6.0" branch below is checked on its own as well.
 			if (aSwitch.DeviceVersion.CompareTo("5.1") >= 0)
 			{
 				//changed check capacity spec for 5.1 5.1u CM6 SMT10.012.4
@@ -203,7 +203,7 @@ namespace Galdevia.ProVision.SMT.Model
 					}
 				}
 			}
-			else if (aSwitch.DeviceVersion.CompareTo("6.0") >= 0)
+			if (aSwitch.DeviceVersion.CompareTo("6.0") >= 0)
 			{
 				double callCenterRelease = GetCallCenterRelease();
 				if (featureName.Equals(POLICY_ROUTING_TABLE_FEAT))
