@@ -104,8 +104,7 @@ namespace Galdevia.ProVision.SuperTool.Model
                     }
 
                 }
-                new Exception("Invalid Address found starting at line " + iStart.ToString() + "."); //in case of any error
-                return -1;
+                throw new Exception("Invalid Address found starting at line " + iStart.ToString() + "."); //in case of any error
             }
         }
 
