@@ -87,8 +87,7 @@ namespace Galdevia.ProVision.SuperTool.Model
                     }
 
                 }
-                new Exception("Invalid Handle found starting at line " + iStart.ToString() + "."); //in case of any error
-                return -1;
+                throw new Exception("Invalid Handle found starting at line " + iStart.ToString() + "."); //in case of any error
             }
         }
 
