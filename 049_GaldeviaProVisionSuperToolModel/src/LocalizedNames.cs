@@ -90,8 +90,7 @@ namespace Galdevia.ProVision.SuperTool.Model
                     }
 
                 }
-                new Exception("Invalid Localized Name found starting at line " + iStart.ToString() + "."); //in case of any error
-                return -1;
+                throw new Exception("Invalid Localized Name found starting at line " + iStart.ToString() + "."); //in case of any error
             }
         }
 
