@@ -67,7 +67,7 @@ namespace Galdevia.ProVision.SuperTool.Model
                     string[] sa = l.Split(split, StringSplitOptions.RemoveEmptyEntries);
                     if (sa.GetLength(0) != 1)
                     {
-                        new Exception("Could not extract Set's Name at line " + i.ToString() + ".");
+                        throw new Exception("Could not extract Set's Name at line " + i.ToString() + ".");
                     }
                     m_sName = sa[0];
                 }
