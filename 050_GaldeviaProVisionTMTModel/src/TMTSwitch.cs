@@ -80,7 +80,9 @@ namespace Galdevia.ProVision.TMT.Model
 
                 // trim the .pvc from the switch name and return it (only few platforms have the extension)
                 int lastPeriod = passedName.LastIndexOf(PERIOD);
-                // "sw.pvc" gives "sw". A name without a period gives -1 and Substring throws.
+                // "sw.pvc" gives "sw". A name without a period is returned as it is.
+                if (lastPeriod < 0)
+                    return passedName;
                 return passedName.Substring(0, lastPeriod);
             }
         }
