@@ -90,7 +90,7 @@ namespace Galdevia.ProVision.TV.Data.Pages
             // diagonals (sqrt(2.25) = 1.5), gives diagonal*1.5/(2*sqrt(1-cos a)). For example, 4
             // machines with a diagonal of 2 give a = pi/2 and r = 3/(2*1) = 1.5, which is raised
             // to the floor of 6.
-            m_circleRadius = Math.Max(6, machineDiagonal * (Math.Sqrt(2.25)) / (2 * Math.Sqrt(1-Math.Cos(m_angleIncrement))));
+            m_circleRadius = (m_machineMap.Count < 2) ? 6 : Math.Max(6, machineDiagonal * (Math.Sqrt(2.25)) / (2 * Math.Sqrt(1-Math.Cos(m_angleIncrement))));
         }
 
 
