@@ -199,7 +199,7 @@ namespace Galdevia.ProVision.TV.Data.Pages
 			// This is the chord formula solved for r: a chord of length c across angle a has c =
 			// r*sqrt(2(1-cos a)). With 4 hubs, a = pi/2, the divisor is sqrt(2), so a machine
 			// width of 1 gives r = 2/1.414 = 1.41, and the floor of 5 wins.
-			m_innerCircleRadius = Math.Max( 5.0, ( constrDiagramMachineWidth * 2 ) / Math.Sqrt( 2 * ( 1 - Math.Cos( m_innerAngleIncrement ) ) ) );
+			m_innerCircleRadius = ( m_hubMachines.Count > 1 ) ? Math.Max( 5.0, ( constrDiagramMachineWidth * 2 ) / Math.Sqrt( 2 * ( 1 - Math.Cos( m_innerAngleIncrement ) ) ) ) : 5.0;
 
 			//Two circles - the outer machines....
 			if ( m_bUseTwoCircles && m_leafMachines.Count > 0 )
@@ -410,7 +410,8 @@ namespace Galdevia.ProVision.TV.Data.Pages
 							if ( gradient == 0 )
 							{
 								//Special case where the gradient is zero (either horizontal or vertical)...
-								ubIntercepts = lbIntercepts = constrDiagramMachineHeight / 2;
+								ubIntercepts = y1 + ( constrDiagramMachineHeight / 2 );
+								lbIntercepts = y1 - ( constrDiagramMachineHeight / 2 );
 							}
 							else if ( gradient > 0 )
 							{
@@ -530,7 +531,7 @@ namespace Galdevia.ProVision.TV.Data.Pages
 					}
 					else
 					{
-						foreach ( Machine hubMachine in m_hubMachines )
+						foreach ( Machine hubMachine in m_hubMachines.Concat( m_leafMachines ) )
 						{
 							foreach ( TVTables.ConnectionRow localConnectionRow in hubMachine.Connections )
 							{
@@ -883,7 +884,8 @@ namespace Galdevia.ProVision.TV.Data.Pages
 					aPos = AngularPosition( machine.XCoordinate - m_outerCircleRadius, machine.YCoordinate - m_outerCircleRadius );
 
 					//Check if the machine is within half the size of an arc...
-					if ( ( aPos > ( angularPosition - ( m_outerAngleIncrement / 2 ) ) ) && ( aPos < angularPosition + ( m_outerAngleIncrement / 2 ) ) )
+					double diff = Math.Abs( aPos - angularPosition ) % ( 2 * Math.PI );
+					if ( Math.Min( diff, ( 2 * Math.PI ) - diff ) < ( m_outerAngleIncrement / 2 ) )
 					{
 						return true;
 					}
