@@ -531,7 +531,8 @@ namespace Galdevia.ProVision.VV.Data.Pages
                 StepElement lGotoElement = mGotoElements[lGotoStep];
 
                 // ignore stop steps
-                if (lGotoStep.ResolvedStepReference.FlowchartType != FlowchartType.Stop)
+                if (lGotoStep.ResolvedStepReference != null && lGotoStep.ResolvedStepReference.FlowchartType != FlowchartType.Stop
+                    && mStepElements.ContainsKey(lGotoStep.ResolvedStepReference))
                 {
                     // get the goto step's element
                     Shape lGotoStepShape = mStepElements[lGotoStep.ResolvedStepReference].Shape;
