@@ -55,7 +55,7 @@ namespace Galdevia.ProVision.VV.Data.Pages {
 			mPaperWidth = mPage.PageWidth;
 			mPaperHeight = mPage.PageHeight;
 			// Centres the span of the five gaps between the six columns on the sheet. GetX adds
-			// this offset twice.
+			// this offset once.
 			mHorizontalOffset = (mPaperWidth - (ELEMENTS.Width - 1) * mMinHorizontalDistance) / 2;
 			// Grid rows start a quarter unit below the top panel.
 			mVerticalOffset = GetMaster("Top Panel").PageHeight + 0.25;
@@ -158,7 +158,7 @@ namespace Galdevia.ProVision.VV.Data.Pages {
 		protected override double GetX(Point point) {
 			// Columns 0 and 5 are pulled inward by a fifth of the column spacing so that markers
 			// there stay clear of the side panels.
-			double x = point.X * mMinHorizontalDistance + 2 * mHorizontalOffset;
+			double x = point.X * mMinHorizontalDistance + mHorizontalOffset;
 			if (point.X == 0) {
 				x += mMinHorizontalDistance * 0.2;
 			} else if (point.X == ELEMENTS.Width - 1) {
