@@ -133,6 +133,7 @@ namespace Galdevia.ProVision.VV.Data
             {
                 // delete the previously created temporary files
                 BaseConfig.DeleteFile(VVConfig.Instance.TemporaryDiagramsPath);
+                mTemporaryFiles.Clear();
 
                 // Every master is dropped on page 1 so that each temporary file holds every master
                 // and the same master list; later files can then contribute only their pages.
