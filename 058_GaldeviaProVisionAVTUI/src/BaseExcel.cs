@@ -76,6 +76,10 @@ namespace Galdevia.ProVision.AVT.UI
             // Runs synchronously; errors in the sheet are caught inside GenerateExcelDocument and
             // end in Exit.
             new ExcelCallback(GenerateExcelDocument).Invoke();
+            if (m_exc == null)
+            {
+                return;
+            }
             parameters = new object[1] { true };
             // Marks the book as saved so Excel does not ask to save when closed.
             m_objBook.GetType().InvokeMember("Saved",
@@ -333,6 +337,10 @@ namespace Galdevia.ProVision.AVT.UI
                 // Fills the current sheet; m_objSheet must already point at it because every
                 // formatting helper reads that field.
                 readAndSaveData(iIndex);
+                if (m_exc == null)
+                {
+                    return;
+                }
             }
 
             // Save, close and open follow in this order because Cleanup quits Excel and clears
@@ -412,9 +420,8 @@ namespace Galdevia.ProVision.AVT.UI
 
             ExitReport(errorMsg);
 
-            // Cleanup runs on a thread-pool thread because CloseExcel sleeps for a second after
-            // quitting.
-            new ExcelCallback(Cleanup).BeginInvoke(null, null);
+            // Cleanup runs on the calling thread so no caller keeps using the released objects.
+            Cleanup();
         }
 
         protected virtual void ExitReport(string errorMsg)
@@ -597,13 +604,13 @@ namespace Galdevia.ProVision.AVT.UI
 
                 string str = (string)GetRangeText(objRange);
                 // The bold part is the label before the hyphen, such as "Project Name " in
-                // "Project Name - X"; when there is no hyphen IndexOf is -1, which is still less
-                // than the length, so that branch is taken with -1.
+                // "Project Name - X"; when there is no hyphen IndexOf is -1 and the whole text is
+                // made bold.
                 int indexOfHyphen = str.IndexOf('-');
                 int endIndex = str.Length;
                 if (endIndex != 0)
                 {
-                    if (indexOfHyphen < endIndex)
+                    if (indexOfHyphen >= 0 && indexOfHyphen < endIndex)
                     {
                         SetRangeBold(objRange, 0, indexOfHyphen, true);
                     }

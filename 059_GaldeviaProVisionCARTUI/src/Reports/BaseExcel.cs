@@ -862,14 +862,14 @@ namespace Galdevia.ProVision.CART.UI.Reports
             object objRange = GetRange(m_objSheet, sCell, sCell);
             string text = (String)GetRangeText(objRange);
 
-            // The bold prefix runs up to the first '-'. When there is no dash, IndexOf returns -1,
-            // which is still less than the length, so the first branch runs with -1.
+            // The bold prefix runs up to the first '-'; when there is no dash the whole text is
+            // bold.
             int semiColon = text.IndexOf('-');
             int length = text.Length;
             if (length == 0)
                 return;
 
-            if (semiColon < length)
+            if (semiColon >= 0 && semiColon < length)
             {
                 SetRangeBold(objRange, 0, semiColon, true);
             }
