@@ -228,8 +228,7 @@ namespace Galdevia.ProVision.AMT.UI
             object _oRange = GetRange(m_objSheet, _sRange, _sRange);
             string _headerCellString = (string)GetRangeText(_oRange);
 
-            // Only the text before the first '-' is bolded; with no '-' the index is -1, which is
-            // below the length, so the first branch still runs with that index.
+            // Only the text before the first '-' is bolded; with no '-' the whole text is bolded.
             int _iCopyrightSymbolIndex = _headerCellString.IndexOf('-');
             int _iStringLength = _headerCellString.Length;
 
@@ -237,7 +236,7 @@ namespace Galdevia.ProVision.AMT.UI
             if( _iStringLength == 0 )
                 return;
 
-            if (_iCopyrightSymbolIndex < _iStringLength)
+            if (_iCopyrightSymbolIndex >= 0 && _iCopyrightSymbolIndex < _iStringLength)
             {
                 SetRangeBold(_oRange, 0, _iCopyrightSymbolIndex, true);
             }

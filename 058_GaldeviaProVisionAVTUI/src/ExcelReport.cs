@@ -223,7 +223,7 @@ namespace Galdevia.ProVision.AVT.UI
             int indexOfHyphen = str.IndexOf('-');
             int endIndex = str.Length;
             if (endIndex == 0) { return; }
-            if (indexOfHyphen < endIndex)
+            if (indexOfHyphen >= 0 && indexOfHyphen < endIndex)
             {
                 SetRangeBold(objRange, 0, indexOfHyphen, true);
             }
