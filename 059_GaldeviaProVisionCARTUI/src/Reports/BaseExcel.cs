@@ -287,7 +287,8 @@ namespace Galdevia.ProVision.CART.UI.Reports
 
                 // Each block is written with a single Value2 assignment, which uses far fewer COM
                 // calls than writing one cell at a time.
-                SetRangeData(range, iToplimited, iColumnCnt, sArrTmp);
+                if (iToplimited > 0)
+                    SetRangeData(range, iToplimited, iColumnCnt, sArrTmp);
             }
             return true;
         }
