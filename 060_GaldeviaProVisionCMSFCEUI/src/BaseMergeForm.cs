@@ -347,6 +347,11 @@ namespace Galdevia.ProVision.CMSFCE.UI
 
 		private void AddConfigToProject()
 		{
+			if (ds == null)
+			{
+				MessageBox.Show("No CMS merge has been selected.", "Please Select Merge", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				return;
+			}
 			if (m_treeViewCMSFCEProject.Nodes.Count < 1) // empty target
 			{
 				AddTargetCMS();
@@ -755,13 +760,13 @@ namespace Galdevia.ProVision.CMSFCE.UI
 			{            
 				// Only the target row takes the new project name; source rows keep their own
 				// project. Example: name "Merge1" and a source row from project "Site A", CMS
-				// "CMS2" give GetConfigPath("Merge1", "Site A - CMS2", config).
+				// "CMS2" give GetConfigPath("Merge1", "Site A - CMS2", ".sai", config).
 				CMSFCEDataset.CMSsRow row = ((TreeViewCMSItem) m_selectedProjects[i]).CMSsRow;
 
                 // the target project takes the changed name
                 if (i == 0) row.ProjectName = changedName; 
 
-                string configPath = CMSFCEConfig.GetConfigPath(m_textBoxProjectName.Text, row.ProjectName + " - " + row.CMSName, row.ConfigName);
+                string configPath = CMSFCEConfig.GetConfigPath(m_textBoxProjectName.Text, (i == 0) ? row.CMSName : row.ProjectName + " - " + row.CMSName, ".sai", row.ConfigName);
 				row.ConfigPath = configPath;
 			}
 		}
