@@ -63,9 +63,9 @@ namespace Galdevia.ProVision.CMSFCE.UI
 		}
 		public static string GetSwitchPath(TreeNode node)
 		{
-			char[] seperator = new char[] {'-'};
-			string[] arrayNodeInfo = node.Text.Split(seperator);
-			// Node text is expected as "project - switch"; text without a '-' throws
+			string[] seperator = new string[] {" - "};
+			string[] arrayNodeInfo = node.Text.Split(seperator, StringSplitOptions.None);
+			// Node text is expected as "project - switch"; text without a " - " throws
 			// IndexOutOfRangeException.
 			return BaseConfig.PVProjectsPath + "\\" + CMSFCEConfig.GetCMSPath(arrayNodeInfo[0].Trim(),arrayNodeInfo[1].Trim());
 		}
@@ -84,7 +84,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
 				
 				return false;
 			}
-			// Starts at 1, so the first row of CMSs is never checked for a mapping table; with
+			// Starts at 1: row 0 is the target CMS, which has no mapping table of its own; with
 			// zero or one row the result is true.
 			for(int i=1; i<count; i++)
 			{

@@ -70,10 +70,10 @@ namespace Galdevia.ProVision.SMT.UI
 
 		public static string GetSwitchPath(TreeNode node)
 		{
-			char[] sep = new char [] {'-'};
-			// Node text is expected as "project - switch"; text without a '-' makes items[1]
+			string[] sep = new string [] {" - "};
+			// Node text is expected as "project - switch"; text without a " - " makes items[1]
 			// throw.
-			string[] items = node.Text.Split(sep);
+			string[] items = node.Text.Split(sep, StringSplitOptions.None);
 			return BaseConfig.PVProjectsPath
 				+"\\"
 				+ SMTConfig.GetSwitchPath(items[0].Trim(), items[1].Trim());
