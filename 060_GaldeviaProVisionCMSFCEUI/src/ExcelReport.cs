@@ -91,7 +91,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
                 startIndex++;
             }
             // If an "Other Report" table exists but GetReport returns null, fewer tables are
-            // filled and trailing entries stay null.
+            // filled and the array is trimmed to the tables found.
             m_reportTables = new DataTable[count];
 						
 			j = 0;
@@ -126,6 +126,10 @@ namespace Galdevia.ProVision.CMSFCE.UI
 					}
 				}
 			}			
+			if (j < m_reportTables.Length)
+			{
+				Array.Resize<DataTable>(ref m_reportTables, j);
+			}
 		}
 		#endregion
 
