@@ -285,10 +285,10 @@ namespace Galdevia.ProVision.PvnData
 
         private void WriteString(string sString)
         {
-            // The prefix counts chars, which equals the byte count because ASCII encoding writes
-            // one byte per char; non-ASCII chars are stored as '?'.
-            WriteInt(sString.Length);
+            // The prefix counts the bytes written by ASCII encoding; non-ASCII chars are stored
+            // as '?'.
             byte[] bytes = Encoding.ASCII.GetBytes(sString);
+            WriteInt(bytes.Length);
             m_FileIO.Write(bytes, 0, bytes.Length);
         }
 
