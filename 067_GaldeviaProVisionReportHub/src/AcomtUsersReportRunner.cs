@@ -198,6 +198,7 @@ namespace Galdevia.ProVision.ReportHub
                                     if (sCP == saRetCP[iCP, 0])
                                     {
                                         // for each point
+                                        bool bNoRow = false;
                                         for (int iPoint = 0; iPoint < 6; iPoint++)
                                         {
                                             // An empty point is skipped, not taken as the end, so
@@ -214,6 +215,7 @@ namespace Galdevia.ProVision.ReportHub
                                             if (iPoint == 0 && (ePt == PointType.eHG || ePt == PointType.eVdn || ePt == PointType.eAttd || ePt == PointType.eUnknown))
                                             {
                                                 // omit this entry
+                                                bNoRow = true;
                                                 break;
                                             }
 
@@ -222,6 +224,11 @@ namespace Galdevia.ProVision.ReportHub
                                             // announcement table becomes an announcement note. At
                                             // the first point it never becomes a station row.
                                             bool bIsAnnouncement = ProcessAsAnnouncement(sVal, saRetAnn, iRowAnn, ref sAnnName);
+                                            if (iPoint == 0 && ePt == PointType.eExtension && bIsAnnouncement)
+                                            {
+                                                bNoRow = true;
+                                                break;
+                                            }
 
                                             if (ePt == PointType.eCAG && iPoint == 0)
                                             {
@@ -381,8 +388,9 @@ namespace Galdevia.ProVision.ReportHub
                                         }
 
                                         // Column 7 names the next coverage path in the chain.
-                                        // Without one, the search for this station path ends here.
-                                        if (string.IsNullOrEmpty(saRetCP[iCP, 7])) break;
+                                        // Without one, or when no row was added, the search for
+                                        // this station path ends here.
+                                        if (bNoRow || string.IsNullOrEmpty(saRetCP[iCP, 7])) break;
 
                                         // Seeding with the current path stops a chain that leads
                                         // back to it.
