@@ -217,7 +217,16 @@ namespace Galdevia.ProVision.ReportHub
                             string[,] validData = new string[iCount, datafids.Count()];
                             // Missing-skill rows read record columns 0, 2, 3 and 4, so the format
                             // needs at least five FIDs.
-                            missingSkillsData = new string[iCount, datafids.Count() - 1];
+                            string[,] grownMissing = new string[iMissingSkills + iCount, datafids.Count() - 1];
+                            if (missingSkillsData != null)
+                            {
+                                for (int i = 0; i < iMissingSkills; i++)
+                                {
+                                    for (int j = 0; j < Math.Min(missingSkillsData.GetLength(1), grownMissing.GetLength(1)); j++)
+                                        grownMissing[i, j] = missingSkillsData[i, j];
+                                }
+                            }
+                            missingSkillsData = grownMissing;
                             for (int i = 0; i < total; i++)
                             {
                                 // Rows missing a key or a group name stay off the sheet. A key
