@@ -1125,9 +1125,9 @@ namespace Galdevia.ProVision.ReportHub
                                 string sRetEmbVal = saRet1[iLoopCnt, jLoop];
                                 if (sRetEmbVal != string.Empty && sRetEmbVal != " ")
                                 {
-                                    sRetEmbVal.TrimStart(new char[] { ' ' });
+                                    sRetEmbVal = sRetEmbVal.TrimStart(new char[] { ' ' });
 
-                                    if (Array.IndexOf(arrMCRSCNMCNSCR, sRetEmbVal.Substring(0, 3)) > -1)
+                                    if (sRetEmbVal.Length >= 3 && Array.IndexOf(arrMCRSCNMCNSCR, sRetEmbVal.Substring(0, 3)) > -1)
                                     {
                                         saRet[iLoopCnt, 3] = sRetEmbVal;
                                         saRet[iLoopCnt, 4] = sRetEmbVal;
@@ -1226,7 +1226,7 @@ namespace Galdevia.ProVision.ReportHub
                             {
                                 isCheck1 = saRet[iLoopCnt, 6].IndexOf(' ', 0);
                                 isCheck2 = saRet[iLoopCnt, 6].IndexOf(' ', isCheck1 + 1);
-                                isCheck3 = saRet[iLoopCnt, 6].IndexOf(' ', isCheck2 + 1);
+                                isCheck3 = isCheck2 != -1 ? saRet[iLoopCnt, 6].IndexOf(' ', isCheck2 + 1) : -1;
 
                                 if (isCheck3 != -1)
                                 {
