@@ -124,8 +124,8 @@ namespace Galdevia.ProVision.ReportHub
             
             //Tell the spreadsheet how many sheets it will contain.
             m_report.SetWorkSheets(worksheetList.Count);
-            // iFieldRow is never reset between worksheets, so each block is written below all rows
-            // written before it, starting at row 2.
+            // iFieldRow is reset for each worksheet, so each block is written below all rows
+            // written before it on that sheet, starting at row 2.
             int iSheetNum = 0;
             int iFieldRow = 2;
 
@@ -134,6 +134,7 @@ namespace Galdevia.ProVision.ReportHub
             {
                 if (!worker.CancellationPending)
                 {                
+                    iFieldRow = 2;
                     //Get the fields needed.
                     List<DataRow> fields = m_adapter.GetDisplayData(m_detailsData.ReportType, worksheetName);
                     rep.SetLabel(String.Format("Populating {0} worksheet ...", worksheetName));
@@ -201,6 +202,8 @@ namespace Galdevia.ProVision.ReportHub
                                     if (dataArray[i, 0].Length != 0 && dataArray[i, 0] != "")
                                     {
                                         dataArray[i, 1] = dictTableHeadingTranslation[tableName];
+                                        for (int c = 0; iDataOffset != i && c < dataArray.GetLength(1); c++)
+                                            dataArray[iDataOffset, c] = dataArray[i, c];
                                         iDataOffset++;
                                     }
                                     else
