@@ -501,7 +501,7 @@ namespace Galdevia.ProVision.ReportHub
 
             CallQueues.PhoneNumber = string.Join(", ",
                                                 from s in lstPortingData
-                                                where s.Item1.Contains(values[0]) && s.Item2 != string.Empty
+                                                where s.Item1 == values[0] && s.Item2 != string.Empty
                                                 select s.Item2);
 
             QueueList.Add(CallQueues);
@@ -515,14 +515,14 @@ namespace Galdevia.ProVision.ReportHub
             IVRs.MenuName = values[0];
             IVRs.PhoneNumber = string.Join(", ",
                                                 from s in lstPortingData
-                                                where s.Item1.Contains(values[0]) && s.Item2 != string.Empty
+                                                where s.Item1 == values[0] && s.Item2 != string.Empty
                                                 select s.Item2);
             // Prompts are taken from columns 12, 14, 16 and 18, and only when column 12 is
             // non-empty. Empty later slots still leave their ", " separators.
             IVRs.PromptName = values[12] != string.Empty ? string.Join(", ", new[] { values[12], values[14], values[16], values[18] }) : string.Empty;
             // Same route match as PhoneNumber, but each distinct Item3 appears only once.
             IVRs.Notes = string.Join(", ", (from s in lstPortingData
-                                            where s.Item1.Contains(values[0]) && s.Item2 != string.Empty
+                                            where s.Item1 == values[0] && s.Item2 != string.Empty
                                             select s.Item3).ToArray().Distinct());
             // The extensions pair with the prompts in the odd columns 13 to 19, under the same
             // rule keyed on column 13.
