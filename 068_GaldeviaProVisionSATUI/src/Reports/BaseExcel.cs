@@ -73,6 +73,8 @@ namespace Galdevia.ProVision.SAT.UI.Reports
 
         protected int maxColumnsCount;
         private int nSheet;
+        private bool m_fillingSheets;
+        private bool m_sheetFailed;
 
         #endregion
 
@@ -230,11 +232,11 @@ namespace Galdevia.ProVision.SAT.UI.Reports
         /// </summary>
         protected virtual bool PopulateSpreadsheet(int iColumnCnt, string[,] saRet, string[] colorCodeForEachRow)
         {
-            // Number of blocks is (m_rowCount + 1) / ROWS_AT_ONCE, rounded up. For example,
-            // m_rowCount = 700 gives 701 / 333 = 2 with a remainder of 35, so three blocks.
-            int tRows = ((m_rowCount + 1) / ROWS_AT_ONCE);
+            // Number of blocks is m_rowCount / ROWS_AT_ONCE, rounded up. For example,
+            // m_rowCount = 700 gives 700 / 333 = 2 with a remainder of 34, so three blocks.
+            int tRows = (m_rowCount / ROWS_AT_ONCE);
 
-            if (((m_rowCount + 1) % ROWS_AT_ONCE) != 0)
+            if ((m_rowCount % ROWS_AT_ONCE) != 0)
             {
                 tRows++;
             }
@@ -597,9 +599,11 @@ namespace Galdevia.ProVision.SAT.UI.Reports
 
             // The stop flag is checked before each sheet, so a stop takes effect at the next table
             // and no sheets after it are filled.
+            m_fillingSheets = true;
+            m_sheetFailed = false;
             for (int i = 0; i < tableNames.Length; i ++)
             {
-                if (GenerateReport.Instance.ReportGenerationStopped is false)
+                if (GenerateReport.Instance.ReportGenerationStopped is false && !m_sheetFailed)
                 {
                     ReportGenerationProgress(i, cultureInfo.ToTitleCase(tableNames[i].ToLower()));
 
@@ -625,7 +629,9 @@ namespace Galdevia.ProVision.SAT.UI.Reports
                 }
             }
 
-            if (GenerateReport.Instance.ReportGenerationStopped is false)
+            m_fillingSheets = false;
+
+            if (GenerateReport.Instance.ReportGenerationStopped is false && !m_sheetFailed)
             {
                 ReportGenerationProgress(tableNames.Length, "Finished");
                 SaveWorkBook();
@@ -699,8 +705,9 @@ namespace Galdevia.ProVision.SAT.UI.Reports
         }
 
         /// <summary>
-        /// Reports the error and closes the application without prompting. The cleanup runs on a
-        /// thread-pool thread, so this method returns before the application has closed.
+        /// Reports the error and closes the application without prompting. Outside the sheet loop
+        /// the cleanup runs on a thread-pool thread, so this method returns before the application
+        /// has closed; inside the loop the loop itself cleans up after the current sheet.
         /// </summary>
         protected void Exit(string errorMsg)
         {
@@ -725,6 +732,12 @@ namespace Galdevia.ProVision.SAT.UI.Reports
 
             //send back a copy of the error message
             ExitReport(errorMsg);
+
+            if (m_fillingSheets)
+            {
+                m_sheetFailed = true;
+                return;
+            }
 
             //This method may take some time to complete. Start the Cleanup asynchronously.
             new ExcelCallback(Cleanup).BeginInvoke(null, null);
@@ -1053,7 +1066,7 @@ namespace Galdevia.ProVision.SAT.UI.Reports
             int TotalTextLength = cellText.Length;
             if (TotalTextLength != 0)
             {
-                if (indexOfDashSymbol < TotalTextLength)
+                if (indexOfDashSymbol >= 0)
                 {
                     SetRangeBold(objRange, 0, indexOfDashSymbol, true);    //Just bolding Information now
                 }
@@ -1081,7 +1094,7 @@ namespace Galdevia.ProVision.SAT.UI.Reports
             int TotalTextLength = cellText.Length;
             if (TotalTextLength != 0)
             {
-                if (indexOfAtSymbol < TotalTextLength)
+                if (indexOfAtSymbol >= 0)
                 {
                     SetRangeBold(objRange, 0, indexOfAtSymbol, true);
                 }
@@ -1114,7 +1127,7 @@ namespace Galdevia.ProVision.SAT.UI.Reports
             }
             else
             {
-                if (indexOfDashSymbol < TotalTextLength)
+                if (indexOfDashSymbol >= 0)
                 {
                     SetRangeBold(objRange, 0, indexOfDashSymbol, true);
                 }
@@ -1157,7 +1170,7 @@ namespace Galdevia.ProVision.SAT.UI.Reports
                 }
                 else
                 {
-                    if (indexOfColonSymbol < TotalTextLength)
+                    if (indexOfColonSymbol >= 0)
                     {
                         SetRangeBold(objRange, 0, indexOfColonSymbol, true);
                     }
@@ -1385,6 +1398,7 @@ namespace Galdevia.ProVision.SAT.UI.Reports
             }
             catch (Exception ex)
             {
+                m_fillingSheets = false;
                 // This type-library error usually means the installed application and the regional
                 // settings use different languages, so it gets its own message.
                 if (ex.Message.Contains("Old format or invalid type library.") ||
