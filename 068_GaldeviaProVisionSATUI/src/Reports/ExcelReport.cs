@@ -630,11 +630,11 @@ namespace Galdevia.ProVision.SAT.UI.Reports
 
 				// This test reads the risk text left by the last rule sheet, not sHeaderDesc, so
 				// the note appears only when some earlier step had risk text. The note goes in the
-				// column where the header loop stopped.
+				// first column.
 				if (!string.IsNullOrEmpty(strSecurityRisk))
 				{
 					iRow++;
-					saRet[iRow, iColNum] = sHeaderDesc;
+					saRet[iRow, 0] = sHeaderDesc;
 					m_iSecurityRiskLength = GetExcelRowsRequiredForText(sHeaderDesc, m_RuleTopic);
 					iRow = iRow + m_iSecurityRiskLength;
 				}
@@ -664,10 +664,10 @@ namespace Galdevia.ProVision.SAT.UI.Reports
 			// The column count is stored for the base formatting helpers.
 			maxColumnsCount = iColumnCnt;
 
-			// The row advances must mirror the row layout of SettingData exactly: title, blank
-			// row, then the feature heading.
+			// The row advances must mirror the row layout of SettingData exactly: title, then
+			// the feature heading.
 			ProcessHeaderCells(iIndex, iColumnCnt , 13);//heading
-			iIndex = iIndex + 2;
+			iIndex++;
 
 			#region print End to End Rh
 
@@ -704,10 +704,13 @@ namespace Galdevia.ProVision.SAT.UI.Reports
 				ProcessHeaderCells(iIndex, iColumnCnt, 10);//heading
 				iIndex++;
 
-				// A single row is formatted for the step description even when that step has none,
-				// so the rows after it can be offset from the data.
-				ProcessDescriptionCells(iIndex, iColumnCnt, 1);//description
-				iIndex++;
+				// A single row is formatted for the step description only when that step has one,
+				// as in the fill pass.
+				if (!string.IsNullOrEmpty(XmlHelper.GetDescriptionForStep(m_RuleTopic, step)))
+				{
+					ProcessDescriptionCells(iIndex, iColumnCnt, 1);//description
+					iIndex++;
+				}
 
 				// Status row; it is formatted for every step, including steps that were not
 				// executed.
