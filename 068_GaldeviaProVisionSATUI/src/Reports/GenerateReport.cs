@@ -337,6 +337,7 @@ namespace Galdevia.ProVision.SAT.UI.Reports
         private void GenerateBaseReport(bool isAdvanced)
         {
             m_WordReport = new WordReport();
+            m_WordAppendixReport = null;
             m_WordReport.Missing = Type.Missing;
             m_WordReport.WordApplication = new Word.Application();
 
@@ -644,6 +645,10 @@ namespace Galdevia.ProVision.SAT.UI.Reports
                                             if (!AppendixChangesMadeStepsList.Contains(step))
                                             {
                                                 AppendixChangesMadeStepsList.Add(step);
+                                            }
+                                            if (!AppendixCategoryList.Contains(topic))
+                                            {
+                                                AppendixCategoryList.Add(topic);
                                             }
                                         }
                                         else
@@ -1034,10 +1039,12 @@ namespace Galdevia.ProVision.SAT.UI.Reports
                 {
                     //Saving Word Report to For Log
                     m_wordReportMainFilePath = m_WordReport.SaveWordDocument(m_ProjectName, m_Config);
+                    m_wordReportAppendixFilePath = null;
                     
                     if(isAdvanced)
                     {
                         m_isWordAdvancedReportReady = true;
+                        m_isWordBasicReportReady = false;
                         if (m_WordAppendixReport != null)
                         {                            
                             m_wordReportAppendixFilePath = m_WordAppendixReport.SaveWordDocument(string.Format(CultureInfo.CurrentCulture, "{0}_AppendixB", ProjectName), m_Config);
@@ -1047,12 +1054,13 @@ namespace Galdevia.ProVision.SAT.UI.Reports
                     else
                     {
                         m_isWordBasicReportReady = true;
+                        m_isWordAdvancedReportReady = false;
                     }
 
                     m_WordReport.Cleanup(isAdvanced);
                     
                     WindowHelper.OpenFileInDefaultEditor(m_wordReportMainFilePath);
-                    // The appendix path is a field that is kept from earlier runs.
+                    // The appendix path is set only when this run produced an appendix.
                     if (isAdvanced && (!string.IsNullOrEmpty(m_wordReportAppendixFilePath)))
                     {
                         WindowHelper.OpenFileInDefaultEditor(m_wordReportAppendixFilePath);
@@ -1070,6 +1078,10 @@ namespace Galdevia.ProVision.SAT.UI.Reports
                     }
 
                     m_WordReport.Cleanup(isAdvanced);
+                    if (m_WordAppendixReport != null)
+                    {
+                        m_WordAppendixReport.Cleanup(isAdvanced);
+                    }
                 }
             }
             catch (Exception ex)
@@ -1103,6 +1115,10 @@ namespace Galdevia.ProVision.SAT.UI.Reports
                 // Exit runs on any failure, and m_WordReport may be from a partially constructed
                 // run.
                 m_WordReport.Exit("Failed to initialize MS Word.");
+                if (m_WordAppendixReport != null)
+                {
+                    m_WordAppendixReport.Exit("Failed to initialize MS Word.");
+                }
             }
         }
 
@@ -1117,10 +1133,12 @@ namespace Galdevia.ProVision.SAT.UI.Reports
                 {
                     //Saving Word Report to For Log
                     m_pdfReportMainFilePath = m_WordReport.ExportAsPDF(m_ProjectName, m_Config);
+                    m_pdfReportAppendixFilePath = null;
 
                     if(isAdvanced)
                     {
                         m_isPdfAdvancedReportReady = true;
+                        m_isPdfBasicReportReady = false;
                         if (m_WordAppendixReport != null)
                         {                            
                             m_pdfReportAppendixFilePath = m_WordAppendixReport.ExportAsPDF(string.Format(CultureInfo.CurrentCulture, "{0}_AppendixB", ProjectName), m_Config);
@@ -1130,6 +1148,7 @@ namespace Galdevia.ProVision.SAT.UI.Reports
                     else
                     {
                         m_isPdfBasicReportReady = true;
+                        m_isPdfAdvancedReportReady = false;
                     }
                     m_WordReport.Cleanup(isAdvanced);
 
@@ -1151,6 +1170,10 @@ namespace Galdevia.ProVision.SAT.UI.Reports
                     }
                     
                     m_WordReport.Cleanup(isAdvanced);
+                    if (m_WordAppendixReport != null)
+                    {
+                        m_WordAppendixReport.Cleanup(isAdvanced);
+                    }
                 }
             }
             catch (Exception ex)
