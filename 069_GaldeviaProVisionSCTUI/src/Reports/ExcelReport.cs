@@ -181,8 +181,8 @@ namespace Galdevia.ProVision.SCT.UI.Reports
                 //Description                
                 strStepStatus = XmlHelper.GetDescriptionForStep(m_RuleTopic, step);
 
-                // ConfigureSpreadsheet always formats one description row here, so a step without
-                // a description shifts the formatting of the rows that follow.
+                // ConfigureSpreadsheet formats a description row only when the step has a
+                // description, matching the row written here.
                 if (!string.IsNullOrEmpty(strStepStatus))
                 {
                     saRet[iRow, iColumn] = strStepStatus;
@@ -202,6 +202,10 @@ namespace Galdevia.ProVision.SCT.UI.Reports
                     else if (Success.success == SCTSuccess.NoRecords.ToString())
                     {
                         saRet[iRow, iColumn] = string.Format("{0}: {1}", "Execution Status", "No Records");
+                        iRow++;
+                    }
+                    else
+                    {
                         iRow++;
                     }
                 }
@@ -409,8 +413,8 @@ namespace Galdevia.ProVision.SCT.UI.Reports
 
             //Set the report name
             ProcessHeaderCells(iColumn, iColumnCnt, 13);
-            // Skip the title row and the blank row after it, matching SettingData.
-            iColumn = iColumn + 2;
+            // Skip the title row, matching SettingData.
+            iColumn = iColumn + 1;
 
             //Set the Feature description header
             ProcessHeaderCells(iColumn, iColumnCnt, 10);
@@ -426,8 +430,11 @@ namespace Galdevia.ProVision.SCT.UI.Reports
                 iColumn++;
 
                 //Description            
-                ProcessDescriptionCells(iColumn, iColumnCnt, 1);
-                iColumn++;
+                if (!string.IsNullOrEmpty(XmlHelper.GetDescriptionForStep(m_RuleTopic, step)))
+                {
+                    ProcessDescriptionCells(iColumn, iColumnCnt, 1);
+                    iColumn++;
+                }
 
                 ProcessHeaderCells(iColumn, iColumnCnt, 9);
                 iColumn++;
@@ -435,10 +442,8 @@ namespace Galdevia.ProVision.SCT.UI.Reports
                 var Success = (from steps in CMTables.ReportData.StepRunState.Where(steps => steps.Step.ToLower() == step.ToLower())
                                select new { success = steps.Success }).FirstOrDefault();
 
-                // Tables are formatted only when a run state exists, but SettingData writes them
-                // either way. A step with tables and no run state gets its rows written without
-                // formatting, and the recommendation formatting shifts up.
-                if (Success != null)
+                // Tables are formatted whether or not a run state exists, as SettingData writes
+                // them either way.
                 {
                     foreach (System.Data.DataTable m_Table in CMTableData.GetTableDataForStep(m_RuleTopic, step))
                     {
