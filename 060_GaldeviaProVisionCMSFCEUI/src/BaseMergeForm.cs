@@ -651,14 +651,14 @@ namespace Galdevia.ProVision.CMSFCE.UI
 
 			// The parent is the root, so the target CMS was renamed. The item name follows so that
 			// RemoveFromSelectedList still matches the node text.
-			if (e.Node.Parent == m_treeViewCMSFCEProject.TopNode) 
+			if (e.Node.Parent == m_treeViewCMSFCEProject.Nodes[0]) 
 			{               
                 TreeViewCMSItem cmsItem = (TreeViewCMSItem) m_selectedProjects[0];
 				cmsItem.CMSName = e.Label;
 				cmsItem.CMSsRow.CMSName = e.Label;
                 cmsItem.CMSsRow.ConfigPath = CMSFCEConfig.GetConfigPath(cmsItem.CMSsRow.ProjectName, e.Label, cmsItem.CMSsRow.ConfigName);
             }
-            else if (e.Node.Parent == m_treeViewCMSFCEProject.TopNode.FirstNode)
+            else if (e.Node.Parent == m_treeViewCMSFCEProject.Nodes[0].Nodes[0])
 			{
 				// The parent is the target CMS, so the target config was renamed.
 				TreeViewCMSItem cmsItem = (TreeViewCMSItem) m_selectedProjects[0];

@@ -521,14 +521,14 @@ namespace Galdevia.ProVision.SMT.UI
       private void m_treeViewSMProject_AfterLabelEdit(object sender, NodeLabelEditEventArgs e) {
          // Label is null when the edit is cancelled or the text is left unchanged.
          if (e.Label == null) return;
-         if (e.Node.Parent == m_treeViewSMProject.TopNode) { // Target switch
+         if (e.Node.Parent == m_treeViewSMProject.Nodes[0]) { // Target switch
             TreeViewSwitchItem tvSwitch = (TreeViewSwitchItem)m_selectedProjects[0];
             tvSwitch.SwitchName = e.Label;
             // Both the item and the row name are updated so RemoveFromSelectedList still finds
             // this entry by node text.
             tvSwitch.SwitchesRow.SwitchName = e.Label;
             tvSwitch.SwitchesRow.ConfigPath = SMTConfig.GetConfigPath(tvSwitch.SwitchesRow.ProjectName, e.Label, tvSwitch.SwitchesRow.ConfigName);
-         } else if (e.Node.Parent == m_treeViewSMProject.TopNode.FirstNode) { // Target config
+         } else if (e.Node.Parent == m_treeViewSMProject.Nodes[0].Nodes[0]) { // Target config
             TreeViewSwitchItem tvSwitch = (TreeViewSwitchItem)m_selectedProjects[0];
             tvSwitch.SwitchesRow.ConfigName = e.Label;
             tvSwitch.SwitchesRow.ConfigPath = SMTConfig.GetConfigPath(tvSwitch.SwitchesRow.ProjectName, tvSwitch.SwitchesRow.SwitchName, e.Label);
@@ -623,7 +623,7 @@ namespace Galdevia.ProVision.SMT.UI
             }
             // Unlike the add methods, an empty name is used as is here rather than
             // DEFAULT_PROJECT_NAME.
-            string configPath = SMTConfig.GetConfigPath(m_textBoxProjectName.Text, row.ProjectName + " - " + row.SwitchName, row.ConfigName);
+            string configPath = SMTConfig.GetConfigPath(m_textBoxProjectName.Text, (i == 0) ? row.SwitchName : row.ProjectName + " - " + row.SwitchName, row.ConfigName);
             row.ConfigPath = configPath;
          }
       }

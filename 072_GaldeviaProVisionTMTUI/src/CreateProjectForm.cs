@@ -172,11 +172,11 @@ namespace Galdevia.ProVision.TMT.UI
         private void m_treeTarget_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
         {
             // Once user edits the node names, don't autofil any more
-            if (e.Node.Parent == m_treeTarget.TopNode)
+            if (e.Node.Parent == m_targetProjectNode)
             {
                 m_targetSwitchNameEdited = true;
             }
-            else if (e.Node.Parent == m_treeTarget.TopNode.FirstNode)
+            else if (e.Node.Parent == m_targetProjectNode.FirstNode)
             {
                 m_targetConfigNameEdited = true;
             }
