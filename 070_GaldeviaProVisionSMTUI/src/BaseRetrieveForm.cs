@@ -132,7 +132,7 @@ namespace Galdevia.ProVision.SMT.UI
 				m_comboBoxSourcePlatform.SelectedIndex = 0;
 			}
 
-			m_bItemsNonEmpty &= (m_comboBoxSourcePlatform.Items.Count > 0);
+			m_bItemsNonEmpty = (m_comboBoxSwitchMerge.Items.Count > 0) && (m_comboBoxSourcePlatform.Items.Count > 0);
         }
 
         private void m_textBoxProjectName_Leave(object sender, System.EventArgs e)
