@@ -65,26 +65,14 @@ namespace SAT.Tests
 		private static void WriteLogins(string config, params string[] logins)
 		{
 			Directory.CreateDirectory(config);
-			Table table = new TableClass();
-			Assert.True(table.Open("list logins", Path.Combine(config, "list logins.tbl")));
-			foreach (string login in logins)
-			{
-				TableRecord record = new TableRecordClass();
-				string[] values = { login, "customer", "**Never logged in**", "never" };
-				for (int i = 0; i < values.Length; i++)
-				{
-					record.Set((i + 1) << 16, values[i]);
-				}
-				table.Append(record);
-			}
-			table.Close();
+			WriteTable(config, "list logins", logins.Select(login => new[] { login, "customer", "**Never logged in**", "never" }).ToArray());
 		}
 
-		// A form of the current config, one record a row (field IDs 1 << 16 on).
-		private void WriteTable(string form, params string[][] records)
+		// A form of a config, one record a row (field IDs 1 << 16 on).
+		private static void WriteTable(string config, string form, params string[][] records)
 		{
 			Table table = new TableClass();
-			Assert.True(table.Open(form, Path.Combine(m_config, form + ".tbl")));
+			Assert.True(table.Open(form, Path.Combine(config, form + ".tbl")));
 			foreach (string[] values in records)
 			{
 				TableRecord record = new TableRecordClass();
@@ -156,8 +144,8 @@ namespace SAT.Tests
 		[Fact]
 		public void VectorStepSortsCollectAndRouteToVectors()
 		{
-			WriteTable("system-parameters customer-options", new[] { "n", "y", "y" });
-			WriteTable("vector", new[] { "1", "1", "collect" }, new[] { "1", "2", "route-to", "9123" }, new[] { "2", "1", "route-to", "9155" }, new[] { "3", "1", "collect" });
+			WriteTable(m_config, "system-parameters customer-options", new[] { "n", "y", "y" });
+			WriteTable(m_config, "vector", new[] { "1", "1", "collect" }, new[] { "1", "2", "route-to", "9123" }, new[] { "2", "1", "route-to", "9155" }, new[] { "3", "1", "collect" });
 			NewProject(false);
 
 			RunStep("Additional Security Measures from SAT Report", "Check for Vectors with collect digits and route-to");
@@ -169,8 +157,8 @@ namespace SAT.Tests
 		[Fact]
 		public void RestrictionOverrideStepPassesOverUndefinedCor()
 		{
-			WriteTable("cor", new[] { "1", "0", "outward", "Staff", "n", "n", "all" });
-			WriteTable("list usage cor", new[] { "9" }, new[] { "1" });
+			WriteTable(m_config, "cor", new[] { "1", "0", "outward", "Staff", "n", "n", "all" });
+			WriteTable(m_config, "list usage cor", new[] { "9" }, new[] { "1" });
 			NewProject(false);
 
 			RunStep("Limit Calling Permissions", "Check Restriction Override settings in COR");
