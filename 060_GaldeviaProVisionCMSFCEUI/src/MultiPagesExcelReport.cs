@@ -262,9 +262,8 @@ namespace Galdevia.ProVision.CMSFCE.UI
             int iColumnsCount = m_reportTables[0].Columns.Count;
             FormatColHeader(iColumnsCount, iHeaderRow, sWorksheetName, objStartCol);
            
-            // This uses the page's end index rather than its row count, so on pages after the
-            // first the offset lies beyond the data.
-            iHeaderRow = iHeaderRow + m_pageRows[m_currPage, 1] + 1;
+            // This uses the page's row count, so on every page the offset follows the data.
+            iHeaderRow = iHeaderRow + (m_pageRows[m_currPage, 1] - m_pageRows[m_currPage, 0]) + 1;
 
             ProcessHeaderCells(iHeaderRow);
 
