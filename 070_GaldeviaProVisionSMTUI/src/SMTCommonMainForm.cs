@@ -144,8 +144,8 @@ namespace Galdevia.ProVision.SMT.UI
 			}
 
 			// Blue text marks the topic of the selected step; this reads m_selectedStep.TopicsRow
-			// without a null check, so it expects a step to be selected while topics are painted.
-			if (row == m_selectedStep.TopicsRow)
+			// only when a step is selected, otherwise the topic text stays black.
+			if (m_selectedStep != null && row == m_selectedStep.TopicsRow)
 			{
 				e.ForeBrush = Brushes.Blue;
 			}
