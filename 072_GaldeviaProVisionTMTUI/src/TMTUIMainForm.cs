@@ -620,7 +620,7 @@ namespace Galdevia.ProVision.TMT.UI
 				e.BackBrush = Brushes.White;
 			
 			// Set forecolor
-			if (rowTopic == m_selectedStep.TopicsRow)
+			if (m_selectedStep != null && rowTopic == m_selectedStep.TopicsRow)
 				e.ForeBrush = Brushes.Blue;
 			else
 				e.ForeBrush = Brushes.Black;
