@@ -363,6 +363,10 @@ namespace Galdevia.ProVision.WFO_Helper
             // A worker exception skips the summary and goes straight to Complete.
             if (e.Cancelled || e.Error != null)
             {
+                if (e.Error != null)
+                {
+                    Logger.Instance.Log(Logger.Severity.ERROR, "Cannot prepare ProVision table \"" + WfoData.Instance.CurrentTable + "\": " + e.Error.Message);
+                }
                 Complete();
             }
             else
