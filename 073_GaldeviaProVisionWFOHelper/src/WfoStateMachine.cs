@@ -742,8 +742,8 @@ namespace Galdevia.ProVision.WFO_Helper
             dOriginal.Add("Japanese", "japanese");
             dOriginal.Add("Korean", "korean");
             dOriginal.Add("Brazilian Portuguese", "portuguesebr");
-            dOriginal.Add("Customer Defined Prompts", "russian");
-            dOriginal.Add("Spanish", "custom");
+            dOriginal.Add("Customer Defined Prompts", "custom");
+            dOriginal.Add("Spanish", "spanish");
             dOriginal.Add("", "english");
 
             try
