@@ -45,6 +45,7 @@ namespace WFO_QA_Validate
         bool m_bRunPgrsBar;
         bool m_bReadyToUse;
         bool m_bWrongInputFile;
+        Exception m_reportError;
 
         public ProcessingForm(CustomerDetails st_custDetails)
         {            
@@ -86,10 +87,26 @@ namespace WFO_QA_Validate
             
             this.m_bkgWorker1 = new System.ComponentModel.BackgroundWorker();
             this.m_bkgWorker1.DoWork += new DoWorkEventHandler(BackgroundWorker1_DoWork);
+            this.m_bkgWorker1.RunWorkerCompleted += new RunWorkerCompletedEventHandler(BackgroundWorker1_RunWorkerCompleted);
             this.m_bkgWorker1.RunWorkerAsync(500);
 
             this.m_bkgWorker2 = new System.ComponentModel.BackgroundWorker();
             this.m_bkgWorker2.DoWork += new DoWorkEventHandler(BackgroundWorker2_DoWork);
+            this.m_bkgWorker2.RunWorkerCompleted += new RunWorkerCompletedEventHandler(BackgroundWorker2_RunWorkerCompleted);
+        }
+
+        private void BackgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            if (e.Error != null)
+            {
+                m_bWrongInputFile = true;
+                m_bRunPgrsBar = false;
+            }
+        }
+
+        private void BackgroundWorker2_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            m_reportError = e.Error;
         }
 
         private void OnTimer(object sender, EventArgs e)
@@ -306,6 +323,14 @@ namespace WFO_QA_Validate
                 }
                 this.bn_Close.Enabled = true;
                 animationControl.StopAnimation();
+                if (m_reportError != null)
+                {
+                    statusUpdateText.Text = "The report could not be written.";
+                    MessageBox.Show(m_reportError.Message, "Report Error",
+                                    MessageBoxButtons.OK, MessageBoxIcon.Error,
+                                    MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
+                    return;
+                }
                 // The message and Process.Start build the same path from Application.StartupPath
                 // and the customer name.
                 DialogResult result = MessageBox.Show("Report saved at \"" +

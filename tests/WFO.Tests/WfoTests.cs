@@ -109,27 +109,25 @@ namespace WFO.Tests
 		[Fact]
 		public void QaValidateListsFindingsAndWritesTheReport()
 		{
-			string workbook = WriteWorkbook("User Import");
 			string customer = Path.Combine(m_config, "Acme");
-			ValidateForm validate = new ValidateForm();
-			validate.Show();
-			Field<TextBox>(validate, "tb_CustomerName").Text = customer;
-			Field<TextBox>(validate, "tb_FileSelected").Text = workbook;
-			List<string> rows = null;
+			List<string> rows;
 
-			Dialogs.Run(() => Call(validate, "OnGetFileVerified"), dialog =>
-			{
-				if (dialog is WFO_QA_Validate.ProcessingForm && rows == null && Field<Button>(dialog, "bn_GetReport").Enabled)
-				{
-					rows = Field<DataGridView>(dialog, "dg_ReportGrid").Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow)
-						.Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))).ToList();
-					dialog.BeginInvoke((Action)(() => Call(dialog, "OnGetReportClicked")));
-				}
-			});
-			validate.Close();
+			GetReport(customer, out rows);
 
 			Assert.Equal(new[] { "1|11|Bob|Email is missing. " }, rows);
 			Assert.Contains("1\t11\tBob\tEmail is missing. ", File.ReadAllText(customer + ".xlsx"));
+		}
+
+		// A report that cannot be written (its folder is missing) is told as an error, not as saved.
+		[Fact]
+		public void QaValidateTellsTheReportItCannotWrite()
+		{
+			List<string> rows;
+
+			List<string> messages = GetReport(Path.Combine(m_config, "missing", "Acme"), out rows);
+
+			Assert.DoesNotContain(messages, m => m.StartsWith("Report saved at"));
+			Assert.Contains(messages, m => m.Contains(Path.Combine(m_config, "missing")));
 		}
 
 		[Fact]
@@ -209,6 +207,36 @@ namespace WFO.Tests
 			}
 			table.Close();
 			return records;
+		}
+
+		// Validates a QA workbook with a user missing a mandatory value, then asks for its report: the messages shown,
+		// and the findings listed.
+		private List<string> GetReport(string customer, out List<string> rows)
+		{
+			ValidateForm validate = new ValidateForm();
+			validate.Show();
+			Field<TextBox>(validate, "tb_CustomerName").Text = customer;
+			Field<TextBox>(validate, "tb_FileSelected").Text = WriteWorkbook("User Import");
+			List<string> found = null;
+
+			List<string> messages = Dialogs.Run(() => Call(validate, "OnGetFileVerified"), dialog =>
+			{
+				if (dialog is WFO_QA_Validate.ProcessingForm && found == null && Field<Button>(dialog, "bn_GetReport").Enabled)
+				{
+					found = Field<DataGridView>(dialog, "dg_ReportGrid").Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow)
+						.Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))).ToList();
+					dialog.BeginInvoke((Action)(() =>
+					{
+						Call(dialog, "OnGetReportClicked");
+						// A report that is not written leaves the window open, for the user to close
+						if (dialog.Visible)
+							dialog.Close();
+					}));
+				}
+			});
+			validate.Close();
+			rows = found;
+			return messages;
 		}
 
 		// The User Import sheet: the column names in row 9 ('*' marks a mandatory column), users from row 10.
