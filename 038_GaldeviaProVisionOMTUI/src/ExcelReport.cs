@@ -154,7 +154,6 @@ namespace Galdevia.ProVision.OMT.UI
             string sRange = null;
             object oRange = null;
             int iCol = 0;
-            char cMax = 'A'; //column name for the last column
 
             ProcessFirstRow();
 
@@ -174,17 +173,8 @@ namespace Galdevia.ProVision.OMT.UI
             iRow += 3;
            
             //========special treatment to get the range ===========
-            for (int i = 0; i < iColumnCnt; i++)
-            {
-                cMax++;
-            }
             sRange = "A1";
-            string sCol = string.Empty;
-            for (int n = iColumnCnt + 1; n > 0; n = (n - 1) / 26)
-            {
-                sCol = (char)('A' + (n - 1) % 26) + sCol;
-            }
-            string s2 = sCol + m_rowCount.ToString();
+            string s2 = GetColumnName(iColumnCnt + 1) + m_rowCount.ToString();
             oRange = GetRange(m_objSheet, sRange, s2);
             AutoFitColumns(oRange);
             //========           END           ============

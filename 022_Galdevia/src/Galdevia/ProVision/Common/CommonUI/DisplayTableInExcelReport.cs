@@ -87,15 +87,12 @@ namespace Galdevia.ProVision.Common.CommonUI
 			}
 
 			ApplyTableSpecificFormatting();
-			// The end column is one past the last, counted as a 1-based column number and
-			// turned into its letters by GetColumnName.
-			int maxColumnNo = 1;
-			for (int i = 0; i < iColumnCnt; i++)
-				maxColumnNo++;
+			// The end column is one past the last, as a 1-based column number turned into its
+			// letters by GetColumnName.
 			cellID = FIRST_CELL;
 			// m_rowCount is the last sheet row, as the array's rows map to sheet rows 1 to
 			// m_rowCount.
-			cellID2 = GetColumnName(maxColumnNo) + m_rowCount.ToString();
+			cellID2 = GetColumnName(iColumnCnt + 1) + m_rowCount.ToString();
 			rngNO = GetRange(m_objSheet, cellID, cellID2);
 			AutoFitColumns(rngNO);
 			m_objBook.GetType().InvokeMember("Save", BindingFlags.InvokeMethod, null, m_objBook, null);
