@@ -94,11 +94,8 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             {
                 BaseDevice deviceToMerge = (BaseDevice)m_sourceSwitches[i];
 
-                if (m_coreFormSwitch != null && deviceToMerge.DeviceName == m_coreFormSwitch.DeviceName)
-                {
-                    // The core switch was already processed before this loop.
-                }
-                else
+                // The core switch was already processed before this loop.
+                if (m_coreFormSwitch == null || deviceToMerge.DeviceName != m_coreFormSwitch.DeviceName)
                 {
                     string filePath = deviceToMerge.GetFilePath(formName);
                     string targetPath = m_targetSwitch.GetFilePath(formName);

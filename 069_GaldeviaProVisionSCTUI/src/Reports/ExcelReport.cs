@@ -439,29 +439,24 @@ namespace Galdevia.ProVision.SCT.UI.Reports
                 ProcessHeaderCells(iColumn, iColumnCnt, 9);
                 iColumn++;
 
-                var Success = (from steps in CMTables.ReportData.StepRunState.Where(steps => steps.Step.ToLower() == step.ToLower())
-                               select new { success = steps.Success }).FirstOrDefault();
-
                 // Tables are formatted whether or not a run state exists, as SettingData writes
                 // them either way.
+                foreach (System.Data.DataTable m_Table in CMTableData.GetTableDataForStep(m_RuleTopic, step))
                 {
-                    foreach (System.Data.DataTable m_Table in CMTableData.GetTableDataForStep(m_RuleTopic, step))
+                    if (m_Table.Rows.Count > 0)
                     {
-                        if (m_Table.Rows.Count > 0)
-                        {
-                            //Define column headers
-                            iColumns = (int)m_Table.Columns.Count;
-                            // The header row sits on the current row and the data rows follow.
-                            // This matches the one header row plus Rows.Count rows written in
-                            // SettingData.
-                            FormatColHeader(iColumns, iColumn, strCell, range);
+                        //Define column headers
+                        iColumns = (int)m_Table.Columns.Count;
+                        // The header row sits on the current row and the data rows follow.
+                        // This matches the one header row plus Rows.Count rows written in
+                        // SettingData.
+                        FormatColHeader(iColumns, iColumn, strCell, range);
 
-                            iColumn++;
-                            FormatTableCells(iColumn, iColumns, m_Table.Rows.Count);
+                        iColumn++;
+                        FormatTableCells(iColumn, iColumns, m_Table.Rows.Count);
 
-                            //Advance the counters
-                            iColumn = iColumn + m_Table.Rows.Count;
-                        }
+                        //Advance the counters
+                        iColumn = iColumn + m_Table.Rows.Count;
                     }
                 }
                 
