@@ -15,4 +15,9 @@ namespace Galdevia.ProVision.TV.Data
 	/// This reports an analysis finding for a named machine.
 	/// </summary>
 	public delegate void LogAnalysisCallback( Severity severity, String machine, String description );
+
+	/// <summary>
+	/// This draws one diagram page with the given drawer.
+	/// </summary>
+	internal delegate void DrawDiagramPage( TVDiagramDrawer tvDiagramDrawer );
 }
