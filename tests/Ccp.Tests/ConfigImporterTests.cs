@@ -27,7 +27,7 @@ namespace Ccp.Tests
 	{
 		private static readonly string[] SETTINGS = { "JSON_Location", "SMGR_Location", "EXIST_BUTTON_VALUE", "SKIP_BUTTON_VALUE", "EXIST_PROJ_INDEX" };
 		private const string CSV = "smgr1,smgr2,seq-orig,seq-term,Lakeside,cm01,presence01,y,lakeside.example\n";
-		// The first field of each table's rules (the 076 rule: field N has FID N << 16), and the IDs the first commit
+		// The first field of each table's rules (the 076 rule: field N has FID N << 16), and the IDs the code
 		// names: a station's extension and name, an avm user's mailbox.
 		private const int FIRST_FIELD = 1 << 16, EXTENSION = unchecked((int)0x8005FF00), NAME = unchecked((int)0x8003FF00), MAILBOX = 0x10FF01;
 		private static readonly string[] PORTAL_TABLES = { "orgastruktur", "standort", "stammdaten", "berechtigungen", "vdn" };
@@ -259,7 +259,7 @@ namespace Ccp.Tests
 			Assert.Empty(Records(Path.Combine(m_root, "cfg", "vdn.tbl")));
 		}
 
-		// The rows of the tables whose rules named no key at first (each Send added them all again).
+		// The record counts of the avm user and cms agent group tables, which a second Send keeps as they are.
 		private int[] KeyedCounts()
 		{
 			return new[] { "avm user address", "avm department", "avm user message options" }.Select(t => Records("Galdevia Messaging.ami", t).Length)

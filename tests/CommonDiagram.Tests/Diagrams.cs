@@ -38,7 +38,7 @@ namespace ProVision.Tests
 		}
 
 		// The FID of a column of such a table (076's rule), of array entry i.
-		public static int F(DataTable table, string column, int entry = 0)
+		public static int Fid(DataTable table, string column, int entry = 0)
 		{
 			return (int)table.Columns[column].ExtendedProperties[CMTableSet.FID] + entry;
 		}
@@ -49,7 +49,7 @@ namespace ProVision.Tests
 			var fields = new List<object>();
 			for (int i = 0; i < namesAndValues.Length; i += 2)
 			{
-				fields.Add(F(table, namesAndValues[i]));
+				fields.Add(Fid(table, namesAndValues[i]));
 				fields.Add(namesAndValues[i + 1]);
 			}
 			return fields.ToArray();

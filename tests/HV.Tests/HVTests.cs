@@ -400,14 +400,14 @@ namespace HV.Tests
 			var l = mForms.Locations;
 			WriteForm(config, l, Fields(l, "Number", "1", "Name", "Berlin"), Fields(l, "Number", "2", "Name", "Paris"), Fields(l, "Number", "3", "Name", "Rome"));
 			var o = mForms.SystemParametersCustomerOptions;
-			WriteForm(config, o, new object[] { F(o, "Platform"), "16", F(o, "MultiLocation"), multiLocation, F(o, "Location"), "1" });
+			WriteForm(config, o, new object[] { Fid(o, "Platform"), "16", Fid(o, "MultiLocation"), multiLocation, Fid(o, "Location"), "1" });
 			var c = mForms.Cabinet;
 			WriteForm(config, c, Fields(c, "Number", "1", "Layout", "G650-rack-mount-stack", "Type", "expansion-portnetwork", "Location", "1", "CarrierA_PN", "PN01",
 				"CarrierA_Type", "port", "CarrierB_Type", "not-used", "CarrierC_Type", "not-used", "CarrierD_Type", "not-used", "CarrierE_Type", "not-used"));
 			var slot = mForms.CircuitPacksSlot;
-			WriteForm(config, mForms.CircuitPacks, new object[] { F(mForms.CircuitPacks, "CabinetNumber"), "1", F(mForms.CircuitPacksCarrier, "Carrier"), "A",
-				F(slot, "SlotNumber"), "1", F(slot, "Code"), "TN2312", F(slot, "Suffix"), "BP",
-				F(slot, "SlotNumber", 1), "2", F(slot, "Code", 1), "TN799", F(slot, "Suffix", 1), "DP", F(slot, "SlotNumber", 2), "3" });
+			WriteForm(config, mForms.CircuitPacks, new object[] { Fid(mForms.CircuitPacks, "CabinetNumber"), "1", Fid(mForms.CircuitPacksCarrier, "Carrier"), "A",
+				Fid(slot, "SlotNumber"), "1", Fid(slot, "Code"), "TN2312", Fid(slot, "Suffix"), "BP",
+				Fid(slot, "SlotNumber", 1), "2", Fid(slot, "Code", 1), "TN799", Fid(slot, "Suffix", 1), "DP", Fid(slot, "SlotNumber", 2), "3" });
 			var g = mForms.MediaGateway;
 			WriteForm(config, g, Fields(g, "Number", "5", "Type", "g450", "Location", "2", "Slot_V1_Module", "MM711", "Slot_V2_Module", "MM710", "FWVersion", "41.3.4"),
 				Fields(g, "Number", "6", "Type", "g430", "Location", "2", "FWVersion", "41.3.4"));
@@ -418,10 +418,10 @@ namespace HV.Tests
 				Fields(b, "BoardNumber", "005V1", "BoardType", "ANA MM", "Code", "MM711", "Vintage", "HW31 FW093", "Location", "2", "Port1", "01", "Port2", "02", "Port3", "u", "Port4", "u"),
 				Fields(b, "BoardNumber", "005V2", "BoardType", "DS1 MM", "Code", "MM710", "Vintage", "HW05 FW017", "Location", "2"));
 			var cap = mForms.DisplayCapacityArrayData;
-			WriteForm(config, mForms.DisplayCapacity, new object[] { F(mForms.DisplayCapacity, "MemoryModel"), "Large",
-				F(cap, "Description"), "Media Gateways", F(cap, "Used"), "2", F(cap, "Available"), "248", F(cap, "Limit"), "250",
-				F(cap, "Description", 1), "Stations", F(cap, "Used", 1), "120", F(cap, "Available", 1), "2880", F(cap, "Limit", 1), "3000",
-				F(cap, "Description", 2), "Not Listed", F(cap, "Used", 2), "1" });
+			WriteForm(config, mForms.DisplayCapacity, new object[] { Fid(mForms.DisplayCapacity, "MemoryModel"), "Large",
+				Fid(cap, "Description"), "Media Gateways", Fid(cap, "Used"), "2", Fid(cap, "Available"), "248", Fid(cap, "Limit"), "250",
+				Fid(cap, "Description", 1), "Stations", Fid(cap, "Used", 1), "120", Fid(cap, "Available", 1), "2880", Fid(cap, "Limit", 1), "3000",
+				Fid(cap, "Description", 2), "Not Listed", Fid(cap, "Used", 2), "1" });
 			WriteForm(config, mForms.ListMarkedPorts, Fields(mForms.ListMarkedPorts, "Port", "01A0201", "BoardType", "CONTROL-LAN"));
 			var a = mForms.DisplayAlarms;
 			WriteForm(config, a, Fields(a, "Port", "01A02", "MtceName", "CLAN-BD", "OnBoard", "n", "AlarmType", "MINOR", "Ack1", "y", "Ack2", "n",

@@ -383,7 +383,7 @@ namespace TV.Tests
 		private object[] TrunkGroup(params string[] values)
 		{
 			string[] columns = { "GroupNumber", "NumberOfMembers", "GroupType", "GroupName", "TAC", "CarrierMedium", "SignalingGroup" };
-			return columns.Zip(values, (c, v) => new object[] { F(mForms.TrunkGroup, c), v }).SelectMany(f => f).ToArray();
+			return columns.Zip(values, (c, v) => new object[] { Fid(mForms.TrunkGroup, c), v }).SelectMany(f => f).ToArray();
 		}
 
 		// The config Lab.prj/<name>.swi/Cfg1.cfg of a Communication Manager 8.1 switch: its
@@ -394,17 +394,17 @@ namespace TV.Tests
 			string switchPath = Path.Combine(mRoot, "Projects", "Lab.prj", name + ".swi");
 			Directory.CreateDirectory(Path.Combine(switchPath, "Cfg1.cfg"));
 			File.WriteAllText(Path.Combine(switchPath, name + ".swi.hid"), "Type=Communication Manager 8.1\n");
-			WriteForm(name, mForms.SystemParametersCustomerOptions, new object[] { F(mForms.SystemParametersCustomerOptions, "Platform"), platform });
+			WriteForm(name, mForms.SystemParametersCustomerOptions, new object[] { Fid(mForms.SystemParametersCustomerOptions, "Platform"), platform });
 			WriteForm(name, mForms.TrunkGroup, trunkGroups);
 			var s = mForms.SignalingGroup;
-			WriteForm(name, s, new object[] { F(s, "GroupNumber"), signalingGroup, F(s, "NearEndNodeName"), "procr", F(s, "FarEndNodeName"), "far" });
+			WriteForm(name, s, new object[] { Fid(s, "GroupNumber"), signalingGroup, Fid(s, "NearEndNodeName"), "procr", Fid(s, "FarEndNodeName"), "far" });
 			var n = mForms.NodeNamesIP;
-			WriteForm(name, n, new object[] { F(n, "Name"), "procr", F(n, "IPAddress"), near }, new object[] { F(n, "Name"), "far", F(n, "IPAddress"), far });
-			WriteForm(name, mForms.RoutePattern, new object[] { F(mForms.RoutePattern, "Route"), "1" }
-				.Concat(routed.SelectMany((tg, i) => new object[] { F(mForms.RoutePatternArrayData, "TGNumber", i), tg })).ToArray());
+			WriteForm(name, n, new object[] { Fid(n, "Name"), "procr", Fid(n, "IPAddress"), near }, new object[] { Fid(n, "Name"), "far", Fid(n, "IPAddress"), far });
+			WriteForm(name, mForms.RoutePattern, new object[] { Fid(mForms.RoutePattern, "Route"), "1" }
+				.Concat(routed.SelectMany((tg, i) => new object[] { Fid(mForms.RoutePatternArrayData, "TGNumber", i), tg })).ToArray());
 			var a = mForms.AarAnalysis;
-			WriteForm(name, a, new object[] { F(a, "DialedString"), "2", F(a, "Location"), "all", F(a, "RoutePattern"), "1" });
-			WriteForm(name, mForms.ListExtensionType, extensions.Select(e => new object[] { F(mForms.ListExtensionType, "Extension"), e }).ToArray());
+			WriteForm(name, a, new object[] { Fid(a, "DialedString"), "2", Fid(a, "Location"), "all", Fid(a, "RoutePattern"), "1" });
+			WriteForm(name, mForms.ListExtensionType, extensions.Select(e => new object[] { Fid(mForms.ListExtensionType, "Extension"), e }).ToArray());
 		}
 
 		private void WriteForm(string switchName, DataTable form, params object[][] records)
