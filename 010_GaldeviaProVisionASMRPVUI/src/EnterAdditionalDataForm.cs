@@ -335,9 +335,9 @@ namespace Galdevia.ProVision.ASM_RPV.UI
                 // fileLine counts the type headers seen so far, so data lines go to grid fileLine
                 // - 1. After the "CM" header it is 1 and rows fill mGridCM.
                 int fileLine = 0;//fileLine=0 for System Manager , 1 for CM, 2 for Gateway, 3 for MM,etc
-                // tempColumn is the row position inside the current section; it resets at each
+                // sectionRow is the row position inside the current section; it resets at each
                 // header because rows are matched by position, not by name.
-                int tempColumn = 0;
+                int sectionRow = 0;
                 fileLineString = fileReader.ReadLine();
                 int totalLines= 0;//to count lines in file
                 while (fileLineString != null)
@@ -380,7 +380,7 @@ namespace Galdevia.ProVision.ASM_RPV.UI
                     else if (fileLineString.Equals(this.sipEntityType[fileLine]))
                     {
                         fileLine++;
-                        tempColumn = 0;
+                        sectionRow = 0;
                     }
                     #region Type indexing
                     else
@@ -401,7 +401,7 @@ namespace Galdevia.ProVision.ASM_RPV.UI
                                     break;
                                 }
                             }
-                            if (flag) { for (int cols = 0; cols < (sipEntityDataGrid[fileLine - 1].ColumnCount); cols++) { sipEntityDataGrid[fileLine - 1].Rows[tempColumn].Cells[cols].Value = fileValues[cols]; } }
+                            if (flag) { for (int cols = 0; cols < (sipEntityDataGrid[fileLine - 1].ColumnCount); cols++) { sipEntityDataGrid[fileLine - 1].Rows[sectionRow].Cells[cols].Value = fileValues[cols]; } }
                         }
                         else
                         {
@@ -423,13 +423,13 @@ namespace Galdevia.ProVision.ASM_RPV.UI
                                     // Column 0 is skipped so each row keeps the Selected value
                                     // from this run's location match instead of the saved one.
                                     if (cols != 0)
-                                    { sipEntityDataGrid[fileLine - 1].Rows[tempColumn].Cells[cols].Value = fileValues[cols]; }
+                                    { sipEntityDataGrid[fileLine - 1].Rows[sectionRow].Cells[cols].Value = fileValues[cols]; }
                                 }
                             }
                         }
                         // Advances even when nothing was copied, keeping the position in step with
                         // the saved row order.
-                        tempColumn++;
+                        sectionRow++;
                     }
                     #endregion Type Indexing
                     fileLineString = fileReader.ReadLine();

@@ -604,7 +604,7 @@ namespace Galdevia.ProVision.AVT.Data.AVTDiagramPages
                 tempminX2 = tempminX2 + 4 * secondarySMGR;
             }
 
-            Master tmpMaster22 = GetMaster(MASTER_ENTITY);
+            Master entityMaster = GetMaster(MASTER_ENTITY);
             m_diagramDrawer.AVTDataset.ReportProgress(80, "Drawing Isolated Node/s...", new object[] { });
             minX = originX - 2.0;
             double minY = -3.0;
@@ -633,7 +633,7 @@ namespace Galdevia.ProVision.AVT.Data.AVTDiagramPages
                         isolatedX = (minX - 2.0);
                         minX = isolatedX;
                     }
-                    leftNode = mPage.Drop(tmpMaster22, isolatedX, minY);
+                    leftNode = mPage.Drop(entityMaster, isolatedX, minY);
 
                     Shapes shapes = leftNode.Shapes;
                     Shape tempEText = shapes[2];
@@ -964,10 +964,10 @@ namespace Galdevia.ProVision.AVT.Data.AVTDiagramPages
                             {
                                 if (lhnrGroups.ContainsKey(productIP))
                                 {
-                                    List<String> tfa = lhnrGroups[productIP];
-                                    tfa.Add(ipadd);
+                                    List<String> groupIPs = lhnrGroups[productIP];
+                                    groupIPs.Add(ipadd);
                                     lhnrGroups.Remove(productIP);
-                                    lhnrGroups.Add(productIP, tfa);
+                                    lhnrGroups.Add(productIP, groupIPs);
                                     totalEntitieslvl2++;
                                     selfAdd = true;
                                 }

@@ -2,7 +2,7 @@ using Galdevia.ProVision.Common.CommonData;
 using Second_Layer = Galdevia.ProVision.Common.CommonData.Second_Layer;
 using System;
 
-using INI = System.IO;
+using IO = System.IO;
 
 namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 {
@@ -39,7 +39,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 					path = sw.GetPath(formName);
 				}
 				
-				if (!INI.File.Exists(path))
+				if (!IO.File.Exists(path))
 				{
 					LogEvent(Severity.Error, true, "'{0}' form not found in {1}!", path, sw.DeviceName);
 					return false;

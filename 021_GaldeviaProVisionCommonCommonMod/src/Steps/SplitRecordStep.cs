@@ -87,13 +87,13 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps {
                     for (int i = 0; i < secondFields.Count; i++) {
                         StepField firstStepField = (StepField)firstFields[i];
                         StepField secondStepField = (StepField)secondFields[i];
-                        int fieldIdSecond = GetFid(firstStepField.Fid);
-                        string fieldIndexFirst = recordFirst.Get(fieldIdSecond);
+                        int fieldIdSource = GetFid(firstStepField.Fid);
+                        string fieldValue = recordFirst.Get(fieldIdSource);
 
                         // Target ids take no array offset, so every new record uses the same base
                         // ids.
                         int fieldIdNew =  Field.GetFid(secondStepField.Fid);
-                        recordSecond.SetAppend(fieldIdNew, fieldIndexFirst);
+                        recordSecond.SetAppend(fieldIdNew, fieldValue);
 
                         BaseDevice.SetGenerated(recordSecond, false);
                     }
