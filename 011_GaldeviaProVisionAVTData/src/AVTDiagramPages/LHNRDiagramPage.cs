@@ -131,8 +131,7 @@ namespace Galdevia.ProVision.AVT.Data.AVTDiagramPages
                                 {
                                     maxX = lhnrCurrX;
                                 }
-                                double z = lhnrCurrY;
-                                Shape entityNode = mPage.Drop(entity, lhnrCurrX, z);
+                                Shape entityNode = mPage.Drop(entity, lhnrCurrX, lhnrCurrY);
                                 Shapes shapes = entityNode.Shapes;
                                 // Child 2 holds the product, 3 the host name, 4 the detail text,
                                 // per the entity master layout.
@@ -229,8 +228,7 @@ namespace Galdevia.ProVision.AVT.Data.AVTDiagramPages
                             lhnrMaster = GetMaster(MASTER_MISSING_LHNR);
                         }
 
-                        var X = lhnrCurrY;
-                        lhnr = mPage.Drop(lhnrMaster, lhnrCurrX, X);
+                        lhnr = mPage.Drop(lhnrMaster, lhnrCurrX, lhnrCurrY);
                         Shapes shapes1 = lhnr.Shapes;
 
                         var product = shapes1[3];
@@ -398,7 +396,6 @@ namespace Galdevia.ProVision.AVT.Data.AVTDiagramPages
                     else
                     {
                         var sipEntity = sipEntities[smToProdsIP[i]];
-                        var sipEntityIP = sipEntity.IPAddress;
                         if (sipEntity.Product.Equals(PRODUCT_ASM) || sipEntity.Product.Equals(PRODUCT_ASM1) || sipEntity.Product.Equals(PRODUCT_CM))
                         {
                             continue;
