@@ -165,7 +165,7 @@ namespace Galdevia.ProVision.CART.Model
                         continue; //skip further step processing for this config/site
                     }
 
-                    string fullCMRelease = (string)cmTable.CMFullRelease.First().FullRelease;
+                    string fullCMRelease = cmTable.CMFullRelease.First().FullRelease;
 
                     //Extract SW Release number OR load/patch numbers
                     fullCMRelease = fullCMRelease.Split('-').First();

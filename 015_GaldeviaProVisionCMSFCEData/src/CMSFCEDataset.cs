@@ -531,7 +531,7 @@ namespace Galdevia.ProVision.CMSFCE.Data
 			// Reuses an existing NewOldMappings row, so only the table must be new.
 			if(row == null)
 			{
-				row = (CMSFCEDataset.NewOldMappingsRow)NewOldMappings.NewNewOldMappingsRow();
+				row = NewOldMappings.NewNewOldMappingsRow();
 				row.MappingName = tableName;
 				NewOldMappings.Rows.Add(row);
 			}

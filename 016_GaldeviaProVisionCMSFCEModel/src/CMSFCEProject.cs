@@ -188,7 +188,7 @@ namespace Galdevia.ProVision.CMSFCE.Model
 				BaseProject.RunProcess(BaseConfig.ZipExe, args2, Path.Combine(CMSFCEConfig.CMSFCEProjectsPath, "Reports"));
 			}
 			else
-				args = string.Format("-rq \"{0}\"  \"{1}\"", fileName, ((CMSFCEProjectDataset)this.m_projectDataset).CMSs[0].ProjectName + ".prj");
+				args = string.Format("-rq \"{0}\"  \"{1}\"", fileName, this.m_projectDataset.CMSs[0].ProjectName + ".prj");
 
 			BaseProject.RunProcess(BaseConfig.ZipExe, args, BaseConfig.PVProjectsPath);
 			Log.Instance().LogEvent(true, "Project archived");
@@ -634,7 +634,7 @@ namespace Galdevia.ProVision.CMSFCE.Model
 
 			// remove unnecessary steps
 			int Count = 0;
-			int c = ((CMSFCEProjectDataset)this.m_projectDataset).Steps.Count;
+			int c = this.m_projectDataset.Steps.Count;
 			int i = 0;
 
 			for (; i < c; i++)

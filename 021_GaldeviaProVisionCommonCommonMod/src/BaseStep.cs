@@ -87,9 +87,9 @@ namespace Galdevia.ProVision.Common.CommonModel
         public virtual bool IsPlatformSupported() 
         {
             string sourceType;
-            // The project is cast through object to Project. This fails at runtime if m_project is
+            // The project is cast to Project. This fails at runtime if m_project is
             // any other BaseProject subtype.
-            Galdevia.ProVision.Common.CommonData.ProjectType projectType = ((Project)(object)m_project).CurrentProjectType;
+            Galdevia.ProVision.Common.CommonData.ProjectType projectType = ((Project)m_project).CurrentProjectType;
 
             switch (projectType)
             {
@@ -97,13 +97,13 @@ namespace Galdevia.ProVision.Common.CommonModel
                 case Galdevia.ProVision.Common.CommonData.ProjectType.MSS_Migration:
                 case Galdevia.ProVision.Common.CommonData.ProjectType.Migration:
                 case Galdevia.ProVision.Common.CommonData.ProjectType.DeviceRenumber:
-                    sourceType = ((Project)(object)m_project).SourceConfigPlatform.ToString();
+                    sourceType = ((Project)m_project).SourceConfigPlatform.ToString();
                     return m_stepRow.IsPlatformSupported(sourceType);
 
                 case Galdevia.ProVision.Common.CommonData.ProjectType.Software_Upgrade:
                     // Software upgrades check the first source device only. An empty SourceDevices
                     // list throws.
-                    return ((BaseDevice)((Project)(object)m_project).SourceDevices[0]).IsSoftwareSupported();
+                    return ((BaseDevice)((Project)m_project).SourceDevices[0]).IsSoftwareSupported();
 
                 case Galdevia.ProVision.Common.CommonData.ProjectType.Merge:
                 case Galdevia.ProVision.Common.CommonData.ProjectType.Estimate:

@@ -530,7 +530,7 @@ namespace Galdevia.ProVision.SMT.Data
 			// Reuses an existing NewOldMappings row, so only the table must be new.
 			if(row == null)
 			{
-				row = (SMTDataset.NewOldMappingsRow)NewOldMappings.NewNewOldMappingsRow();
+				row = NewOldMappings.NewNewOldMappingsRow();
 				row.MappingName = tableName;
 				NewOldMappings.Rows.Add(row);
 			}

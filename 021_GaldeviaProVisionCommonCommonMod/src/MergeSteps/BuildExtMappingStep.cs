@@ -385,7 +385,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             MergeRule mergeRule = AbstractDataset.Instance.GetMergeRule(m_stepParam.FormName);
             this.m_coreFormSwitch = this.FindSwitchWithCoreForm(mergeRule);
 
-			m_availableExtRanges = ((BaseSwitch)(object)m_coreFormSwitch).GetAvailableExtRanges();
+			m_availableExtRanges = ((BaseSwitch)m_coreFormSwitch).GetAvailableExtRanges();
 
 			if (m_availableExtRanges == null || m_availableExtRanges.Count == 0) 
 			{

@@ -61,13 +61,13 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 
 		protected override bool Preprocess(ArrayList parameters)
 		{
-			string formName = ((StepParameter)m_stepParam).FormName;
+			string formName = m_stepParam.FormName;
 			MergeRule rule = AbstractDataset.Instance.GetMergeRule(formName);
 
 			m_maxRecords = m_targetSwitch.GetFormCapacity(formName);
 
 			// Only the first step field is used as the unique key.
-			m_keyFid = Field.GetFid((((StepField)((StepParameter)m_stepParam).StepFields[0]).Fid));
+			m_keyFid = Field.GetFid((((StepField)m_stepParam.StepFields[0]).Fid));
 
 			m_coreFormSwitch = FindSwitchWithCoreForm(rule);
 			if (!ProcessCoreForm(formName))

@@ -72,7 +72,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 
 		protected override bool UpdateForm(Pair pair, SortedList list, BaseDevice aSwitch)
 		{
-			string formName = ((StepParameter)m_stepParam).FormName;
+			string formName = m_stepParam.FormName;
 			// The step's own form is rebuilt from renumbered entries; other forms only have old
 			// values replaced.
 			if(pair.First.ToString() == formName)
@@ -146,7 +146,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 			if(reportLog)
 				aSwitch.ReportAndLog(oldKey, key, "Index", "coverage remote", m_report);
 		}
-		string targetPath = aSwitch.GetPath(((StepParameter)m_stepParam).FormName);
+		string targetPath = aSwitch.GetPath(m_stepParam.FormName);
 		return BaseDevice.SaveForm(formRecs, targetPath);
 	}
 

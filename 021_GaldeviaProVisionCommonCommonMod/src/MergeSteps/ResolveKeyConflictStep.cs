@@ -391,7 +391,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                   stepParam.FormName == "route-pattern" || 
                   stepParam.FormName == "tenant"))
             {
-                m_max = ((BaseSwitch)(object)m_targetSwitch).GetFormCapacity(stepParam.FormName);
+                m_max = ((BaseSwitch)m_targetSwitch).GetFormCapacity(stepParam.FormName);
             }
             else
             {

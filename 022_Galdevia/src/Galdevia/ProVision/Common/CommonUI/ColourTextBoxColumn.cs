@@ -43,7 +43,7 @@ namespace Galdevia.ProVision.Common.CommonUI
             }
 
             // Ensure the base class is called to perform default behaviour
-            base.Paint(g, bounds, (System.Windows.Forms.CurrencyManager)source, rowNum, args.BackBrush, args.ForeBrush, alignToRight);
+            base.Paint(g, bounds, source, rowNum, args.BackBrush, args.ForeBrush, alignToRight);
         }
 
         #endregion
