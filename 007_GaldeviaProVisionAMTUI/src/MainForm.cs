@@ -138,9 +138,9 @@ namespace Galdevia.ProVision.AMT.UI
 			// check and its error box only run once both trees have a Config node selected, even
 			// before a zip path is set.
 			return (mSourceCMProjectTree.SelectedNode != null &&
-					mSourceCMProjectTree.SelectedNode.ImageIndex == 4 &&
+					mSourceCMProjectTree.SelectedNode.ImageIndex == WindowHelper.CONFIG_IMAGE &&
 					mCMProjectTree.SelectedNode != null &&
-					mCMProjectTree.SelectedNode.ImageIndex == 4 &&
+					mCMProjectTree.SelectedNode.ImageIndex == WindowHelper.CONFIG_IMAGE &&
 					checkIfSameCMConfig() &&
 					!string.IsNullOrEmpty(mConfig.AnnZipPath));
 		}

@@ -160,12 +160,12 @@ namespace Galdevia.ProVision.AS5300MT.UI
 
             // ImageIndex 4 is the closed "Config" folder icon, so only config nodes count as a
             // selection, not project or switch folders.
-            if (mCMProjectTree.SelectedNode == null || mCMProjectTree.SelectedNode.ImageIndex != 4)
+            if (mCMProjectTree.SelectedNode == null || mCMProjectTree.SelectedNode.ImageIndex != WindowHelper.CONFIG_IMAGE)
             {
                 DisplayErrorMessageBox("Please select a CM configuration.");
                 return false;
             }
-            if (mASMProjectTree.SelectedNode == null || mASMProjectTree.SelectedNode.ImageIndex != 4)
+            if (mASMProjectTree.SelectedNode == null || mASMProjectTree.SelectedNode.ImageIndex != WindowHelper.CONFIG_IMAGE)
             {
                 DisplayErrorMessageBox("Please select a ASM configuration.");
                 return false;
@@ -185,8 +185,8 @@ namespace Galdevia.ProVision.AS5300MT.UI
             // Checks only that every field is filled and both trees have a config node selected.
             // Password match and port format are checked in CheckConnectionSettings; the release
             // in CheckDeviceType.
-            return (mCMProjectTree.SelectedNode != null && mCMProjectTree.SelectedNode.ImageIndex == 4 &&
-                       mASMProjectTree.SelectedNode != null && mASMProjectTree.SelectedNode.ImageIndex == 4 &&
+            return (mCMProjectTree.SelectedNode != null && mCMProjectTree.SelectedNode.ImageIndex == WindowHelper.CONFIG_IMAGE &&
+                       mASMProjectTree.SelectedNode != null && mASMProjectTree.SelectedNode.ImageIndex == WindowHelper.CONFIG_IMAGE &&
                         !string.IsNullOrEmpty(mHostNameText.Text) && !string.IsNullOrEmpty(mPortText.Text) &&
                         !string.IsNullOrEmpty(mUsernameText.Text) && !string.IsNullOrEmpty(mConfirmPasswordText.Text) &&
                         !string.IsNullOrEmpty(mPasswordText.Text) && !string.IsNullOrEmpty(mDomainText.Text));
@@ -383,7 +383,7 @@ namespace Galdevia.ProVision.AS5300MT.UI
         private void ASMProjectTree_AfterSelect(object sender, TreeViewEventArgs e)
         {
             // Non-config nodes leave sAsmConfigPath and the button state unchanged.
-            if (mASMProjectTree.SelectedNode.ImageIndex != 4)
+            if (mASMProjectTree.SelectedNode.ImageIndex != WindowHelper.CONFIG_IMAGE)
             {
                 return;
             }
@@ -391,7 +391,7 @@ namespace Galdevia.ProVision.AS5300MT.UI
                 mASMProjectTree));
             // The release is checked again only when a CM config is already selected. A failed
             // check leaves Next disabled.
-            if ((mCMProjectTree.SelectedNode!=null) && (mCMProjectTree.SelectedNode.ImageIndex == 4))
+            if ((mCMProjectTree.SelectedNode!=null) && (mCMProjectTree.SelectedNode.ImageIndex == WindowHelper.CONFIG_IMAGE))
             {
                 mOKButton.Enabled = (CheckDeviceType(sCMConfigPath)) ? EnableOkButton() : false;
             }
@@ -406,7 +406,7 @@ namespace Galdevia.ProVision.AS5300MT.UI
             // Next is disabled first, so a non-config node or a failed release check leaves it
             // off.
             mOKButton.Enabled = false;
-             if (mCMProjectTree.SelectedNode.ImageIndex != 4)
+             if (mCMProjectTree.SelectedNode.ImageIndex != WindowHelper.CONFIG_IMAGE)
             {
                 // Do nothing
                 return;

@@ -135,8 +135,8 @@ namespace Galdevia.ProVision.DALDENIX.UI
             // leaf on each side plus at least one loaded tenant. The same-config check comes last,
             // so its error box appears only when every other condition already holds.
             return ((mSourceCMProjectTree.SelectedNode != null &&
-                    mSourceCMProjectTree.SelectedNode.ImageIndex == 4) &&
-                (mCMProjectTree.SelectedNode != null && mCMProjectTree.SelectedNode.ImageIndex == 4) &&
+                    mSourceCMProjectTree.SelectedNode.ImageIndex == WindowHelper.CONFIG_IMAGE) &&
+                (mCMProjectTree.SelectedNode != null && mCMProjectTree.SelectedNode.ImageIndex == WindowHelper.CONFIG_IMAGE) &&
                 comboBox_TenantNo.Items.Count > 0 &&
                 checkIfSameCMConfig());
         }
@@ -173,7 +173,7 @@ namespace Galdevia.ProVision.DALDENIX.UI
         {
             mOKButton.Enabled = EnableOkButton();
             if (mSourceCMProjectTree.SelectedNode != null &&
-                    mSourceCMProjectTree.SelectedNode.ImageIndex == 4)
+                    mSourceCMProjectTree.SelectedNode.ImageIndex == WindowHelper.CONFIG_IMAGE)
             {
                 // A new list is created for each qualifying selection. A source change therefore
                 // never reuses the previous tenant list.

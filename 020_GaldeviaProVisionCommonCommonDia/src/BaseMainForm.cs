@@ -199,14 +199,14 @@ namespace Galdevia.ProVision.Common.CommonDiagramUI {
 		protected virtual void EnableButtons() {
 			// ImageIndex 4 is the image that config nodes use in the tree, so OK is enabled only
 			// while a config node is selected.
-			mOKButton.Enabled = mProjectTree.SelectedNode.ImageIndex == 4;
+			mOKButton.Enabled = mProjectTree.SelectedNode.ImageIndex == WindowHelper.CONFIG_IMAGE;
 		}
 
 		/// <summary>
 		/// Enables the view report button.
 		/// </summary>
 		protected virtual void EnableViewReportButton() {
-			mViewReportButton.Enabled = mProjectTree.SelectedNode.ImageIndex == 4;
+			mViewReportButton.Enabled = mProjectTree.SelectedNode.ImageIndex == WindowHelper.CONFIG_IMAGE;
 		}
 
 		/// <summary>
@@ -456,7 +456,7 @@ namespace Galdevia.ProVision.Common.CommonDiagramUI {
 		private void mProjectTree_DoubleClick(object sender, EventArgs e) {
 			// Double-clicking a config node acts as OK. The null check covers a double-click made
 			// with no node selected.
-			if (mProjectTree.SelectedNode != null && mProjectTree.SelectedNode.ImageIndex == 4)
+			if (mProjectTree.SelectedNode != null && mProjectTree.SelectedNode.ImageIndex == WindowHelper.CONFIG_IMAGE)
 				mOKButton_Click(null, null);
 		}
 

@@ -164,13 +164,13 @@ namespace Galdevia.ProVision.HSMT.UI
 			// ImageIndex 4 is the image the designer gives "Config" leaf nodes. Next is enabled
 			// only when a Config node is chosen in all three trees and the source and target
 			// differ.
-			if (mSourceCMProjectTree.SelectedNode == null || mSourceCMProjectTree.SelectedNode.ImageIndex != 4)
+			if (mSourceCMProjectTree.SelectedNode == null || mSourceCMProjectTree.SelectedNode.ImageIndex != WindowHelper.CONFIG_IMAGE)
 				return false;
 
-			if (mCMProjectTree.SelectedNode == null || mCMProjectTree.SelectedNode.ImageIndex != 4)
+			if (mCMProjectTree.SelectedNode == null || mCMProjectTree.SelectedNode.ImageIndex != WindowHelper.CONFIG_IMAGE)
 				return false;
 
-			if (mASMProjectTree.SelectedNode == null || mASMProjectTree.SelectedNode.ImageIndex != 4)
+			if (mASMProjectTree.SelectedNode == null || mASMProjectTree.SelectedNode.ImageIndex != WindowHelper.CONFIG_IMAGE)
 				return false;
 
 			// Check if source and target configurations are not same.

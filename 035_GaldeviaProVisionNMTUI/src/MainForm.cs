@@ -143,9 +143,9 @@ namespace Galdevia.ProVision.NMT.UI
         {
             // All three trees must have a config node selected before Next can run.
             return (
-                (mCMProjectTree.SelectedNode != null && mCMProjectTree.SelectedNode.ImageIndex == 4)
-                && (mASMProjectTree.SelectedNode != null && mASMProjectTree.SelectedNode.ImageIndex == 4)
-                && (mCs1kProjectTree.SelectedNode != null && mCs1kProjectTree.SelectedNode.ImageIndex == 4)
+                (mCMProjectTree.SelectedNode != null && mCMProjectTree.SelectedNode.ImageIndex == WindowHelper.CONFIG_IMAGE)
+                && (mASMProjectTree.SelectedNode != null && mASMProjectTree.SelectedNode.ImageIndex == WindowHelper.CONFIG_IMAGE)
+                && (mCs1kProjectTree.SelectedNode != null && mCs1kProjectTree.SelectedNode.ImageIndex == WindowHelper.CONFIG_IMAGE)
                 );
         }
 
@@ -323,7 +323,7 @@ namespace Galdevia.ProVision.NMT.UI
             mOKButton.Enabled = false;
 
             // Image index 4 marks a config node in all three trees.
-            if (mCMProjectTree.SelectedNode.ImageIndex == 4)
+            if (mCMProjectTree.SelectedNode.ImageIndex == WindowHelper.CONFIG_IMAGE)
             {
                 string configPath = Path.Combine(BaseConfig.PVProjectsPath, WindowHelper.GetConfig(mCMProjectTree));
                 if (!CheckDeviceType(configPath))
@@ -487,7 +487,7 @@ namespace Galdevia.ProVision.NMT.UI
 
             // Next choice is the selected CS1K config folder, then Documents, narrowed to Galdevia
             // and then ProVision when those folders exist.
-            if (!bFlag && mCs1kProjectTree.SelectedNode != null && mCs1kProjectTree.SelectedNode.ImageIndex == 4)
+            if (!bFlag && mCs1kProjectTree.SelectedNode != null && mCs1kProjectTree.SelectedNode.ImageIndex == WindowHelper.CONFIG_IMAGE)
             {
                 openFileDialog1.InitialDirectory = Path.Combine(BaseConfig.PVProjectsPath, WindowHelper.GetConfigAny(mCs1kProjectTree));
             }

@@ -208,7 +208,7 @@ namespace Galdevia.ProVision.OMT.UI
         {
             // Image index 4 is the closed config-folder icon, so only configuration nodes can
             // enable Next.
-            if (mProjectTree.SelectedNode.ImageIndex != 4)
+            if (mProjectTree.SelectedNode.ImageIndex != WindowHelper.CONFIG_IMAGE)
             {
                 mOKButton.Enabled = false;
                 return;
@@ -217,7 +217,7 @@ namespace Galdevia.ProVision.OMT.UI
             if (IsValidConfig())
             {
                 mOKButton.Enabled = (mProjectTree.SelectedNode != null) &&
-                    (mProjectTree.SelectedNode.ImageIndex == 4) &&
+                    (mProjectTree.SelectedNode.ImageIndex == WindowHelper.CONFIG_IMAGE) &&
                     (!string.IsNullOrEmpty(mFileText.Text));
             }
         }
@@ -235,7 +235,7 @@ namespace Galdevia.ProVision.OMT.UI
 				mProjectTree.SelectedNode = mProjectTree.Nodes[0];
 			}
             
-            if ((mProjectTree.SelectedNode.ImageIndex == 4) &&
+            if ((mProjectTree.SelectedNode.ImageIndex == WindowHelper.CONFIG_IMAGE) &&
                 (!string.IsNullOrEmpty(mFileText.Text)) &&
                 (IsValidConfig()) )
 			{
@@ -396,7 +396,7 @@ namespace Galdevia.ProVision.OMT.UI
             // it dereferences SelectedNode. It also means the device is opened only after the
             // cheaper checks pass.
             mOKButton.Enabled = (mProjectTree.SelectedNode != null) &&
-                    (mProjectTree.SelectedNode.ImageIndex == 4) &&
+                    (mProjectTree.SelectedNode.ImageIndex == WindowHelper.CONFIG_IMAGE) &&
                     (!string.IsNullOrEmpty(mFileText.Text)) && IsValidConfig();
 
         }

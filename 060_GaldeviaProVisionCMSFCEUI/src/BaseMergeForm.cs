@@ -337,7 +337,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
 
 		private void m_buttonAdd_Click(object sender, System.EventArgs e)
 		{
-			if ((m_treeViewProjects.SelectedNode == null) || m_treeViewProjects.SelectedNode.ImageIndex != 4) 
+			if ((m_treeViewProjects.SelectedNode == null) || m_treeViewProjects.SelectedNode.ImageIndex != WindowHelper.CONFIG_IMAGE) 
 			{
 				MessageBox.Show("No config objects have been selected.\nOnly a config object can be added to the CMSFCE project.", "Please Select Config", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return;
@@ -363,7 +363,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
 
 		private void m_treeViewProjects_DoubleClick(object sender, System.EventArgs e)
 		{
-			if (m_treeViewProjects.SelectedNode == null || m_treeViewProjects.SelectedNode.ImageIndex != 4) 
+			if (m_treeViewProjects.SelectedNode == null || m_treeViewProjects.SelectedNode.ImageIndex != WindowHelper.CONFIG_IMAGE) 
 				return;
 
 			AddConfigToProject();
@@ -582,7 +582,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
 		private void m_treeViewProjects_BeforeSelect(object sender, System.Windows.Forms.TreeViewCancelEventArgs e)
 		{
 			// Only config nodes (image 4) may be selected in the ProVision projects tree.
-			e.Cancel = !(e.Node.ImageIndex == 4);
+			e.Cancel = !(e.Node.ImageIndex == WindowHelper.CONFIG_IMAGE);
 		}
 
 		private void m_buttonBrowse_Click(object sender, System.EventArgs e)
@@ -640,7 +640,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
 		private void m_treeViewCMSFCEProject_BeforeSelect(object sender, System.Windows.Forms.TreeViewCancelEventArgs e)
 		{
 			// Only config nodes (image 4) and source CMS nodes (image 2) may be selected.
-			e.Cancel = !((e.Node.ImageIndex == 4) || (e.Node.ImageIndex == 2));
+			e.Cancel = !((e.Node.ImageIndex == WindowHelper.CONFIG_IMAGE) || (e.Node.ImageIndex == WindowHelper.SWITCH_IMAGE));
 		}
 
 		private void m_treeViewCMSFCEProject_AfterLabelEdit(object sender, System.Windows.Forms.NodeLabelEditEventArgs e)

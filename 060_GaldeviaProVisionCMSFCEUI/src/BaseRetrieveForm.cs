@@ -127,7 +127,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
 		{
 			// Only nodes showing image 4 can be selected. The OK handler reads the parent and
 			// grandparent of the selection, so such nodes must sit at least two levels deep.
-			e.Cancel = (e.Node.ImageIndex != 4);
+			e.Cancel = (e.Node.ImageIndex != WindowHelper.CONFIG_IMAGE);
 		}
 
 		private void m_buttonOK_Click(object sender, System.EventArgs e)

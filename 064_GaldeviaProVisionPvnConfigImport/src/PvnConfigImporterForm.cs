@@ -433,7 +433,7 @@ namespace Galdevia.ProVision.PvnConfigImporterUI
                 selectBoth = File.Exists(m_TextBoxJson.Text) && File.Exists(m_TextBoxSMGR.Text) &&
                              ValidateFileExtension(m_TextBoxJson.Text, "Json") &&
                              ValidateFileExtension(m_TextBoxSMGR.Text, "Smgr") &&
-                             mPVNProjectTree.SelectedNode != null && mPVNProjectTree.SelectedNode.ImageIndex == 0;
+                             mPVNProjectTree.SelectedNode != null && mPVNProjectTree.SelectedNode.ImageIndex == WindowHelper.PROJECT_IMAGE;
             }
             return selectBoth;
         }

@@ -235,14 +235,14 @@ namespace Galdevia.ProVision.ReportHub
                 // Only nodes with image index 26 ("notes.ico" in m_imageList) can be selected for
                 // the MIMETO report. Selecting any other node is cancelled, so AfterSelect never
                 // fires for it and OK stays disabled.
-                e.Cancel = (e.Node.ImageIndex != 26);
+                e.Cancel = (e.Node.ImageIndex != WindowHelper.MIMETO_DEVICE_IMAGE);
             }
             else
             {
                 // For every other report, only nodes with image index 4 ("ConfigFolderClosed.ico")
                 // can be selected. If the image list order or the tree icons change, these indexes
                 // must change with them.
-                e.Cancel = (e.Node.ImageIndex != 4);
+                e.Cancel = (e.Node.ImageIndex != WindowHelper.CONFIG_IMAGE);
             }
         }
 

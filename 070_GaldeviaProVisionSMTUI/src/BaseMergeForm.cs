@@ -283,7 +283,7 @@ namespace Galdevia.ProVision.SMT.UI
       }
 
       private void m_buttonAdd_Click(object sender, System.EventArgs e) {
-         if (m_treeViewProjects.SelectedNode == null || m_treeViewProjects.SelectedNode.ImageIndex != 4)
+         if (m_treeViewProjects.SelectedNode == null || m_treeViewProjects.SelectedNode.ImageIndex != WindowHelper.CONFIG_IMAGE)
          {
             MessageBox.Show(
                "No config objects have been selected.\n"+
@@ -310,7 +310,7 @@ namespace Galdevia.ProVision.SMT.UI
 
       private void m_treeViewProjects_DoubleClick(object sender, System.EventArgs e)
       {
-         if (m_treeViewProjects.SelectedNode == null || m_treeViewProjects.SelectedNode.ImageIndex != 4)
+         if (m_treeViewProjects.SelectedNode == null || m_treeViewProjects.SelectedNode.ImageIndex != WindowHelper.CONFIG_IMAGE)
          {
             return;
          }
@@ -476,7 +476,7 @@ namespace Galdevia.ProVision.SMT.UI
 
       private void m_treeViewProjects_BeforeSelect(object sender, System.Windows.Forms.TreeViewCancelEventArgs e) {
         // Only config nodes (image 4) may be selected, which the add handlers also require.
-        e.Cancel = !(e.Node.ImageIndex == 4);
+        e.Cancel = !(e.Node.ImageIndex == WindowHelper.CONFIG_IMAGE);
       }
 
       private void m_comboBoxSwitchMerge_SelectedValueChanged(object sender, EventArgs e) {
@@ -515,7 +515,7 @@ namespace Galdevia.ProVision.SMT.UI
 
       private void m_treeViewSMProject_BeforeSelect(object sender, TreeViewCancelEventArgs e) {
          // Only switch (2) and config (4) nodes may be selected.
-         e.Cancel = (e.Node.ImageIndex == 4 || e.Node.ImageIndex == 2) == false;
+         e.Cancel = (e.Node.ImageIndex == WindowHelper.CONFIG_IMAGE || e.Node.ImageIndex == WindowHelper.SWITCH_IMAGE) == false;
       }
 
       private void m_treeViewSMProject_AfterLabelEdit(object sender, NodeLabelEditEventArgs e) {
