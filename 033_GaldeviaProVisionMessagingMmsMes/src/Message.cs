@@ -318,7 +318,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 
                 // add attachments to the OL and VVM server
                 // multi-part and WAV message use a different migration method
-                List<string> files_ixnotia = new List<string>();
+                List<string> files_attachment = new List<string>();
                 string file_ms = "";
 
                 // regex filter to check .wav files only, prevent checking other file types
@@ -359,7 +359,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                         }
                         else if (!IsMessageHeader(fileName) && IsAudioMessage(fileName))
                         {
-                            files_ixnotia.Add(file);
+                            files_attachment.Add(file);
 
                             Log.Instance().LogEvent("Migrate", "Attachment {3} added to message {0} on mailbox {1} of machine {2}.",
                                 new object[] { m_msgHeader.MessageID.ToString(), m_mailboxDetails.MMExtension, olsConnection.LocalHostDomain, fileName });
@@ -368,10 +368,10 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 }
 
                 // multipart and WAV files are migrated differently in OL
-                if (files_ixnotia.Count == 1 && file_ms == "")
+                if (files_attachment.Count == 1 && file_ms == "")
                 {
-                    file_ms = files_ixnotia[0].ToString();
-                    files_ixnotia.Clear();
+                    file_ms = files_attachment[0].ToString();
+                    files_attachment.Clear();
 
                     Log.Instance().LogEvent("Migrate", "Attachment {3} change to actual message for message {0} on mailbox {1} of machine {2}.",
                         new object[] { m_msgHeader.MessageID.ToString(), m_mailboxDetails.MMExtension, olsConnection.LocalHostDomain, file_ms });
@@ -385,7 +385,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     string messagePath = Path.Combine(Path.Combine(m_configRemotePath, m_configRelativePath), Path.GetFileName(file_ms));
 
                     if (!olsConnection.MigrateMessage(m_mailboxDetails.AudixExtension, m_mailboxDetails.MMExtension, m_mailboxDetails.Company,
-                        messagePath, file_ms, files_ixnotia,
+                        messagePath, file_ms, files_attachment,
                         strCallerId, m_msgHeader.IsPrivate(), m_msgHeader.IsUrgent(), m_msgHeader.GetMsgType(),
                         fromHandle, fromCaption, m_msgHeader.GetMessageRecipient(sData, olsConnection),
                         subject, callerIdOL, bCallerIdCalcSuccess, m_msgHeader.IsNew(), m_msgHeader.IsNotified(), audioFormat))

@@ -37,9 +37,9 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 		private const string GET_MAILBOX_BY_ID_URL = "https://{0}/ucwebapi/api/1.0/companies/{1}/users/{2}";
 		
 		//--------------------------------- XML ATTRIBUTES "ADMIN SYNTAX" ------------------------
-		private const string ID_IXNOTIA = "ID";
-		private const string NAME_IXNOTIA = "Name";
-		private const string MAILBOX_NUMBER_IXNOTIA = "MailboxNo";
+		private const string ID_ATTRIBUTE = "ID";
+		private const string NAME_ATTRIBUTE = "Name";
+		private const string MAILBOX_NUMBER_ATTRIBUTE = "MailboxNo";
 
 		//--------------------------------------------------------------------
 		public OLDetails(string host, string domainName, string userName, string webPswd, bool useSSL, bool verifyCert, int timeOffset)
@@ -89,8 +89,8 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 
 				foreach (XmlNode node in doc.SelectNodes("/root/data"))
 				{
-					string companyId = node[ID_IXNOTIA].InnerText;
-					string companyName = node[NAME_IXNOTIA].InnerText;
+					string companyId = node[ID_ATTRIBUTE].InnerText;
+					string companyName = node[NAME_ATTRIBUTE].InnerText;
 					// Company names are the keys, so a duplicate name throws, and that triggers
 					// the catch below.
 					m_companies.Add(companyName, companyId);
@@ -171,8 +171,8 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
 
 					foreach (XmlNode node in doc.SelectNodes("/root/data"))
 					{
-						string mbId = node[ID_IXNOTIA].InnerText;
-						string mbNumber = node[MAILBOX_NUMBER_IXNOTIA].InnerText;
+						string mbId = node[ID_ATTRIBUTE].InnerText;
+						string mbNumber = node[MAILBOX_NUMBER_ATTRIBUTE].InnerText;
 						// Mailbox numbers are the keys within a company, so a duplicate number
 						// makes the whole company load fail.
 						if (mailboxesbyCompany.ContainsKey(mbNumber))

@@ -69,12 +69,12 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         #endregion
 
         #region URL Parameter Maintanance
-        private const string ID_IXNOTIA = "ID";
-        private const string MAILBOX_USERNAME_IXNOTIA = "UserName";
-        private const string NAME_IXNOTIA = "Name";
-        private const string MAILBOX_NUMBER_IXNOTIA = "MailboxNo";
-        private const string COMPANY_ID_IXNOTIA = "CompanyID";
-        private const string FG_ID_IXNOTIA = "FGroupID";
+        private const string ID_ATTRIBUTE = "ID";
+        private const string MAILBOX_USERNAME_ATTRIBUTE = "UserName";
+        private const string NAME_ATTRIBUTE = "Name";
+        private const string MAILBOX_NUMBER_ATTRIBUTE = "MailboxNo";
+        private const string COMPANY_ID_ATTRIBUTE = "CompanyID";
+        private const string FG_ID_ATTRIBUTE = "FGroupID";
         private const string INBOX = "Inbox";
         private const string OUTBOX = "Outbox";
         private const string FILE_SIZE = "FileSize";
@@ -426,13 +426,13 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     List<string> attributeList = new List<string>();
                     attributeList.Add("LastName");
                     attributeList.Add("FirstName");
-                    Dictionary<string, string> ixnotiaMap;
-                    if (this.GetMailboxByID(strMailFrom, companyId, attributeList, out ixnotiaMap))
+                    Dictionary<string, string> attributeMap;
+                    if (this.GetMailboxByID(strMailFrom, companyId, attributeList, out attributeMap))
                     {
 
                         string lastName = "", firstName = "";
-                        ixnotiaMap.TryGetValue("LastName", out lastName);
-                        ixnotiaMap.TryGetValue("FirstName", out firstName);
+                        attributeMap.TryGetValue("LastName", out lastName);
+                        attributeMap.TryGetValue("FirstName", out firstName);
                         strFrom = callerID + ":" + firstName + " " + lastName;
                     }
                     
@@ -574,7 +574,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         {
 
             mailboxMap = new Dictionary<string, string>();
-            mailboxMap.Add(ID_IXNOTIA, mailboxId);
+            mailboxMap.Add(ID_ATTRIBUTE, mailboxId);
 
             if (string.IsNullOrEmpty(companyId))
             {
@@ -653,7 +653,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
             }
             string mailboxId = m_olDetails.OLMailBoxes[companyId][mailboxNo];
             List<string> attbList = new List<string>();
-            attbList.Add(MAILBOX_USERNAME_IXNOTIA);
+            attbList.Add(MAILBOX_USERNAME_ATTRIBUTE);
 
             Dictionary<string, string> mailboxMap;
             if (!GetMailboxByID(mailboxId, companyId, attbList, out mailboxMap))
@@ -661,7 +661,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 return null;
             }
             string returnVal;
-            mailboxMap.TryGetValue(MAILBOX_USERNAME_IXNOTIA, out returnVal);
+            mailboxMap.TryGetValue(MAILBOX_USERNAME_ATTRIBUTE, out returnVal);
             return returnVal;
         }
 
@@ -681,9 +681,9 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 if (nodes.Count >= 1)
                 {
                     XmlNode node = nodes[0];
-                    if (node[MAILBOX_NUMBER_IXNOTIA] != null)
+                    if (node[MAILBOX_NUMBER_ATTRIBUTE] != null)
                     {
-                        return node[MAILBOX_NUMBER_IXNOTIA].InnerText;
+                        return node[MAILBOX_NUMBER_ATTRIBUTE].InnerText;
                     }
                 }
             }
@@ -1526,7 +1526,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 if (addrType == "1")
                 {
                     var fgAttrbList = new List<string>();
-                    fgAttrbList.Add(MAILBOX_NUMBER_IXNOTIA);
+                    fgAttrbList.Add(MAILBOX_NUMBER_ATTRIBUTE);
                     fgAttrbList.Add("UserName");
                     fgAttrbList.Add("LastName");
                     fgAttrbList.Add("FirstName");
@@ -1537,8 +1537,8 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     // the stored display name is written instead.
                     if (GetMailboxByID(messageAddress, fgAttrbList, out mboxMap))
                     {
-                        mboxMap.TryGetValue(MAILBOX_NUMBER_IXNOTIA, out mailBoxNum);
-                        mboxMap.TryGetValue(MAILBOX_USERNAME_IXNOTIA, out uName);
+                        mboxMap.TryGetValue(MAILBOX_NUMBER_ATTRIBUTE, out mailBoxNum);
+                        mboxMap.TryGetValue(MAILBOX_USERNAME_ATTRIBUTE, out uName);
                         mboxMap.TryGetValue("LastName", out lastName);
                         mboxMap.TryGetValue("FirstName", out firstName);
 

@@ -26,7 +26,7 @@ namespace Galdevia.ProVision.WFO_Helper.Data
 
       // Tracks the last element opened, so the text node that follows is routed to the operation,
       // table list or key list.
-      DRIVER_IXNOTIA ixnotiaType = DRIVER_IXNOTIA.UNKNOWN;
+      DRIVER_ATTRIBUTE attributeType = DRIVER_ATTRIBUTE.UNKNOWN;
 
       while (m_xmlr.Read())
       {
@@ -37,25 +37,25 @@ namespace Galdevia.ProVision.WFO_Helper.Data
             // Any element other than Operation, Table or Key resets the state, so its text is
             // ignored.
             if (m_xmlr.Name == "Operation")
-              ixnotiaType = DRIVER_IXNOTIA.OPERATION;
+              attributeType = DRIVER_ATTRIBUTE.OPERATION;
             else if (m_xmlr.Name == "Table")
-              ixnotiaType = DRIVER_IXNOTIA.TABLE;
+              attributeType = DRIVER_ATTRIBUTE.TABLE;
             else if (m_xmlr.Name == "Key")
-              ixnotiaType = DRIVER_IXNOTIA.KEY;
+              attributeType = DRIVER_ATTRIBUTE.KEY;
             else if (m_xmlr.Name == "WFOHelperData")
-              ixnotiaType = DRIVER_IXNOTIA.UNKNOWN;
+              attributeType = DRIVER_ATTRIBUTE.UNKNOWN;
             else
-              ixnotiaType = DRIVER_IXNOTIA.UNKNOWN;
+              attributeType = DRIVER_ATTRIBUTE.UNKNOWN;
             break;
           // Text is taken as it comes, so a repeated Operation element overwrites the earlier one
           // while repeated Table or Key elements append.
           case XmlNodeType.Text: //Display the text in each element.
 
-            if (ixnotiaType == DRIVER_IXNOTIA.OPERATION)
+            if (attributeType == DRIVER_ATTRIBUTE.OPERATION)
               SetOperation(m_xmlr.Value);
-            else if (ixnotiaType == DRIVER_IXNOTIA.TABLE)
+            else if (attributeType == DRIVER_ATTRIBUTE.TABLE)
               m_listTables.Add(m_xmlr.Value);
-            else if (ixnotiaType == DRIVER_IXNOTIA.KEY)
+            else if (attributeType == DRIVER_ATTRIBUTE.KEY)
               m_listKeys.Add(m_xmlr.Value);
 
             break;
@@ -99,7 +99,7 @@ namespace Galdevia.ProVision.WFO_Helper.Data
     /// <summary>
     /// Different attributes in Config.xml
     /// </summary>
-    public enum DRIVER_IXNOTIA
+    public enum DRIVER_ATTRIBUTE
     {
       OPERATION = 0,  // GET, SET, DELETE
       TABLE = 1,      // List of tables to READ

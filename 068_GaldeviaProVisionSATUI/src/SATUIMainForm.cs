@@ -1261,7 +1261,7 @@ namespace Galdevia.ProVision.SAT.UI
         protected SATSuccess RunAllRules()
         {
             InitializeDataSourcesForLog();
-            SATSuccess overtorsaRix = SATSuccess.Success;
+            SATSuccess overallState = SATSuccess.Success;
             // Both stop flags are cleared before the dialog opens, so a cancel from an earlier run
             // does not end this one at once. The Cancel toolbar button sets StopExecution.
             RuleExecution.Instance.StopExecution = false;
@@ -1290,9 +1290,9 @@ namespace Galdevia.ProVision.SAT.UI
 
                 // The modal dialog drives the execution. The combined result and the executed step
                 // count are read only after it closes.
-                overtorsaRix = RuleExecution.Instance.GetOverallSuccess(out stepCount);
+                overallState = RuleExecution.Instance.GetOverallSuccess(out stepCount);
 
-                if (overtorsaRix == SATSuccess.Cancel)
+                if (overallState == SATSuccess.Cancel)
                 {
                     Logger.Instance().LogEvent("", "All audit execution cancelled");
                     WindowHelper.DisplayWarning("You have cancelled the execution. \n Some steps have not been run.");
@@ -1301,9 +1301,9 @@ namespace Galdevia.ProVision.SAT.UI
                 {
                     Logger.Instance().LogEvent("", "All audit execution completed");
 
-                    if (overtorsaRix == SATSuccess.SuccessWithReallySecure)
+                    if (overallState == SATSuccess.SuccessWithReallySecure)
                     { WindowHelper.DisplayInfo(String.Format("Congratulations! \n Audit completed for {0}. \n Number of steps Executed: {1}", m_current_config, stepCount.ToString())); }
-                    else if (overtorsaRix == SATSuccess.Failure)
+                    else if (overallState == SATSuccess.Failure)
                     { WindowHelper.DisplayWarning("All audit execution not completed successfully!\n Number of steps Executed: " + stepCount.ToString() + "\n Please check the event log for details."); }
                     else
                     {
@@ -1316,18 +1316,18 @@ namespace Galdevia.ProVision.SAT.UI
             }
             catch (Exception)
             {
-                overtorsaRix = SATSuccess.Unknown;
+                overallState = SATSuccess.Unknown;
                 Logger.Instance().LogEvent("", "All audit execution not completed successfully. See logs for more details.");
                 WindowHelper.DisplayWarning("All Audit execution not completed successfully!\n Please check the event log for details.");
             }
 
             EnableButtons();
-            return overtorsaRix;
+            return overallState;
         }
 
         protected SATSuccess RunAllAutomated(string sTopic, string[] steps, bool ifUpdateUI, out int stepCount)
         {
-            SATSuccess overtorsaRix = SATSuccess.SuccessWithReallySecure;
+            SATSuccess overallState = SATSuccess.SuccessWithReallySecure;
             stepCount = 0;
             try
             {
@@ -1347,12 +1347,12 @@ namespace Galdevia.ProVision.SAT.UI
                 ProcessingDialog procDlg = new ProcessingDialog(sTopic, topic, allSteps);
                 procDlg.ShowDialog();
 
-                overtorsaRix = RuleExecution.Instance.GetOverallSuccess(out stepCount);
+                overallState = RuleExecution.Instance.GetOverallSuccess(out stepCount);
 
                 // The current topic row is marked with the int 1 once the dialog returns.
                 m_gridTopics.CurrentRow.Cells[COL_INDEX_STATE].Value = STATE_TOPIC_COMPLETED;
 
-                if (overtorsaRix == SATSuccess.Cancel)
+                if (overallState == SATSuccess.Cancel)
                 {
                     Logger.Instance().LogEvent(sTopic, "Steps execution cancelled");
                 }
@@ -1364,13 +1364,13 @@ namespace Galdevia.ProVision.SAT.UI
             }
             catch (Exception)
             {
-                overtorsaRix = SATSuccess.Unknown;
+                overallState = SATSuccess.Unknown;
                 Logger.Instance().LogEvent(sTopic, "Steps execution not completed successfully. See logs for more details.");
                 updateLogDataGrids(sTopic, ifUpdateUI);
             }
 
            
-            return overtorsaRix;
+            return overallState;
         }
 
         protected SATSuccess RunStep(bool overrideExecution, int rowIndex, bool ifUpdateUI)

@@ -1944,10 +1944,10 @@ namespace Galdevia.ProVision.WFO_Helper
         {
             foreach (HtmlElement elem in currentDoc.All)
             {
-                string sIxnotiaName = elem.GetAttribute("name");
-                if (!string.IsNullOrEmpty(sIxnotiaName))
+                string sAttrName = elem.GetAttribute("name");
+                if (!string.IsNullOrEmpty(sAttrName))
                 {
-                    if (sIxnotiaName == sName)
+                    if (sAttrName == sName)
                     {
                         return elem.GetAttribute("value");
                     }
@@ -1967,10 +1967,10 @@ namespace Galdevia.ProVision.WFO_Helper
             {
                 if (elem.TagName.Equals("TEXTAREA"))
                 {
-                    string sIxnotiaName = elem.GetAttribute("name");
-                    if (!string.IsNullOrEmpty(sIxnotiaName))
+                    string sAttrName = elem.GetAttribute("name");
+                    if (!string.IsNullOrEmpty(sAttrName))
                     {
-                        if (sIxnotiaName == sName)
+                        if (sAttrName == sName)
                         {
                             if (!string.IsNullOrEmpty(elem.InnerText))
                             {
@@ -1995,10 +1995,10 @@ namespace Galdevia.ProVision.WFO_Helper
             {
                 if (elem.TagName.Equals("TEXTAREA"))
                 {
-                    string sIxnotiaName = elem.GetAttribute("name");
-                    if (!string.IsNullOrEmpty(sIxnotiaName))
+                    string sAttrName = elem.GetAttribute("name");
+                    if (!string.IsNullOrEmpty(sAttrName))
                     {
-                        if (sIxnotiaName == sName)
+                        if (sAttrName == sName)
                         {
                             elem.InnerText = sValue;
                             return true;
@@ -2020,10 +2020,10 @@ namespace Galdevia.ProVision.WFO_Helper
         {
             foreach (HtmlElement elem in currentDoc.All)
             {
-                string sIxnotiaName = elem.GetAttribute("name");
-                if (!string.IsNullOrEmpty(sIxnotiaName))
+                string sAttrName = elem.GetAttribute("name");
+                if (!string.IsNullOrEmpty(sAttrName))
                 {
-                    if (sIxnotiaName == sName)
+                    if (sAttrName == sName)
                     {
                         string sValue = elem.GetAttribute("checked");
                         if (string.IsNullOrEmpty(sValue) ||
@@ -2051,10 +2051,10 @@ namespace Galdevia.ProVision.WFO_Helper
         {
             foreach (HtmlElement elem in currentDoc.All)
             {
-                string sIxnotiaName = elem.GetAttribute("name");
-                if (!string.IsNullOrEmpty(sIxnotiaName))
+                string sAttrName = elem.GetAttribute("name");
+                if (!string.IsNullOrEmpty(sAttrName))
                 {
-                    if (sIxnotiaName == sName)
+                    if (sAttrName == sName)
                     {
                         //  new value
                         bool bDesiredValue = false;
@@ -2092,10 +2092,10 @@ namespace Galdevia.ProVision.WFO_Helper
         {
             foreach (HtmlElement elem in currentDoc.All)
             {
-                string sIxnotiaName = elem.GetAttribute("name");
-                if (!string.IsNullOrEmpty(sIxnotiaName))
+                string sAttrName = elem.GetAttribute("name");
+                if (!string.IsNullOrEmpty(sAttrName))
                 {
-                    if (sIxnotiaName == sName)
+                    if (sAttrName == sName)
                     {
                         elem.SetAttribute("value", sValue);
                         return true;
@@ -2119,10 +2119,10 @@ namespace Galdevia.ProVision.WFO_Helper
         {
             foreach (HtmlElement elem in currentDoc.All)
             {
-                string sIxnotiaName = elem.GetAttribute("name");
-                if (!string.IsNullOrEmpty(sIxnotiaName))
+                string sAttrName = elem.GetAttribute("name");
+                if (!string.IsNullOrEmpty(sAttrName))
                 {
-                    if (sIxnotiaName == sName)
+                    if (sAttrName == sName)
                     {
                         //   (using indexOf instead of checked) because not all browser use the same escapse characters
                         if (!string.IsNullOrEmpty(elem.OuterHtml) && (elem.OuterHtml.IndexOf("CHECKED") > 0))
@@ -2158,11 +2158,11 @@ namespace Galdevia.ProVision.WFO_Helper
         {
             foreach (HtmlElement elem in currentDoc.All)
             {
-                string sIxnotiaName = elem.GetAttribute("name");
-                string sIxnotiaValue = elem.GetAttribute("value");
-                if  ((!string.IsNullOrEmpty(sIxnotiaName)) && (!string.IsNullOrEmpty(sIxnotiaValue)))
+                string sAttrName = elem.GetAttribute("name");
+                string sAttrValue = elem.GetAttribute("value");
+                if  ((!string.IsNullOrEmpty(sAttrName)) && (!string.IsNullOrEmpty(sAttrValue)))
                 {
-                    if ((sIxnotiaName == sName) && (sIxnotiaValue == sValue))
+                    if ((sAttrName == sName) && (sAttrValue == sValue))
                     {
                         elem.InvokeMember("click");
                         return true;
@@ -2184,10 +2184,10 @@ namespace Galdevia.ProVision.WFO_Helper
         {
             foreach (HtmlElement elem in currentDoc.All)
             {
-                string sIxnotiaName = elem.GetAttribute("name");
-                if (!string.IsNullOrEmpty(sIxnotiaName))
+                string sAttrName = elem.GetAttribute("name");
+                if (!string.IsNullOrEmpty(sAttrName))
                 {
-                    if (sIxnotiaName == sName)
+                    if (sAttrName == sName)
                     {
                         foreach (HtmlElement child in elem.Children)
                         {
@@ -2217,10 +2217,10 @@ namespace Galdevia.ProVision.WFO_Helper
         {
             foreach (HtmlElement elem in currentDoc.All)
             {
-                string sIxnotiaName = elem.GetAttribute("name");
-                if (!string.IsNullOrEmpty(sIxnotiaName))
+                string sAttrName = elem.GetAttribute("name");
+                if (!string.IsNullOrEmpty(sAttrName))
                 {
-                    if (sIxnotiaName == sName)
+                    if (sAttrName == sName)
                     {
                         elem.InvokeMember("onchange");
                         System.Diagnostics.Trace.WriteLine("Rule selected");
@@ -2242,10 +2242,10 @@ namespace Galdevia.ProVision.WFO_Helper
         {
             foreach (HtmlElement elem in currentDoc.All)
             {
-                string sIxnotiaName = elem.GetAttribute("name");
-                if (!string.IsNullOrEmpty(sIxnotiaName))
+                string sAttrName = elem.GetAttribute("name");
+                if (!string.IsNullOrEmpty(sAttrName))
                 {
-                    if (sIxnotiaName == sName)
+                    if (sAttrName == sName)
                     {
                         foreach (HtmlElement child in elem.Children)
                         {
@@ -2645,14 +2645,14 @@ namespace Galdevia.ProVision.WFO_Helper
         {
             foreach (HtmlElement elem in currentDoc.All)
             {
-                string sIxnotiaName = elem.GetAttribute("name");
-                if (!string.IsNullOrEmpty(sIxnotiaName))
+                string sAttrName = elem.GetAttribute("name");
+                if (!string.IsNullOrEmpty(sAttrName))
                 {
                     const string cfRANGEINDEX = "setting_stnrange_";
-                    if (sIxnotiaName.IndexOf(cfRANGEINDEX) == 0)
+                    if (sAttrName.IndexOf(cfRANGEINDEX) == 0)
                     {
-                        int iPos = sIxnotiaName.IndexOf("_", cfRANGEINDEX.Length + 1);
-                        return sIxnotiaName.Substring(17, iPos - 17);
+                        int iPos = sAttrName.IndexOf("_", cfRANGEINDEX.Length + 1);
+                        return sAttrName.Substring(17, iPos - 17);
                     }
                 }
             }
