@@ -747,7 +747,7 @@ namespace Galdevia.ProVision.ReportHub
                     sText = sText + RemoveFormatting(saRetHG[iHG, 2]);
                     sText = sText + ")";
 
-                    int iPos = (int)(m_lstNotes.Count - 1);
+                    int iPos = m_lstNotes.Count - 1;
                     if (!string.IsNullOrEmpty(m_lstNotes[iPos]))
                     {
                         m_lstNotes[iPos] = m_lstNotes[iPos] + "\n";
@@ -778,7 +778,7 @@ namespace Galdevia.ProVision.ReportHub
                     sText = sText + saRetVDN[iVDN, 3];
                     sText = sText + ")";
 
-                    int iPos = (int)(m_lstNotes.Count - 1);
+                    int iPos = m_lstNotes.Count - 1;
                     if (!string.IsNullOrEmpty(m_lstNotes[iPos]))
                     {
                         m_lstNotes[iPos] = m_lstNotes[iPos] + "\n";
@@ -795,7 +795,7 @@ namespace Galdevia.ProVision.ReportHub
         void ProcessAttendant()
         {
             string sText = "tp: attd";
-            int iPos = (int)(m_lstNotes.Count - 1);
+            int iPos = m_lstNotes.Count - 1;
             if (!string.IsNullOrEmpty(m_lstNotes[iPos]))
             {
                 m_lstNotes[iPos] = m_lstNotes[iPos] + "\n";
@@ -810,7 +810,7 @@ namespace Galdevia.ProVision.ReportHub
         {
             string sText = string.Format("tp: ann {0} \"{1}\"", sExtension, sName);
 
-            int iPos = (int)(m_lstNotes.Count - 1);
+            int iPos = m_lstNotes.Count - 1;
             if (!string.IsNullOrEmpty(m_lstNotes[iPos]))
             {
                 m_lstNotes[iPos] = m_lstNotes[iPos] + "\n";
@@ -849,7 +849,7 @@ namespace Galdevia.ProVision.ReportHub
 
                     string sOverFlow = string.Format("{0} ({1})", saRetCAG[i, 1], sQueues);
 
-                    int iPos = (int)(m_lstOverflowQueues.Count - 1);
+                    int iPos = m_lstOverflowQueues.Count - 1;
                     if (!string.IsNullOrEmpty(m_lstOverflowQueues[iPos]))
                     {
                         m_lstOverflowQueues[iPos] = m_lstOverflowQueues[iPos] + "\n";
@@ -862,7 +862,7 @@ namespace Galdevia.ProVision.ReportHub
             if (!bFoundCAG)
             {
                 string sOverFlow = "UNKNOWN CAG " + sCAG;
-                int iPos = (int)(m_lstOverflowQueues.Count - 1);
+                int iPos = m_lstOverflowQueues.Count - 1;
                 if (!string.IsNullOrEmpty(m_lstOverflowQueues[iPos]))
                 {
                     m_lstOverflowQueues[iPos] = m_lstOverflowQueues[iPos] + "\n";
@@ -878,7 +878,7 @@ namespace Galdevia.ProVision.ReportHub
         void ProcessExtensionOveflow(string sExt)
         {
             string sOverFlow = string.Format("Extension {0}", sExt);
-            int iPos = (int)(m_lstOverflowQueues.Count - 1);
+            int iPos = m_lstOverflowQueues.Count - 1;
             if (!string.IsNullOrEmpty(m_lstOverflowQueues[iPos]))
             {
                 m_lstOverflowQueues[iPos] = m_lstOverflowQueues[iPos] + "\n";
@@ -894,7 +894,7 @@ namespace Galdevia.ProVision.ReportHub
         {
             string sRemoteCoverageVal = GetRemoteCoverageValue(sCRIndex, tables);
             string sOverFlow = "Coverage Remote " + sRemoteCoverageVal;
-            int iPos = (int)(m_lstOverflowQueues.Count - 1);
+            int iPos = m_lstOverflowQueues.Count - 1;
             if (!string.IsNullOrEmpty(m_lstOverflowQueues[iPos]))
             {
                 m_lstOverflowQueues[iPos] = m_lstOverflowQueues[iPos] + "\n";

@@ -360,7 +360,7 @@ namespace Galdevia.ProVision.ReportHub
                                 // the next write row unchanged.
                                 if (iRetRows != 0)
                                 {
-                                    string sRowToWrite = GetExcelRowToWrite(data["Cell"].ToString(), (int)iRowCnt);
+                                    string sRowToWrite = GetExcelRowToWrite(data["Cell"].ToString(), iRowCnt);
                                     m_report.PopulateSpreadsheet(workSheet, sRowToWrite, iCols, iRetRows, saRet);
 
                                     object oParameter = null;
@@ -650,7 +650,7 @@ namespace Galdevia.ProVision.ReportHub
                                 saNewArr[ifillRetRows, 9] = saRet[iLoopCnt, 9];
                                 // The COR key order is TGAR, CLS, NCOS, FRL, matching the tuple
                                 // order in m_CoRList.
-                                saNewArr[ifillRetRows, 10] = SetCMCORVal(saNewArr[ifillRetRows, 9],
+                                saNewArr[ifillRetRows, 10] = GetCMCORVal(saNewArr[ifillRetRows, 9],
                                                                          saNewArr[ifillRetRows, 6],
                                                                          saNewArr[ifillRetRows, 7],
                                                                          saNewArr[ifillRetRows, 8]);
@@ -800,7 +800,7 @@ namespace Galdevia.ProVision.ReportHub
                         //Build CM COR Table 
                         saNewArr[ifillRetRows, 9] = saRet[iLoopCnt, 9];
 
-                        saNewArr[ifillRetRows, 10] = SetCMCORVal(saNewArr[ifillRetRows, 9],
+                        saNewArr[ifillRetRows, 10] = GetCMCORVal(saNewArr[ifillRetRows, 9],
                                                                  saNewArr[ifillRetRows, 6],
                                                                  saNewArr[ifillRetRows, 7],
                                                                  saNewArr[ifillRetRows, 8]);
@@ -933,7 +933,7 @@ namespace Galdevia.ProVision.ReportHub
                         //Build CM COR Table 
                         saNewArr[ifillRetRows, 9] = saRet[iLoopCnt, 9];
 
-                        saNewArr[ifillRetRows, 10] = SetCMCORVal(saNewArr[ifillRetRows, 9],
+                        saNewArr[ifillRetRows, 10] = GetCMCORVal(saNewArr[ifillRetRows, 9],
                                                                  saNewArr[ifillRetRows, 6],
                                                                  saNewArr[ifillRetRows, 7],
                                                                  saNewArr[ifillRetRows, 8]);
@@ -975,7 +975,7 @@ namespace Galdevia.ProVision.ReportHub
                         //Build CM COR Table FOR 3RD PARTY SETS
                         saNewArr[ifillRetRows, 10] = saRet[iLoopCnt, 10];
 
-                        saNewArr[ifillRetRows, 11] = SetCMCORVal(saNewArr[ifillRetRows, 10],
+                        saNewArr[ifillRetRows, 11] = GetCMCORVal(saNewArr[ifillRetRows, 10],
                                                                  saNewArr[ifillRetRows, 7],
                                                                  saNewArr[ifillRetRows, 8],
                                                                  saNewArr[ifillRetRows, 9]);
@@ -1251,7 +1251,7 @@ namespace Galdevia.ProVision.ReportHub
                             //Build CM COR Table 
                             saNewArr[ifillRetRows, 14] = saRet[iLoopCnt, 10];
 
-                            saNewArr[ifillRetRows, 15] = SetCMCORVal(saNewArr[ifillRetRows, 14],
+                            saNewArr[ifillRetRows, 15] = GetCMCORVal(saNewArr[ifillRetRows, 14],
                                                                      saNewArr[ifillRetRows, 11],
                                                                      saNewArr[ifillRetRows, 12],
                                                                      saNewArr[ifillRetRows, 13]);
@@ -1317,7 +1317,7 @@ namespace Galdevia.ProVision.ReportHub
 
                     saNewArr[ifillRetRows, 0] = saRet[iLoopCnt, 0];
 
-                    saNewArr[ifillRetRows, 1] = SetCMCORVal(sTGARVal, sCLSVal, sNCOSVal, sFRLVal);
+                    saNewArr[ifillRetRows, 1] = GetCMCORVal(sTGARVal, sCLSVal, sNCOSVal, sFRLVal);
 
                     // Rows with no COR mapping are dropped. A row is kept only when the same TGAR,
                     // CLS, NCOS and FRL was numbered on the Class of Restriction worksheet.
@@ -1446,7 +1446,7 @@ namespace Galdevia.ProVision.ReportHub
         /// empty when none matches. m_CoRList must already exist, so the Class of Restriction
         /// worksheet has to be populated before any worksheet that maps a COR in the same run.
         /// </summary>
-        private string SetCMCORVal(string sTGARVal, string sCLSVal, string sNCOSVal, string sFRLVal)
+        private string GetCMCORVal(string sTGARVal, string sCLSVal, string sNCOSVal, string sFRLVal)
         {
             string sRetVal = string.Empty;
 
@@ -1477,13 +1477,13 @@ namespace Galdevia.ProVision.ReportHub
         {
             int iCount;
             int iCOR = 0;
-            string strALD = "CTD", strUNR = "UNR", strCTD = "CUN", strRoutRe = "FRE", strSTAra = "SRE";
+            string strCTD = "CTD", strUNR = "UNR", strCUN = "CUN", strFRE = "FRE", strSRE = "SRE";
 
             List<Tuple<string, string, string, string, string>> l_List_CoR =
                 new List<Tuple<string, string, string, string, string>>();
 
-            string[] arrTollVal = new string[] { strALD, strUNR, strCTD };
-            string[] arrTollValTringIn = new string[] { strRoutRe, strSTAra };
+            string[] arrTollVal = new string[] { strCTD, strUNR, strCUN };
+            string[] arrTollValTringIn = new string[] { strFRE, strSRE };
             bool isFlagCORValue = false;
 
             string[,] TollValues_COR = new string[,] 
@@ -1617,7 +1617,7 @@ namespace Galdevia.ProVision.ReportHub
                     saRet1[iLoopNext, 8] = l_List_CoR[iLoopNext].Item4;
                 }
 
-                // The numbered list replaces m_CoRList, so SetCMCORVal can return Item5 for later
+                // The numbered list replaces m_CoRList, so GetCMCORVal can return Item5 for later
                 // worksheets. It holds at most one entry per source row, so it always fits the
                 // saNewArr that the caller sized by row count.
                 m_CoRList = l_List_CoR;
