@@ -1465,7 +1465,7 @@ namespace Galdevia.ProVision.SAT.UI
             for (int i1 = 0; i1 < m_gridSteps.RowCount; i1++)
               
             {
-                if ((int)(stateArray[CurrentTopicIndex] as int[])[i1] == 0)
+                if ((stateArray[CurrentTopicIndex] as int[])[i1] == 0)
                 {
                     bIfAllStepsProcessed = false;
                     break;
@@ -1475,7 +1475,7 @@ namespace Galdevia.ProVision.SAT.UI
             
             if (bIfAllStepsProcessed)
             {
-                m_gridTopics.CurrentRow.Cells[COL_INDEX_STATE].Value = 1;
+                m_gridTopics.CurrentRow.Cells[COL_INDEX_STATE].Value = STATE_TOPIC_COMPLETED;
             }
             
             return state;
@@ -1587,7 +1587,7 @@ namespace Galdevia.ProVision.SAT.UI
             int iStepCount = RuleExecution.Instance.GetStepCount(m_gridTopics.Rows[topicIndex].Cells[COL_INDEX_RULES].Value.ToString());
             for (int i = 0; i < iStepCount; i++)
             {
-                run = (int)(stateArray[topicIndex] as int[])[i] == 0;
+                run = (stateArray[topicIndex] as int[])[i] == 0;
                 if (run)
                 {
                     bHasIncompleteSteps = true;
@@ -1640,7 +1640,7 @@ namespace Galdevia.ProVision.SAT.UI
             {
                 // Both arrays are indexed by topic row, so sTopic must be a row in the topic grid.
                 // For an unknown name GetTopicIndex returns -1 and this lookup throws.
-                bool locked = (int)(stateArray[topicIndex] as int[])[j] != 0;
+                bool locked = (stateArray[topicIndex] as int[])[j] != 0;
                 bool run = (ifRunArray[topicIndex] as string[])[j] == (string)mColStepRun.TrueValue;
 
                 if (!locked && run)
@@ -2546,12 +2546,12 @@ namespace Galdevia.ProVision.SAT.UI
             {
                 if (m_gridSteps.Rows.Count != 0)
                 {
-                    if (e.ColumnIndex == 1)
+                    if (e.ColumnIndex == COL_INDEX_STEPS)
                     {
                         // Column 1 is Run?. During the click, EditedFormattedValue already holds
                         // the toggled state while Value still holds the committed one, so
                         // EnableButtons runs only on a real change.
-                        bool cbOldState = m_gridSteps.CurrentRow.Cells[1].Value == mColStepRun.TrueValue;
+                        bool cbOldState = m_gridSteps.CurrentRow.Cells[COL_INDEX_STEPS].Value == mColStepRun.TrueValue;
 
                         if (e.RowIndex != -1)
                         {

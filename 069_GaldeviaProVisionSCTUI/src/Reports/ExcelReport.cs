@@ -446,7 +446,7 @@ namespace Galdevia.ProVision.SCT.UI.Reports
                     if (m_Table.Rows.Count > 0)
                     {
                         //Define column headers
-                        iColumns = (int)m_Table.Columns.Count;
+                        iColumns = m_Table.Columns.Count;
                         // The header row sits on the current row and the data rows follow.
                         // This matches the one header row plus Rows.Count rows written in
                         // SettingData.
@@ -534,7 +534,7 @@ namespace Galdevia.ProVision.SCT.UI.Reports
                     int Indx = 0;
                     for (; startCount < iOverViewRowCount + iColumn; startCount++)
                     {
-                        strCell = "A" + ((int)(startCount + 1)).ToString();
+                        strCell = "A" + (startCount + 1).ToString();
                         // tempCellPoint is the last used column in this row, so single-cell
                         // colours go on the rightmost cell.
                         tempCellPoint = GetExcelColumn(iColumnCnt) + (startCount + 1).ToString();
