@@ -99,7 +99,7 @@ namespace Galdevia.ProVision.AS5300MT.UI
 
             m_rowCount += m_iDescLength;
             // Reports wider than 256 columns are refused before any grid is built.
-            if (iColumnCnt > 256)
+            if (iColumnCnt > MAX_EXCEL_COLUMN)
             {
                 return false;
             }

@@ -386,12 +386,12 @@ namespace Galdevia.ProVision.CART.Model
             {
                 case "Route-Pattern":               return 8;
                 case "Trunk Groups":                return 13;
-                case "Locations":                   return 4;
-                case "Dialplan":                    return 6;
-                case "IP Network Region":           return 14;
-                case "ARS-AAR":                     return 7;
-                case "COR":                         return 6;
-                case "COS Group":                   return 1;
+                case "Locations":                   return LocationsRuleExecution.STEP_COUNT;
+                case "Dialplan":                    return DialPlanRuleExecution.STEP_COUNT;
+                case "IP Network Region":           return IPNetworkRegionRuleExecution.STEP_COUNT;
+                case "ARS-AAR":                     return ARSAARRuleExecution.STEP_COUNT;
+                case "COR":                         return CORRuleExecution.STEP_COUNT;
+                case "COS Group":                   return COSGroupRuleExecution.STEP_COUNT;
                 default:                            return 0;
             }
         }

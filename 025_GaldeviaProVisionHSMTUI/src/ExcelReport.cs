@@ -100,7 +100,7 @@ namespace Galdevia.ProVision.HSMT.UI
 
             m_rowCount += m_iDescLength;
             // Reports wider than 256 columns are refused before any grid is built.
-            if (iColumnCnt > 256)
+            if (iColumnCnt > MAX_EXCEL_COLUMN)
             {
                 return false;
             }

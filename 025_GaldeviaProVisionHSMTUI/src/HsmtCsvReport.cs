@@ -72,7 +72,7 @@ namespace Galdevia.ProVision.HSMT.UI
             }
 
             m_rowCount += m_iDescLength;
-            if (iColumnCnt > 256)
+            if (iColumnCnt > MAX_EXCEL_COLUMN)
             {
                 return false;
             }

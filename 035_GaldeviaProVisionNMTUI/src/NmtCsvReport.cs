@@ -71,7 +71,7 @@ namespace Galdevia.ProVision.NMT.UI
             }
 
             m_rowCount += m_iDescLength;
-            if (iColumnCnt > 256)
+            if (iColumnCnt > MAX_EXCEL_COLUMN)
             {
                 return false;
             }

@@ -88,7 +88,7 @@ namespace Galdevia.ProVision.OMT.UI
 
             m_rowCount += m_reportTable.Rows.Count + 7 +  m_iDescLength; //7 to account for blank rows, column header etc...
             // More than 256 columns is refused before any array is built or cell written.
-            if (iColumnCnt > 256)
+            if (iColumnCnt > MAX_EXCEL_COLUMN)
             {
                 return false;
             }

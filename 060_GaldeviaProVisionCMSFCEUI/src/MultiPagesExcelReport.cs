@@ -181,7 +181,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
             // This overwrites the value of 2 set above. The sheet column limit of 256 makes the
             // page fail rather than truncate.
             iColumnCnt = m_reportTables[0].Columns.Count;
-            if (iColumnCnt > 256)
+            if (iColumnCnt > MAX_EXCEL_COLUMN)
             {
                 return false;
             }

@@ -170,7 +170,7 @@ namespace Galdevia.ProVision.SMT.UI
 				m_rowCount += table.Rows.Count + 5;
 				iColumnCnt = Math.Max(iColumnCnt, table.Columns.Count);
 			}
-			if (iColumnCnt > 256)
+			if (iColumnCnt > MAX_EXCEL_COLUMN)
 			{
 				return false;
 			}

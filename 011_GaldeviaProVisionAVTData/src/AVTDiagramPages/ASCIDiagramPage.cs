@@ -832,10 +832,10 @@ namespace Galdevia.ProVision.AVT.Data.AVTDiagramPages
             Shape dl = mPage.Drop(GetMaster(MASTER_LEFT_PANEL), minX, maxY);
             Shape borderText = mPage.Drop(GetMaster(MASTER_LEFT_PANEL), ((minX + maxX) / 2 + 0.1), maxY);
 
-            DrawFlow(tl, tr, 0);
-            DrawFlow(tl, dl, 0);
-            DrawFlow(tr, dr, 0);
-            DrawFlow(dr, dl, 0);
+            DrawFlow(tl, tr, (int)LineColour.visBlack);
+            DrawFlow(tl, dl, (int)LineColour.visBlack);
+            DrawFlow(tr, dr, (int)LineColour.visBlack);
+            DrawFlow(dr, dl, (int)LineColour.visBlack);
             return borderText;
         }
 

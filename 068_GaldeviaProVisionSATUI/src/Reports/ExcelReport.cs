@@ -666,12 +666,12 @@ namespace Galdevia.ProVision.SAT.UI.Reports
 
 			// The row advances must mirror the row layout of SettingData exactly: title, then
 			// the feature heading.
-			ProcessHeaderCells(iIndex, iColumnCnt , 13);//heading
+			ProcessHeaderCells(iIndex, iColumnCnt , CAT_FONT_SIZE);//heading
 			iIndex++;
 
 			#region print End to End Rh
 
-			ProcessHeaderCells(iIndex, iColumnCnt, 10);//heading
+			ProcessHeaderCells(iIndex, iColumnCnt, HEADING2_FONT_SIZE);//heading
 			iIndex++;
 
 			ProcessDescriptionCells(iIndex, iColumnCnt, m_iFeatureDescLength);//description
@@ -685,7 +685,7 @@ namespace Galdevia.ProVision.SAT.UI.Reports
 					if (m_RuleExecutedCount > 0)
 					{
 						iIndex++;	// for title "Trunk Group"
-						ProcessHeaderCells(iIndex, iColumnCnt, 10);
+						ProcessHeaderCells(iIndex, iColumnCnt, HEADING2_FONT_SIZE);
 						iIndex++;
 
 						iTableCols = CMTables.CMTableDataAdapter.CMTrunkGroup.Columns.Count;
@@ -701,7 +701,7 @@ namespace Galdevia.ProVision.SAT.UI.Reports
 			foreach (string step in XmlHelper.Steps)
 			{
 				iIndex++;
-				ProcessHeaderCells(iIndex, iColumnCnt, 10);//heading
+				ProcessHeaderCells(iIndex, iColumnCnt, HEADING2_FONT_SIZE);//heading
 				iIndex++;
 
 				// A single row is formatted for the step description only when that step has one,
@@ -714,7 +714,7 @@ namespace Galdevia.ProVision.SAT.UI.Reports
 
 				// Status row; it is formatted for every step, including steps that were not
 				// executed.
-				ProcessHeaderCells(iIndex, iColumnCnt, 9);//heading
+				ProcessHeaderCells(iIndex, iColumnCnt, HEADING3_FONT_SIZE);//heading
 				iIndex++;
 
 				var stepRunState = CMTables.ReportData.StepRunState.Where(steps => steps.Step.ToLower() == step.ToLower()).Select(steps => new { steps.Success }).FirstOrDefault();
@@ -724,7 +724,7 @@ namespace Galdevia.ProVision.SAT.UI.Reports
 					strSecurityRisk = XmlHelper.GetSecurityRiskForStep(m_RuleTopic, step);
 					if (!string.IsNullOrEmpty(strSecurityRisk))
 					{
-						ProcessHeaderCells(iIndex, iColumnCnt, 9);//heading
+						ProcessHeaderCells(iIndex, iColumnCnt, HEADING3_FONT_SIZE);//heading
 						iIndex++;
 
 						
@@ -759,7 +759,7 @@ namespace Galdevia.ProVision.SAT.UI.Reports
 			if (!string.IsNullOrEmpty(strNotes))
 			{
 				iIndex++;
-				ProcessHeaderCells(iIndex, iColumnCnt, 10);//heading
+				ProcessHeaderCells(iIndex, iColumnCnt, HEADING2_FONT_SIZE);//heading
 				iIndex++;
 
 				ProcessDescriptionCells(iIndex, iColumnCnt, m_iNotesDescLength);//description
@@ -769,7 +769,7 @@ namespace Galdevia.ProVision.SAT.UI.Reports
 			if (!string.IsNullOrEmpty(strRecommendationAdv))
 			{
 				iIndex++;
-				ProcessHeaderCells(iIndex, iColumnCnt, 10);//heading
+				ProcessHeaderCells(iIndex, iColumnCnt, HEADING2_FONT_SIZE);//heading
 				iIndex++;
 
 				ProcessDescriptionCells(iIndex, iColumnCnt, m_iRecommDescLength);//description
@@ -830,7 +830,7 @@ namespace Galdevia.ProVision.SAT.UI.Reports
 			}
 
 			//// Page Heading
-			ProcessHeaderCells(iRow, iColumnCnt, 13);
+			ProcessHeaderCells(iRow, iColumnCnt, CAT_FONT_SIZE);
 
 			// Matches the title and two blank rows written by SettingSummaryAndActionPage.
 			iRow = iRow + 3;
