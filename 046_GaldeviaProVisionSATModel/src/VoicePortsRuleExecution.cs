@@ -281,10 +281,8 @@ namespace Galdevia.ProVision.SAT.Model
                         bExtendedForwardingBDA = RuleExecution.IsOn(sExtendedForwardingBDA);
                         bCallForwardingEnhanced = RuleExecution.IsOn(sCallForwardingEnhanced);
 
-                        // Despite its name, true means at least one feature is on, which is a
-                        // finding.
-                        var bNoAlertFound = bRestrictCallFwdOffNetR || bExtendedForwardingAll || bExtendedForwardingBDA || bCallForwardingEnhanced;
-                        if (bNoAlertFound)
+                        var bAlertFound = bRestrictCallFwdOffNetR || bExtendedForwardingAll || bExtendedForwardingBDA || bCallForwardingEnhanced;
+                        if (bAlertFound)
                         {
                             // Prevent duplicate CosGroup recording
                             if (bTenantOption)
@@ -515,8 +513,8 @@ namespace Galdevia.ProVision.SAT.Model
                             continue;
                         }
 
-                        var sImmediateCORS = (string)null;
-                        var sStepRestriction = (string)null;
+                        string sImmediateCORS = null;
+                        string sStepRestriction = null;
                         int iOnCount = 0;
                         //CORS having None or outward restricted CORs
                         foreach (SATFollowupDataset.CMCORCallingPermissionsRow cmRow in CMTables.CMFollowupDataAdapter.CMCORCallingPermissions)
@@ -818,8 +816,7 @@ namespace Galdevia.ProVision.SAT.Model
         /// <summary>
         /// Messaging-port COS check. For sip-adjunct hunt groups that have a voice mail number, it
         /// looks up the tenant's COS and tests four COS fields, recording each COS or COS group
-        /// once. The local variable names are reused from the recognition-port check and do not
-        /// name the fields actually read.
+        /// once.
         /// </summary>
         private static SATSuccess RunCOSVMPStep(out string stepFailedRecords)
         {
@@ -873,14 +870,14 @@ namespace Galdevia.ProVision.SAT.Model
 
                         var sCos = fRow.COSGroup;
                         var sCosGroup = string.Empty;
-                        var bExtendedForwardingAll = true;
-                        var bExtendedForwardingBDA = true;
-                        var bCallForwardingEnhanced = true;
+                        var bConsolePermissions = true;
+                        var bCallForwardAllCalls = true;
+                        var bTrkToTrkTransferOverride = true;
 
-                        string sRestrictCallFwdOffNet = null;
-                        string sExtendedForwardingAll = null;
-                        string sExtendedForwardingBDA = null;
-                        string sCallForwardingEnhanced = null;
+                        string sDataPrivacy = null;
+                        string sConsolePermissions = null;
+                        string sCallForwardAllCalls = null;
+                        string sTrkToTrkTransferOverride = null;
 
                         // Check Station in respective Tenant & CosGroup
                         if (bTenantOption)
@@ -905,13 +902,10 @@ namespace Galdevia.ProVision.SAT.Model
                                 continue;
                             }
 
-                            // The values read are DataPrivacy, ConsolePermissions,
-                            // CallForwardAllCalls and TrkToTrkTransferOverride, not the forwarding
-                            // fields their variable names suggest.
-                            sRestrictCallFwdOffNet = cosGroupRow.DataPrivacy;
-                            sExtendedForwardingAll = cosGroupRow.ConsolePermissions;
-                            sExtendedForwardingBDA = cosGroupRow.CallForwardAllCalls;
-                            sCallForwardingEnhanced = cosGroupRow.TrkToTrkTransferOverride;
+                            sDataPrivacy = cosGroupRow.DataPrivacy;
+                            sConsolePermissions = cosGroupRow.ConsolePermissions;
+                            sCallForwardAllCalls = cosGroupRow.CallForwardAllCalls;
+                            sTrkToTrkTransferOverride = cosGroupRow.TrkToTrkTransferOverride;
                         }
                         else
                         {
@@ -922,27 +916,27 @@ namespace Galdevia.ProVision.SAT.Model
                                 res = SATSuccess.Incomplete;
                                 continue;
                             }
-                            sRestrictCallFwdOffNet = cosRow.DataPrivacy;
-                            sExtendedForwardingAll = cosRow.ConsolePermissions;
-                            sExtendedForwardingBDA = cosRow.CallForwardAllCalls;
-                            sCallForwardingEnhanced = cosRow.TrkToTrkTransferOverride;
+                            sDataPrivacy = cosRow.DataPrivacy;
+                            sConsolePermissions = cosRow.ConsolePermissions;
+                            sCallForwardAllCalls = cosRow.CallForwardAllCalls;
+                            sTrkToTrkTransferOverride = cosRow.TrkToTrkTransferOverride;
                         }
-                        var bRestrictCallFwdOffNetR = RuleExecution.IsOn(sRestrictCallFwdOffNet);
-                        bExtendedForwardingAll = RuleExecution.IsOn(sExtendedForwardingAll);
-                        bExtendedForwardingBDA = RuleExecution.IsOn(sExtendedForwardingBDA);
-                        bCallForwardingEnhanced = RuleExecution.IsOn(sCallForwardingEnhanced);
+                        var bDataPrivacy = RuleExecution.IsOn(sDataPrivacy);
+                        bConsolePermissions = RuleExecution.IsOn(sConsolePermissions);
+                        bCallForwardAllCalls = RuleExecution.IsOn(sCallForwardAllCalls);
+                        bTrkToTrkTransferOverride = RuleExecution.IsOn(sTrkToTrkTransferOverride);
 
                         // Alert Found
-                        if (bRestrictCallFwdOffNetR || bExtendedForwardingAll || bExtendedForwardingBDA || bCallForwardingEnhanced)
+                        if (bDataPrivacy || bConsolePermissions || bCallForwardAllCalls || bTrkToTrkTransferOverride)
                         {
                             // Prevent duplicate CosGroup recording
                             if (bTenantOption)
                             {
                                 if (CMTables.ReportFollowupData.COSVMPStep.AsEnumerable().Where(records => records.COS == sCosGroup).Select(records => new { found = true }).FirstOrDefault() == null)
-                                    CMTables.ReportFollowupData.COSVMPStep.AddCOSVMPStepRow(sCosGroup, sRestrictCallFwdOffNet, sExtendedForwardingAll, sExtendedForwardingBDA, sCallForwardingEnhanced);
+                                    CMTables.ReportFollowupData.COSVMPStep.AddCOSVMPStepRow(sCosGroup, sDataPrivacy, sConsolePermissions, sCallForwardAllCalls, sTrkToTrkTransferOverride);
                             }
                             else if (CMTables.ReportFollowupData.COSVMPStep.AsEnumerable().Where(records => records.COS == sCos).Select(records => new { found = true }).FirstOrDefault() == null)
-                                CMTables.ReportFollowupData.COSVMPStep.AddCOSVMPStepRow(sCos, sRestrictCallFwdOffNet, sExtendedForwardingAll, sExtendedForwardingBDA, sCallForwardingEnhanced);
+                                CMTables.ReportFollowupData.COSVMPStep.AddCOSVMPStepRow(sCos, sDataPrivacy, sConsolePermissions, sCallForwardAllCalls, sTrkToTrkTransferOverride);
                         }
                     }
                 }
@@ -985,13 +979,13 @@ namespace Galdevia.ProVision.SAT.Model
 
                 string sCos;
                 string sCosGroup;
-                bool bExtendedForwardingAll;
-                bool bExtendedForwardingBDA;
-                bool bCallForwardingEnhanced;
-                string sRestrictCallFwdOffNet = null;
-                string sExtendedForwardingAll = null;
-                string sExtendedForwardingBDA = null;
-                string sCallForwardingEnhanced = null;
+                bool bConsolePermissions;
+                bool bCallForwardAllCalls;
+                bool bTrkToTrkTransferOverride;
+                string sDataPrivacy = null;
+                string sConsolePermissions = null;
+                string sCallForwardAllCalls = null;
+                string sTrkToTrkTransferOverride = null;
                 string sTenantNo;
                 SATDataset.CMTenantRow tenantRow;
                 if (string.Equals(sMessageCentre, "sip-adjunct", StringComparison.CurrentCultureIgnoreCase) && !string.IsNullOrEmpty(sVoiceMailNumber))
@@ -1010,9 +1004,9 @@ namespace Galdevia.ProVision.SAT.Model
 
                     sCos = tenantRow.COSGroup;
                     sCosGroup = string.Empty;
-                    bExtendedForwardingAll = true;
-                    bExtendedForwardingBDA = true;
-                    bCallForwardingEnhanced = true;
+                    bConsolePermissions = true;
+                    bCallForwardAllCalls = true;
+                    bTrkToTrkTransferOverride = true;
 
                     // Check Station in respective Tenant & CosGroup
                     if (bTenantOption1)
@@ -1041,10 +1035,10 @@ namespace Galdevia.ProVision.SAT.Model
                             continue;
                         }
 
-                        sRestrictCallFwdOffNet = cosGroupRow.DataPrivacy;
-                        sExtendedForwardingAll = cosGroupRow.ConsolePermissions;
-                        sExtendedForwardingBDA = cosGroupRow.CallForwardAllCalls;
-                        sCallForwardingEnhanced = cosGroupRow.TrkToTrkTransferOverride;
+                        sDataPrivacy = cosGroupRow.DataPrivacy;
+                        sConsolePermissions = cosGroupRow.ConsolePermissions;
+                        sCallForwardAllCalls = cosGroupRow.CallForwardAllCalls;
+                        sTrkToTrkTransferOverride = cosGroupRow.TrkToTrkTransferOverride;
                     }
                     else
                     {
@@ -1055,20 +1049,20 @@ namespace Galdevia.ProVision.SAT.Model
                             res = SATSuccess.Incomplete;
                             continue;
                         }
-                        sRestrictCallFwdOffNet = cosRow.DataPrivacy;
-                        sExtendedForwardingAll = cosRow.ConsolePermissions;
-                        sExtendedForwardingBDA = cosRow.CallForwardAllCalls;
-                        sCallForwardingEnhanced = cosRow.TrkToTrkTransferOverride;
+                        sDataPrivacy = cosRow.DataPrivacy;
+                        sConsolePermissions = cosRow.ConsolePermissions;
+                        sCallForwardAllCalls = cosRow.CallForwardAllCalls;
+                        sTrkToTrkTransferOverride = cosRow.TrkToTrkTransferOverride;
                     }
 
                     // Compare Station Alert Values with in Tenant & CosGroup
-                    bool bRestrictCallFwdOffNetR = RuleExecution.IsOn(sRestrictCallFwdOffNet);
-                    bExtendedForwardingAll = RuleExecution.IsOn(sExtendedForwardingAll);
-                    bExtendedForwardingBDA = RuleExecution.IsOn(sExtendedForwardingBDA);
-                    bCallForwardingEnhanced = RuleExecution.IsOn(sCallForwardingEnhanced);
+                    bool bDataPrivacy = RuleExecution.IsOn(sDataPrivacy);
+                    bConsolePermissions = RuleExecution.IsOn(sConsolePermissions);
+                    bCallForwardAllCalls = RuleExecution.IsOn(sCallForwardAllCalls);
+                    bTrkToTrkTransferOverride = RuleExecution.IsOn(sTrkToTrkTransferOverride);
 
                     // Alert Found
-                    if (bRestrictCallFwdOffNetR || bExtendedForwardingAll || bExtendedForwardingBDA || bCallForwardingEnhanced)
+                    if (bDataPrivacy || bConsolePermissions || bCallForwardAllCalls || bTrkToTrkTransferOverride)
                     {
                         // Set flags
                         bRecLessCheck = false;
@@ -1086,7 +1080,7 @@ namespace Galdevia.ProVision.SAT.Model
                                     else
                                         sRecords = sRecords + @", " + sCosGroup;
                                 }
-                                CMTables.ReportData.COSVMPStep.AddCOSVMPStepRow(sCosGroup, sRestrictCallFwdOffNet, sExtendedForwardingAll, sExtendedForwardingBDA, sCallForwardingEnhanced);
+                                CMTables.ReportData.COSVMPStep.AddCOSVMPStepRow(sCosGroup, sDataPrivacy, sConsolePermissions, sCallForwardAllCalls, sTrkToTrkTransferOverride);
                                 iCount++;
                             }
                         }
@@ -1100,7 +1094,7 @@ namespace Galdevia.ProVision.SAT.Model
                                 else
                                     sRecords = sRecords + @", " + sCos;
                             }
-                            CMTables.ReportData.COSVMPStep.AddCOSVMPStepRow(sCos, sRestrictCallFwdOffNet, sExtendedForwardingAll, sExtendedForwardingBDA, sCallForwardingEnhanced);
+                            CMTables.ReportData.COSVMPStep.AddCOSVMPStepRow(sCos, sDataPrivacy, sConsolePermissions, sCallForwardAllCalls, sTrkToTrkTransferOverride);
                             iCount++;
                         }
                     }
@@ -1194,8 +1188,8 @@ namespace Galdevia.ProVision.SAT.Model
                         if (bOutwardMissing)
                             bRecordLessCheck = false;
 
-                        var sImmediateCORS = (string)null;
-                        var sStepRestriction = (string)null;
+                        string sImmediateCORS = null;
+                        string sStepRestriction = null;
                         var iOnCount = 0;
                         // CORS having None or outward restricted CORs
                         foreach (SATFollowupDataset.CMCORCallingPermissionsRow cmRow in CMTables.CMFollowupDataAdapter.CMCORCallingPermissions)
