@@ -187,34 +187,34 @@ namespace Galdevia.ProVision.SAT.Model
             switch (topic)
             {
                 case "Administrative Logins":
-                    stepCount = 2;
+                    stepCount = AdministrativeLoginRuleExecution.STEP_COUNT;
                     break;
                 case "Remote Access":
-                    stepCount = 9;
+                    stepCount = RemoteAccessRuleExecution.STEP_COUNT;
                     break;
                 case "Unauthorized Outgoing Calls":
-                    stepCount = 7;
+                    stepCount = UnauthorizedOutgoingRuleExecution.STEP_COUNT;
                     break;
                 case "Restricting Terminals":
-                    stepCount = 3;
+                    stepCount = RestrictingTerminalsRuleExecution.STEP_COUNT;
                     break;
                 case "Limit Incoming Calls":
-                    stepCount = 2;
+                    stepCount = LimitIncomingRuleExecution.STEP_COUNT;
                     break;
                 case "Limit Outgoing Calls":
-                    stepCount = 6;
+                    stepCount = LimitOutgoingRuleExecution.STEP_COUNT;
                     break;
                 case "Limit Calling Permissions":
-                    stepCount = 12;
+                    stepCount = LimitPermissionsRuleExecution.STEP_COUNT;
                     break;
                 case "Additional Security Measures from SAT Report":
-                    stepCount = 4;
+                    stepCount = AdditionalSecurityRuleExecution.STEP_COUNT;
                     break;
                 case "Voice Recognition Ports and Messaging Ports":
-                    stepCount = 7;
+                    stepCount = VoicePortsRuleExecution.STEP_COUNT;
                     break;
                 case "Monitoring or Eavesdropping on the Telephone Conversation":
-                    stepCount = 6;
+                    stepCount = MonitoringCallsRuleExecution.STEP_COUNT;
                     break;
             }
             return stepCount;
