@@ -18,7 +18,7 @@ namespace Galdevia.ProVision.SAT.Model
         private const string STR_TRUNK_GROUP = "Trunk Groups";
         private const string STR_VECTOR = "Vector";
         private const string STR_ROUTE_TO_NUMBER_91 = "91";
-        private const int ROUTE_TO_NUMBER_LENGTH_THRESHOLD = (int)10;
+        private const int ROUTE_TO_NUMBER_LENGTH_THRESHOLD = 10;
 
         /// <summary>
         /// SAT rule execution steps.

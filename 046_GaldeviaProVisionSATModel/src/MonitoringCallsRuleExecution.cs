@@ -100,7 +100,7 @@ namespace Galdevia.ProVision.SAT.Model
                     return SATSuccess.ERROR;
                 }
 
-                (CMTables.ReportFollowupData.ServerObservingStep as DataTable).Clear();
+                CMTables.ReportFollowupData.ServerObservingStep.Clear();
 
                 // COR is converted to a string so it can be joined with the station's COR text. A
                 // station whose COR text has leading zeros or spaces will not match.
@@ -147,7 +147,7 @@ namespace Galdevia.ProVision.SAT.Model
                 return SATSuccess.ERROR;
             }
 
-            (CMTables.ReportData.ServerObservingStep as DataTable).Clear();
+            CMTables.ReportData.ServerObservingStep.Clear();
 
             // This has the same join and filter as the follow-up query, so the two report tables
             // have the same columns and can be compared row for row.
@@ -199,7 +199,7 @@ namespace Galdevia.ProVision.SAT.Model
             if (RuleExecution.Instance.ExecuteFollowupAudit
                 && CMTables.ReportFollowupData.ServerObservingStep.Count > 0)
             {
-                (CMTables.ReportFollowupData.ServerObservingStepChangesMade as DataTable).Rows.Clear();
+                CMTables.ReportFollowupData.ServerObservingStepChangesMade.Rows.Clear();
 
                 // A comparison failure is only logged. The step status returned to the caller is
                 // still based on the current configuration alone.
@@ -248,7 +248,7 @@ namespace Galdevia.ProVision.SAT.Model
                     return SATSuccess.ERROR;
                 }
 
-                (CMTables.ReportFollowupData.BusyVerificationStep as DataTable).Clear();
+                CMTables.ReportFollowupData.BusyVerificationStep.Clear();
 
                 // An inner join, so a station with no button rows, or a button on an extension
                 // that is not a station, never appears.
@@ -285,7 +285,7 @@ namespace Galdevia.ProVision.SAT.Model
                 return SATSuccess.ERROR;
             }
 
-            (CMTables.ReportData.BusyVerificationStep as DataTable).Clear();
+            CMTables.ReportData.BusyVerificationStep.Clear();
 
             // The same projection as the follow-up query. The column order passed to
             // AddBusyVerificationStepRow must stay aligned between the two tables for the
@@ -334,7 +334,7 @@ namespace Galdevia.ProVision.SAT.Model
             if (RuleExecution.Instance.ExecuteFollowupAudit
                 && CMTables.ReportFollowupData.BusyVerificationStep.Count > 0)
             {
-                (CMTables.ReportFollowupData.BusyVerificationStepChangesMade as DataTable).Rows.Clear();
+                CMTables.ReportFollowupData.BusyVerificationStepChangesMade.Rows.Clear();
 
                 if (!RuleExecution.CompareSATFollowupReportDataTables(
                     CMTables.ReportFollowupData.BusyVerificationStep,
@@ -378,7 +378,7 @@ namespace Galdevia.ProVision.SAT.Model
                     return SATSuccess.ERROR;
                 }
 
-                (CMTables.ReportFollowupData.AudixRecordingStep as DataTable).Clear();
+                CMTables.ReportFollowupData.AudixRecordingStep.Clear();
 
                 // Only the extension and button name are kept, so two audix-rec buttons on one
                 // station produce identical rows.
@@ -413,7 +413,7 @@ namespace Galdevia.ProVision.SAT.Model
                 return SATSuccess.ERROR;
             }
 
-            (CMTables.ReportData.AudixRecordingStep as DataTable).Clear();
+            CMTables.ReportData.AudixRecordingStep.Clear();
 
             // This must use the same filter text as the follow-up query above, or the comparison
             // reports every row as changed.
@@ -458,7 +458,7 @@ namespace Galdevia.ProVision.SAT.Model
             if (RuleExecution.Instance.ExecuteFollowupAudit
                 && CMTables.ReportFollowupData.AudixRecordingStep.Count > 0)
             {
-                (CMTables.ReportFollowupData.AudixRecordingStepChangesMade as DataTable).Clear();
+                CMTables.ReportFollowupData.AudixRecordingStepChangesMade.Clear();
 
                 if (!RuleExecution.CompareSATFollowupReportDataTables(
                     CMTables.ReportFollowupData.AudixRecordingStep,
@@ -502,7 +502,7 @@ namespace Galdevia.ProVision.SAT.Model
                     return SATSuccess.ERROR;
                 }
 
-                (CMTables.ReportFollowupData.BridgeCallAppearanceStep as DataTable).Clear();
+                CMTables.ReportFollowupData.BridgeCallAppearanceStep.Clear();
 
                 // Distinct compares the anonymous objects by all three values, so repeated buttons
                 // with the same extension and bridged target collapse into one row. Buttons
@@ -537,7 +537,7 @@ namespace Galdevia.ProVision.SAT.Model
                 return SATSuccess.ERROR;
             }
 
-            (CMTables.ReportData.BridgeCallAppearanceStep as DataTable).Clear();
+            CMTables.ReportData.BridgeCallAppearanceStep.Clear();
 
             // Distinct is applied before counting, so failCount below counts unique
             // extension-and-target pairs, not raw button rows.
@@ -583,7 +583,7 @@ namespace Galdevia.ProVision.SAT.Model
             if (RuleExecution.Instance.ExecuteFollowupAudit
                 && CMTables.ReportFollowupData.BridgeCallAppearanceStep.Count > 0)
             {
-                (CMTables.ReportFollowupData.BridgeCallAppearanceStepChangesMade as DataTable).Clear();
+                CMTables.ReportFollowupData.BridgeCallAppearanceStepChangesMade.Clear();
 
                 if (!RuleExecution.CompareSATFollowupReportDataTables(
                     CMTables.ReportFollowupData.BridgeCallAppearanceStep,
@@ -627,7 +627,7 @@ namespace Galdevia.ProVision.SAT.Model
                     return SATSuccess.ERROR;
                 }
 
-                (CMTables.ReportFollowupData.AutomaticExclusionStep as DataTable).Clear();
+                CMTables.ReportFollowupData.AutomaticExclusionStep.Clear();
 
                 // Only the extension is projected, and then made distinct, so each station appears
                 // once no matter how many bridged appearances it has.
@@ -660,7 +660,7 @@ namespace Galdevia.ProVision.SAT.Model
                 return SATSuccess.ERROR;
             }
 
-            (CMTables.ReportData.AutomaticExclusionStep as DataTable).Clear();
+            CMTables.ReportData.AutomaticExclusionStep.Clear();
 
             // This must stay identical to the follow-up query so that both tables list one row per
             // station and the comparison lines up.
@@ -704,7 +704,7 @@ namespace Galdevia.ProVision.SAT.Model
             if (RuleExecution.Instance.ExecuteFollowupAudit
                 && CMTables.ReportFollowupData.AutomaticExclusionStep.Count > 0)
             {
-                (CMTables.ReportFollowupData.AutomaticExclusionStepChangesMade as DataTable).Clear();
+                CMTables.ReportFollowupData.AutomaticExclusionStepChangesMade.Clear();
 
                 if (!RuleExecution.CompareSATFollowupReportDataTables(
                     CMTables.ReportFollowupData.AutomaticExclusionStep,
@@ -754,7 +754,7 @@ namespace Galdevia.ProVision.SAT.Model
                     return SATSuccess.ERROR;
                 }
 
-                (CMTables.ReportFollowupData.IntercomSettingStep as DataTable).Clear();
+                CMTables.ReportFollowupData.IntercomSettingStep.Clear();
 
                 // Every intercom group member is copied without any filter. Membership itself is
                 // what this step reports.
@@ -775,7 +775,7 @@ namespace Galdevia.ProVision.SAT.Model
                 return SATSuccess.ERROR;
             }
 
-            (CMTables.ReportData.IntercomSettingStep as DataTable).Clear();
+            CMTables.ReportData.IntercomSettingStep.Clear();
 
             // Every member of every intercom group counts as a finding.
             foreach (Galdevia.ProVision.SAT.Data.SATDataset.CMIntercomGroupRow row in CMTables.CMTableDataAdapter.CMIntercomGroup)
@@ -815,7 +815,7 @@ namespace Galdevia.ProVision.SAT.Model
             if (RuleExecution.Instance.ExecuteFollowupAudit
                 && CMTables.ReportFollowupData.IntercomSettingStep.Count > 0)
             {
-                (CMTables.ReportFollowupData.IntercomSettingStepChangesMade as DataTable).Clear();
+                CMTables.ReportFollowupData.IntercomSettingStepChangesMade.Clear();
 
                 if (!RuleExecution.CompareSATFollowupReportDataTables(
                     CMTables.ReportFollowupData.IntercomSettingStep,

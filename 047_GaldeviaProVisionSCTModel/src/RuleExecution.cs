@@ -375,7 +375,7 @@ namespace Galdevia.ProVision.SCT.Model
                 // string.Format throw.
                 string text = string.Format(progressInfo, args);
                 // The sender is always null; listeners get the text through UserState.
-                ProgressChanged((object)null, new ProgressChangedEventArgs(progressValue, (object)text));
+                ProgressChanged(null, new ProgressChangedEventArgs(progressValue, text));
             }
         }
 

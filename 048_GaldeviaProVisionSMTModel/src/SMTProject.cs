@@ -172,7 +172,7 @@ namespace Galdevia.ProVision.SMT.Model
 			else
 			{
 				// Move the switch config file into the existing archive file.
-				cmdLine = $@"-rq ""{fileName}""  ""{(m_projectDataset as SMTProjectDataset).Switches[0].ProjectName}.prj""";
+				cmdLine = $@"-rq ""{fileName}""  ""{m_projectDataset.Switches[0].ProjectName}.prj""";
 			}
 
 			// Execute the request.

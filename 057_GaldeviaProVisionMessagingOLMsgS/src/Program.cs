@@ -50,7 +50,7 @@ namespace Galdevia.ProVision.Messaging.OLMsgSender.UI
             {
 
                 // Send Broadcast message to the recpients
-                if (!WindowHelper.BroadcastMessage((uint)systemMessage))
+                if (!WindowHelper.BroadcastMessage(systemMessage))
                 {
                     // This shows only when the broadcast fails. Otherwise the running copy is
                     // signalled and this one exits quietly.

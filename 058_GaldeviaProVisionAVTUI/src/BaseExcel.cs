@@ -130,7 +130,7 @@ namespace Galdevia.ProVision.AVT.UI
             int iPassCnt = (m_rowCount + 1) / ROWS_AT_ONCE;
             // Rounds up: with m_rowCount 700 the count is 701/333 = 2, plus one for the remainder,
             // so 3 passes of at most 333 rows.
-            if (((double)(m_rowCount + 1) % ROWS_AT_ONCE) != 0)
+            if (((m_rowCount + 1) % ROWS_AT_ONCE) != 0)
             {
                 iPassCnt++;
             }

@@ -684,7 +684,7 @@ namespace Galdevia.ProVision.TV.Data.Pages
 				//Bottom middle...
 				DrawPanel( constrPanelBottom, constrTitleOffset, yMin - ( constrPanelBottomHeight / 2 ), panelCount++ );
 				//Top middle...
-				Shape rTopPanel = mPage.Drop( ( COMObject )constrPanelTop, constrTitleOffset, yMax + ( constrPanelTopHeight / 2 ) );
+				Shape rTopPanel = mPage.Drop( constrPanelTop, constrTitleOffset, yMax + ( constrPanelTopHeight / 2 ) );
 				DisplayPanelData( rTopPanel, panelCount++ );
 				// The top panel is dropped directly instead of through DrawPanel, because its
 				// second sub-shape carries the page title.
@@ -750,7 +750,7 @@ namespace Galdevia.ProVision.TV.Data.Pages
 
 
 			//Draw the trunk on the page...
-			Shape rCompoundTrunk = mPage.Drop( ( COMObject )constrCompoundTrunkL, machineA.XCoordinate, machineA.YCoordinate );
+			Shape rCompoundTrunk = mPage.Drop( constrCompoundTrunkL, machineA.XCoordinate, machineA.YCoordinate );
 
 
 			//Beginx and endx in visio refer to c,c - the begin-shape-id and end-shape-id cells of the connector glue row...

@@ -263,7 +263,7 @@ namespace Galdevia.ProVision.VV.Data.Pages
             VVTables lDataset = new VVTables();
             // A new tables object is filled with only this vector and its VDN rows, so the panel
             // shows only this vector's data.
-            lDataset.Merge(new []{ (VVTables.VectorRow) mDiagramDrawer.Vector });
+            lDataset.Merge(new []{ mDiagramDrawer.Vector });
             lDataset.Merge(mDiagramDrawer.Vector.GetVDNRows());
 
             DisplayDataset(shape, lDataset);
