@@ -19,30 +19,30 @@ namespace Galdevia.ProVision.WFO_Helper.Data
     public ConfigReader(string sFile)
     {
       // Parse the file
-      XmlTextReader m_xmlr = new XmlTextReader(sFile);
+      XmlTextReader xmlReader = new XmlTextReader(sFile);
       // Clearing the resolver keeps the reader from fetching external DTDs or entities named in
       // the instruction file.
-      m_xmlr.XmlResolver = null;
+      xmlReader.XmlResolver = null;
 
       // Tracks the last element opened, so the text node that follows is routed to the operation,
       // table list or key list.
       DRIVER_ATTRIBUTE attributeType = DRIVER_ATTRIBUTE.UNKNOWN;
 
-      while (m_xmlr.Read())
+      while (xmlReader.Read())
       {
-        switch (m_xmlr.NodeType)
+        switch (xmlReader.NodeType)
         {
           case XmlNodeType.Element: // The node is an element.
 
             // Any element other than Operation, Table or Key resets the state, so its text is
             // ignored.
-            if (m_xmlr.Name == "Operation")
+            if (xmlReader.Name == "Operation")
               attributeType = DRIVER_ATTRIBUTE.OPERATION;
-            else if (m_xmlr.Name == "Table")
+            else if (xmlReader.Name == "Table")
               attributeType = DRIVER_ATTRIBUTE.TABLE;
-            else if (m_xmlr.Name == "Key")
+            else if (xmlReader.Name == "Key")
               attributeType = DRIVER_ATTRIBUTE.KEY;
-            else if (m_xmlr.Name == "WFOHelperData")
+            else if (xmlReader.Name == "WFOHelperData")
               attributeType = DRIVER_ATTRIBUTE.UNKNOWN;
             else
               attributeType = DRIVER_ATTRIBUTE.UNKNOWN;
@@ -52,11 +52,11 @@ namespace Galdevia.ProVision.WFO_Helper.Data
           case XmlNodeType.Text: //Display the text in each element.
 
             if (attributeType == DRIVER_ATTRIBUTE.OPERATION)
-              SetOperation(m_xmlr.Value);
+              SetOperation(xmlReader.Value);
             else if (attributeType == DRIVER_ATTRIBUTE.TABLE)
-              m_listTables.Add(m_xmlr.Value);
+              m_listTables.Add(xmlReader.Value);
             else if (attributeType == DRIVER_ATTRIBUTE.KEY)
-              m_listKeys.Add(m_xmlr.Value);
+              m_listKeys.Add(xmlReader.Value);
 
             break;
         }
@@ -64,7 +64,7 @@ namespace Galdevia.ProVision.WFO_Helper.Data
 
       // The reader is closed before the delete, since the file cannot be deleted while it is held
       // open.
-      m_xmlr.Close();
+      xmlReader.Close();
 
       // Not longer required 
       File.Delete(sFile);

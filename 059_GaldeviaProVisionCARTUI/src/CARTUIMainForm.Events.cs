@@ -406,7 +406,7 @@ namespace Galdevia.ProVision.CART.UI
 
                 // The stored cell value still holds the state before the click, because a checkbox
                 // edit is not yet committed at content-click time.
-                bool sOldValue = (m_gridSteps.CurrentRow.Cells[e.ColumnIndex].Value == mColStepRun.TrueValue);
+                bool bOldValue = (m_gridSteps.CurrentRow.Cells[e.ColumnIndex].Value == mColStepRun.TrueValue);
 
                 if (e.RowIndex != -1)
                 {
@@ -415,7 +415,7 @@ namespace Galdevia.ProVision.CART.UI
                     bool bValue = IsChecked(m_gridSteps.Rows[e.RowIndex].Cells[e.ColumnIndex]);
                     // Buttons are only re-evaluated on a real change, so repeated clicks that end
                     // in the same state do nothing.
-                    if (sOldValue != bValue)
+                    if (bOldValue != bValue)
                     {
                         EnableButtons(bValue, e.RowIndex, CurrentTopicIndex);
                     }

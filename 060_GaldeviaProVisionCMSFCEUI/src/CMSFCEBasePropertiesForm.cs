@@ -73,8 +73,8 @@ namespace Galdevia.ProVision.CMSFCE.UI
             TreeNode switchNode = new TreeNode(m_switches[0].CMSName, 2, 2);
             aNode.Nodes.Add(switchNode);
 
-            TreeNode timezoneNode = new TreeNode(m_switches[0].ConfigName, 4, 4);
-            switchNode.Nodes.Add(timezoneNode);
+            TreeNode configNode = new TreeNode(m_switches[0].ConfigName, 4, 4);
+            switchNode.Nodes.Add(configNode);
 
             m_treeViewSwitchMergeProject.ExpandAll();
 
@@ -89,8 +89,8 @@ namespace Galdevia.ProVision.CMSFCE.UI
                 switchNode = new TreeNode(m_switches[loop].CMSName, 2, 2);
                 aNode.Nodes.Add(switchNode);
 
-                timezoneNode = new TreeNode(m_switches[loop].ConfigName, 4, 4);
-                switchNode.Nodes.Add(timezoneNode);
+                configNode = new TreeNode(m_switches[loop].ConfigName, 4, 4);
+                switchNode.Nodes.Add(configNode);
             }
 
             m_treeViewSource.ExpandAll();

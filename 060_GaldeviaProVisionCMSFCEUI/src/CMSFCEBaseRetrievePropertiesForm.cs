@@ -91,11 +91,11 @@ namespace Galdevia.ProVision.CMSFCE.UI
 			// Root node is the folder two levels above the config file, without extension.
 			// Example: "C:\P\Proj\Srv\a.cfg" gives "C:\P\Proj", then "Proj". Only the first row is
 			// shown, so m_switches must hold at least one row.
-			TreeNode languageNode = new TreeNode(Path.GetFileNameWithoutExtension(Path.GetDirectoryName(Path.GetDirectoryName(m_switches[0].ConfigPath))), 0, 0);
-			this.m_treeViewProjects.Nodes.Add(languageNode);
+			TreeNode projectNode = new TreeNode(Path.GetFileNameWithoutExtension(Path.GetDirectoryName(Path.GetDirectoryName(m_switches[0].ConfigPath))), 0, 0);
+			this.m_treeViewProjects.Nodes.Add(projectNode);
 
 			TreeNode cmssNode = new TreeNode(m_switches[0].CMSName, 2, 2);
-			languageNode.Nodes.Add(cmssNode);
+			projectNode.Nodes.Add(cmssNode);
 
 			TreeNode configNode = new TreeNode(m_switches[0].ConfigName, 4, 4);
 			cmssNode.Nodes.Add(configNode);

@@ -214,9 +214,7 @@ namespace Galdevia.ProVision.CART.UI
                 {
                     StringBuilder newFile = new StringBuilder();
                     string[] existingRulesInFile = File.ReadAllLines(userDefinedRules);
-                    // Despite its name, this holds the chosen import file, and the existing file's
-                    // rules and steps are looked up in it.
-                    XDocument existingRulesXML = XDocument.Load(userDefinedRuleFile);
+                    XDocument newRulesXML = XDocument.Load(userDefinedRuleFile);
                     string readRuleName = null;
                     string readStepName = null;
                     bool copy = false;
@@ -295,7 +293,7 @@ namespace Galdevia.ProVision.CART.UI
                                         var end = test.IndexOf("\">");
                                         readRuleName = test.Replace(test.Substring(end), "");
 
-                                        var names = from elements in existingRulesXML.Elements("rules").Elements("rule")
+                                        var names = from elements in newRulesXML.Elements("rules").Elements("rule")
                                                     select elements.Attribute("name");
                                         foreach (XAttribute name in names)
                                         {
@@ -340,7 +338,7 @@ namespace Galdevia.ProVision.CART.UI
                                         {
                                             // Only the steps of the imported rule with the same
                                             // name as the current existing rule are compared.
-                                            var stepNames = from elements in existingRulesXML.Elements("rules").Elements("rule").Where(elements => (string)elements.Attribute("name") == readRuleName).Elements("steps").Elements("step")
+                                            var stepNames = from elements in newRulesXML.Elements("rules").Elements("rule").Where(elements => (string)elements.Attribute("name") == readRuleName).Elements("steps").Elements("step")
                                                             select new { stepName = elements.Attribute("name") };
                                             foreach (var stepName in stepNames)
                                             {
