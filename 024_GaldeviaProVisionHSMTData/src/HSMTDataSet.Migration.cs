@@ -189,7 +189,7 @@ namespace Galdevia.ProVision.HSMT.Data
                 }
 
                 var cm = personalFidInfo[idx];
-                var fid = (int)cm.Fid + (int.Parse(strDCValue) - cm.fromIdx);
+                var fid = cm.Fid + (int.Parse(strDCValue) - cm.fromIdx);
                 strData = personalAbbrDialRec.Get(fid);
             }
             else
@@ -251,7 +251,7 @@ namespace Galdevia.ProVision.HSMT.Data
                 }
 
                 var cm = groupFidInfo[idx];
-                var fid = (int)cm.Fid + (int.Parse(strDCValue) - cm.fromIdx);
+                var fid = cm.Fid + (int.Parse(strDCValue) - cm.fromIdx);
                 strData = groupAbbrDialRec.Get(fid);
             }
             else
@@ -301,7 +301,7 @@ namespace Galdevia.ProVision.HSMT.Data
             {
                 NetTableRecord enhancedAbbrDialRec;
                 m_AbbrDialEnhanced.TryGetValue(sKey, out enhancedAbbrDialRec);
-                var fid = (int)ABBR_ENH_FIRST_DIAL_FID + int.Parse(strDCValue3) % 100;
+                var fid = ABBR_ENH_FIRST_DIAL_FID + int.Parse(strDCValue3) % 100;
                 strData = enhancedAbbrDialRec.Get(fid);
             }
             else
@@ -331,8 +331,8 @@ namespace Galdevia.ProVision.HSMT.Data
             {
                 if (m_ListDialingStartAt01 == "y")
                 {
-                    var abbrDialSysDialCode = (int)ABBR_SYS_FIRST_DIAL_01_FID;
-                    var abbrDialSysDialLabel = (int)ABBR_SYS_FIRST_LABEL_01_FID;
+                    var abbrDialSysDialCode = ABBR_SYS_FIRST_DIAL_01_FID;
+                    var abbrDialSysDialLabel = ABBR_SYS_FIRST_LABEL_01_FID;
                     if (short.Parse(strDCValue) >= 1 && short.Parse(strDCValue) <= 99)
                     {
                         var fid = abbrDialSysDialCode + short.Parse(strDCValue) % 100 - 1;
@@ -352,8 +352,8 @@ namespace Galdevia.ProVision.HSMT.Data
                 }
                 else if (m_ListDialingStartAt01 == "n")
                 {
-                    var abbrDialSysDialCode = (int)ABBR_SYS_FIRST_DIAL_11_FID;
-                    var abbrDialSysDialLabel = (int)ABBR_SYS_FIRST_LABEL_11_FID;
+                    var abbrDialSysDialCode = ABBR_SYS_FIRST_DIAL_11_FID;
+                    var abbrDialSysDialLabel = ABBR_SYS_FIRST_LABEL_11_FID;
 
                     if (short.Parse(strDCValue) >= 11 && short.Parse(strDCValue) <= 99)
                     {
@@ -499,19 +499,19 @@ namespace Galdevia.ProVision.HSMT.Data
             switch (strabbrDialList)
             {
                 case "1":
-                    listType = oriStationData.Get(2621185);
+                    listType = oriStationData.Get(STATION_ABBR_DIALING_LIST_1_FID);
                     if (listType != ABBR_LIST_SYSTEM)
-                        abbrDialListNum = oriStationData.Get(-2146500863);
+                        abbrDialListNum = oriStationData.Get(STATION_ABBR_DIALING_LIST_1_NUM_FID);
                     break;
                 case "2":
-                    listType = oriStationData.Get((int)STATION_ABBR_DIALING_LIST_2_FID);
+                    listType = oriStationData.Get(STATION_ABBR_DIALING_LIST_2_FID);
                     if (listType != ABBR_LIST_SYSTEM)
-                        abbrDialListNum = oriStationData.Get((int)STATION_ABBR_DIALING_LIST_2_NUM_FID);
+                        abbrDialListNum = oriStationData.Get(STATION_ABBR_DIALING_LIST_2_NUM_FID);
                     break;
                 case "3":
-                    listType = oriStationData.Get((int)STATION_ABBR_DIALING_LIST_3_FID);
+                    listType = oriStationData.Get(STATION_ABBR_DIALING_LIST_3_FID);
                     if (listType != ABBR_LIST_SYSTEM)
-                        abbrDialListNum = oriStationData.Get((int)STATION_ABBR_DIALING_LIST_3_NUM_FID);
+                        abbrDialListNum = oriStationData.Get(STATION_ABBR_DIALING_LIST_3_NUM_FID);
                     break;
             }
 
@@ -556,7 +556,7 @@ namespace Galdevia.ProVision.HSMT.Data
                 btnPos -= 10;
             }
 
-            var listStyleFid = (int)BtnFid + 256;
+            var listStyleFid = BtnFid + 256;
             var abbrDiallistNumFid = listStyleFid + 256;
             var stnButtonDataFid = abbrDiallistNumFid + 256 + 256 + 256;
             var strData1 = "";
@@ -577,7 +577,7 @@ namespace Galdevia.ProVision.HSMT.Data
             }
 
             //Add Buttons for migration.
-            Buttons.AddButtonsRow(oriStationData.Get((int)EXTENSION_FID), oriStationData.Get(BtnFid), strData1, strData2, strData3, btnPos.ToString(),"");
+            Buttons.AddButtonsRow(oriStationData.Get(EXTENSION_FID), oriStationData.Get(BtnFid), strData1, strData2, strData3, btnPos.ToString(),"");
         }
 
         /// <summary>
@@ -671,7 +671,7 @@ namespace Galdevia.ProVision.HSMT.Data
                          {
                              for (var i = 0; i < stationRecords.Count; i++)
                              {
-                                 if (stationRecords[i].Get((int)EXTENSION_FID) == strExtn)
+                                 if (stationRecords[i].Get(EXTENSION_FID) == strExtn)
                                  {
                                      if (HSMTConfig.Instance.Replace == HSMTConfig.REPLACE.AddIfNotDefined)
                                      {
@@ -714,10 +714,10 @@ namespace Galdevia.ProVision.HSMT.Data
                                          recordNew.Set(NAME_FID, strLastName);
                                      else
                                          recordNew.Set(NAME_FID, strLastName + ", " + strFirstName);
-                                     recordNew.Set(1845559040, strExtn);
+                                     recordNew.Set(EMERGENCY_LOC_EXT, strExtn);
                                      if (target == HSMTConfig.TARGET.StationDetail)
                                      {
-                                         recordNew.Set((int)MODEL_NAME_FID, strModel1);
+                                         recordNew.Set(MODEL_NAME_FID, strModel1);
                                      }
                                      else
                                      {
@@ -808,7 +808,7 @@ namespace Galdevia.ProVision.HSMT.Data
                                          }
                                          AddButtons(recordNew, strExtn, strType, strDomain);
                                      }
-                                     recordNew.Set(1, "n");
+                                     recordNew.Set(GENERATED_FID, "n");
                                      stationRecords.Add(recordNew);
                                      AddSubscriberRow(strExtn, strType);
                                      break;

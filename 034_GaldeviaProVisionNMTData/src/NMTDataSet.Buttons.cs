@@ -680,7 +680,7 @@ namespace Galdevia.ProVision.NMT.Data {
             }
             foreach (object t in Set.Rows)
             {
-                NMTDataSet.SetRow SetRow = (NMTDataSet.SetRow)(DataRow)t;
+                NMTDataSet.SetRow SetRow = (NMTDataSet.SetRow)t;
 
                 if (SetRow.Extension == sDataX)
                 {
@@ -699,7 +699,7 @@ namespace Galdevia.ProVision.NMT.Data {
             bool bIsRowModelKnown = false;
             foreach (object t in Set.Rows)
             {
-                NMTDataSet.SetRow SetRow = (NMTDataSet.SetRow)(DataRow)t;
+                NMTDataSet.SetRow SetRow = (NMTDataSet.SetRow)t;
                 string one;
                 if (SetRow.Extension == SetRow.NewExtension)
                 {

@@ -69,13 +69,13 @@ namespace Galdevia.ProVision.NMT.Data
                 int percentage = (idx++ * 100) / models.Count;
                 ReportProgress(percentage, "");
 
-                string type = model.Get(3);
-                // Records with an empty type are skipped without logging.
-                if (type == string.Empty) continue;
+                string modelName = model.Get(MODEL_FID);
+                // Records with an empty model name are skipped without logging.
+                if (modelName == string.Empty) continue;
                 string modelType = model.Get(5242624);
                 if(string.IsNullOrEmpty(modelType))
                 {
-                    this.DoLog("Error", "No type for Model " + type + ", cannot be loaded");
+                    this.DoLog("Error", "No type for Model " + modelName + ", cannot be loaded");
                     continue;
                 }
                 string realmodelType;
@@ -95,7 +95,7 @@ namespace Galdevia.ProVision.NMT.Data
                 // logging and data migration
                 if (!stationButtons.IsSupported(realmodelType))
                 {
-                    this.DoLog("Warning", "Cannot use Model " + type + " as " + fullType + " type is not supported.");
+                    this.DoLog("Warning", "Cannot use Model " + modelName + " as " + fullType + " type is not supported.");
                     continue;
                 }
                 else
@@ -105,12 +105,12 @@ namespace Galdevia.ProVision.NMT.Data
                     if (!stationButtons.IsNortelSet(realmodelType, true) && 
                         (!NMTConfig.Instance.MigrateAll))
                     {
-                        this.DoLog("Warning", "Cannot use Model " + type + " as " + fullType + " type is not supported.");
+                        this.DoLog("Warning", "Cannot use Model " + modelName + " as " + fullType + " type is not supported.");
                         continue;
                     }
                 }
-                Model.AddModelRow(type, modelType);
-                this.DoLog("Info", "Model " + type + " loaded");
+                Model.AddModelRow(modelName, modelType);
+                this.DoLog("Info", "Model " + modelName + " loaded");
             }
             
             this.DoLog("Info", "Done");
@@ -285,10 +285,9 @@ namespace Galdevia.ProVision.NMT.Data
             }
             int idx = 0;
             Dictionary<string, string> icomNameMap = new Dictionary<string, string>();
-            foreach (DIGRow id in this.DIG)
+            foreach (DIGRow dig in this.DIG)
             {
                 NetTableRecord ntr = new NetTableRecord();
-                DIGRow dig = (DIGRow)id;
                 string grpNum = dig.GroupNum;
                 DataRow[] icoms = Intercom.Select("GroupNum='" + grpNum + "'");
                 int memCount = icoms.Length;
@@ -316,7 +315,7 @@ namespace Galdevia.ProVision.NMT.Data
                 ntr.Set(ICOM_LEN_FID, dig.DialCodeLen);
                 // Member extensions and their dial codes are written as parallel fields that
                 // advance together, so the nth extension pairs with the nth code.
-                int memFid = 196353;
+                int memFid = ICOM_EXT_FID;
                 int dcFid = ICOM_DC_FID;
                 int memIdx = 0;
                 foreach (IntercomRow icom in icoms)
@@ -331,7 +330,7 @@ namespace Galdevia.ProVision.NMT.Data
                     ntr.Set(memFid++, ChangedExtension(icom.Extension));
                     ntr.Set(dcFid++, icom.MemNum);
                 }
-                ntr.Set(1, "n");
+                ntr.Set(GENERATED_FID, "n");
                 icomList.Add(ntr);
             }
             BaseDevice.SaveForm(icomList, icomFile);
@@ -363,10 +362,9 @@ namespace Galdevia.ProVision.NMT.Data
             }
 
             bool bPvnCM63Plus = isCM6dot3Plus();
-            foreach (CovAnsGroupRow group in CovAnsGroup)
+            foreach (CovAnsGroupRow grp in CovAnsGroup)
             {
                 NetTableRecord ntr = new NetTableRecord();
-                CovAnsGroupRow grp = (CovAnsGroupRow)group;
                 string grpNum = grp.GroupNum;
                 string name = grp.Name;
                 DataRow[] members = CovAnsGrpMember.Select("GroupNum='" + grpNum + "'");
@@ -377,7 +375,7 @@ namespace Galdevia.ProVision.NMT.Data
                 // or the group-number limit is skipped, and the member extensions that pointed at
                 // it are listed in the log.
                 int maxNumGrp = bPvnCM63Plus ? COV_ANS_GRP_MAX_CM63 : COV_ANS_GRP_MAX_CM62;
-                int maxNumCGrpMem = bPvnCM63Plus ? (COV_ANS_GRP_MEM_MAX_CM63) : (8);
+                int maxNumCGrpMem = bPvnCM63Plus ? COV_ANS_GRP_MEM_MAX_CM63 : COV_ANS_GRP_MEM_MAX_CM62;
                 if (memCount > maxNumCGrpMem || grpNumVal > maxNumGrp)
                 {
                     string ext = grp.Extension;
@@ -403,12 +401,12 @@ namespace Galdevia.ProVision.NMT.Data
                 }
                 ntr.Set(ANS_GRP_NUM_FID, grpNum);
                 ntr.Set(ANS_GRP_NAME_FID, name);
-                int pos = 196353;
+                int pos = ANS_GRP_MEM_FID;
                 foreach (CovAnsGrpMemberRow member in members)
                 {
                     ntr.Set(pos++, ChangedExtension(member.MemberExtension));
                 }
-                ntr.Set(1, "n");
+                ntr.Set(GENERATED_FID, "n");
                 covAnsGroupList.Add(ntr);
             }
             BaseDevice.SaveForm(covAnsGroupList, ansCoverFile);
@@ -448,11 +446,11 @@ namespace Galdevia.ProVision.NMT.Data
             int ansIdx = 0;
 
 
-            foreach (int wf in pkupGrps)
+            foreach (int pkupGrp in pkupGrps)
             {
                 DataRow[] mbrs;
 
-                string grpnum = wf.ToString();
+                string grpnum = pkupGrp.ToString();
 
                 mbrs = PickupGroup.Select("GroupNum='" + grpnum + "'");
                 int memCount = mbrs.Length;
@@ -477,14 +475,14 @@ namespace Galdevia.ProVision.NMT.Data
                     continue;
                 }
                 NetTableRecord ntr = new NetTableRecord();
-                ntr.Set(917248, grpnum);
-                int pos = 196353;
+                ntr.Set(PKUP_GRP_NUM_FID, grpnum);
+                int pos = PKUP_GRP_MEM_FID;
                 foreach (DataRow mbr in mbrs)
                 {
                     string ext = mbr[EXT_COLUMN].ToString();
                     ntr.Set(pos++, ChangedExtension(ext));
                 }
-                ntr.Set(1, "n");
+                ntr.Set(GENERATED_FID, "n");
                 pkupList.Add(ntr);
 
                 int percentage = (ansIdx * 100) / totalAns;
@@ -547,9 +545,9 @@ namespace Galdevia.ProVision.NMT.Data
             int mbrctr = 0;
             int pktrctr = 1;
             newextPkup = null;
-            foreach (int wf2 in pkupGrps)
+            foreach (int pkupGrp in pkupGrps)
             {
-                string pgrp = wf2.ToString();
+                string pgrp = pkupGrp.ToString();
                 if (Canceled)
                 {
                     DoLog("Warning", "Operation Canceled");
@@ -608,14 +606,14 @@ namespace Galdevia.ProVision.NMT.Data
                 NetTableRecord ntr = new NetTableRecord();
                 ntr.Set(AUTOCBACK_QUEUE_FID, "y");
                 ntr.Set(PROHIBIT_BRIGING_FID, "y");
-                ntr.Set(1, "n");
+                ntr.Set(GENERATED_FID, "n");
                 ntrlist.Add(ntr);
             }
             else
             {
                 ntrlist[0].Set(AUTOCBACK_QUEUE_FID, "y");
                 ntrlist[0].Set(PROHIBIT_BRIGING_FID, "y");
-                ntrlist[0].Set(1, "n");
+                ntrlist[0].Set(GENERATED_FID, "n");
             }
             BaseDevice.SaveForm(ntrlist, otbFile);
         }
@@ -635,14 +633,14 @@ namespace Galdevia.ProVision.NMT.Data
                 NetTableRecord ntr = new NetTableRecord();
                 ntr.Set(AUTOCBACK_ACT_FID, "*11");
                 ntr.Set(AUTOCBACK_DEACT_FID, "*12");
-                ntr.Set(1, "n");
+                ntr.Set(GENERATED_FID, "n");
                 ntrlist.Add(ntr);
             }
             else
             {
                 ntrlist[0].Set(AUTOCBACK_ACT_FID, "*11");
                 ntrlist[0].Set(AUTOCBACK_DEACT_FID, "*12");
-                ntrlist[0].Set(1, "n");
+                ntrlist[0].Set(GENERATED_FID, "n");
             }
             BaseDevice.SaveForm(ntrlist, otbFile);
         }
@@ -665,7 +663,7 @@ namespace Galdevia.ProVision.NMT.Data
             int totalAns = this.AbbrDialList.Count + 1;
             int ansIdx = 0;
             
-            foreach (AbbrDialListRow wf in this.AbbrDialList)
+            foreach (AbbrDialListRow listRow in this.AbbrDialList)
             {
 
                 if (Canceled)
@@ -675,7 +673,7 @@ namespace Galdevia.ProVision.NMT.Data
                     return;
                 }
 
-                if (wf.ListType.Equals(eAbbrDialListType.TYPE_ENHANCED.ToString()))
+                if (listRow.ListType.Equals(eAbbrDialListType.TYPE_ENHANCED.ToString()))
                 {
                     // At most two enhanced lists are migrated. EnhListCnt passes 1 or 2 as the
                     // list number.
@@ -687,10 +685,10 @@ namespace Galdevia.ProVision.NMT.Data
                     else
                     {
                         enhList++;
-                        AddEnhancedList(sConfig, wf.ListNum, wf.Privileged, wf.ListSize, enhList);
+                        AddEnhancedList(sConfig, listRow.ListNum, listRow.Privileged, listRow.ListSize, enhList);
                     }
                 }
-                if (wf.ListType.Equals(eAbbrDialListType.TYPE_GROUP.ToString()))
+                if (listRow.ListType.Equals(eAbbrDialListType.TYPE_GROUP.ToString()))
                 {
                     // The counter rises before the limit check, so group lists are numbered 1
                     // upwards in the order they are read.
@@ -702,12 +700,12 @@ namespace Galdevia.ProVision.NMT.Data
                     }
                     else
                     {
-                        AddGroupList(sConfig, wf.ListNum, wf.ListSize, groupList, wf.ProgramExt);
+                        AddGroupList(sConfig, listRow.ListNum, listRow.ListSize, groupList, listRow.ProgramExt);
                         // The assigned list number is kept on the row for later lookups.
-                        wf.CMListNum = groupList.ToString(); // to speed up NVPairExt
+                        listRow.CMListNum = groupList.ToString(); // to speed up NVPairExt
                         // A list number of 10000 or more is counted as a hotline list, matching
                         // the name "Hotline" that AddGroupList gives it.
-                        if (Int32.Parse(wf.ListNum) >= 10000)
+                        if (Int32.Parse(listRow.ListNum) >= 10000)
                         {
                             hotLine++;
                         }
@@ -717,9 +715,9 @@ namespace Galdevia.ProVision.NMT.Data
                         }
                     }
                 }
-                if (wf.ListType.Equals(eAbbrDialListType.TYPE_PERSONAL.ToString()))
+                if (listRow.ListType.Equals(eAbbrDialListType.TYPE_PERSONAL.ToString()))
                 {
-                    AddPersonalList(sConfig, wf.ListNum, wf.ListSize);
+                    AddPersonalList(sConfig, listRow.ListNum, listRow.ListSize);
                 }
                 // Finished with this list - update progress
                 int percentage = (ansIdx * 100) / totalAns;
@@ -756,7 +754,7 @@ namespace Galdevia.ProVision.NMT.Data
             List<NetTableRecord> absList = OpenForm(absFile, true);
             NetTableRecord newNtr = new NetTableRecord();
             DataRow[] strings = AbbrDialString.Select("ListNum='" + ListNum + "'");
-            newNtr.Set(524032, GroupListIdx.ToString());
+            newNtr.Set(ABBR_GROUP_LISTNUM_FID, GroupListIdx.ToString());
             if (Int32.Parse(ListNum) >= 10000)
             {
                 newNtr.Set(ABBR_GROUP_NAME_FID, "Hotline");
@@ -769,18 +767,18 @@ namespace Galdevia.ProVision.NMT.Data
             {
                 newNtr.Set(ABBR_GROUP_PRGR_EXT_FID, programExt);
             }
-            newNtr.Set(589568, "100");
+            newNtr.Set(ABBR_GROUP_SIZE_FID, "100");
 
             var fidInfo = groupFidInfo[6];
             int firstField = fidInfo.Fid;
-            foreach (DataRow wf in strings)
+            foreach (DataRow stringRow in strings)
             {
-                int index = Int32.Parse(((AbbrDialStringRow)wf).ListIdx);
+                int index = Int32.Parse(((AbbrDialStringRow)stringRow).ListIdx);
                 // Once an index above 99 is reached, this string and every later string in the
                 // list are dropped, not just this one.
                 if (index > 99)
                 {
-                    DoLog("Warning", "Abbreviated dial index greater than 100 for " + ((AbbrDialStringRow)wf).ListNum + "...  Ignoring rest of the entries.");
+                    DoLog("Warning", "Abbreviated dial index greater than 100 for " + ((AbbrDialStringRow)stringRow).ListNum + "...  Ignoring rest of the entries.");
                     break;
                 }
                 // Index 0 is moved to the last position of the list, COV_ANS_GRP_MEM_MAX_CM63,
@@ -804,10 +802,10 @@ namespace Galdevia.ProVision.NMT.Data
                 }
 
                 int pos2 = firstField + (index - fidInfo.fromIdx);
-                string extnum = ((AbbrDialStringRow)wf).DialStr;
+                string extnum = ((AbbrDialStringRow)stringRow).DialStr;
                 newNtr.Set(pos2, ChangedExtension(extnum));
             }
-            newNtr.Set(1, "n");
+            newNtr.Set(GENERATED_FID, "n");
             absList.Add(newNtr);
             BaseDevice.SaveForm(absList, absFile);
         }
@@ -841,8 +839,8 @@ namespace Galdevia.ProVision.NMT.Data
             // ChangedExtension.
             string extnum = ((AbbrDialUserRow)users[0]).Extension;
             DataRow[] strings = AbbrDialString.Select("ListNum='" + ListNum + "'");
-            newNtr.Set(524032, extnum);
-            newNtr.Set(917248, "1");
+            newNtr.Set(ABBR_PRSNL_EXT_FID, extnum);
+            newNtr.Set(ABBR_PRSNL_LISTNUM_FID, "1");
             int sz = 5;
             int.TryParse(ListSize, out sz);
             // Round the size up to a multiple of 5, capped at COV_ANS_GRP_MEM_MAX_CM63. For
@@ -853,18 +851,18 @@ namespace Galdevia.ProVision.NMT.Data
             {
                 sz = COV_ANS_GRP_MEM_MAX_CM63;
             }
-            newNtr.Set(589568, sz.ToString());
+            newNtr.Set(ABBR_PRSNL_SIZE_FID, sz.ToString());
 
             int i = 0;
             var fidInfo = personalFidInfo[i];
             int firstField = fidInfo.Fid;
-            foreach (DataRow wf in strings)
+            foreach (DataRow stringRow in strings)
             {
                 // Personal entries are shifted to 1-based positions, so ListIdx 0 becomes 1.
-                index = Int32.Parse(((AbbrDialStringRow)wf).ListIdx) + 1;
+                index = Int32.Parse(((AbbrDialStringRow)stringRow).ListIdx) + 1;
                 if (index > COV_ANS_GRP_MEM_MAX_CM63)
                 {
-                    DoLog("Warning", "Abbreviated dial index greater than 100 for " + ((AbbrDialStringRow)wf).ListNum + "...  Ignoring rest of the entries.");
+                    DoLog("Warning", "Abbreviated dial index greater than 100 for " + ((AbbrDialStringRow)stringRow).ListNum + "...  Ignoring rest of the entries.");
                     break;
                 }
                 // This moves forward by only one range per string, so the strings are expected in
@@ -877,10 +875,10 @@ namespace Galdevia.ProVision.NMT.Data
                 }
 
                 int pos = firstField + (index - fidInfo.fromIdx);
-                string dialStr = ((AbbrDialStringRow)wf).DialStr;
+                string dialStr = ((AbbrDialStringRow)stringRow).DialStr;
                 newNtr.Set(pos, ChangedExtension(dialStr));
             }
-            newNtr.Set(1, "n");
+            newNtr.Set(GENERATED_FID, "n");
             absList.Add(newNtr);
             BaseDevice.SaveForm(absList, absFile);
         }
@@ -905,9 +903,9 @@ namespace Galdevia.ProVision.NMT.Data
             int fidStart = ABBR_ENH_FIRST_DIAL_FID;
             int s;
             int prevIndex = -1;
-            foreach (DataRow wf in strings)
+            foreach (DataRow stringRow in strings)
             {
-                sIndex = Int32.Parse(((AbbrDialStringRow)wf).ListIdx);
+                sIndex = Int32.Parse(((AbbrDialStringRow)stringRow).ListIdx);
                 // A new record starts on the first string and whenever ListIdx moves into another
                 // block of COV_ANS_GRP_MEM_MAX_CM63 entries. The strings are therefore expected in
                 // ascending index order; an index that returns to an earlier block opens a second
@@ -918,27 +916,27 @@ namespace Galdevia.ProVision.NMT.Data
                     // only on the first string, when there is nothing to store yet.
                     if (prevIndex >= 0)
                     {
-                        ent.Set(1, "n");
+                        ent.Set(GENERATED_FID, "n");
                         absList.Add(ent);
                     }
                     ent = new NetTableRecord();
-                    ent.Set(589568, maxCount.ToString()); // SZ
+                    ent.Set(ABBR_ENH_SIZE_FID, maxCount.ToString()); // SZ
                     // The 1ST field is the block number. For example, ListIdx 250 with a block
                     // size of 100 gives 2.
-                    ent.Set(2, (sIndex / COV_ANS_GRP_MEM_MAX_CM63).ToString()); // 1ST
-                    ent.Set(3, EnhListCnt.ToString()); // LIST#
+                    ent.Set(ABBR_ENH_START_DGT, (sIndex / COV_ANS_GRP_MEM_MAX_CM63).ToString()); // 1ST
+                    ent.Set(ABBR_ENH_LIST_NUM, EnhListCnt.ToString()); // LIST#
                     ent.Set(ABBR_ENH_PRVL_FID, Privileged); // PRVL
                 }
                 // The position within the block picks the field, so index 250 with a block size of
                 // 100 lands on fidStart + 50.
                 s = fidStart + sIndex % COV_ANS_GRP_MEM_MAX_CM63;
-                ent.Set(s, ChangedExtension(((AbbrDialStringRow)wf).DialStr));
+                ent.Set(s, ChangedExtension(((AbbrDialStringRow)stringRow).DialStr));
                 prevIndex = sIndex;
             }
             // A list with no strings writes nothing, and the file is then not saved.
             if (ent != null)
             {
-                ent.Set(1, "n");
+                ent.Set(GENERATED_FID, "n");
                 absList.Add(ent);
                 BaseDevice.SaveForm(absList, absFile);
             }
@@ -964,14 +962,14 @@ namespace Galdevia.ProVision.NMT.Data
                 ntr = new NetTableRecord();
                 ntr.Set(START_PARK_EXT_FID, ChangedExtension(sStartParkExt));
                 ntr.Set(PARK_EXT_COUNT_FID, iCountParkExt.ToString());
-                ntr.Set(1, "n");
+                ntr.Set(GENERATED_FID, "n");
                 conList.Add(ntr);
             }
             else
             {
                 conList[0].Set(START_PARK_EXT_FID, ChangedExtension(sStartParkExt));
                 conList[0].Set(PARK_EXT_COUNT_FID, iCountParkExt.ToString());
-                conList[0].Set(1, "n");
+                conList[0].Set(GENERATED_FID, "n");
             }
             BaseDevice.SaveForm(conList, conFile);
         }
@@ -981,9 +979,9 @@ namespace Galdevia.ProVision.NMT.Data
             // Only sets that have a non-empty model are searched, and the first one whose old
             // extension matches supplies the new one. Without a match, the extension is returned
             // unchanged.
-            foreach (object wf in this.Set.Rows)
+            foreach (object row in this.Set.Rows)
             {
-                SetRow set = (SetRow)(DataRow)wf;
+                SetRow set = (SetRow)row;
                 if (set.IsModelNull() == false &&
                     string.IsNullOrEmpty(set.Model.ToString()) ==  false &&
                     set.Extension.ToString() == sOldExt)
@@ -1011,9 +1009,8 @@ namespace Galdevia.ProVision.NMT.Data
             }
             int totalCoverage = 0;
             int totalAdded = 0;
-            foreach (CoverageRemoteRow row in CoverageRemote)
+            foreach (CoverageRemoteRow crRow in CoverageRemote)
             {
-                CoverageRemoteRow crRow = (CoverageRemoteRow)row;
                 for (; totalCoverage < 10000; totalCoverage++)
                 {
                     // Every remote number takes the next free slot at or after the last one

@@ -35,9 +35,8 @@ namespace Galdevia.ProVision.NMT.Data
 
             // A remote row with an empty Index changes nothing, and any point that matches its
             // number keeps the plain number.
-            foreach (NMTDataSet.CoverageRemoteRow row in CoverageRemote)
+            foreach (NMTDataSet.CoverageRemoteRow remRow in CoverageRemote)
             {
-                NMTDataSet.CoverageRemoteRow remRow = (NMTDataSet.CoverageRemoteRow)row;
                 foreach(string point in pointCols)
                 { 
                     foreach (DataRow dRow in CoveragePath.Select(point + "='" + remRow.Number + "'"))
@@ -69,10 +68,9 @@ namespace Galdevia.ProVision.NMT.Data
                 DoLog("Warning", "All existing coverage path records have been removed.");
             }
 
-            foreach (NMTDataSet.CoveragePathRow row in CoveragePath)
+            foreach (NMTDataSet.CoveragePathRow nmCov in CoveragePath)
             {
                 NetTableRecord pvCovRec = new NetTableRecord();
-                NMTDataSet.CoveragePathRow nmCov = (NMTDataSet.CoveragePathRow)row;
                 bool address_ok = true;
                 // Iterates over a copy because a matching record may be removed from tableRecs
                 // inside the loop.
@@ -154,7 +152,7 @@ namespace Galdevia.ProVision.NMT.Data
                         pvCovRec.Set(COV_NOT_ANSWER_OUTSIDE_CALL_FID, "n");
                     }
                     // Field 1 is set to "n" on every record written, as it is for station records.
-                    pvCovRec.Set(1, "n");
+                    pvCovRec.Set(GENERATED_FID, "n");
                     tableRecs.Add(pvCovRec);
 
                     // Only paths actually added are counted. Skipped paths do not count.
@@ -380,7 +378,7 @@ namespace Galdevia.ProVision.NMT.Data
                             // The break after the record is added stops the search.
                             foreach (var modelrec in modelRecs)
                             {
-                                string sModelStr = modelrec.Get(3);
+                                string sModelStr = modelrec.Get(MODEL_FID);
                                 // Reset on every model record, so if no model matches, sSetType is
                                 // empty when the SIP and subscriber steps below run.
                                 sSetType = "";
@@ -575,7 +573,7 @@ namespace Galdevia.ProVision.NMT.Data
                                         }
                                         AddAutoAnswer(pvRec, sExtension);
                                     }
-                                    pvRec.Set(1, "n");
+                                    pvRec.Set(GENERATED_FID, "n");
                                     tableRecs.Add(pvRec);
 
                                     // Logs only the first ACD row for this source extension.
@@ -873,7 +871,7 @@ namespace Galdevia.ProVision.NMT.Data
                 NMTDataSet.IntercomRow icomRow = (NMTDataSet.IntercomRow)row;
                 if (icomRow.AlertType.Equals("V"))
                 {
-                    record.Set(3211008, "icom");
+                    record.Set(AUTO_ANSWER_FID, "icom");
                 }
             }
         }

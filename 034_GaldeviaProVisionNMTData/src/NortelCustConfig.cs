@@ -876,7 +876,7 @@ namespace Galdevia.ProVision.NMT.Data
 		private void InfoTnKey(ref string sTN)
 		{
 			// An 11-character TN is already in its final form.
-			if ( sTN.Length == 11 )
+			if ( sTN.Length == NORTEL_TN_LENGTH )
 				return;
 			string dummy1 = "";
 			bool dummy2;
@@ -904,8 +904,8 @@ namespace Galdevia.ProVision.NMT.Data
 
 			// The TN is taken only when more than 11 characters follow; an exactly 11-character
 			// input leaves sTN unchanged.
-			if ( sInfo.Length - idx > 11 )
-				sTN = sInfo.Substring( idx, 11 );
+			if ( sInfo.Length - idx > NORTEL_TN_LENGTH )
+				sTN = sInfo.Substring( idx, NORTEL_TN_LENGTH );
 			int idxDes =  sInfo.IndexOf( "DES" );
 			idx = sInfo.IndexOf( "KEY" );
 			// KEY and MARP count only if they appear before "DES"; when there is no "DES" (-1)
@@ -915,8 +915,8 @@ namespace Galdevia.ProVision.NMT.Data
 				idx += "KEY".Length + 1;
 				// The key is taken only when more than two characters follow "KEY "; otherwise
 				// sKey keeps the value it came in with.
-				if ( sInfo.Length - idx > 2 )
-					sKey = sInfo.Substring( idx, 2 );
+				if ( sInfo.Length - idx > NORTEL_DNB_KEY_LENGTH )
+					sKey = sInfo.Substring( idx, NORTEL_DNB_KEY_LENGTH );
 			}
 
 			// Do we want to look for marp? If not, nop mind.
