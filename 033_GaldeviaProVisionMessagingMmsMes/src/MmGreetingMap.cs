@@ -269,7 +269,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         try
         {
           // Nine slots match optional greetings 1 to 9. Slot i holds greeting number i + 1.
-          AAM_OPTIONAL_GREETINGS[] aam_opt_greeting_rules = new AAM_OPTIONAL_GREETINGS[9];
+          AAM_OPTIONAL_GREETINGS[] aam_opt_greeting_rules = new AAM_OPTIONAL_GREETINGS[OPT_GREETING_ALL_NINE];
           int x = 1;
 
           for (int i = 0; i < aam_opt_greeting_rules.Length; i++)
@@ -501,7 +501,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         // Setting the resolver to null stops external DTDs or entities in the rules file from
         // being fetched while it is read.
         xmlRead.XmlResolver = null;
-        AAM_OPTIONAL_GREETINGS[] aam_opt_greeting_rules = new AAM_OPTIONAL_GREETINGS[9];
+        AAM_OPTIONAL_GREETINGS[] aam_opt_greeting_rules = new AAM_OPTIONAL_GREETINGS[OPT_GREETING_ALL_NINE];
         int x = 0;
         bool rules = false;
 
@@ -1086,13 +1086,13 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
       // The array always has 9 slots, so this count equals 9 whenever unWrap receives that array.
       // The fill below gives each missing greeting number 1..9 to a free slot with rule 0. A rule
       // of 0 is later written as a zero rule, and no optional greeting is reported for it.
-      if ((greetings.Count + emptyGreetings.Count) == 9)
+      if ((greetings.Count + emptyGreetings.Count) == OPT_GREETING_ALL_NINE)
       {
         bool found = true;
 
         // The found flag is set to false when number i is already used, and is reset for the next
         // i. Only numbers that no rule file entry claimed are assigned to null slots.
-        for (int i = 1; i <= 9; i++)
+        for (int i = 1; i <= OPT_GREETING_ALL_NINE; i++)
         {
           foreach (String num in greetings)
           {

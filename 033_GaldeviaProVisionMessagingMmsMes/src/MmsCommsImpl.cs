@@ -576,8 +576,8 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     trustedServerPswd = decryptedString;
                 }
 
-                bool useSSL = (int)regKey.GetValue(REG_SUBKEY_USE_SSL, (int)0) != 0;
-                bool verifyCert = (int)regKey.GetValue(REG_SUBKEY_VERIFY_CERT, (int)0) != 0;
+                bool useSSL = (int)regKey.GetValue(REG_SUBKEY_USE_SSL, 0) != 0;
+                bool verifyCert = (int)regKey.GetValue(REG_SUBKEY_VERIFY_CERT, 0) != 0;
                 // Default ports follow the SSL flag: 993 for IMAP and 636 for LDAP with SSL, 143
                 // and 389 without.
                 Int16 imapPort = (Int16)(int)regKey.GetValue(REG_SUBKEY_IMAP_PORT, useSSL? DEFAULT_IMAP_SSL_PORT : DEFAULT_IMAP_PORT);
