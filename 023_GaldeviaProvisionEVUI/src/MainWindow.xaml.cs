@@ -331,7 +331,7 @@ namespace Galdevia.Provision.EV.UI
         {
             // A window message whose id equals the one held by App brings this window forward. The
             // hook returns zero and leaves handled unset, so every message still reaches WPF.
-            if ((uint)((App)Application.Current).MsgId == msg)
+            if (((App)Application.Current).MsgId == msg)
             {
                 ActivateWindow();
             }
@@ -1212,11 +1212,11 @@ namespace Galdevia.Provision.EV.UI
                         // Launching all tools always gives the trunk viewer a single
                         // configuration. The count passed with -f is therefore 1, and the one -g
                         // is the chosen config.
-                        int xxx = 1;
+                        int configCount = 1;
 
                         // The -r diagram title for this single-config launch is the configuration
                         // path itself, because no name has been typed.
-                        string strArgus2 = "-e \"y\" -r \"" + mLabelSelectedConfig.Content.ToString() + "\" -f \"" + xxx.ToString() +
+                        string strArgus2 = "-e \"y\" -r \"" + mLabelSelectedConfig.Content.ToString() + "\" -f \"" + configCount.ToString() +
                                           "\" -g \"" + cmToolSelectedConfigPath + "\"";
 
                         // Index 2 is the trunk viewer in both CM_viewerTools and

@@ -53,7 +53,7 @@ namespace Galdevia.ProVision.NMT.UI
             UpdateFormTitle(mADAcheckBox.Checked);
 
             // Initialize other settings based on config
-            mCustomerNameText.Text = ((BaseDiagramConfig)mConfig).CustomerName;
+            mCustomerNameText.Text = mConfig.CustomerName;
             mDescriptionText.Text = mConfig.Description;
             m_CustText.Text = mConfig.CustNum;
             mCovPathText.Text = mConfig.CovPath;
@@ -95,7 +95,7 @@ namespace Galdevia.ProVision.NMT.UI
 
         protected void OnSaveConfig()
         {
-            ((BaseDiagramConfig)mConfig).CustomerName = mCustomerNameText.Text;
+            mConfig.CustomerName = mCustomerNameText.Text;
             mConfig.Description = mDescriptionText.Text;
             mConfig.CustNum = m_CustText.Text;
             mConfig.CovPath = mCovPathText.Text;
@@ -223,10 +223,10 @@ namespace Galdevia.ProVision.NMT.UI
                         if (string.IsNullOrWhiteSpace(rng.Trim()))
                             continue;
 
-                        int zzz;
+                        int number;
                         // int.TryParse accepts surrounding whitespace, so " 123 " passes and is
                         // stored trimmed.
-                        if (!int.TryParse(rng, out zzz))
+                        if (!int.TryParse(rng, out number))
                         {
                             // Appending to a null string starts a new message string.
                             Errors += "Numeric value expected [" + rng + "].\n";

@@ -33,11 +33,11 @@ namespace Galdevia.ProVision.NRV.Data.Pages
             // Outer circle radius, also used as the centre so the drawing stays in positive
             // coordinates: at least twice the inner radius, one horizontal gap beyond it, and wide
             // enough for its own regions.
-            double minRadiusRatio = Math.Max(CalculateRadius(mOuterRegions.Count), Math.Max(MIN_RADIUS_RATIO * innerRadius, mMinHorizontalDistance + innerRadius));
+            double outerRadius = Math.Max(CalculateRadius(mOuterRegions.Count), Math.Max(MIN_RADIUS_RATIO * innerRadius, mMinHorizontalDistance + innerRadius));
 
             if (mInnerRegions.Count > 0)
             {
-                DrawClusteredLayout(mInnerRegions, minRadiusRatio, minRadiusRatio, innerRadius);
+                DrawClusteredLayout(mInnerRegions, outerRadius, outerRadius, innerRadius);
             }
 
             if (mOuterRegions.Count > 0)
@@ -45,10 +45,10 @@ namespace Galdevia.ProVision.NRV.Data.Pages
                 // The outer ring gets at least as many slots as the inner ring scaled by the
                 // radius ratio, so outer slots line up in angle with inner ones; with radius 0 the
                 // division gives infinity and the Max keeps the slot count.
-                int size = Math.Max(mOuterRegions.Count, (int)(mInnerRegions.Count * (minRadiusRatio / innerRadius)));
+                int size = Math.Max(mOuterRegions.Count, (int)(mInnerRegions.Count * (outerRadius / innerRadius)));
                 
                 ArrangeOuterRegions(size);
-                DrawClusteredLayout(mArrangedOuterRegions, minRadiusRatio, minRadiusRatio, minRadiusRatio);
+                DrawClusteredLayout(mArrangedOuterRegions, outerRadius, outerRadius, outerRadius);
             }
 
             if (mStandaloneRegions.Count > 0)
@@ -65,7 +65,7 @@ namespace Galdevia.ProVision.NRV.Data.Pages
                     minY = Math.Min(minY, shape.Shape.Y);
                 }
 
-                DrawStackedLayout(mStandaloneRegions, Math.Min(maxX, MIN_RADIUS_RATIO * minRadiusRatio) + mMinHorizontalDistance, Math.Max(minY, 0));
+                DrawStackedLayout(mStandaloneRegions, Math.Min(maxX, MIN_RADIUS_RATIO * outerRadius) + mMinHorizontalDistance, Math.Max(minY, 0));
             }
         }
 
