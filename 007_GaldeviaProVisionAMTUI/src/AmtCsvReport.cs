@@ -153,7 +153,7 @@ namespace Galdevia.ProVision.AMT.UI
 
         protected int SetReportHeader(ref string[,] saRet)
         {
-            saRet[0, 0] = "Customer Name - " + ((BaseDiagramConfig)AMTConfig.Instance).CustomerName;
+            saRet[0, 0] = "Customer Name - " + AMTConfig.Instance.CustomerName;
             DateTime dt = DateTime.Now;
             string sTime = dt.ToString(@"F");
             saRet[0, 1] = "Time Produced - " + sTime;

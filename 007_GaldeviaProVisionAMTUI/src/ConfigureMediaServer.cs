@@ -90,7 +90,7 @@ namespace Galdevia.ProVision.AMT.UI
             // Bound here rather than in the constructor because mData is set only after
             // InitializeComponent. The designer's type data source supplies only the column
             // schema.
-            m_dvMediaServerConfig = ((DataTable)mData.MediaServerConfiguration).DefaultView;
+            m_dvMediaServerConfig = mData.MediaServerConfiguration.DefaultView;
             mediaServerConfigurationDataTableBindingSource.DataSource = m_dvMediaServerConfig;
             // Mono fills the cells of a grid already shown only when the grid is bound again.
             m_dataGridViewAMS.DataSource = null;

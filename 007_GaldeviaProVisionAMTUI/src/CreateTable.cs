@@ -43,8 +43,8 @@ namespace Galdevia.ProVision.AMT.UI
             base(targetCMconfigPath, sourceCMConfigPath, data)
         {
             //Clears the data on each call
-            ((DataTable)mData.Log).Clear();
-            ((DataTable)mData.Summary).Clear();
+            mData.Log.Clear();
+            mData.Summary.Clear();
 
             InitializeComponent();
 

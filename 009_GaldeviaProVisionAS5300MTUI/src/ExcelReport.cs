@@ -267,7 +267,7 @@ namespace Galdevia.ProVision.AS5300MT.UI
         /// </summary>
         protected int SetReportHeader(ref string[,] saRet)
         {
-            saRet[0, 0] = "Customer Name - " + ((BaseDiagramConfig)AS5300MTConfig.Instance).CustomerName;
+            saRet[0, 0] = "Customer Name - " + AS5300MTConfig.Instance.CustomerName;
             DateTime dt = DateTime.Now;
             string sTime = dt.ToString(@"F");
             saRet[0, 1] = "Time Produced - " + sTime;

@@ -106,7 +106,7 @@ namespace Galdevia.ProVision.AS5300MT.UI
         /// </summary>
         private void DisplayHelp()
         {
-            WindowHelper.DisplayHelpFile((Form)null, mConfig.HelpPath,
+            WindowHelper.DisplayHelpFile(null, mConfig.HelpPath,
                 HelpNavigator.Topic, mConfig.HelpMainSection + "/" +
                 mConfig.HelpMainTopic, mConfig.ToolName);
         }

@@ -952,7 +952,7 @@ namespace Galdevia.ProVision.ASM_RPV.UI
 
         protected override void DisplayHelp()
         {
-            WindowHelper.DisplayHelpFile((Form)null, mConfig.HelpPath, HelpNavigator.Topic, mConfig.HelpSelectionTopic, mConfig.ToolName);
+            WindowHelper.DisplayHelpFile(null, mConfig.HelpPath, HelpNavigator.Topic, mConfig.HelpSelectionTopic, mConfig.ToolName);
         }
 
         #region Vscode

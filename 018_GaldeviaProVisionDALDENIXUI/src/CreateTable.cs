@@ -12,8 +12,8 @@ namespace Galdevia.ProVision.DALDENIX.UI
             base(targetCMconfigPath, sourceCMConfigPath, strTenantNo, data)
         {
             //Clears the data on each call
-            ((DataTable)mData.Log).Clear();
-            ((DataTable)mData.Summary).Clear();
+            mData.Log.Clear();
+            mData.Summary.Clear();
 
             m_buttonNext.Text = "&Re-run";
             mButtonLog.Enabled = false;

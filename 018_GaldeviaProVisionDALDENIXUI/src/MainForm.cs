@@ -64,7 +64,7 @@ namespace Galdevia.ProVision.DALDENIX.UI
             mConfig = DALDENIXConfig.Instance;
             mMsgId = msgId;
             comboBox_TenantNo.Enabled = false;
-            mCustomerNameText.Text = ((BaseDiagramConfig)mConfig).CustomerName;
+            mCustomerNameText.Text = mConfig.CustomerName;
             mDescriptionText.Text = mConfig.Description;
             WindowHelper.PopulateTreeView(mCMProjectTree);
             WindowHelper.PopulateTreeView(mSourceCMProjectTree);
@@ -94,7 +94,7 @@ namespace Galdevia.ProVision.DALDENIX.UI
 
         protected void OnSaveConfig()
         {
-            ((BaseDiagramConfig)mConfig).CustomerName = mCustomerNameText.Text;
+            mConfig.CustomerName = mCustomerNameText.Text;
             mConfig.Description = mDescriptionText.Text;
         }
 

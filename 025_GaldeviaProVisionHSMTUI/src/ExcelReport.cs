@@ -268,7 +268,7 @@ namespace Galdevia.ProVision.HSMT.UI
         /// </summary>
         protected int SetReportHeader(ref string[,] saRet)
         {
-            saRet[0, 0] = "Customer Name - " + ((BaseDiagramConfig)HSMTConfig.Instance).CustomerName;
+            saRet[0, 0] = "Customer Name - " + HSMTConfig.Instance.CustomerName;
             DateTime dt = DateTime.Now;
             string sTime = dt.ToString(@"F");
             saRet[0, 1] = "Time Produced - " + sTime;

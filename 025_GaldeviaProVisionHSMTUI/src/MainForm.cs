@@ -13,7 +13,6 @@ using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.HSMT.Data;
 
 using PVNValidation;
-using Form = System.Windows.Forms.Form;
 namespace Galdevia.ProVision.HSMT.UI
 {
 	/// <summary>
@@ -79,7 +78,7 @@ namespace Galdevia.ProVision.HSMT.UI
 
 			mMsgId = msgId;					// Window message ID
 
-			mCustomerNameText.Text = ((BaseDiagramConfig)mConfig).CustomerName;
+			mCustomerNameText.Text = mConfig.CustomerName;
 			mDescriptionText.Text = mConfig.Description;
 
 			WindowHelper.PopulateTreeView(mCMProjectTree);
@@ -120,7 +119,7 @@ namespace Galdevia.ProVision.HSMT.UI
 		#region ConfigBetweenXml
 		protected void OnSaveConfig()
 		{
-			((BaseDiagramConfig)mConfig).CustomerName = mCustomerNameText.Text;
+			mConfig.CustomerName = mCustomerNameText.Text;
 			mConfig.Description = mDescriptionText.Text;
 			// The optional backup and CSV fields are stored as empty strings when left blank.
 			mConfig.HSMTPhoneBckupFilePath = !string.IsNullOrEmpty(mFileText.Text) ? mFileText.Text : "";
@@ -156,7 +155,7 @@ namespace Galdevia.ProVision.HSMT.UI
             BaseDiagramConfig baseConfig = mConfig;
             // No owner form is passed because this runs on a worker thread, where this form's
             // controls must not be touched.
-            WindowHelper.DisplayHelpFile((Form)null, baseConfig.HelpPath, HelpNavigator.Topic, (object)(baseConfig.HelpMainSection + "/" + baseConfig.HelpMainTopic), baseConfig.ToolName);
+            WindowHelper.DisplayHelpFile(null, baseConfig.HelpPath, HelpNavigator.Topic, baseConfig.HelpMainSection + "/" + baseConfig.HelpMainTopic, baseConfig.ToolName);
 		}
 
 		private bool EnableOkButton()

@@ -31,7 +31,7 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 		/// </summary>
 		public void LogEvent(string severity, string topicName, string stepName, string message, bool summary)
 		{
-			Log.Instance().LogEvent((Severity)Enum.Parse(typeof(Severity), severity), "Retrieve Audix Message", message, (object[])null);
+			Log.Instance().LogEvent((Severity)Enum.Parse(typeof(Severity), severity), "Retrieve Audix Message", message, null);
 		}
 
 		public void LogEvent(DataSet ds, string severity, string topicName, string stepName, string message, bool summary)

@@ -267,7 +267,7 @@ namespace Galdevia.ProVision.NMT.UI
         /// </summary>
         protected int SetReportHeader(ref string[,] saRet)
         {
-            saRet[0, 0] = "Customer Name - " + ((BaseDiagramConfig)NMTConfig.Instance).CustomerName;
+            saRet[0, 0] = "Customer Name - " + NMTConfig.Instance.CustomerName;
             DateTime dt = DateTime.Now;
             string sTime = dt.ToString(@"F");
             saRet[0, 1] = "Time Produced - " + sTime;

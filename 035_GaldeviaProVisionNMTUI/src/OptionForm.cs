@@ -69,7 +69,7 @@ namespace Galdevia.ProVision.NMT.UI
 
         private void DisplayHelp()
         {
-            WindowHelper.DisplayHelpFile((Form)null, this.mConfig.HelpPath, HelpNavigator.Topic, this.mConfig.HelpMainSection + "/Creating_station_tables.htm", this.mConfig.ToolName);
+            WindowHelper.DisplayHelpFile(null, this.mConfig.HelpPath, HelpNavigator.Topic, this.mConfig.HelpMainSection + "/Creating_station_tables.htm", this.mConfig.ToolName);
         } // end DisplayHelp()
 
         private void OptionForm_Load(object sender, System.EventArgs e)

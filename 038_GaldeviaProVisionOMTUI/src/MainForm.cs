@@ -154,7 +154,7 @@ namespace Galdevia.ProVision.OMT.UI
 		/// </summary>
 		private void DisplayHelp()
 		{
-            WindowHelper.DisplayHelpFile((Form)null, mConfig.HelpPath, HelpNavigator.Topic,
+            WindowHelper.DisplayHelpFile(null, mConfig.HelpPath, HelpNavigator.Topic,
                 (mConfig.HelpMainSection + "/" + mConfig.HelpMainTopic), mConfig.ToolName);
 		}
         public bool CheckDeviceType(string configPath)

@@ -268,7 +268,7 @@ namespace Galdevia.ProVision.AVT.UI
 
         protected int SetReportHeader(ref string[,] saRet)
         {
-            saRet[0, 0] = "Project Name - " + ((BaseDiagramConfig)AVTConfig.Instance).CustomerName;
+            saRet[0, 0] = "Project Name - " + AVTConfig.Instance.CustomerName;
 
             DateTime dt = System.DateTime.Now;
             string dateTime = dt.ToString("F");

@@ -78,10 +78,10 @@ namespace Galdevia.ProVision.CMSFCE.UI
 			// the component tables are kept.
 			if (numReportTables > 1)
 			{
-		        foreach( CMSFCEDataset.ReportsRow row in ((CMSFCEDataset)m_project.ProjectDS).Reports)
+		        foreach( CMSFCEDataset.ReportsRow row in m_project.ProjectDS.Reports)
 			    {
 			        //check if ther is actually a table for the report
-                    if ((row.Type == "Other Report") && ((CMSFCEDataset)m_project.ProjectDS).Tables.Contains(row.ReportName))
+                    if ((row.Type == "Other Report") && m_project.ProjectDS.Tables.Contains(row.ReportName))
 			        {
                         // A report can be listed with a table yet not be found by GetReport. It is
                         // logged and left out, so fewer tables than counted may be filled.
@@ -120,7 +120,7 @@ namespace Galdevia.ProVision.CMSFCE.UI
                     tableName = "Merge Report";
                 }
 
-                foreach (DataTable dt in ((CMSFCEDataset)m_project.ProjectDS).Tables)
+                foreach (DataTable dt in m_project.ProjectDS.Tables)
                 {
                     if (tableName == dt.TableName)
                     {
@@ -207,9 +207,9 @@ namespace Galdevia.ProVision.CMSFCE.UI
 		{
 			int numReportRows = 0;
 
-            foreach( CMSFCEDataset.ReportsRow row in ((CMSFCEDataset)m_project.ProjectDS).Reports)
+            foreach( CMSFCEDataset.ReportsRow row in m_project.ProjectDS.Reports)
 			{
-                if ((row.Type == "Other Report") && ((CMSFCEDataset)m_project.ProjectDS).Tables.Contains(row.ReportName))
+                if ((row.Type == "Other Report") && m_project.ProjectDS.Tables.Contains(row.ReportName))
                 {
                     numReportRows += 1;
                 }

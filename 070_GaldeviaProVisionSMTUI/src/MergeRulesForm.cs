@@ -65,15 +65,15 @@ namespace Galdevia.ProVision.SMT.UI
         protected override void PopulateShowBox()
         {
             // populate each switch except core switch
-            m_showCandXWins =  new string[((SMTDataset) m_project.ProjectDS).Switches.Count - 2];
-            m_showMergeAllCandXPrev = new string[((SMTDataset) m_project.ProjectDS).Switches.Count - 2];
+            m_showCandXWins =  new string[m_project.ProjectDS.Switches.Count - 2];
+            m_showMergeAllCandXPrev = new string[m_project.ProjectDS.Switches.Count - 2];
 
             string enumStackOnly =
                 Enum.Format(typeof (SwitchType), SwitchType.CORE, "g");
             string coreSwitchName =
-                ((SMTDataset) m_project.ProjectDS).ProjectProperties[0].CoreSwitch;
+                m_project.ProjectDS.ProjectProperties[0].CoreSwitch;
             int swIndex = 0; // index for m_showCandXWins,m_showMergeAllCandXPrev
-            foreach (SMTDataset.SwitchesRow swRow in ((SMTDataset) m_project.ProjectDS).Switches)
+            foreach (SMTDataset.SwitchesRow swRow in m_project.ProjectDS.Switches)
             {
                 string swName = swRow.ProjectName + " - " + swRow.SwitchName;
                 if (swRow.Type != enumStackOnly && swName != coreSwitchName)
@@ -119,7 +119,7 @@ namespace Galdevia.ProVision.SMT.UI
             string selectedShowItem = m_comboBoxShow.SelectedItem.ToString();
             if (selectedShowItem == "All – Alphabetical")
             {
-                foreach (SMTDataset.FormsRow formRow in ((SMTDataset) m_project.ProjectDS).Forms)
+                foreach (SMTDataset.FormsRow formRow in m_project.ProjectDS.Forms)
                 {
                     m_listBoxShow.Items.Add(formRow.FormName);
                 }
@@ -127,7 +127,7 @@ namespace Galdevia.ProVision.SMT.UI
             else if (selectedShowItem == "Default Merge Rule")
             {
                 char[] delimiters = new char[] {','};
-                foreach (SMTDataset.MergeRuleRow row in ((SMTDataset) m_project.ProjectDS).MergeRule)
+                foreach (SMTDataset.MergeRuleRow row in m_project.ProjectDS.MergeRule)
                 {
                     row.SelectedRule.Trim();
                     // The default rule is always the first comma-separated entry of
@@ -143,7 +143,7 @@ namespace Galdevia.ProVision.SMT.UI
                 // String literals "Core Wins","Ignore All" etc. are the same as value 
                 // fields in seeded Reference Data file.
                 string selShowItem = RemoveAllOccurencesChar("Core Wins", ' ');
-                foreach (SMTDataset.MergeRuleRow row in ((SMTDataset) m_project.ProjectDS).MergeRule)
+                foreach (SMTDataset.MergeRuleRow row in m_project.ProjectDS.MergeRule)
                 {
                     if (selShowItem == row.SelectedRule.Trim())
                     {
@@ -154,7 +154,7 @@ namespace Galdevia.ProVision.SMT.UI
             else if (selectedShowItem == "Ignore All")
             {
                 string selShowItem = RemoveAllOccurencesChar("Ignore All", ' ');
-                foreach (SMTDataset.MergeRuleRow row in ((SMTDataset) m_project.ProjectDS).MergeRule)
+                foreach (SMTDataset.MergeRuleRow row in m_project.ProjectDS.MergeRule)
                 {
                     if (selShowItem == row.SelectedRule.Trim())
                     {
@@ -165,7 +165,7 @@ namespace Galdevia.ProVision.SMT.UI
             else if (selectedShowItem == "Report Conflict Only")
             {
                 string selShowItem = RemoveAllOccurencesChar("Report Conflict Only", ' ');
-                foreach (SMTDataset.MergeRuleRow row in ((SMTDataset) m_project.ProjectDS).MergeRule)
+                foreach (SMTDataset.MergeRuleRow row in m_project.ProjectDS.MergeRule)
                 {
                     if (selShowItem == row.SelectedRule.Trim())
                     {
@@ -176,7 +176,7 @@ namespace Galdevia.ProVision.SMT.UI
             else if (selectedShowItem == "Merge All With Core Prevailing")
             {
                 string selShowItem = RemoveAllOccurencesChar("Merge All With Core Prevailing", ' ');
-                foreach (SMTDataset.MergeRuleRow row in ((SMTDataset) m_project.ProjectDS).MergeRule)
+                foreach (SMTDataset.MergeRuleRow row in m_project.ProjectDS.MergeRule)
                 {
                     if (selShowItem == row.SelectedRule.Trim())
                     {
@@ -202,7 +202,7 @@ namespace Galdevia.ProVision.SMT.UI
                     // candidate arrays produced.
                     throw new Exception();
                 }
-                foreach (SMTDataset.MergeRuleRow row in ((SMTDataset) m_project.ProjectDS).MergeRule)
+                foreach (SMTDataset.MergeRuleRow row in m_project.ProjectDS.MergeRule)
                 {
                     if (mergeRuleKey == row.SelectedRule.Trim())
                     {
@@ -221,7 +221,7 @@ namespace Galdevia.ProVision.SMT.UI
             m_radioButtonAlternativeMR.CheckedChanged -= new EventHandler(m_radioButtonDefaultMR_CheckedChanged);
             m_comboBoxAlternativeMR.SelectedIndexChanged -= new EventHandler(m_comboBoxAlternativeMRSelectedIndexChanged);
 
-            foreach (SMTDataset.MergeRuleRow row in ((SMTDataset) m_project.ProjectDS).MergeRule)
+            foreach (SMTDataset.MergeRuleRow row in m_project.ProjectDS.MergeRule)
             {
                 if (row.FormName == m_listBoxShow.SelectedItem.ToString())
                 {
@@ -267,7 +267,7 @@ namespace Galdevia.ProVision.SMT.UI
             m_listBoxGroupedForms.Items.Clear();
 
             string groupName = null;
-            foreach (SMTDataset.FormsRow frmRow in ((SMTDataset) m_project.ProjectDS).Forms)
+            foreach (SMTDataset.FormsRow frmRow in m_project.ProjectDS.Forms)
             {
                 if (frmRow.FormName == formName && !frmRow.IsGroupNameNull())
                 {
@@ -277,7 +277,7 @@ namespace Galdevia.ProVision.SMT.UI
             }
             if (groupName != null)
             {
-                foreach (SMTDataset.FormsRow frmRow in ((SMTDataset) m_project.ProjectDS).Forms)
+                foreach (SMTDataset.FormsRow frmRow in m_project.ProjectDS.Forms)
                 {
                     if (!frmRow.IsGroupNameNull() && frmRow.GroupName == groupName && frmRow.FormName != formName)
                     {
@@ -388,7 +388,7 @@ namespace Galdevia.ProVision.SMT.UI
             {
                 formNames[i] = (string) m_listBoxGroupedForms.Items[i - 1];
             }
-            foreach (SMTDataset.MergeRuleRow mRow in ((SMTDataset) m_project.ProjectDS).MergeRule)
+            foreach (SMTDataset.MergeRuleRow mRow in m_project.ProjectDS.MergeRule)
             {
                 if (ArrayContains(formNames, mRow.FormName))
                 {
@@ -406,16 +406,16 @@ namespace Galdevia.ProVision.SMT.UI
                         mRow.SelectedRule = nearestMatch.Trim();
                         continue;
                     }
-                    ((SMTDataset) m_project.ProjectDS).RejectChanges();
+                    m_project.ProjectDS.RejectChanges();
                     throw new Exception(
                         String.Format("No suitable merge rule is available for form {0}.", currentFormName));
                 }
             }
             // AcceptChanges clears the row states, so Saved = false is what still marks the
             // project as modified.
-            if (((SMTDataset) m_project.ProjectDS).HasChanges())
+            if (m_project.ProjectDS.HasChanges())
             {
-                ((SMTDataset) m_project.ProjectDS).MergeRule.AcceptChanges();
+                m_project.ProjectDS.MergeRule.AcceptChanges();
                 m_project.Saved = false;
             }
         }
@@ -491,7 +491,7 @@ namespace Galdevia.ProVision.SMT.UI
         {
             char[] delimiter = new char[] {','};
 
-            foreach (SMTDataset.MergeRuleRow mrRow in ((SMTDataset) m_project.ProjectDS).MergeRule)
+            foreach (SMTDataset.MergeRuleRow mrRow in m_project.ProjectDS.MergeRule)
             {
                 if (formName == mrRow.FormName)
                 {

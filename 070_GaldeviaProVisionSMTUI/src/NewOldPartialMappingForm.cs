@@ -150,7 +150,7 @@ namespace Galdevia.ProVision.SMT.UI
 					string message;
 					// The message wording depends on whether the step's validation rule mentions
 					// NonSkilledMapping.
-					if ((SMTWindowHelper.GetValidationRule(((BaseStep)m_step).StepName, (SMTDataset)m_projectDataset).IndexOf("NonSkilledMapping")>=0))
+					if ((SMTWindowHelper.GetValidationRule(m_step.StepName, (SMTDataset)m_projectDataset).IndexOf("NonSkilledMapping")>=0))
 						message=string.Format("The New Value column contains value {0} which is not a non-skilled hunt group in the prevailing form.\n\n" +
 																									  "Please correct the value",
 																									  tempRow[currentCol].ToString());

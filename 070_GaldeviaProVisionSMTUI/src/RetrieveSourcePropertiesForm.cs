@@ -34,8 +34,8 @@ namespace Galdevia.ProVision.SMT.UI
 			m_project=proj;
 			// Assumes the project dataset has at least one ProjectProperties row and reads the
 			// first.
-			m_properties=((SMTDataset)proj.ProjectDS).ProjectProperties[0];
-			m_switches=((SMTDataset)proj.ProjectDS).Switches;
+			m_properties=proj.ProjectDS.ProjectProperties[0];
+			m_switches=proj.ProjectDS.Switches;
 			// Migration projects are titled as merge sources; any other type is titled as an
 			// estimate.
 			if (m_project.CurrentProjectType == ProjectType.Migration)
@@ -66,9 +66,9 @@ namespace Galdevia.ProVision.SMT.UI
 		{
 			// Only the description is editable here; the project is marked unsaved only when it
 			// actually changed.
-			if (((SMTDataset)m_project.ProjectDS).ProjectProperties[0].Description!=m_textBoxDescription.Text)
+			if (m_project.ProjectDS.ProjectProperties[0].Description!=m_textBoxDescription.Text)
 			{
-				((SMTDataset)m_project.ProjectDS).ProjectProperties[0].Description=m_textBoxDescription.Text;
+				m_project.ProjectDS.ProjectProperties[0].Description=m_textBoxDescription.Text;
 				m_project.Saved=false;
 			}
 

@@ -540,25 +540,25 @@ namespace Galdevia.ProVision.SMT.UI
 
             // The results are OR-ed: one mapping with valid data is enough to enable the mapping
             // item. An empty MappingValidations table leaves it disabled.
-            foreach (SMTDataset.MappingValidationsRow mappingValidationRow in ((SMTDataset)m_projectDataset).MappingValidations)
+            foreach (SMTDataset.MappingValidationsRow mappingValidationRow in m_projectDataset.MappingValidations)
             {
                 m_newOldMappingValid |= SMTWindowHelper.ValidDataExists( mappingValidationRow.MappingName, m_projectDataset);
             }
             m_mainMergeNewOldMapping.Enabled = m_newOldMappingValid;
             m_mainMergeViewCP.Enabled = false;
             m_mainMergeVMPR.Enabled = false;
-            foreach (SMTDataset.ReportsRow reportsRow in ((SMTDataset)m_projectDataset).Reports)
+            foreach (SMTDataset.ReportsRow reportsRow in m_projectDataset.Reports)
             {
                 // A "Merge Report" row counts only if a table named "Merge Report" exists. An
                 // "Other Report" row counts only if a table named after that report exists.
                 if (string.Equals(reportsRow.Type, "Merge Report"))
                 {
-                    if (((SMTDataset)m_projectDataset).Tables.Contains("Merge Report"))
+                    if (m_projectDataset.Tables.Contains("Merge Report"))
                     {
                         m_mainMergeVMPR.Enabled = true;
                     }
                 }
-                else if (string.Equals(reportsRow.Type, "Other Report") && ((SMTDataset)m_projectDataset).Tables.Contains(reportsRow.ReportName))
+                else if (string.Equals(reportsRow.Type, "Other Report") && m_projectDataset.Tables.Contains(reportsRow.ReportName))
                 {
                     m_mainMergeViewCP.Enabled = true;
                 }
@@ -666,7 +666,7 @@ namespace Galdevia.ProVision.SMT.UI
             {
                 // Opens only the first report row of type Merge or Renumbering, then stops. Later
                 // matching rows are never shown.
-                foreach (SMTDataset.ReportsRow row in ((SMTDataset)m_projectDataset).Reports)
+                foreach (SMTDataset.ReportsRow row in m_projectDataset.Reports)
                 {
                     if (string.Equals(row.Type, "Merge Report") || string.Equals(row.Type, "Renumbering Report"))
                     {

@@ -38,7 +38,7 @@ namespace Galdevia.ProVision.TMT.UI
             // Initialize private values
             this.m_project = project;
             // tableName must name a table in the project dataset, or the column setup below fails.
-            this.m_dataTable = ((TMTDataset)this.m_project.ProjectDS).Tables[tableName];
+            this.m_dataTable = this.m_project.ProjectDS.Tables[tableName];
 
             // Create the binding source
             this.m_bindingSource = new BindingSource();
@@ -92,7 +92,7 @@ namespace Galdevia.ProVision.TMT.UI
 		private void MappingFormLoadEvent(object sender, System.EventArgs e)
 		{
             //NMS-178
-            ((TMTDataset)this.m_project.ProjectDS).EnforceConstraints = false;
+            this.m_project.ProjectDS.EnforceConstraints = false;
 		}
 
 
@@ -115,7 +115,7 @@ namespace Galdevia.ProVision.TMT.UI
                 //NMS-178
                 try
                 {
-                    ((TMTDataset)this.m_project.ProjectDS).EnforceConstraints = true;
+                    this.m_project.ProjectDS.EnforceConstraints = true;
                 }
                 catch (ConstraintException)
                 {
@@ -149,7 +149,7 @@ namespace Galdevia.ProVision.TMT.UI
 			{
 				// Rejects changes since the last call to AcceptChanges()
 				m_dataTable.RejectChanges();
-				((TMTDataset)this.m_project.ProjectDS).EnforceConstraints = true;
+				this.m_project.ProjectDS.EnforceConstraints = true;
 			}
 		}
 

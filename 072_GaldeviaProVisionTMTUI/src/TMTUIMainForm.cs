@@ -485,7 +485,7 @@ namespace Galdevia.ProVision.TMT.UI
 				// The parameters source is rebuilt on every step update because each step type
 				// names its own parameter relation; any failure here, including no selected step,
 				// lands in the catch and clears the grid.
-				m_gridStepsParametersBindingSource = new BindingSource(m_gridStepsBindingSource, ((BaseStep)selectedStepInstance).ParameterType.RelationName);
+				m_gridStepsParametersBindingSource = new BindingSource(m_gridStepsBindingSource, selectedStepInstance.ParameterType.RelationName);
 				m_gridParameters.DataSource = m_gridStepsParametersBindingSource;
 				
 				this.ExtendLastGridColumn(m_gridParameters);

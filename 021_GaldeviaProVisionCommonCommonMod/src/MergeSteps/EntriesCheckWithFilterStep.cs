@@ -27,7 +27,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 				for( int j = 0; j < stepFields.Count; j++ )
 				{
 					StepField stepField = ((StepField)stepFields[j]);
-					string fieldName = ((BaseStepField)stepField).Name;
+					string fieldName = stepField.Name;
 					ArrayList fieldValues = switch1.GetRecordEntries(m_stepParam.FormName, fieldName);
 					int num = 0;
 					// Missing or empty values count as zero, unlike EntriesCheckStep, which fails
@@ -37,7 +37,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 
                     // Counts are grouped under the step field's Value, which CheckCapacities
                     // compares against the target's capacity.
-                    aSwitchValue.Add(new Pair(((BaseStepField)stepField).Value, num));
+                    aSwitchValue.Add(new Pair(stepField.Value, num));
 				}
 				valuesList.Add(aSwitchValue);
 			}

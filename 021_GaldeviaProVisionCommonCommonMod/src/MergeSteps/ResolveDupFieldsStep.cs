@@ -67,8 +67,8 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                 // overwritten.
                 if (!aSwitch.FilterRecord(record, 0, sField))
                 {
-                    string val = ((ITableRecord)record).Get(Field.GetFid(sField.Fid));
-                    ((ITableRecord)record).Set(Field.GetFid(sField.Fid), sField.Value);
+                    string val = record.Get(Field.GetFid(sField.Fid));
+                    record.Set(Field.GetFid(sField.Fid), sField.Value);
 
                     // Clearing the generated flag marks the record as changed by the merge.
                     BaseDevice.SetGenerated(record, false);

@@ -199,7 +199,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
             bool bChanged = false;
             for (int index = indexBase; index < upper; index++)
             {
-                string keyVal = ((ITableRecord)record).Get(fid + index);
+                string keyVal = record.Get(fid + index);
                 foreach (object obj2 in oldNewList.Keys)
                 {
                     if (keyVal == (string)obj2)
@@ -210,7 +210,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
                         {
                             foreach (Field field1 in fields)
                             {
-                                ((ITableRecord)record).Remove(Field.GetFid(field1.Fid) + index);
+                                record.Remove(Field.GetFid(field1.Fid) + index);
                                 if (!bChanged)
                                 {
                                     bChanged = true;

@@ -73,8 +73,8 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 							// otherwise the index lookup throws.
 							StepField key1 = (StepField)sp.StepFields[0];
 							StepField key2 = (StepField)sp.StepFields[1];
-							string value1 = ((ITableRecord)record).Get(Field.GetFid(key1.Fid));
-							string value2 = ((ITableRecord)record).Get(Field.GetFid(key2.Fid));
+							string value1 = record.Get(Field.GetFid(key1.Fid));
+							string value2 = record.Get(Field.GetFid(key2.Fid));
 							DataRow newRow = dataTable.NewRow();
 							newRow[0] = value1;
 							newRow[1] = value2;

@@ -42,7 +42,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 				}
 				else
 				{
-					string loc = ((ITableRecord)record).Get(Field.GetFid(locField.Fid));
+					string loc = record.Get(Field.GetFid(locField.Fid));
 					// Leading zeros are trimmed so the location matches the entries in locList,
 					// which are written without zeros.
 					loc = loc.TrimStart(new Char[] {'0'});
@@ -76,7 +76,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 			{
 				TableRecord record = new TableRecordClass();
 				TableRecords.CopyRecord(locAllRecord, record);
-				((ITableRecord)record).Set(Field.GetFid(locField.Fid), loc);
+				record.Set(Field.GetFid(locField.Fid), loc);
 				BaseDevice.SetGenerated(record, false);
 
 				// Exceeding MaxKey throws, which leaves the records already added in place.
@@ -139,7 +139,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 				MergeRow(record, startIndex, locAllRecord, index, stepFields);
 
 				string msg = String.Format("Add a row into the record with location = {0}.", 
-					((ITableRecord)record).Get(Field.GetFid(locField.Fid)));
+					record.Get(Field.GetFid(locField.Fid)));
 				LogEvent(Severity.Info, false, msg);
 				m_report.AddMergeReportRow(aSwitch.DeviceName, formName, "", msg);
 			}
@@ -193,8 +193,8 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 			for (int i=1; i<stepFields.Count; i++)
 			{
 				StepField sField = (StepField)stepFields[i];
-				string val = ((ITableRecord)srcRecord).Get(Field.GetFid(sField.Fid) + index);
-				((ITableRecord)taregtRecord).Set(Field.GetFid(sField.Fid) + unusedRowIndex, val);
+				string val = srcRecord.Get(Field.GetFid(sField.Fid) + index);
+				taregtRecord.Set(Field.GetFid(sField.Fid) + unusedRowIndex, val);
 			}
 		}
 

@@ -131,7 +131,7 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 						// Only node-names ip on 6.0 or later targets tolerates two keys sharing a
 						// value; every other form fails.
 						if((m_targetSwitch.DeviceVersion.CompareTo("6.0") >= 0)&&
-							((BaseStepParam)m_stepParam).FormName == "node-names ip")
+							m_stepParam.FormName == "node-names ip")
 						{
 							// Don't actionable dup
 							LogEvent(Severity.Warning, "There is a duplicated value {0} in Form {1} in switch {2}!", val, formName, switchName);

@@ -60,7 +60,7 @@ namespace Galdevia.ProVision.HV.Data.HVDiagramPages
             // starting height for this page. It is 0 before anything has been drawn.
             CurrentY = NextLocationY;
 
-            var locationLabelX = (double) PAGE_CENTERX;
+            var locationLabelX = PAGE_CENTERX;
             var locationLabelY = LOCATION_TOPY;
 
             var rackCurrentX = CurrentX;
@@ -1090,7 +1090,7 @@ namespace Galdevia.ProVision.HV.Data.HVDiagramPages
                             // Columns 6 to 37 of the row hold the status of ports 1 to 32, so port
                             // n is at ItemArray[n + 5]. Each of these columns must hold a string
                             // for the cast to succeed.
-                            statusValue = (string)((DataRow)row).ItemArray[linenumber + 5];
+                            statusValue = (string)row.ItemArray[linenumber + 5];
 
                             // proper spacing for multi-character status things such as CK or BK.  Needed for MTCE II images.
 
@@ -1176,7 +1176,7 @@ namespace Galdevia.ProVision.HV.Data.HVDiagramPages
                         {
                             // Same column layout as the port network table: port n is at
                             // ItemArray[n + 5], covering ports 1 to 32.
-                            statusValue = (string)((DataRow)row).ItemArray[linenumber + 5];
+                            statusValue = (string)row.ItemArray[linenumber + 5];
 
                             // proper spacing for multi-character status things such as CK or BK.  Needed for MTCE II images.
 
