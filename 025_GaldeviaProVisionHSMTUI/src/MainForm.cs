@@ -13,7 +13,6 @@ using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.HSMT.Data;
 
 using PVNValidation;
-using Form = System.Windows.Forms.Form;
 namespace Galdevia.ProVision.HSMT.UI
 {
 	/// <summary>
@@ -79,7 +78,7 @@ namespace Galdevia.ProVision.HSMT.UI
 
 			mMsgId = msgId;					// Window message ID
 
-			mCustomerNameText.Text = ((BaseDiagramConfig)mConfig).CustomerName;
+			mCustomerNameText.Text = mConfig.CustomerName;
 			mDescriptionText.Text = mConfig.Description;
 
 			WindowHelper.PopulateTreeView(mCMProjectTree);
@@ -120,7 +119,7 @@ namespace Galdevia.ProVision.HSMT.UI
 		#region ConfigBetweenXml
 		protected void OnSaveConfig()
 		{
-			((BaseDiagramConfig)mConfig).CustomerName = mCustomerNameText.Text;
+			mConfig.CustomerName = mCustomerNameText.Text;
 			mConfig.Description = mDescriptionText.Text;
 			// The optional backup and CSV fields are stored as empty strings when left blank.
 			mConfig.HSMTPhoneBckupFilePath = !string.IsNullOrEmpty(mFileText.Text) ? mFileText.Text : "";
@@ -156,7 +155,7 @@ namespace Galdevia.ProVision.HSMT.UI
             BaseDiagramConfig baseConfig = mConfig;
             // No owner form is passed because this runs on a worker thread, where this form's
             // controls must not be touched.
-            WindowHelper.DisplayHelpFile((Form)null, baseConfig.HelpPath, HelpNavigator.Topic, (object)(baseConfig.HelpMainSection + "/" + baseConfig.HelpMainTopic), baseConfig.ToolName);
+            WindowHelper.DisplayHelpFile(null, baseConfig.HelpPath, HelpNavigator.Topic, baseConfig.HelpMainSection + "/" + baseConfig.HelpMainTopic, baseConfig.ToolName);
 		}
 
 		private bool EnableOkButton()
@@ -164,13 +163,13 @@ namespace Galdevia.ProVision.HSMT.UI
 			// ImageIndex 4 is the image the designer gives "Config" leaf nodes. Next is enabled
 			// only when a Config node is chosen in all three trees and the source and target
 			// differ.
-			if (mSourceCMProjectTree.SelectedNode == null || mSourceCMProjectTree.SelectedNode.ImageIndex != 4)
+			if (mSourceCMProjectTree.SelectedNode == null || mSourceCMProjectTree.SelectedNode.ImageIndex != WindowHelper.CONFIG_IMAGE)
 				return false;
 
-			if (mCMProjectTree.SelectedNode == null || mCMProjectTree.SelectedNode.ImageIndex != 4)
+			if (mCMProjectTree.SelectedNode == null || mCMProjectTree.SelectedNode.ImageIndex != WindowHelper.CONFIG_IMAGE)
 				return false;
 
-			if (mASMProjectTree.SelectedNode == null || mASMProjectTree.SelectedNode.ImageIndex != 4)
+			if (mASMProjectTree.SelectedNode == null || mASMProjectTree.SelectedNode.ImageIndex != WindowHelper.CONFIG_IMAGE)
 				return false;
 
 			// Check if source and target configurations are not same.

@@ -53,7 +53,7 @@ namespace Galdevia.ProVision.NMT.UI
             UpdateFormTitle(mADAcheckBox.Checked);
 
             // Initialize other settings based on config
-            mCustomerNameText.Text = ((BaseDiagramConfig)mConfig).CustomerName;
+            mCustomerNameText.Text = mConfig.CustomerName;
             mDescriptionText.Text = mConfig.Description;
             m_CustText.Text = mConfig.CustNum;
             mCovPathText.Text = mConfig.CovPath;
@@ -95,7 +95,7 @@ namespace Galdevia.ProVision.NMT.UI
 
         protected void OnSaveConfig()
         {
-            ((BaseDiagramConfig)mConfig).CustomerName = mCustomerNameText.Text;
+            mConfig.CustomerName = mCustomerNameText.Text;
             mConfig.Description = mDescriptionText.Text;
             mConfig.CustNum = m_CustText.Text;
             mConfig.CovPath = mCovPathText.Text;
@@ -143,9 +143,9 @@ namespace Galdevia.ProVision.NMT.UI
         {
             // All three trees must have a config node selected before Next can run.
             return (
-                (mCMProjectTree.SelectedNode != null && mCMProjectTree.SelectedNode.ImageIndex == 4)
-                && (mASMProjectTree.SelectedNode != null && mASMProjectTree.SelectedNode.ImageIndex == 4)
-                && (mCs1kProjectTree.SelectedNode != null && mCs1kProjectTree.SelectedNode.ImageIndex == 4)
+                (mCMProjectTree.SelectedNode != null && mCMProjectTree.SelectedNode.ImageIndex == WindowHelper.CONFIG_IMAGE)
+                && (mASMProjectTree.SelectedNode != null && mASMProjectTree.SelectedNode.ImageIndex == WindowHelper.CONFIG_IMAGE)
+                && (mCs1kProjectTree.SelectedNode != null && mCs1kProjectTree.SelectedNode.ImageIndex == WindowHelper.CONFIG_IMAGE)
                 );
         }
 
@@ -223,10 +223,10 @@ namespace Galdevia.ProVision.NMT.UI
                         if (string.IsNullOrWhiteSpace(rng.Trim()))
                             continue;
 
-                        int zzz;
+                        int number;
                         // int.TryParse accepts surrounding whitespace, so " 123 " passes and is
                         // stored trimmed.
-                        if (!int.TryParse(rng, out zzz))
+                        if (!int.TryParse(rng, out number))
                         {
                             // Appending to a null string starts a new message string.
                             Errors += "Numeric value expected [" + rng + "].\n";
@@ -323,7 +323,7 @@ namespace Galdevia.ProVision.NMT.UI
             mOKButton.Enabled = false;
 
             // Image index 4 marks a config node in all three trees.
-            if (mCMProjectTree.SelectedNode.ImageIndex == 4)
+            if (mCMProjectTree.SelectedNode.ImageIndex == WindowHelper.CONFIG_IMAGE)
             {
                 string configPath = Path.Combine(BaseConfig.PVProjectsPath, WindowHelper.GetConfig(mCMProjectTree));
                 if (!CheckDeviceType(configPath))
@@ -487,7 +487,7 @@ namespace Galdevia.ProVision.NMT.UI
 
             // Next choice is the selected CS1K config folder, then Documents, narrowed to Galdevia
             // and then ProVision when those folders exist.
-            if (!bFlag && mCs1kProjectTree.SelectedNode != null && mCs1kProjectTree.SelectedNode.ImageIndex == 4)
+            if (!bFlag && mCs1kProjectTree.SelectedNode != null && mCs1kProjectTree.SelectedNode.ImageIndex == WindowHelper.CONFIG_IMAGE)
             {
                 openFileDialog1.InitialDirectory = Path.Combine(BaseConfig.PVProjectsPath, WindowHelper.GetConfigAny(mCs1kProjectTree));
             }

@@ -19,44 +19,44 @@ namespace Galdevia.ProVision.WFO_Helper.Data
     public ConfigReader(string sFile)
     {
       // Parse the file
-      XmlTextReader m_xmlr = new XmlTextReader(sFile);
+      XmlTextReader xmlReader = new XmlTextReader(sFile);
       // Clearing the resolver keeps the reader from fetching external DTDs or entities named in
       // the instruction file.
-      m_xmlr.XmlResolver = null;
+      xmlReader.XmlResolver = null;
 
       // Tracks the last element opened, so the text node that follows is routed to the operation,
       // table list or key list.
-      DRIVER_IXNOTIA ixnotiaType = DRIVER_IXNOTIA.UNKNOWN;
+      DRIVER_ATTRIBUTE attributeType = DRIVER_ATTRIBUTE.UNKNOWN;
 
-      while (m_xmlr.Read())
+      while (xmlReader.Read())
       {
-        switch (m_xmlr.NodeType)
+        switch (xmlReader.NodeType)
         {
           case XmlNodeType.Element: // The node is an element.
 
             // Any element other than Operation, Table or Key resets the state, so its text is
             // ignored.
-            if (m_xmlr.Name == "Operation")
-              ixnotiaType = DRIVER_IXNOTIA.OPERATION;
-            else if (m_xmlr.Name == "Table")
-              ixnotiaType = DRIVER_IXNOTIA.TABLE;
-            else if (m_xmlr.Name == "Key")
-              ixnotiaType = DRIVER_IXNOTIA.KEY;
-            else if (m_xmlr.Name == "WFOHelperData")
-              ixnotiaType = DRIVER_IXNOTIA.UNKNOWN;
+            if (xmlReader.Name == "Operation")
+              attributeType = DRIVER_ATTRIBUTE.OPERATION;
+            else if (xmlReader.Name == "Table")
+              attributeType = DRIVER_ATTRIBUTE.TABLE;
+            else if (xmlReader.Name == "Key")
+              attributeType = DRIVER_ATTRIBUTE.KEY;
+            else if (xmlReader.Name == "WFOHelperData")
+              attributeType = DRIVER_ATTRIBUTE.UNKNOWN;
             else
-              ixnotiaType = DRIVER_IXNOTIA.UNKNOWN;
+              attributeType = DRIVER_ATTRIBUTE.UNKNOWN;
             break;
           // Text is taken as it comes, so a repeated Operation element overwrites the earlier one
           // while repeated Table or Key elements append.
           case XmlNodeType.Text: //Display the text in each element.
 
-            if (ixnotiaType == DRIVER_IXNOTIA.OPERATION)
-              SetOperation(m_xmlr.Value);
-            else if (ixnotiaType == DRIVER_IXNOTIA.TABLE)
-              m_listTables.Add(m_xmlr.Value);
-            else if (ixnotiaType == DRIVER_IXNOTIA.KEY)
-              m_listKeys.Add(m_xmlr.Value);
+            if (attributeType == DRIVER_ATTRIBUTE.OPERATION)
+              SetOperation(xmlReader.Value);
+            else if (attributeType == DRIVER_ATTRIBUTE.TABLE)
+              m_listTables.Add(xmlReader.Value);
+            else if (attributeType == DRIVER_ATTRIBUTE.KEY)
+              m_listKeys.Add(xmlReader.Value);
 
             break;
         }
@@ -64,7 +64,7 @@ namespace Galdevia.ProVision.WFO_Helper.Data
 
       // The reader is closed before the delete, since the file cannot be deleted while it is held
       // open.
-      m_xmlr.Close();
+      xmlReader.Close();
 
       // Not longer required 
       File.Delete(sFile);
@@ -99,7 +99,7 @@ namespace Galdevia.ProVision.WFO_Helper.Data
     /// <summary>
     /// Different attributes in Config.xml
     /// </summary>
-    public enum DRIVER_IXNOTIA
+    public enum DRIVER_ATTRIBUTE
     {
       OPERATION = 0,  // GET, SET, DELETE
       TABLE = 1,      // List of tables to READ
