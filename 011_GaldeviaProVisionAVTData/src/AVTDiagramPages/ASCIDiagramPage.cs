@@ -832,10 +832,10 @@ namespace Galdevia.ProVision.AVT.Data.AVTDiagramPages
             Shape dl = mPage.Drop(GetMaster(MASTER_LEFT_PANEL), minX, maxY);
             Shape borderText = mPage.Drop(GetMaster(MASTER_LEFT_PANEL), ((minX + maxX) / 2 + 0.1), maxY);
 
-            DrawFlow(tl, tr, (int)LineColour.visBlack);
-            DrawFlow(tl, dl, (int)LineColour.visBlack);
-            DrawFlow(tr, dr, (int)LineColour.visBlack);
-            DrawFlow(dr, dl, (int)LineColour.visBlack);
+            DrawFlow(tl, tr);
+            DrawFlow(tl, dl);
+            DrawFlow(tr, dr);
+            DrawFlow(dr, dl);
             return borderText;
         }
 

@@ -707,10 +707,10 @@ namespace Galdevia.ProVision.AVT.Data.AVTDiagramPages
                                                             ((minX + maxX) / 2) + 0.1,
                                                             maxY);
 
-            DrawFlow(topLeft, topRight, (int)LineColour.visBlack);
-            DrawFlow(topLeft, bottomLeft, (int)LineColour.visBlack);
-            DrawFlow(topRight, bottomRight, (int)LineColour.visBlack);
-            DrawFlow(bottomRight, bottomLeft, (int)LineColour.visBlack);
+            DrawFlow(topLeft, topRight);
+            DrawFlow(topLeft, bottomLeft);
+            DrawFlow(topRight, bottomRight);
+            DrawFlow(bottomRight, bottomLeft);
 
             return appliationMaster;
         }

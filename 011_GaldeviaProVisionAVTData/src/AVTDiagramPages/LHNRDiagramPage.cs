@@ -363,10 +363,10 @@ namespace Galdevia.ProVision.AVT.Data.AVTDiagramPages
             Shape btmRt = mPage.Drop(GetMaster(MASTER_LEFT_PANEL), maxX, maxY);
             Shape btmLeft = mPage.Drop(GetMaster(MASTER_LEFT_PANEL), minX, maxY);
             Shape drillPoint = mPage.Drop(GetMaster(MASTER_LEFT_PANEL), (minX + maxX) / 2 + 0.1, maxY);
-            DrawFlow(topLeft, topRt, (int)LineColour.visBlack);
-            DrawFlow(topLeft, btmLeft, (int)LineColour.visBlack);
-            DrawFlow(topRt, btmRt, (int)LineColour.visBlack);
-            DrawFlow(btmRt, btmLeft, (int)LineColour.visBlack);
+            DrawFlow(topLeft, topRt);
+            DrawFlow(topLeft, btmLeft);
+            DrawFlow(topRt, btmRt);
+            DrawFlow(btmRt, btmLeft);
             return drillPoint;
 
         }
