@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Galdevia.ProVision.Common.CommonData;
 using Galdevia.ProVision.Common.CommonModel;
 using Galdevia.ProVision.PvnData;
@@ -129,6 +130,21 @@ namespace CommonModel.Tests
 			Assert.True(new TestProject(sw).Run());
 
 			Assert.Equal(new[] { "", "5" }, TestDataset.ReadKeys(sw.GetPath("cor")));
+		}
+
+		// NotNumber selects the records whose field is not a number.
+		[Fact]
+		public void SelectRecordsNotNumberSelectsNonNumbers()
+		{
+			TestDataset ds = new TestDataset();
+			TestSwitch sw = new TestSwitch(m_root, "core");
+			ds.AddStep("SelectRecords", "cor");
+			ds.Steps[0].StepParameters[0] = new TestParam("cor", new TestStepField("Key", TestDataset.KeyFid, "NotNumber")) { OutputName = "selected" };
+			TestDataset.WriteForm(sw.GetPath("cor"), "12", "x1");
+
+			Assert.True(new TestProject(sw).Run());
+
+			Assert.Equal(new object[] { "x1" }, ds.Dataset.Tables["selected"].Select().Select(row => row["Key"]));
 		}
 
 		private static void WriteField(string path, int fid, string value)

@@ -134,8 +134,9 @@ namespace CommonModel.Tests
 		public override ArrayList StepFields { get; }
 		public override string Input { get { return null; } }
 		public override bool IsInputNull() { return true; }
-		public override string Output { get { return null; } }
-		public override bool IsOutputNull() { return true; }
+		public string OutputName;
+		public override string Output { get { return OutputName; } }
+		public override bool IsOutputNull() { return OutputName == null; }
 		public override int FieldArraySize { get { return 0; } }
 		public override bool IsFieldArraySizeNull() { return true; }
 		public override string FieldArrayIndexName { get { return null; } }
@@ -148,14 +149,14 @@ namespace CommonModel.Tests
 
 	class TestStepField : StepField
 	{
-		public TestStepField(string name, string fid) { Name = name; Fid = fid; }
+		public TestStepField(string name, string fid, string filterMode = null) { Name = name; Fid = fid; FilterMode = filterMode; }
 		public override string Fid { get; set; }
 		public override string Name { get; }
 		public override bool IsNameNull() { return false; }
 		public override string Filter { get { return null; } }
 		public override bool IsFilterNull() { return true; }
-		public override string FilterMode { get { return null; } }
-		public override bool IsFilterModeNull() { return true; }
+		public override string FilterMode { get; }
+		public override bool IsFilterModeNull() { return FilterMode == null; }
 		public override string Value { get { return null; } }
 		public override bool IsValueNull() { return true; }
 		public override string ValueMode { get { return null; } }

@@ -210,9 +210,8 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps {
                     // value ",2".
                     return (filter.IndexOf(val) > -1);
                 case FilterMode.NotNumber:
-                    // Despite the mode name, this returns true when the value parses as an
-                    // unsigned integer. Overflow or a null value is not caught here and ends in
-                    // the form-level catch.
+                    // True when the value does not parse as an unsigned integer. Overflow or a
+                    // null value is not caught here and ends in the form-level catch.
                     bool isNumber;
                     try {
                         uint.Parse(val);
@@ -220,7 +219,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps {
                     } catch (FormatException) {
                         isNumber = false;
                     }
-                    return isNumber;
+                    return !isNumber;
 
                 case FilterMode.InLookup:
                     return SelectFromInput(filter, val) != null;
