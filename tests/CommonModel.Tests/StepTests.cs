@@ -147,6 +147,48 @@ namespace CommonModel.Tests
 			Assert.Equal(new object[] { "x1" }, ds.Dataset.Tables["selected"].Select().Select(row => row["Key"]));
 		}
 
+		// The joined address and the mask length go into the target form when it is another form.
+		[Fact]
+		public void IpStepsWriteTargetForm()
+		{
+			TestDataset ds = new TestDataset();
+			TestSwitch sw = new TestSwitch(m_root, "core");
+			ds.AddStep("CatIpAddress", "ip", "dst");
+			ds.AddStep("ConvertSubnetMask", "mask", "dst");
+			string[] octets = { "0x0011ff00", "0x0012ff00", "0x0013ff00", "0x0014ff00" };
+			ds.Steps[0].StepParameters[0] = new TestParam("ip", Array.ConvertAll(octets, fid => (StepField)new TestStepField(fid, fid)));
+			ds.Steps[0].StepParameters[1] = new TestParam("dst", new TestStepField("Address", "0x0002ff00"));
+			ds.Steps[1].StepParameters[0] = new TestParam("mask", Array.ConvertAll(octets, fid => (StepField)new TestStepField(fid, fid)));
+			ds.Steps[1].StepParameters[1] = new TestParam("dst", new TestStepField("Bits", "0x0003ff00"));
+			TestDataset.WriteForm(sw.GetPath("dst"), "1");
+			WriteFields(sw.GetPath("ip"), octets, "10", "0", "0", "1");
+			WriteFields(sw.GetPath("mask"), octets, "255", "255", "255", "0");
+
+			TestProject project = new TestProject(sw);
+			Assert.True(project.Run());
+			Assert.True(project.Run());
+
+			TableRecords records = BaseDevice.OpenForm(sw.GetPath("dst"));
+			Assert.Equal("1", records[0].Get(TestDataset.Key));
+			Assert.Equal("10.0.0.1", records[0].Get(Field.GetFid("0x0002ff00")));
+			Assert.Equal("24", records[0].Get(Field.GetFid("0x0003ff00")));
+		}
+
+		// Writes records of the given fields, their values in a row, one record after another.
+		private static void WriteFields(string path, string[] fids, params string[] values)
+		{
+			PVN.Table table = new PVN.TableClass();
+			table.Open(Path.GetFileNameWithoutExtension(path), path);
+			for (int i = 0; i < values.Length; i += fids.Length)
+			{
+				PVN.TableRecord record = new PVN.TableRecordClass();
+				for (int j = 0; j < fids.Length; j++)
+					record.Set(Field.GetFid(fids[j]), values[i + j]);
+				table.Append(record);
+			}
+			table.Close();
+		}
+
 		private static void WriteField(string path, int fid, string value)
 		{
 			PVN.Table table = new PVN.TableClass();

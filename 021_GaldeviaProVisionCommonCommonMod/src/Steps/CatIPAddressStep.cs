@@ -80,6 +80,7 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
 			// The size is the loop limit for m_index; it starts at the increment value when one is
 			// set, otherwise zero.
 			int index = srcParam.IsFieldArraySizeNull() ? 1 : srcParam.FieldArraySize;
+			int recordIndex = 0;
 
 			foreach(PVN.TableRecord record in m_srcRecords)
 			{
@@ -97,9 +98,9 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
 					{
 						// set target field
 						int targetFid = GetFid(((StepField)targetParam.StepFields[0]).Fid);
-						// The joined address goes into the first target field of the same source
-						// record.
-						record.Set(targetFid, ipAddress);
+						// The joined address goes into the first target field of the source record,
+						// or of its target record when the target is another form.
+						GetTargetRecord(record, recordIndex).Set(targetFid, ipAddress);
 
 						Log.Instance().LogEvent(m_stepRow, false, "Concatenate IP address to {0}", ipAddress);
 						changed = true;
@@ -109,8 +110,26 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
 				}
 
 				if (changed)
+				{
 					BaseDevice.SetGenerated(record, false);
+					BaseDevice.SetGenerated(GetTargetRecord(record, recordIndex), false);
+				}
+				recordIndex++;
 			}
+		}
+
+		/// <summary>
+		/// The record that takes the value read from the source record at recordIndex: that record
+		/// itself when both forms are the same, else the target form's record at the same place,
+		/// added when the target form has fewer records.
+		/// </summary>
+		protected PVN.TableRecord GetTargetRecord(PVN.TableRecord srcRecord, int recordIndex)
+		{
+			if (m_targetRecords == null)
+				return srcRecord;
+			while (m_targetRecords.Count <= recordIndex)
+				m_targetRecords.Add(new PVN.TableRecordClass());
+			return m_targetRecords[recordIndex];
 		}
 
 		protected int[] GetFidArray(StepParameter param, int fidArrayCount)

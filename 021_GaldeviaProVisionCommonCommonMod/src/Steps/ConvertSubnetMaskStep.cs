@@ -7,7 +7,8 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
     public class ConvertSubnetMaskStep : CatIpAddressStep
     {
         /// <summary>
-        /// The records are converted in place. Saving is left to the base step.
+        /// Each record's mask length goes into that record, or into its target record when the
+        /// target is another form. Saving is left to the base step.
         /// </summary>
         protected override void ProcessRecords(StepParameter srcParam, StepParameter targetParam)
         {
@@ -22,13 +23,16 @@ namespace Galdevia.ProVision.Common.CommonModel.Steps
             int targetFid = Field.GetFid(((StepField)targetParam.StepFields[0]).Fid);
             int[] maskFidArray = GetFidArray(srcParam, maskFieldCount);
 
+            int recordIndex = 0;
             foreach (TableRecord record in m_srcRecords)
             {
                 int maskBitLen = GetSubnetMaskBitLen(record, maskFidArray);
-                record.Set(targetFid, maskBitLen.ToString());
+                TableRecord targetRecord = GetTargetRecord(record, recordIndex++);
+                targetRecord.Set(targetFid, maskBitLen.ToString());
                 Log.Instance().LogEvent(m_stepRow, false, "Convert subnet mask into subent mask bit length {0}", maskBitLen.ToString());
                 RemoveSubnetMaskfields(record, maskFidArray);
                 BaseDevice.SetGenerated(record, false);
+                BaseDevice.SetGenerated(targetRecord, false);
             }
         }
 
