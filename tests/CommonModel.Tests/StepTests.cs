@@ -174,6 +174,25 @@ namespace CommonModel.Tests
 			Assert.Equal("24", records[0].Get(Field.GetFid("0x0003ff00")));
 		}
 
+		// Each record's range counts: a start of 200 with a count of 3 holds 201, which another form uses.
+		[Fact]
+		public void ExtConsistencyExpandsEachRange()
+		{
+			TestDataset ds = new TestDataset();
+			TestSwitch sw = new TestSwitch(m_root, "core");
+			ds.AddStep("DetectExtConsistency", "rng", "cor");
+			ds.Rules["rng"] = new TestRule("rng", MergeRule.CORE_PREVAILING);
+			ds.Rules["cor"] = new TestRule("cor", MergeRule.CORE_PREVAILING);
+			string[] fids = { TestDataset.KeyFid, "0x0002ff00" };
+			ds.Steps[0].StepParameters[0] = new TestParam("rng", new TestStepField("Key", fids[0]), new TestStepField("Count", fids[1]));
+			WriteFields(sw.GetPath("rng"), fids, "100", "1", "200", "3");
+			TestDataset.WriteForm(sw.GetPath("cor"), "201");
+
+			Assert.False(new TestProject(sw).Run());
+
+			Assert.Contains(ds.Events, e => e.Contains("Form cor in Switch core has field value 201 used by the form rng"));
+		}
+
 		// Writes records of the given fields, their values in a row, one record after another.
 		private static void WriteFields(string path, string[] fids, params string[] values)
 		{

@@ -131,26 +131,33 @@ namespace Galdevia.ProVision.Common.CommonModel.MergeSteps
 		{
 			SortedList resSortList = new SortedList();
 			SortedList extName = new SortedList();
-			SortedList numOfrecords = new SortedList();
+			ArrayList numOfrecords = new ArrayList();
 
 			extName = sw.ExtractSingleField( formName, ((StepField)stepFieldList[0]).Fid );
 
-			numOfrecords = sw.ExtractSingleField( formName, ((StepField)stepFieldList[1]).Fid );
+			// One pair per step field for each record, so each start value stays with its own count.
+			numOfrecords = sw.ExtractFields( formName, stepFieldList );
 
 			if(numOfrecords!=null && numOfrecords.Count >0 )
 			{
-				// Only the first record is used. A start of 200 and a count of 3 gives 200, 201
-				// and 202. The generated values are strings, while the start key stays in its
-				// original type.
-				int numOfr = Convert.ToInt32( numOfrecords.GetKey(0).ToString() );
-				int initExtName = Convert.ToInt32( extName.GetKey(0).ToString() );
+				// Each record's range is added. A start of 200 and a count of 3 gives 200, 201
+				// and 202; the generated values are strings, like the start values.
 				string swName = sw.DeviceName;
-				for(int i=1; i< numOfr; i++)
+				for( int r = 0; r < numOfrecords.Count; r += stepFieldList.Count )
 				{
+					string startValue = (string)((Pair)numOfrecords[r]).Second;
+					string countValue = (string)((Pair)numOfrecords[r + 1]).Second;
+					if( string.IsNullOrEmpty( startValue ) || string.IsNullOrEmpty( countValue ) )
+						continue;
+					int numOfr = Convert.ToInt32( countValue );
+					int initExtName = Convert.ToInt32( startValue );
+					for(int i=1; i< numOfr; i++)
+					{
 
-					string curExtName = Convert.ToString( initExtName + i );
-						// A generated value that is already present makes Add throw.
-						extName.Add( curExtName, swName );
+						string curExtName = Convert.ToString( initExtName + i );
+							// A generated value that is already present makes Add throw.
+							extName.Add( curExtName, swName );
+					}
 				}
 			}
 			return extName;
