@@ -386,21 +386,19 @@ namespace Galdevia.ProVision.AACCMT.UI
                 return ErrorStr;
             }
 
-            string LineErrors = null;
+            string RangeText = "";
             while ((strLine = sr.ReadLine()) != null)
             {
                 if (!string.IsNullOrWhiteSpace(strLine))
                 {
-                    // Each non-blank line is parsed like typed text. Duplicates and the 1500 limit
-                    // are checked within one line only, and lines are concatenated without either
-                    // check.
-                    List<string> tempList = parseForExt(strLine, out LineErrors);
-                    ExtList = ExtList.Concat(tempList).ToList();
-                    ErrorStr += LineErrors;
+                    // Non-blank lines are joined as comma-separated items and parsed once like typed
+                    // text, so duplicates and the 1500 limit are checked across the whole file.
+                    RangeText += strLine + ",";
                 }
             }
             sr.Close();
 
+            ExtList = parseForExt(RangeText, out ErrorStr);
             return ErrorStr;
         }
 

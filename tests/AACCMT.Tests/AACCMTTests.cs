@@ -161,16 +161,23 @@ namespace AACCMT.Tests
 			Assert.Equal(new[] { "Warning: Station 101 name 'bad_name!' is not a valid agent name (\"First Last\" or \"Last, First\")." }, m_log.Where(l => l.StartsWith("Warning")));
 		}
 
-		// The extension range rules, the domain check and a missing range file, as the options form tells them.
+		// The extension range rules, the domain check and a missing range file, as the options form tells them; a
+		// range file given by its lines is written first, and its lines count as one list.
 		[Theory]
 		[InlineData("100,100,abc,5-3", null, null, "Duplicate extension 100 ignored.\nNumeric value expected [abc]\nInvalid Range [5-3]\n")]
 		[InlineData("1-1501", null, null, "Sorry, Maximum 1500 stations can be created, [1501] requested.\n")]
 		[InlineData("", "none.txt", null, "The file none.txt does not exist.")]
+		[InlineData("", "1-1000\n1000-1501", null, "Duplicate extension 1000 ignored.\nSorry, Maximum 1500 stations can be created, [1501] requested.\n")]
 		[InlineData(null, null, "not a domain!", "Please verify the Domain URI.")]
 		public void OptionsFormRefusesBadInput(string range, string file, string domain, string message)
 		{
 			OptionsForm options = new OptionsForm();
 			options.Show();
+			if (file != null && file.Contains("\n"))
+			{
+				File.WriteAllText(Path.Combine(m_root, "range.txt"), file);
+				file = Path.Combine(m_root, "range.txt");
+			}
 			if (domain == null)
 			{
 				Field<RadioButton>(options, "m_radioCreate").Checked = true;
