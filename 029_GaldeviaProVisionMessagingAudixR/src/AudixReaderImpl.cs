@@ -309,13 +309,14 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 						continue;
 					}
 
+					bool subResult;
 					if (m_operation == OPERATION.Retrieve)
-						result &= m_mailbox.Retrieve();
+						subResult = m_mailbox.Retrieve();
 					else
-						result &= m_mailbox.Estimate(m_report);
+						subResult = m_mailbox.Estimate(m_report);
 
 					// success
-					if (result)
+					if (subResult)
 					{
 						ProgressEvent();
 						continue;
@@ -328,13 +329,13 @@ namespace Galdevia.ProVision.Messaging.AudixReader.AudixReader
 						System.Threading.Thread.Sleep(100);
 						OpenConnection(m_systemName, m_externalPasswd, m_trustedServer,
 							m_serviceName, m_serverPasswd);
-						// This retry has no limit, and because result is already false, later
-						// subscribers go past the success branch and are retried too while the
-						// error text still matches.
+						// This retry has no limit; only this subscriber's own result decides it,
+						// and a retry that succeeds counts as success.
 						i--;
 					}
 					else
 					{
+						result = false;
 						ProgressEvent();
 					}
 				}

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Galdevia.ProVision.Messaging.AudixReader.AudixReader;
 using Galdevia.ProVision.Messaging.Common.MessagingData;
 using Galdevia.ProVision.Messaging.MmsMessaging;
+using IMAPIWRAPPERLib;
 using MMSIMAPCOM;
 using ProVision.Tests;
 using Xunit;
@@ -257,6 +258,49 @@ namespace Messaging.Tests
 			Assert.Equal(new[] { "Retrieval operation has been cancelled!" }, Run("Retrieve"));
 			Assert.True(Directory.Exists(m_store.Path("cfg/100@audix1")));
 			Assert.False(Directory.Exists(m_store.Path("cfg/101@audix1")));
+		}
+
+		// An access key that runs out while mailbox 100 is read: the connection is opened again, 100 is read again
+		// and the retrieve completes.
+		[Fact]
+		public void RetrieveReopensOnInvalidAccessKey()
+		{
+			ExpiringKey imapi = new ExpiringKey();
+			typeof(AudixReaderImpl).GetField("m_imapi", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Engine, imapi);
+
+			Assert.Equal(new[] { "Retrieve completed!" }, Run("Retrieve"));
+			Assert.Equal(2, imapi.Opens);
+			Assert.True(File.Exists(m_store.Path("cfg/100@audix1/Messages/IncomingMessage/12Header.txt")));
+		}
+
+		// Its first connection fails the headers of mailbox 100 with an invalid access key, the last error until
+		// the next Open.
+		private class ExpiringKey : ImapiHandleImpl, ImapiHandle
+		{
+			public int Opens;
+			private string m_error;
+
+			public new bool Open(string systemId, string trustedServer, string service, string passwd, string externalPasswd)
+			{
+				Opens++;
+				m_error = null;
+				return base.Open(systemId, trustedServer, service, passwd, externalPasswd);
+			}
+
+			public new string GetLastError()
+			{
+				return m_error ?? base.GetLastError();
+			}
+
+			public new bool GetMsgHeaders(string extension, IMAPI_MAILBOX_TYPE msgType, bool firstMsg, EnumMsgHeader enumHeader)
+			{
+				if (Opens == 1 && extension == "100")
+				{
+					m_error = "invalid access key";
+					return false;
+				}
+				return base.GetMsgHeaders(extension, msgType, firstMsg, enumHeader);
+			}
 		}
 
 		// The failure is in the event log, which its window shows until Clear Log empties it.
