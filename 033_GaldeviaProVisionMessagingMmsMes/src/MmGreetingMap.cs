@@ -543,8 +543,7 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
         for (int i = 0; i < aam_opt_greeting_rules.Length; i++)
         {
           // Slots filled by unWrap carry rule 0 and are still written to the mailbox. Only slots
-          // with a rule above 0 are logged. activeOptFound becomes true for any written slot,
-          // including those with rule 0.
+          // with a rule above 0 are logged and make an optional greeting active.
           if (aam_opt_greeting_rules[i].GreetingRule >= 0
             && (aam_opt_greeting_rules[i].GreetingNumber != null))
           {
@@ -555,9 +554,8 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
             if (aam_opt_greeting_rules[i].GreetingRule > 0)
             {
               DisplayOptionalGreeting(mailboxNumber, String.Format(AAM_OPT_GRT_RULE_TEMPLATE, aam_opt_greeting_rules[i].GreetingNumber));
-
+              activeOptFound = true;
             }
-            activeOptFound = true;
           }
         }
       }

@@ -132,6 +132,25 @@ namespace Messaging.Tests
 			Assert.Equal(7, BitConverter.ToInt16(File.ReadAllBytes(Path.Combine(mailbox, "Greetings/umPersonalGreeting1.wav")), 20));
 		}
 
+		// A rules file without rules leaves the personal greeting active; a rule makes the optional greetings active.
+		[Fact]
+		public void OptionalGreetingActiveOnlyByRule()
+		{
+			m_store.Write("grt/umGreetingRulesXML.xml", "<Rules></Rules>");
+			m_store.Wave("grt/umPersonalGreeting1.wav", 100);
+			MmsCommsImpl mm = System();
+			mm.Initialise();
+			mm.ConnectToDirectory();
+
+			new MmGreetingMap().GenerateGreetingRulesValues(mm, m_store.Path("grt"), "200", true, false);
+			Assert.Contains("msgActiveGreeting = PERSONAL", File.ReadAllLines(m_store.Path("store/localhost/200/subscriber.txt")));
+
+			m_store.Write("grt/umGreetingRulesXML.xml", "<Rules><Rule><Predicate><PlayedIf calltype=\"any\" playedduring=\"any\" callresponse=\"any\"/>" +
+				"</Predicate><Action><PlayGreeting number=\"2\"/></Action></Rule></Rules>");
+			new MmGreetingMap().GenerateGreetingRulesValues(mm, m_store.Path("grt"), "200", true, false);
+			Assert.Contains("msgActiveGreeting = OPTIONAL", File.ReadAllLines(m_store.Path("store/localhost/200/subscriber.txt")));
+		}
+
 		[Fact]
 		public void ClearUploadFlagsOfConfig()
 		{
