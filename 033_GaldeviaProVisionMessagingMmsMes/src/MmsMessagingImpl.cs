@@ -485,14 +485,14 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 m_mailboxStorage = new MailboxStorage();
                 m_mailboxStorage.ProgressEvent += new ProgressEventHandler(this.m_dataConfig_ProgressEvent);
 
-                // create the directory if it does not exist (i.e. estimate with output set to not saved data)
-                if (!Directory.Exists(m_sourcePath))
-                {
-                    Directory.CreateDirectory(m_sourcePath);
-                }
-
                 try
                 {
+                    // create the directory if it does not exist (i.e. estimate with output set to not saved data)
+                    if (!Directory.Exists(m_sourcePath))
+                    {
+                        Directory.CreateDirectory(m_sourcePath);
+                    }
+
                     if (!OperationRequired(m_mailboxFilter, "estimat"))
                     {
                         return;
@@ -531,7 +531,9 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     Log.Instance().LogEvent(Severity.Error, "Estimate", "An error occurred during the estimate operation: {0}",
                         ex.Message);
 
-                    Log.Instance().Save(Path.Combine(m_sourcePath, "Log.xml"));
+                    // The config may be what could not be created.
+                    if (Directory.Exists(m_sourcePath))
+                        Log.Instance().Save(Path.Combine(m_sourcePath, "Log.xml"));
                     DisplayErrorMessageBox(ex.Message);
                     m_estimateReport = null;
                 }
@@ -582,7 +584,9 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                     Log.Instance().LogEvent(Severity.Error, "Retrieve", "An error occurred during the retrieve operation: {0}",
                         e.Message);
 
-                    Log.Instance().Save(Path.Combine(m_sourcePath, "Log.xml"));
+                    // The config may be what could not be created.
+                    if (Directory.Exists(m_sourcePath))
+                        Log.Instance().Save(Path.Combine(m_sourcePath, "Log.xml"));
                     DisplayErrorMessageBox(e.Message);
                 }
                 finally

@@ -495,15 +495,15 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 m_olMailboxStorage = new MailboxStorage();
                 m_olMailboxStorage.ProgressEvent += new ProgressEventHandler(this.m_dataConfig_ProgressEvent);
 
-                // Created here so that Log.xml can be saved into it on both the success path and
-                // the error path.
-                if (!Directory.Exists(m_sourcePath))
-                {
-                    Directory.CreateDirectory(m_sourcePath);
-                }
-
                 try
                 {
+                    // Created here so that Log.xml can be saved into it on both the success path and
+                    // the error path.
+                    if (!Directory.Exists(m_sourcePath))
+                    {
+                        Directory.CreateDirectory(m_sourcePath);
+                    }
+
                     // Returns before the log is saved, but the finally block still raises
                     // EstimateEnd.
                     if (!OperationRequired(m_mailboxFilter, "estimat"))
@@ -540,7 +540,9 @@ namespace Galdevia.ProVision.Messaging.MmsMessaging
                 catch (Exception e)
                 {
                     Log.Instance().LogEvent(Severity.Fatal, "Estimate", "An error occurred during the estimate operation: {0}", e.Message);
-                    Log.Instance().Save(Path.Combine(m_sourcePath, "Log.xml"));
+                    // The config may be what could not be created.
+                    if (Directory.Exists(m_sourcePath))
+                        Log.Instance().Save(Path.Combine(m_sourcePath, "Log.xml"));
 
                     OLMessagingImpl.DisplayErrorMessageBox(e.Message);
                     m_estimateReport = null;

@@ -92,6 +92,13 @@ namespace Messaging.Tests
 			Assert.Contains("Mailbox 100\tSize (KB)", sheet);
 			Assert.Contains("\tTotal = 28 KB", sheet);
 			Assert.Contains("Total size - 28 KB", sheet);
+
+			// A config that cannot be created ends the estimate with the error.
+			m_store.Write("file", "x");
+			messages = MessagingStore.RunJob(h => m_engine.EstimateEnd += new EstimateEndHandler(h),
+				() => m_engine.Estimate(System(), DateTime.Now, m_store.Path("file/cfg"), range, true, true, true, true, true, true, true));
+			Assert.Contains(m_store.Path("file"), messages.Single());
+			Assert.Null(m_engine.MostRecentEstimate);
 		}
 
 		// Mailbox 100 is read, converted to mu-law, sent to mailbox 200 through the subscriber map
@@ -194,6 +201,9 @@ namespace Messaging.Tests
 
 			Assert.Equal(new[] { "Retrieve operation completed." }, Retrieve(cfg, "300"));
 			Assert.Contains("Subscriber 300 does not exist.", File.ReadAllText(Path.Combine(cfg, "Log.xml")));
+
+			m_store.Write("file", "x");
+			Assert.Contains(m_store.Path("file"), Retrieve(m_store.Path("file/cfg"), "100").Single());
 		}
 	}
 }

@@ -94,6 +94,13 @@ namespace Messaging.Tests
 			Assert.Equal(new[] { "300 IncomingMessage1 16", "300 Greeting1 Info not available", "300 Recorded Name Info not available" },
 				m_engine.MostRecentEstimate.ReportTable.Rows.Cast<System.Data.DataRow>().Select(r => string.Join(" ", r.ItemArray)));
 			Assert.Contains("Subscriber 301 does not exist.", File.ReadAllText(m_store.Path("cfg/Log.xml")));
+
+			// A config that cannot be created ends the estimate with the error.
+			m_store.Write("file", "x");
+			messages = MessagingStore.RunJob(h => m_engine.EstimateEnd += new OLEstimateEndHandler(h),
+				() => m_engine.Estimate(System(), DateTime.Now.AddDays(-7), "Acme", 1, m_store.Path("file/cfg"), range, "+01:00", true, true, true, true, true, true, false));
+			Assert.Contains(m_store.Path("file"), messages.Single());
+			Assert.Null(m_engine.MostRecentEstimate);
 		}
 
 		// Messages and greetings are copied from the system's data folder, the headers from the API.
