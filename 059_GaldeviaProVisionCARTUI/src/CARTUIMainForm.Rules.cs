@@ -53,21 +53,19 @@ namespace Galdevia.ProVision.CART.UI
             foreach (object config1 in m_configList)
             {
                 string config = (string)config1;
-                foreach (int index in stateArrayPositionsToBeRemoved)
+                // Positions are removed from the last one back, so each removal leaves the
+                // positions still to be removed where they were.
+                for (int i = stateArrayPositionsToBeRemoved.Count - 1; i >= 0; i--)
                 {
-                    for (int i = 0; i < stateArrayPositionsToBeRemoved.Count; i++)
+                    int index = stateArrayPositionsToBeRemoved[i];
+                    (stateArrayList[t] as ArrayList).RemoveAt(index);
+                    if (t == 0)
                     {
-                        (stateArrayList[t] as ArrayList).RemoveAt(index);
-                        if (t == 0)
-                        {
-                            // ifRunArray is shared by all configurations, not kept per
-                            // configuration, so its entries are only removed while handling the
-                            // first one (t == 0).
-                            ifRunArray.RemoveAt(index);
-                        }
+                        // ifRunArray is shared by all configurations, not kept per
+                        // configuration, so its entries are only removed while handling the
+                        // first one (t == 0).
+                        ifRunArray.RemoveAt(index);
                     }
-
-                    break;
                 }
                 ++t;
             }

@@ -200,6 +200,24 @@ namespace CART.Tests
 			Assert.Contains("Step failed for one or more records with Group Number : 2", log);
 		}
 
+		// Rebuilding the user defined topics that have not run (A and C, with B run between them)
+		// keeps B's step states with B's row.
+		[Fact]
+		public void RebuildingUserTopicsKeepsTheStatesOfOneThatRan()
+		{
+			string file = Path.Combine(m_root, "rules.xml");
+			string[] rule = RULES.Skip(3).Take(RULES.Length - 4).ToArray();
+			File.WriteAllLines(file, RULES.Take(3).Concat(new[] { " A", " B", " C" }.SelectMany(n => rule.Select(line => line.Replace(USER_RULE, USER_RULE + n)))).Concat(RULES.Skip(RULES.Length - 1)));
+			ImportRule(file, false);
+			Select(USER_RULE + " B", "Trunk groups should have a name");
+			Dialogs.Run(() => Call("m_mainAuditRunStep_Click"));
+
+			Call("ShowNewRulesOnMainPage");
+
+			Select(USER_RULE + " B", null);
+			Assert.Equal(2, Steps.Rows[0].Cells[0].Value);
+		}
+
 		[Fact]
 		public void ImportRuleRefusesFileFailingTheDtd()
 		{
