@@ -67,24 +67,31 @@ namespace CART.Tests
 			Assert.Contains(Logs.COR.Rows.Cast<DataRow>(), r => (string)r["Message"] == "No records found to execute step!");
 		}
 
-		// The report of a config holds that config's rows only.
+		// The report of a config holds that config's rows and its project's rows only, also beside a
+		// project whose name ends in the same text.
 		[Fact]
 		public void ReportOfEachConfigHoldsItsRows()
 		{
 			NewProject("Cfg1");
 			ConfigPath("Cfg2");
+			string other = Galdevia.ProVision.Common.CommonData.BaseConfig.CreateFolder(Path.Combine(Config.CARTPVNProjectsPath, "MyLab.prj", "Sw1.swi", "Cfg1.cfg"));
 			Logger.Instance().LogEvent(CARTSeverity.Error, "Lab.prj/Sw1.swi/Cfg1.cfg", "COR", "step", "first config");
 			Logger.Instance().LogEvent(CARTSeverity.Error, "Lab.prj/Sw1.swi/Cfg2.cfg", "COR", "step", "second config");
+			Logger.Instance().LogEvent(CARTSeverity.Error, "Lab.prj", "COR", "step", "whole project");
 			Galdevia.ProVision.CART.UI.Reports.GenerateReport.Instance.LogDataGridView = Field<System.Windows.Forms.DataGridView[]>("m_LogsDataGridView");
 
-			Dialogs.Run(() => new ProcessingDialog(CARTReportType.EXCEL, "Audit", null, new ArrayList { ConfigPath("Cfg1"), ConfigPath("Cfg2") }).ShowDialog());
+			Dialogs.Run(() => new ProcessingDialog(CARTReportType.EXCEL, "Audit", null, new ArrayList { ConfigPath("Cfg1"), ConfigPath("Cfg2"), other }).ShowDialog());
 
 			string first = File.ReadAllText(Directory.GetFiles(ConfigPath("Cfg1"), "*.xls").Single());
 			string second = File.ReadAllText(Directory.GetFiles(ConfigPath("Cfg2"), "*.xls").Single());
+			string third = File.ReadAllText(Directory.GetFiles(other, "*.xls").Single());
 			Assert.Contains("first config", first);
 			Assert.DoesNotContain("second config", first);
 			Assert.Contains("second config", second);
 			Assert.Contains("Selected Config - Lab/Sw1/Cfg2", second);
+			Assert.Contains("whole project", second);
+			Assert.DoesNotContain("first config", third);
+			Assert.DoesNotContain("whole project", third);
 		}
 	}
 }

@@ -52,6 +52,17 @@ namespace Galdevia.ProVision.CART.UI.Reports
             }
         }
 
+        /// <summary>
+        /// A log row belongs to this file when its config cell, taken relative to the projects
+        /// folder, names this configuration or a folder holding it, such as its project for the
+        /// solution level checks; an empty cell names the projects folder itself.
+        /// </summary>
+        private bool IsOfThisConfig(object configCell)
+        {
+            string sPath = Path.Combine(Config.CARTPVNProjectsPath, configCell.ToString()).TrimEnd(Path.DirectorySeparatorChar);
+            return (m_sConfig + Path.DirectorySeparatorChar).StartsWith(sPath + Path.DirectorySeparatorChar, StringComparison.Ordinal);
+        }
+
         #region overridden_methods
 
         /// <summary>
@@ -74,9 +85,8 @@ namespace Galdevia.ProVision.CART.UI.Reports
             if (dtx.Columns.Count > iColumnCnt) { iColumnCnt = dtx.Columns.Count; }
 
             int TotalRow = 0;
-            // Column 2 holds the config name; a row counts when its value occurs anywhere in the
-            // config path, so an empty cell matches every file.
-            foreach (DataRow row in dtx.Rows) { if (m_sConfig.Contains(row[2].ToString())) { TotalRow++; } }
+            // Column 2 holds the config of the row, relative to the projects folder.
+            foreach (DataRow row in dtx.Rows) { if (IsOfThisConfig(row[2])) { TotalRow++; } }
             // Five extra rows cover project name, time, a blank row, the header and spare space;
             // e.g. 7 matching rows with no description make 12 rows.
             m_rowCount += TotalRow + 5 + m_iDescLength; 
@@ -105,7 +115,7 @@ namespace Galdevia.ProVision.CART.UI.Reports
                 iColLen = dtx.Columns.Count;
                 foreach (DataRow row in dtx.Rows)
                 {
-                    if (m_sConfig.Contains(row[2].ToString()))
+                    if (IsOfThisConfig(row[2]))
                     {
                         for(j = 0; j < iColLen; j++)
                         {
@@ -176,7 +186,7 @@ namespace Galdevia.ProVision.CART.UI.Reports
             int TotalRow = 0;
             // On the summary table the config name is in column 0, not column 2 as on the rule
             // sheets.
-            foreach (DataRow row in dtx.Rows) { if (m_sConfig.Contains(row[0].ToString())) { TotalRow++; } }
+            foreach (DataRow row in dtx.Rows) { if (IsOfThisConfig(row[0])) { TotalRow++; } }
             m_rowCount += TotalRow + 5 + m_iDescLength;
             
             if (iColumnCnt > MAX_EXCEL_COLUMN) { return false; }
@@ -198,7 +208,7 @@ namespace Galdevia.ProVision.CART.UI.Reports
                 iColLen = dtx.Columns.Count;
                 foreach (DataRow row in dtx.Rows)
                 {
-                    if (m_sConfig.Contains(row[0].ToString()))
+                    if (IsOfThisConfig(row[0]))
                     {
                         // Column 0 is left empty so the summary data starts in column B, matching
                         // the "B" formatting calls below.
@@ -251,7 +261,7 @@ namespace Galdevia.ProVision.CART.UI.Reports
             int TotalRow = 0;
             // Counts rows again and adds to m_rowCount a second time, so the value is larger after
             // this method than after SettingData.
-            foreach (DataRow row in dtx.Rows) { if (m_sConfig.Contains(row[2].ToString())) { TotalRow++; } }
+            foreach (DataRow row in dtx.Rows) { if (IsOfThisConfig(row[2])) { TotalRow++; } }
             m_rowCount += TotalRow + 5 + m_iDescLength;
 
             if(TotalRow > 0)
