@@ -18,8 +18,8 @@ namespace Galdevia.ProVision.ReportHub.Model
         ~CsnctlTable() { }
 
         /// <summary>
-        /// The FRL is read before the compare, so when nothing matches the value from the last
-        /// record is returned, and an empty table gives an empty string.
+        /// The FRL of the first record with this NCOS; when no record has it, or the table is
+        /// empty, an empty string.
         /// </summary>
         public string GetFRL(string pNCOS)
         {
@@ -28,9 +28,9 @@ namespace Galdevia.ProVision.ReportHub.Model
             {
                 string sError = null;
                 string strNCOSVal = record.GetUnicode(NCOS_FID, out sError);
-                strRet = record.GetUnicode(FRL_FID, out sError);
                 if (pNCOS == strNCOSVal)
                 {
+                    strRet = record.GetUnicode(FRL_FID, out sError);
                     break;
                 }
             }

@@ -236,9 +236,9 @@ namespace ReportHub.Tests
 		}
 
 		// CS1K End Points and EndPoint Keys: the sets by kind (analog, digital, IP with its
-		// registration, phantom), their DNs, caller IDs (cs clid), FRLs (cs nctl) and classes of
-		// restriction, the dummy ACD queues, the names and the public numbering; the keys a column
-		// each.
+		// registration, phantom), their DNs, caller IDs (cs clid), FRLs (cs nctl, none for an NCOS
+		// it lacks) and classes of restriction, the dummy ACD queues, the names and the public
+		// numbering; the keys a column each.
 		[Fact]
 		public void CS1KEndPointReportsMapSetsAndKeys()
 		{
@@ -272,6 +272,11 @@ namespace ReportHub.Tests
 			Assert.Equal(new[] { "004 0 00 00", "500", "LOBBY", "4000", "UNR FBD", "1", "0" }, book["Analog"].Skip(1).Single());
 			Assert.Equal(new[] { "004 0 01 00", "3904", "ANN", "1", "SCR 4001 0 MARP", "SCN 4002 0" }, book["Digital"].Skip(1).Single());
 			Assert.Equal(new[] { "096 0 01 00", "1140", "BOB", "", "SCR 4003 1 MARP" }, book["IP"].Skip(1).Single());
+
+			CsnctlTable nctl = new CsnctlTable(cs1k);
+			nctl.LoadData(null, 0);
+			Assert.Equal(new[] { "3", "5", "" }, new[] { "1", "2", "9" }.Select(nctl.GetFRL));
+			nctl.Close();
 		}
 
 		// Details: the report's name (also the file's), customer and note go on its details sheet.
