@@ -164,6 +164,11 @@ namespace Galdevia.ProVision.ReportHub
 
                         tableObj.SetData(allFids, ref data, ref iVectorRowLength);
 
+                        if (allMultiFids.Count() > 0)
+                        {
+                            m_report.SetMultiData(allMultiFids, ref data, ref iVectorRowLength);
+                        }
+
                         m_report.OpenWorksheet(sheetNumber, workSheetName);
 
                         // One row is allocated per step, but only the first iRowCount rows are
@@ -182,11 +187,6 @@ namespace Galdevia.ProVision.ReportHub
                                 workData[iRowCount, 5] = data[j, 5];
                                 iRowCount++;
                             }
-                        }
-
-                        if (allMultiFids.Count() > 0)
-                        {
-                            m_report.SetMultiData(allMultiFids, ref data, ref iVectorRowLength);
                         }
 
                         string cell = string.Format("C{0}", iRow);

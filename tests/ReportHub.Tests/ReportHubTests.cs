@@ -122,6 +122,42 @@ namespace ReportHub.Tests
 			Assert.Equal(new[] { "7000", "Welcome", "Main", "1", "3" }, RunReport("Announcements in Vectors Report", m_cm)["Announcements in Vectors"].Last());
 		}
 
+		// Vector Scanning on a definition whose display row takes the steps as multi-instance
+		// fields: each vector becomes a row per step before the steps are picked.
+		[Fact]
+		public void VectorScanningReportExpandsMultiFidSteps()
+		{
+			object installPath = BaseConfig.PVRegKey.GetValue("InstallPath");
+			string install = Path.Combine(m_root, "install"), report = "Vector Scanning Report", data = Path.Combine(install, "Data", "ReportHub");
+			Directory.CreateDirectory(data);
+			File.Copy(Path.Combine(Galdevia.ProVision.ReportHub.Model.Config.DataPath, "ReportHub", report + ".xls"), Path.Combine(data, report + ".xls"));
+			File.WriteAllText(Path.Combine(data, report + ".xml"), "<ReportHub><Report><Name>" + report + "</Name><Description>Steps</Description><TemplateFile>" + report + ".xls</TemplateFile>" +
+				"<DeviceType>.swi</DeviceType><NameCell>B1</NameCell><NameWorkSheet>details</NameWorkSheet><DateTimeCell/><CustomerCell/><NoteCell/><Tables1stCell/><TablesModified1stCell/>" +
+				"<ProjectCell/><DeviceCell/><ConfigCell/></Report>" +
+				"<Table><ReportName>" + report + "</ReportName><Name>vector</Name><SortType>Numeric</SortType><SortFID>8003FF01</SortFID></Table>" +
+				"<WorkSheet><ReportName>" + report + "</ReportName><Name>Vector Scanning</Name></WorkSheet><WorkSheet><ReportName>" + report + "</ReportName><Name>details</Name></WorkSheet>" +
+				"<Display><ReportName>" + report + "</ReportName><WorkSheetName>Vector Scanning</WorkSheetName><TableName>vector</TableName><FIDs>8003FF01,0001FF01,0006FF01,0028FF01,0024FF01,0010FF01</FIDs><MultiFIDs>true</MultiFIDs><Cell>C2</Cell></Display>" +
+				string.Concat(new[] { "8003FF01", "0001FF01", "0006FF01", "0028FF01", "0024FF01", "0010FF01" }.Select((fid, i) => "<FID><ReportName>" + report + "</ReportName><WorkSheetName>Vector Scanning</WorkSheetName><TableName>vector</TableName>" +
+					"<DisplayFID>" + fid + "</DisplayFID><DataFIDs>" + fid + "</DataFIDs><DataInstances>" + (i < 2 ? 1 : 3) + "</DataInstances><IsKey>" + (i == 0 ? "true" : "false") + "</IsKey><CheckForEmpty>" + (i == 2 ? "true" : "false") + "</CheckForEmpty></FID>")) +
+				"</ReportHub>");
+			WriteForm(Path.Combine(m_cm, "vector.tbl"), new object[] { VECTOR, "1", VECTOR_NAME, "Main", ACTION, "collect", COLLECT, "4", ACTION + 1, "route-to", ROUTE_TO + 1, "5000", ACTION + 2, "announcement" });
+			BaseConfig.PVRegKey.SetValue("InstallPath", install);
+			try
+			{
+				List<string[]> scanning = RunReport(report, m_cm)["Vector Scanning"];
+
+				Assert.Equal(new[] { "collect", "route-to" }, scanning.Skip(1).Select(r => r[4]));
+				Assert.Equal(new[] { "4", "5000" }, new[] { scanning[1][7], scanning[2][5] });
+			}
+			finally
+			{
+				if (installPath == null)
+					BaseConfig.PVRegKey.DeleteValue("InstallPath", false);
+				else
+					BaseConfig.PVRegKey.SetValue("InstallPath", installPath);
+			}
+		}
+
 		// Vector Variables (the generic runner): the variables table's fields as the definition
 		// lays them out; a vdn variable without an assignment shows its VDN's.
 		[Fact]
