@@ -215,8 +215,7 @@ namespace Galdevia.ProVision.ASM_RPV.UI
                     }
                 }
                 // Matched entities are shown with Selected set to 1. Unmatched ones are still
-                // added but hidden with 2, so every entity keeps a row and the saved rows line up
-                // by position.
+                // added but hidden with 2, so every entity keeps a row and its saved values.
                 if (flag)//Mark visible to user in the form
                {
                     if (row.Type.Equals(this.sipEntityType[0]))
@@ -335,9 +334,6 @@ namespace Galdevia.ProVision.ASM_RPV.UI
                 // fileLine counts the type headers seen so far, so data lines go to grid fileLine
                 // - 1. After the "CM" header it is 1 and rows fill mGridCM.
                 int fileLine = 0;//fileLine=0 for System Manager , 1 for CM, 2 for Gateway, 3 for MM,etc
-                // sectionRow is the row position inside the current section; it resets at each
-                // header because rows are matched by position, not by name.
-                int sectionRow = 0;
                 fileLineString = fileReader.ReadLine();
                 int totalLines= 0;//to count lines in file
                 while (fileLineString != null)
@@ -380,7 +376,6 @@ namespace Galdevia.ProVision.ASM_RPV.UI
                     else if (fileLineString.Equals(this.sipEntityType[fileLine]))
                     {
                         fileLine++;
-                        sectionRow = 0;
                     }
                     #region Type indexing
                     else
@@ -388,6 +383,8 @@ namespace Galdevia.ProVision.ASM_RPV.UI
                         string[] fileValues = new string[7];
                         fileValues = fileLineString.Split(new Char[] { ',' });
                         bool flag = false;
+                        // The row whose entity the saved line names; its values go there.
+                        DataGridViewRow matchRow = null;
 
                         // Grid index 4 is Session Manager, whose name sits in column 0, so the
                         // match uses column 0 and every column is overwritten.
@@ -397,11 +394,12 @@ namespace Galdevia.ProVision.ASM_RPV.UI
                             {
                                 if (crow.Cells[0].Value.Equals(fileValues[0]))
                                 {
+                                    matchRow = crow;
                                     flag = true;
                                     break;
                                 }
                             }
-                            if (flag) { for (int cols = 0; cols < (sipEntityDataGrid[fileLine - 1].ColumnCount); cols++) { sipEntityDataGrid[fileLine - 1].Rows[sectionRow].Cells[cols].Value = fileValues[cols]; } }
+                            if (flag) { for (int cols = 0; cols < (sipEntityDataGrid[fileLine - 1].ColumnCount); cols++) { matchRow.Cells[cols].Value = fileValues[cols]; } }
                         }
                         else
                         {
@@ -412,6 +410,7 @@ namespace Galdevia.ProVision.ASM_RPV.UI
                             {
                                 if (crow.Cells[1].Value.Equals(fileValues[1]))
                                 {
+                                    matchRow = crow;
                                     flag = true;
                                     break;
                                 }
@@ -423,13 +422,10 @@ namespace Galdevia.ProVision.ASM_RPV.UI
                                     // Column 0 is skipped so each row keeps the Selected value
                                     // from this run's location match instead of the saved one.
                                     if (cols != 0)
-                                    { sipEntityDataGrid[fileLine - 1].Rows[sectionRow].Cells[cols].Value = fileValues[cols]; }
+                                    { matchRow.Cells[cols].Value = fileValues[cols]; }
                                 }
                             }
                         }
-                        // Advances even when nothing was copied, keeping the position in step with
-                        // the saved row order.
-                        sectionRow++;
                     }
                     #endregion Type Indexing
                     fileLineString = fileReader.ReadLine();
@@ -797,7 +793,8 @@ namespace Galdevia.ProVision.ASM_RPV.UI
 
         /// <summary>
         /// Rewrites SipEntityData.txt in the layout the constructor reads. Every grid is written
-        /// under its header even when its tab was removed, so row positions survive the next load.
+        /// under its header even when its tab was removed, so each section keeps its place for the
+        /// next load.
         /// </summary>
         protected override void mOKButton_Click(object sender, System.EventArgs e)
         {
@@ -834,9 +831,8 @@ namespace Galdevia.ProVision.ASM_RPV.UI
                     {
                         for (int k = 0; k < this.SipEntityDataGrid[i].Columns.Count; k++)
                         {
-                            // Hidden rows with Selected set to 2 are written too, keeping each
-                            // row's position equal to the entity order used when the dialog was
-                            // built.
+                            // Hidden rows with Selected set to 2 are written too, so the next
+                            // load finds their values by name.
                             sw.Write(this.SipEntityDataGrid[i].Rows[j].Cells[k].Value);
                             sw.Write(",");
                         }

@@ -227,6 +227,20 @@ namespace ASMRPV.Tests
 			Assert.Contains(RPVConfig.Instance.HelpPath, message);
 		}
 
+		// Values saved when CM-Paris was the only CM go back to CM-Paris, not to the row now first.
+		[Fact]
+		public void AdditionalDataLoadsSavedValuesByName()
+		{
+			File.WriteAllLines(Path.Combine(mConfig, "SipEntityData.txt"), new[] { "System Manager", ",,,", "CM", "1,CM-Paris,8.1,Main," });
+			var tables = new RPVTables();
+			tables.Load(mConfig);
+
+			var dialog = new EnterAdditionalDataForm(tables.SipEntity, new[] { "Berlin", "Paris" }, mConfig);
+
+			Assert.Equal(new[] { "CM-Berlin,,", "CM-Paris,8.1,Main" }, Field<DataGridView>(dialog, "mGridCM").Rows.Cast<DataGridViewRow>()
+				.Select(r => r.Cells[1].Value + "," + r.Cells[2].Value + "," + r.Cells[3].Value));
+		}
+
 		// The config Lab.prj/Edge.smi/Main.cfg: SIP entities SM1 and CM-Berlin in Berlin, CM-Paris in
 		// Paris, Trunk1 without a location, SM1 linked to each; a routing policy to each of
 		// the others with its dial pattern, and a dial pattern to a policy the config lacks.
