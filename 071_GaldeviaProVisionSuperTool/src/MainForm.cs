@@ -93,13 +93,13 @@ namespace Galdevia.ProVision.SuperTool
             m_buttonRemove.Enabled = false;
             m_buttonRemoveTableRec.Enabled = false;
 
-            string[] lines = File.ReadAllLines(m_textBoxFile.Text);
-
-            // A new Config per load, so nothing from an earlier file carries over.
-            m_config = new Config();
-
             try
             {
+                string[] lines = File.ReadAllLines(m_textBoxFile.Text);
+
+                // A new Config per load, so nothing from an earlier file carries over.
+                m_config = new Config();
+
                 m_config.Load(lines);
 
                 List<string> types = m_config.Types;

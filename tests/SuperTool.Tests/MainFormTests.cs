@@ -109,6 +109,12 @@ namespace SuperTool.Tests
 			Assert.Equal(new[] { "CM Endpoint Profile", "Session Manager Profile" }, Field<BindingSource>("m_bindingSourceTypes").Cast<ProfileType>().Select(t => t.Type));
 			Assert.Equal(5, Field<BindingSource>("m_bindingSourceTables").Count);
 			Assert.True(Field<Button>("m_buttonRemove").Enabled);
+
+			// Loading again once the file is gone tells why and leaves the lists empty.
+			File.Delete(Field<TextBox>("m_textBoxFile").Text);
+			Assert.Contains("users.xml", RunAnsweringDialogs(() => Call("m_buttonLoad_Click")).Single());
+			Assert.Equal(0, Field<BindingSource>("m_bindingSourceTypes").Count);
+			Assert.False(Field<Button>("m_buttonRemove").Enabled);
 		}
 
 		[Fact]
