@@ -33,7 +33,7 @@ namespace Galdevia.ProVision.SuperTool.Model
         private int m_iCommPasswordLine = -1;
 
         /// <summary>
-        /// Written into the commPassword line of every user written out for a selected non-profile
+        /// Written into an empty commPassword line of a user written out for a selected non-profile
         /// table.
         /// </summary>
         private const string DEFAULT_COM_PASSWORD = "123456";
@@ -472,7 +472,7 @@ namespace Galdevia.ProVision.SuperTool.Model
                 {
                     for (int i = m_iStart; i < m_sets[0].Start; i++)
                     {
-                        //if i==m_iCommPasswordLine write the default password
+                        //if i==m_iCommPasswordLine write the password, or the default where it is empty
                         if(i!= m_iCommPasswordLine)
                         { 
                             file.WriteLine(lines[i]);
@@ -549,21 +549,15 @@ namespace Galdevia.ProVision.SuperTool.Model
         }
 
         /// <summary>
-        /// Replaces the commPassword value with the default. An empty element gets the default
-        /// inserted after the first '&gt;'. Replace swaps every occurrence of the old text, so the
-        /// tag names could change too if the old password appears in them.
+        /// Writes the commPassword line as read; an empty element gets the default inserted after
+        /// the first '&gt;'.
         /// </summary>
         public void AddComPassword(StreamWriter file, string line)
         {
-            //Remove the current  text
             string password = line.Replace("<commPassword>", "").Replace("</commPassword>", "").Trim();
             if (password.Length < 1)
             {
                 line = line.Insert(line.IndexOf(">") + 1, DEFAULT_COM_PASSWORD);
-            }
-            else
-            {
-                line = line.Replace(password, DEFAULT_COM_PASSWORD);
             }
 
             file.WriteLine(line);

@@ -295,7 +295,7 @@ namespace Galdevia.ProVision.SuperTool
                 string filename = Path.Combine(filedir, "SUPeR_" + filetime + ".xml");
                 m_config.Save(filename, tableTypeDS, dt);
 
-                MessageBox.Show(string.Format("New {0} file has been generated.\n\n{1} sip user(s) have been changed.\n{2} sip user(s) have been skipped as no change is required.\nDefault Comm Password '123456' is been set for all the records.",
+                MessageBox.Show(string.Format("New {0} file has been generated.\n\n{1} sip user(s) have been changed.\n{2} sip user(s) have been skipped as no change is required.\nDefault Comm Password '123456' is been set for the records without one.",
                     filename, m_config.UserChangeCnt(tableTypeDS), m_config.UserCnt - m_config.UserChangeCnt(tableTypeDS)), "Result");
             }
         }

@@ -138,7 +138,7 @@ namespace SuperTool.Tests
 		}
 
 		[Fact]
-		public void RemoveTableWritesUsersWithDefaultPassword()
+		public void RemoveTableWritesUsersWithTheirPassword()
 		{
 			Call("m_buttonLoad_Click");
 			BindingSource tables = Field<BindingSource>("m_bindingSourceTables");
@@ -153,7 +153,7 @@ namespace SuperTool.Tests
 			Assert.Contains("1 sip user(s) have been changed.\n1 sip user(s) have been skipped", message);
 			XElement alice = WrittenUsers().Single();
 			Assert.Empty(alice.Elements("address"));
-			Assert.Equal("123456", (string)alice.Element("commPassword"));
+			Assert.Equal("111111", (string)alice.Element("commPassword"));
 			Assert.Equal(2, alice.Descendants("commProfile").Count());
 		}
 
