@@ -397,11 +397,10 @@ namespace Galdevia.ProVision.TV.Data
 
         public void SaveToFile(string filePath)
         {
-            // Marks everything unchanged before writing, so HasChanges is false after a save even
-            // when the write then fails.
+            // Marks everything unchanged only once written, so a failed write leaves HasChanges true.
+            TVProjectFile.WriteFile(filePath, this);
             AcceptChanges();
             m_TVTables.AcceptChanges();
-            TVProjectFile.WriteFile(filePath, this);
         }
         
         public void SyncDatasetWithPVN()

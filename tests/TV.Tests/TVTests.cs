@@ -96,7 +96,7 @@ namespace TV.Tests
 				Rows(Dataset(form).TVTables.Connection));
 		}
 
-		// Save As then Open gives the same tables, and the CM tables of the switches read again.
+		// Save As then Open gives the same tables, and the CM tables of the switches read again; a failed Save keeps the changes.
 		[Fact]
 		public void SaveThenOpenGivesSameTables()
 		{
@@ -113,6 +113,13 @@ namespace TV.Tests
 			Assert.Equal("Net", Dataset(opened).Title[0].CustomerName);
 			Assert.Equal(new[] { "1000" }, Dataset(opened).TVTables.CMTables["Sw2"].ListExtensionType.Select(e => e.Extension));
 			Assert.False(Dataset(opened).HasChanges());
+
+			// A save whose write fails (a folder now stands at the file's path) leaves the change unsaved.
+			Match(opened, "Sw1", 3, "<adjunct>", null);
+			File.Delete(file);
+			Directory.CreateDirectory(file);
+			Assert.Single(Run(opened, "mFileSave_Click", null));
+			Assert.True(Dataset(opened).HasChanges());
 		}
 
 		// A file that is not a trunk project is refused, and no project is open.
