@@ -132,6 +132,8 @@ namespace Ccp.Tests
 			Dialogs.Run(() => { Open(); Send(); });
 			m_form.Close();
 			int[] counts = KeyedCounts();
+			MarkGenerated("cms agent groups");
+			MarkGenerated("cms agent group members");
 			File.WriteAllText(m_json, File.ReadAllText(m_json).Replace("\"name\": \"Doe,Jane\", \"email\"", "\"name\": \"Doe,Janet\", \"email\""));
 
 			foreach (bool skip in new[] { true, false })
@@ -152,6 +154,8 @@ namespace Ccp.Tests
 				Assert.Equal(skip ? "Doe,Jane" : "Doe,Janet", stations.Single(r => r[EXTENSION] == "5551230001")[NAME]);
 				Assert.Equal(2, Records("Session Manager.smi", "sip user").Length);
 				Assert.Equal(counts, KeyedCounts());
+				Assert.All(new[] { "cms agent groups", "cms agent group members" }.SelectMany(t => Records("Call Management System.sai", t)),
+					r => Assert.Equal(skip ? "y" : "n", r[1]));
 			}
 		}
 
@@ -264,6 +268,21 @@ namespace Ccp.Tests
 		{
 			return new[] { "avm user address", "avm department", "avm user message options" }.Select(t => Records("Galdevia Messaging.ami", t).Length)
 				.Concat(new[] { "cms agent groups", "cms agent group members" }.Select(t => Records("Call Management System.sai", t).Length)).ToArray();
+		}
+
+		// Sets the generated flag (FID 1) of every record of a CMS table: an edit made after the first Send.
+		private void MarkGenerated(string table)
+		{
+			Dictionary<int, string>[] records = Records("Call Management System.sai", table);
+			RecordTable file = new RecordTable(Path.Combine(m_project, "Call Management System.sai", "Config.cfg", table + ".tbl"));
+			Assert.True(file.Open());
+			file.RemoveAll();
+			foreach (Dictionary<int, string> record in records)
+			{
+				record[1] = "y";
+				file.Append(record);
+			}
+			file.Close();
 		}
 
 		// The site JSON without its contact centre: no "cms", "agentIds" or "VDNs" section.

@@ -339,7 +339,8 @@ namespace Galdevia.ProVision.PvnWebServiceParser
                 
         /// <summary>
         /// Writes one row per user, always with the same group name, which comes from the first
-        /// user id. The rules' key (ACD and group name) makes each row replace the one before.
+        /// user id. A row whose key (ACD and group name) is there already is skipped or replaced
+        /// as in the other tables, so the group is written once.
         /// </summary>
         void CreateCmsAgentGroups()
         {
@@ -353,6 +354,16 @@ namespace Galdevia.ProVision.PvnWebServiceParser
                 if (string.IsNullOrEmpty(agentGroupName))
                 {
                     agentGroupName = user.userId;
+                }
+
+                string key = acdNumber + " " + agentGroupName;
+                if (!string.IsNullOrEmpty(mConfigPath))
+                {
+                    if (pvnTable.HasKey(key) && mSkipNewData) { ClosePvnTable(ref pvnTable); continue; }
+                }
+                else
+                {
+                    if (pvnTable.HasKey(key)) { ClosePvnTable(ref pvnTable); continue; }
                 }
 
                 UpdatePvnRecord("acd_number", acdNumber);
@@ -374,6 +385,16 @@ namespace Galdevia.ProVision.PvnWebServiceParser
             foreach (var agentId in m_TorsarixAgency.agentIds)
             {
                 PvnTable pvnTable = CreatePvnTable("cms agent group members");
+
+                string key = acdNumber + "|" + agentGroupName + "|" + agentId.loginId;
+                if (!string.IsNullOrEmpty(mConfigPath))
+                {
+                    if (pvnTable.HasKey(key) && mSkipNewData) { ClosePvnTable(ref pvnTable); continue; }
+                }
+                else
+                {
+                    if (pvnTable.HasKey(key)) { ClosePvnTable(ref pvnTable); continue; }
+                }
 
                 UpdatePvnRecord("acd_number", acdNumber);
                 UpdatePvnRecord("agent id", agentId.loginId);
