@@ -98,14 +98,14 @@ namespace Galdevia.ProVision.SCT.Model
         public void LogEvent(SCTSeverity severity, string topic, string step, string message, params object[] args)
         {
             //Convert newlines to spaces
-            string log = string.Format(message, args).Replace('\n', ' ');
+            string log = (args.Length > 0 ? string.Format(message, args) : message).Replace('\n', ' ');
             // Null topic or step is stored as an empty string so the table never receives null in
             // these columns.
             string topicName = topic == null ? string.Empty : topic;
             string stepName = step == null ? string.Empty : step;
             
-            // The message is formatted before this call, so braces in an unformatted message must
-            // be doubled or string.Format throws FormatException.
+            // Only a message with arguments is formatted, so braces must be doubled there alone;
+            // a plain message (a project name, an exception's text) is stored as it is.
             SCTAbstractDataset.Instance.LogEvent(severity.ToString(), topicName, stepName, log);
         }
     }

@@ -93,13 +93,14 @@ namespace SCT.Tests
 			string loginFile = Path.Combine(m_root, "gateways.csv");
 			File.WriteAllText(loginFile, "10.0.0.1,admin,secret\n");
 
-			string message = NewProject("craft", "secret", "secret", loginFile).Single();
+			string message = NewProject("craft", "secret", "secret", loginFile, "Lab {1}").Single();
 
 			Assert.Contains("SCT_Retrieval_Transaction_I", message);
 			Assert.Equal(new[] { "Initial Setup", STATUS, "Platform Check", "Alarms and Failures Check", "Security Check", "Ethernet Check" },
 				Field<DataGridView>("m_gridTopics").Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value));
 			Assert.Equal(new[] { "Read System Information" }, StepNames());
 			Assert.Contains(Log(), m => m.EndsWith("Lab.prj\\Sw1.swi\\Cfg1.cfg"));
+			Assert.Contains("Project created : Lab {1}", Log());
 			Assert.Equal(new[] { loginFile, "craft", "secret" },
 				new[] { "m_credentialsPath", "m_login", "m_password" }.Select(f => Get<string>(CMTables.CMTableData, f)));
 		}
@@ -291,9 +292,9 @@ namespace SCT.Tests
 			Assert.False(m_form.Visible);
 		}
 
-		// File > New: the project dialog is answered with project Lab, config Cfg1 and the switch login (a
-		// media gateway login file is browsed for first); a dialog that stays open after OK is cancelled.
-		private List<string> NewProject(string login = "", string password = "", string confirm = "", string loginFile = null)
+		// File > New: the project dialog is answered with project Lab (or the name given), config Cfg1 and the
+		// switch login (a media gateway login file is browsed for first); a dialog that stays open after OK is cancelled.
+		private List<string> NewProject(string login = "", string password = "", string confirm = "", string loginFile = null, string name = "Lab")
 		{
 			HashSet<Form> answered = new HashSet<Form>();
 			string browse = loginFile;
@@ -322,7 +323,7 @@ namespace SCT.Tests
 					}
 					return;
 				}
-				Get<TextBox>(dialog, "m_textProjectName").Text = "Lab";
+				Get<TextBox>(dialog, "m_textProjectName").Text = name;
 				WindowHelper.SelectTreeNode(Get<TreeView>(dialog, "m_treeSource"), "Lab", "Sw1", "Cfg1");
 				Get<TextBox>(dialog, "m_textSwitchLogin").Text = login;
 				Get<TextBox>(dialog, "m_textSwitchPassword").Text = password;
