@@ -92,6 +92,13 @@ namespace Messaging.Tests
 			Assert.Contains("Mailbox 100\tSize (KB)", sheet);
 			Assert.Contains("\tTotal = 28 KB", sheet);
 			Assert.Contains("Total size - 28 KB", sheet);
+
+			// A config that cannot be created ends the estimate with the error.
+			m_store.Write("file", "x");
+			messages = MessagingStore.RunJob(h => m_engine.EstimateEnd += new EstimateEndHandler(h),
+				() => m_engine.Estimate(System(), DateTime.Now, m_store.Path("file/cfg"), range, true, true, true, true, true, true, true));
+			Assert.Contains(m_store.Path("file"), messages.Single());
+			Assert.Null(m_engine.MostRecentEstimate);
 		}
 
 		// Mailbox 100 is read, converted to mu-law, sent to mailbox 200 through the subscriber map
@@ -130,6 +137,25 @@ namespace Messaging.Tests
 			Assert.Equal(new[] { "GreetingMap.mm.txt", "RecordedName.wav", "umGreetingRulesXML.xml", "umPersonalGreeting1.wav", "umPleaseHoldPrompt1.wav" },
 				Directory.GetFiles(Path.Combine(mailbox, "Greetings")).Select(Path.GetFileName).OrderBy(f => f));
 			Assert.Equal(7, BitConverter.ToInt16(File.ReadAllBytes(Path.Combine(mailbox, "Greetings/umPersonalGreeting1.wav")), 20));
+		}
+
+		// A rules file without rules leaves the personal greeting active; a rule makes the optional greetings active.
+		[Fact]
+		public void OptionalGreetingActiveOnlyByRule()
+		{
+			m_store.Write("grt/umGreetingRulesXML.xml", "<Rules></Rules>");
+			m_store.Wave("grt/umPersonalGreeting1.wav", 100);
+			MmsCommsImpl mm = System();
+			mm.Initialise();
+			mm.ConnectToDirectory();
+
+			new MmGreetingMap().GenerateGreetingRulesValues(mm, m_store.Path("grt"), "200", true, false);
+			Assert.Contains("msgActiveGreeting = PERSONAL", File.ReadAllLines(m_store.Path("store/localhost/200/subscriber.txt")));
+
+			m_store.Write("grt/umGreetingRulesXML.xml", "<Rules><Rule><Predicate><PlayedIf calltype=\"any\" playedduring=\"any\" callresponse=\"any\"/>" +
+				"</Predicate><Action><PlayGreeting number=\"2\"/></Action></Rule></Rules>");
+			new MmGreetingMap().GenerateGreetingRulesValues(mm, m_store.Path("grt"), "200", true, false);
+			Assert.Contains("msgActiveGreeting = OPTIONAL", File.ReadAllLines(m_store.Path("store/localhost/200/subscriber.txt")));
 		}
 
 		[Fact]
@@ -175,6 +201,9 @@ namespace Messaging.Tests
 
 			Assert.Equal(new[] { "Retrieve operation completed." }, Retrieve(cfg, "300"));
 			Assert.Contains("Subscriber 300 does not exist.", File.ReadAllText(Path.Combine(cfg, "Log.xml")));
+
+			m_store.Write("file", "x");
+			Assert.Contains(m_store.Path("file"), Retrieve(m_store.Path("file/cfg"), "100").Single());
 		}
 	}
 }

@@ -109,6 +109,12 @@ namespace SuperTool.Tests
 			Assert.Equal(new[] { "CM Endpoint Profile", "Session Manager Profile" }, Field<BindingSource>("m_bindingSourceTypes").Cast<ProfileType>().Select(t => t.Type));
 			Assert.Equal(5, Field<BindingSource>("m_bindingSourceTables").Count);
 			Assert.True(Field<Button>("m_buttonRemove").Enabled);
+
+			// Loading again once the file is gone tells why and leaves the lists empty.
+			File.Delete(Field<TextBox>("m_textBoxFile").Text);
+			Assert.Contains("users.xml", RunAnsweringDialogs(() => Call("m_buttonLoad_Click")).Single());
+			Assert.Equal(0, Field<BindingSource>("m_bindingSourceTypes").Count);
+			Assert.False(Field<Button>("m_buttonRemove").Enabled);
 		}
 
 		[Fact]
@@ -132,7 +138,7 @@ namespace SuperTool.Tests
 		}
 
 		[Fact]
-		public void RemoveTableWritesUsersWithDefaultPassword()
+		public void RemoveTableWritesUsersWithTheirPassword()
 		{
 			Call("m_buttonLoad_Click");
 			BindingSource tables = Field<BindingSource>("m_bindingSourceTables");
@@ -147,7 +153,7 @@ namespace SuperTool.Tests
 			Assert.Contains("1 sip user(s) have been changed.\n1 sip user(s) have been skipped", message);
 			XElement alice = WrittenUsers().Single();
 			Assert.Empty(alice.Elements("address"));
-			Assert.Equal("123456", (string)alice.Element("commPassword"));
+			Assert.Equal("111111", (string)alice.Element("commPassword"));
 			Assert.Equal(2, alice.Descendants("commProfile").Count());
 		}
 
