@@ -60,8 +60,8 @@ namespace CommonModel.Tests
 		{
 			new TestDataset();
 			TestSwitch sw = new TestSwitch(m_root, "core");
-			WriteField(sw.GetPath("system-parameters customer-options"), 1812266752, ((int)PlatformType.ET).ToString());
-			WriteField(sw.GetPath("display capacity"), 1247018752, "Large");
+			WriteFields(sw.GetPath("system-parameters customer-options"), new[] { "0x6c04ff00" }, ((int)PlatformType.ET).ToString());
+			WriteFields(sw.GetPath("display capacity"), new[] { "0x4a53ff00" }, "Large");
 
 			Assert.Equal(PlatformType.EIPS, BaseDevice.GetPlatform(sw.ConfigPath));
 		}
@@ -205,16 +205,6 @@ namespace CommonModel.Tests
 					record.Set(Field.GetFid(fids[j]), values[i + j]);
 				table.Append(record);
 			}
-			table.Close();
-		}
-
-		private static void WriteField(string path, int fid, string value)
-		{
-			PVN.Table table = new PVN.TableClass();
-			table.Open(Path.GetFileNameWithoutExtension(path), path);
-			PVN.TableRecord record = new PVN.TableRecordClass();
-			record.Set(fid, value);
-			table.Append(record);
 			table.Close();
 		}
 	}
