@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Galdevia.ProVision.WFO_Helper.Data;
 using System.Windows.Forms;
 using System.Globalization;
+using System.Text.RegularExpressions;
 
 namespace Galdevia.ProVision.WFO_Helper
 {
@@ -1299,7 +1300,9 @@ namespace Galdevia.ProVision.WFO_Helper
                     if (!string.IsNullOrEmpty(elem.OuterHtml) && !string.IsNullOrEmpty(elem.InnerHtml))
                     {
                         int iPos = elem.OuterHtml.IndexOf(elem.InnerHtml);
-                        if (elem.OuterHtml.Substring(0, iPos).IndexOf("oldname=" + sPort) > 0)
+                        // The address must end where the link's value does (a quote or the next
+                        // parameter), so address "100" does not match a link for "1000" or "100-199".
+                        if (Regex.IsMatch(elem.OuterHtml.Substring(0, iPos), "oldname=" + Regex.Escape(sPort) + "['\"&]"))
                         {
                             m_connData.Operaton = "edit";
                             m_connData.Port = sPort;

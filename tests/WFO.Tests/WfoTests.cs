@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using System.Windows.Forms;
 using Galdevia.ProVision.WFO_Helper;
 using Galdevia.ProVision.WFO_Helper.Data;
@@ -150,6 +153,18 @@ namespace WFO.Tests
 			Assert.Contains("Please select the right XLS file.", messages);
 		}
 
+		// Editing address 100 on a list page that shows 1000 first: the link of 100 is clicked, not the one of 1000.
+		[Fact]
+		public void EditOpensTheLinkOfTheAddressNotOfOneItStarts()
+		{
+			List<string> clicked = new List<string>();
+			HtmlDocument page = Page(clicked, "1000", "100");
+			MethodInfo edit = typeof(WfoStateMachine).GetMethod("EditPort", BindingFlags.NonPublic | BindingFlags.Instance);
+
+			Assert.True((bool)edit.Invoke(WfoStateMachine.Instance, new object[] { page, "100" }));
+			Assert.Equal(new[] { "100" }, clicked);
+		}
+
 		private void LoadDriver(string operation)
 		{
 			Assert.True(Logger.Instance.Start(Path.Combine(m_config, "job.csv")));
@@ -245,6 +260,46 @@ namespace WFO.Tests
 			string file = Path.Combine(m_config, "qa.xlsm");
 			File.WriteAllLines(file, new[] { "[Sheet] " + sheet, "", "", "", "", "", "", "", "", "Name*\tEmail*\tPhone", "Anne\tanne@example.com\t", "Bob\t\t555" });
 			return file;
+		}
+
+		// A list page as the browser gives it: one Edit link per address. The page is built on the browser's own DOM
+		// interfaces (the types of the fields of HtmlDocument and HtmlElement), each answered by a Dom. A click runs
+		// through the link's document, so a link asked for its document adds its address to clicked.
+		private static HtmlDocument Page(List<string> clicked, params string[] addresses)
+		{
+			BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+			Type documentType = typeof(HtmlDocument).GetField("document", flags).FieldType;
+			Type elementType = typeof(HtmlElement).GetField("element", flags).FieldType;
+			object root = null;
+			object document = new Dom(documentType, name => name == "get_DocumentElement" ? root : "").GetTransparentProxy();
+			List<object> links = addresses.Select(address => new Dom(elementType, name =>
+			{
+				if (name == "get_Owner")
+					clicked.Add(address);
+				return name == "get_TagName" ? "A" : name == "get_InnerHTML" ? "Edit" : name == "get_Owner" ? document
+					: "<A href=\"javascript:openPopup('wfo?cmd=addresses&editmode=edit&oldname=" + address + "')\">Edit</A>";
+			}).GetTransparentProxy()).ToList();
+			object all = new Dom(elementType.GetProperty("All").PropertyType, name => ((System.Collections.IEnumerable)links).GetEnumerator()).GetTransparentProxy();
+			root = new Dom(elementType, name => all).GetTransparentProxy();
+			return (HtmlDocument)typeof(HtmlDocument).GetConstructors(flags).Single(c => c.GetParameters().Length == 3)
+				.Invoke(new object[] { null, null, document });
+		}
+
+		// One object of the DOM: each call is answered by the member's name.
+		private class Dom : RealProxy
+		{
+			private readonly Func<string, object> m_answer;
+
+			public Dom(Type type, Func<string, object> answer) : base(type)
+			{
+				m_answer = answer;
+			}
+
+			public override IMessage Invoke(IMessage message)
+			{
+				IMethodCallMessage call = (IMethodCallMessage)message;
+				return new ReturnMessage(m_answer(call.MethodName), null, 0, call.LogicalCallContext, call);
+			}
 		}
 	}
 }
