@@ -307,8 +307,8 @@ namespace Galdevia.ProVision.AACCMT.UI
                             Errors += "Invalid Range [" + ext + "]\n";
                         }
                         // Range members are stored as i.ToString(), so "0100-0101" yields "100"
-                        // and "101".
-                        for (int i = fromExt; i <= toExt; i++)
+                        // and "101". A range stops once the list is over the limit.
+                        for (int i = fromExt; i <= toExt && ExtList.Count <= 1500; i++)
                         {
                             if (!AddUnique(ExtList, i.ToString(), out ErrorsOut))
                             {

@@ -162,10 +162,11 @@ namespace AACCMT.Tests
 		}
 
 		// The extension range rules, the domain check and a missing range file, as the options form tells them; a
-		// range file given by its lines is written first, and its lines count as one list.
+		// range file given by its lines is written first, and its lines count as one list. A range stops at the limit.
 		[Theory]
 		[InlineData("100,100,abc,5-3", null, null, "Duplicate extension 100 ignored.\nNumeric value expected [abc]\nInvalid Range [5-3]\n")]
 		[InlineData("1-1501", null, null, "Sorry, Maximum 1500 stations can be created, [1501] requested.\n")]
+		[InlineData("1-100000", null, null, "Sorry, Maximum 1500 stations can be created, [1501] requested.\n")]
 		[InlineData("", "none.txt", null, "The file none.txt does not exist.")]
 		[InlineData("", "1-1000\n1000-1501", null, "Duplicate extension 1000 ignored.\nSorry, Maximum 1500 stations can be created, [1501] requested.\n")]
 		[InlineData(null, null, "not a domain!", "Please verify the Domain URI.")]
