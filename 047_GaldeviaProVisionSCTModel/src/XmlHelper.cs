@@ -171,8 +171,6 @@ namespace Galdevia.ProVision.SCT.Model
                         };
 
             int count = 0;
-            // Clearing stepList here also empties Steps as a side effect of counting.
-            stepList.Clear();
             foreach (var q in query)
             {
                 if (topic != null)

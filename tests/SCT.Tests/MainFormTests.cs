@@ -99,6 +99,9 @@ namespace SCT.Tests
 			Assert.Equal(new[] { "Initial Setup", STATUS, "Platform Check", "Alarms and Failures Check", "Security Check", "Ethernet Check" },
 				Field<DataGridView>("m_gridTopics").Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value));
 			Assert.Equal(new[] { "Read System Information" }, StepNames());
+			// Counting a topic's steps leaves the steps read for the shown topic.
+			Assert.Equal(1, RuleExecution.Instance.GetStepCount("Initial Setup"));
+			Assert.Equal(new[] { "Read System Information" }, XmlHelper.Steps.Cast<string>());
 			Assert.Contains(Log(), m => m.EndsWith("Lab.prj\\Sw1.swi\\Cfg1.cfg"));
 			Assert.Contains("Project created : Lab {1}", Log());
 			Assert.Equal(new[] { loginFile, "craft", "secret" },
