@@ -127,11 +127,14 @@ namespace Galdevia.ProVision.ReportHub
                         if (datafids.Count() > 0)
                         {
                             string[,] data = null;
-                            string[,] temp = null;
                             string[,] data1 = null;
                             int total = 0;
                             // Fills data with total records in datafids order.
                             table.SetData(datafids, ref data, ref total);
+                            if (lstMultiFids.Count() > 0)
+                            {
+                                m_report.SetMultiData(lstMultiFids, ref data, ref total);
+                            }
                             // call population routine for this worksheet
                             m_report.OpenWorksheet(worksheetsindex, worksheet);
                             foreach (KeyValuePair<string, PvnTable> entry in lstLoadedTables)
@@ -164,10 +167,6 @@ namespace Galdevia.ProVision.ReportHub
                             modelData.SetButtonPlaceholderValues(ref data1, ref total);
                             modelData.Close();
 
-                            if (lstMultiFids.Count() > 0)
-                            {
-                                m_report.SetMultiData(lstMultiFids, ref temp, ref total);
-                            }
                             // Starts at the format row's cell and writes four columns.
                             m_report.PopulateSpreadsheet(worksheet, formatTable["Cell"].ToString(), 4, total, data1);
                         }

@@ -179,6 +179,27 @@ namespace ReportHub.Tests
 			Assert.Equal(new[] { "M9608", "*", "autodial", "%LABEL1" }, rows[1]);
 			Assert.Equal(new[] { "M9608", "*", "send-calls", "<missing>" }, rows[2]);
 			Assert.Equal(3, rows.Count);
+
+			// The same definition with its display row's fields as multi-instance fields lists the same rows.
+			object installPath = BaseConfig.PVRegKey.GetValue("InstallPath");
+			string install = Path.Combine(m_root, "install"), report = "Button Parameter Placeholder Report", data = Path.Combine(install, "Data", "ReportHub"), shipped = Path.Combine(Galdevia.ProVision.ReportHub.Model.Config.DataPath, "ReportHub", report);
+			Directory.CreateDirectory(data);
+			File.Copy(shipped + ".xls", Path.Combine(data, report + ".xls"));
+			File.WriteAllText(Path.Combine(data, report + ".xml"), File.ReadAllText(shipped + ".xml").Replace("<MultiFIDs>false</MultiFIDs>", "<MultiFIDs>true</MultiFIDs>").Replace("</ReportHub>",
+				string.Concat(new[] { "00000003", "004FFF00" }.Select((fid, i) => "<FID><ReportName>" + report + "</ReportName><WorkSheetName>Button Placeholders</WorkSheetName><TableName>model</TableName>" +
+					"<DisplayFID>" + fid + "</DisplayFID><DataFIDs>" + fid + "</DataFIDs><DataInstances>1</DataInstances><IsKey>" + (i == 0 ? "true" : "false") + "</IsKey><CheckForEmpty>true</CheckForEmpty></FID>")) + "</ReportHub>"));
+			BaseConfig.PVRegKey.SetValue("InstallPath", install);
+			try
+			{
+				Assert.Equal(rows, RunReport(report, m_cm)["Button Placeholders"]);
+			}
+			finally
+			{
+				if (installPath == null)
+					BaseConfig.PVRegKey.DeleteValue("InstallPath", false);
+				else
+					BaseConfig.PVRegKey.SetValue("InstallPath", installPath);
+			}
 		}
 
 		// Extension Usage: the extensions of the tables the config has, each with the object using it.
