@@ -102,8 +102,7 @@ namespace Galdevia.ProVision.SuperTool.Model
 
         /// <summary>
         /// Returns the number of handle blocks written for this user and set. Before the first kept
-        /// handle, it writes the line preceding the first child once. Throws if the list has no
-        /// children, because m_handles[0] is read.
+        /// handle, it writes the line preceding the first child once.
         /// </summary>
         public int Save(string sUser, string sSet, Handle handle, StreamWriter file, DataTable dt, string[] lines)
         {
@@ -111,7 +110,6 @@ namespace Galdevia.ProVision.SuperTool.Model
             int adjust = 0;
             foreach (DataRow row in dt.Rows) //firstly it will check if it is matching with the certain user
             {
-                adjust = m_handles[0].m_iStart - 1;
                 if (row["User"].ToString() == sUser && row["Set"].ToString() == sSet)
                 {
                     foreach (Handle h in m_handles) //Go with the rows for each user
@@ -119,7 +117,10 @@ namespace Galdevia.ProVision.SuperTool.Model
                         if (row["Name"].ToString() == h.m_sHandleName && (!(bool)row["Select"])) //further if they match and Select is false then write all the details in the transmitted file
                         {
                             if (iCnt < 1)
+                            {
+                                adjust = m_handles[0].m_iStart - 1;
                                 file.WriteLine(lines[adjust]);
+                            }
                             ++iCnt;
                             for (int x = h.m_iStart; x <= h.m_iEnd; ++x)
                             {

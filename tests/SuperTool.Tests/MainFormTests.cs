@@ -19,8 +19,8 @@ namespace SuperTool.Tests
 		private readonly string m_dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 		private readonly MainForm m_form = new MainForm();
 
-		// alice: names in two locales, a CM and a Session Manager profile, an address, a contact list member and a contact;
-		// bob: a Session Manager profile only.
+		// alice: names in two locales, a CM and a Session Manager profile, an address, a contact list member, a contact,
+		// the handle 1001 and a second set whose handle list is empty; bob: a Session Manager profile only.
 		private static readonly string[] EXPORT =
 		{
 			"<?xml version=\"1.0\" encoding=\"UTF-8\"?>",
@@ -69,6 +69,11 @@ namespace SuperTool.Tests
 			"<commProfileType>SessionManager</commProfileType>",
 			"</commProfile>",
 			"</commProfileList>",
+			"</commProfileSet>",
+			"<commProfileSet>",
+			"<commProfileSetName>Secondary</commProfileSetName>",
+			"<handleList>",
+			"</handleList>",
 			"</commProfileSet>",
 			"</tns:user>",
 			"<tns:user>",
@@ -154,6 +159,26 @@ namespace SuperTool.Tests
 			XElement alice = WrittenUsers().Single();
 			Assert.Empty(alice.Elements("address"));
 			Assert.Equal("111111", (string)alice.Element("commPassword"));
+			Assert.Equal(2, alice.Descendants("commProfile").Count());
+		}
+
+		[Fact]
+		public void RemoveHandleWritesTheUserWithItsEmptyHandleList()
+		{
+			Call("m_buttonLoad_Click");
+			BindingSource tables = Field<BindingSource>("m_bindingSourceTables");
+			foreach (Tables table in tables)
+			{
+				table.Selected = table.Table == "Sip user communication profile address";
+			}
+			tables.ResetBindings(false);
+
+			string message = RunAnsweringDialogs(() => Call("m_buttonRemoveTableRec_Click")).Single();
+
+			Assert.Contains("1 sip user(s) have been changed.\n1 sip user(s) have been skipped", message);
+			XElement alice = WrittenUsers().Single();
+			Assert.Empty(alice.Descendants("handleName"));
+			Assert.Equal(new[] { "Primary", "Secondary" }, alice.Elements("commProfileSet").Select(s => (string)s.Element("commProfileSetName")));
 			Assert.Equal(2, alice.Descendants("commProfile").Count());
 		}
 
