@@ -129,9 +129,12 @@ namespace ASMRPV.Tests
 				{
 					Field<TextBox>(dialog, "SystemManagerName").Text = "smgr1";
 					DataGridView cm = Field<DataGridView>(dialog, "mGridCM");
-					cm.Rows[0].Cells[2].Value = "6.3";
-					Field<DataGridView>(dialog, "mGridSipTrunk").Rows[0].Cells[0].Value = 0;
-					Field<DataGridView>(dialog, "mGridCMRange").Rows.Add("CM-Berlin", "+4930123", "4000-4999");
+					// Pasted from a spreadsheet: a CM release (a whole one gains ".0", as the release list has it),
+					// the trunk unticked, a new range's number.
+					Paste(cm, 0, 2, "6\r\n");
+					Paste(Field<DataGridView>(dialog, "mGridSipTrunk"), 0, 0, "0\r\n");
+					DataGridView range = Field<DataGridView>(dialog, "mGridCMRange");
+					Paste(range, range.Rows.Add("CM-Berlin"), 1, "+4930123\t4000-4999\r\n");
 					dialog.BeginInvoke((Action)Field<Button>(dialog, "mOKButton").PerformClick);
 				}
 			}));
@@ -142,11 +145,11 @@ namespace ASMRPV.Tests
 			Assert.Equal(new[] { "Berlin", "Paris", RPVTables.NO_LOCATION }, offered);
 			Assert.Equal(new[] { "Berlin", "Berlin", RPVTables.NO_LOCATION }, File.ReadAllLines(Path.Combine(mRoot, "Projects", "SelectedLocations.txt")));
 			string[] data = File.ReadAllLines(Path.Combine(mConfig, "SipEntityData.txt"));
-			Assert.Equal(new[] { "System Manager", "smgr1,,,", "CM", "1,CM-Berlin,6.3,,", "2,CM-Paris,,,", "Gateway", "MM", "Other", "Session Manager", "SM1,,",
+			Assert.Equal(new[] { "System Manager", "smgr1,,,", "CM", "1,CM-Berlin,6.0,,", "2,CM-Paris,,,", "Gateway", "MM", "Other", "Session Manager", "SM1,,",
 				"SIP Trunk", "0,Trunk1,,", "Voice Portal", "CM Range", "CM-Berlin,+4930100,3000-3999,", "CM-Berlin,+4930123,4000-4999,", ",,," }, data);
 			XElement page = drawing.Element("Pages").Elements("Page").Single();
 			Assert.Equal(new[] { "Berlin" }, Texts(page, "Location"));
-			Assert.Equal(new[] { "SM1\nSession Manager 10.0.0.5", "CM-Berlin\nCM 10.0.0.10\n6.3\n+4930100\n3000-3999\n+4930123\n4000-4999" }, Texts(page, "SIP Entity"));
+			Assert.Equal(new[] { "SM1\nSession Manager 10.0.0.5", "CM-Berlin\nCM 10.0.0.10\n6.0\n+4930100\n3000-3999\n+4930123\n4000-4999" }, Texts(page, "SIP Entity"));
 			Assert.Equal(new[] { "System Manager\nsmgr1" }, Texts(page, "System Manager"));
 			Assert.Equal(new[] { "TLS 5061/5061: SM1 - CM-Berlin" }, Links(page, "Entity Link"));
 			Assert.Equal(new[] { "Routing Policy View - Globex" }, Texts(page, "Top Panel"));
@@ -269,6 +272,14 @@ namespace ASMRPV.Tests
 			var r = mForms.CMRange;
 			WriteForm(config, r, Fields(r, "Name", "CM-Berlin", "Full_Number", "+4930123", "Range", "4000-4999"));
 			return config;
+		}
+
+		// Ctrl+V in a grid of the additional data, with text on the clipboard, at the given cell.
+		private static void Paste(DataGridView grid, int row, int column, string text)
+		{
+			grid.CurrentCell = grid.Rows[row].Cells[column];
+			Clipboard.SetText(text);
+			((EnterAdditionalDataForm)grid.FindForm()).pasteFromExcelToDataGridView(grid, new KeyEventArgs(Keys.Control | Keys.V), grid);
 		}
 
 		private static object[] Link(DataTable table, string name, string far, string protocol, string port)
