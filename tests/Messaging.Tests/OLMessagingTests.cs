@@ -95,6 +95,15 @@ namespace Messaging.Tests
 				m_engine.MostRecentEstimate.ReportTable.Rows.Cast<System.Data.DataRow>().Select(r => string.Join(" ", r.ItemArray)));
 			Assert.Contains("Subscriber 301 does not exist.", File.ReadAllText(m_store.Path("cfg/Log.xml")));
 
+			// The company's subscribers of the range are found by extension and company.
+			RetrieveSubscriberData sData = new RetrieveSubscriberData("ol.example.com");
+			sData.LoadSubscriberData(range, "Acme", System(), "Estimate");
+			MailboxDetails details;
+			Assert.True(sData.GetMailboxDetails("300", "Acme", out details));
+			Assert.Equal("Acme", details.Company);
+			Assert.False(sData.GetMailboxDetails("300", "Other", out details));
+			Assert.False(sData.GetMailboxDetails("301", "Acme", out details));
+
 			// A config that cannot be created ends the estimate with the error.
 			m_store.Write("file", "x");
 			messages = MessagingStore.RunJob(h => m_engine.EstimateEnd += new OLEstimateEndHandler(h),
