@@ -106,9 +106,9 @@ namespace Galdevia.ProVision.CART.Model
 
                         // Once any site has failed, later sites cannot overwrite the result, so a
                         // failure is never masked by a later passing or empty site; an exception
-                        // status from a missing region form can still be replaced by a later
-                        // site's status.
-                        if (success != CARTSuccess.failFewRecords)
+                        // status from a missing form can still be replaced by a later site's
+                        // failure, but not by a pass.
+                        if (success != CARTSuccess.failFewRecords && stepStatus != CARTSuccess.ok)
                         { 
                             success = stepStatus;
                         }
@@ -245,11 +245,11 @@ namespace Galdevia.ProVision.CART.Model
                     {
                         RuleExecution.Instance.DoLog(CARTSeverity.warning, ruleStep.TopicName, ruleStep.StepName, "No records found to execute step! Either form system-parameter customer-options not available in config or no data in that form.");
                         RuleExecution.Instance.DoSummaryLog(string.Empty, "Step failed as no record was found in the form system-parameter customer-options!");
-                        // A site without customer options fails this step, but the completion log
-                        // reports it as exception; this status is not merged into the overall
-                        // result, so it does not fail the step on its own.
+                        // A site without customer options fails this step, though the completion
+                        // log reports it as exception.
                         stepStatus = CARTSuccess.failFewRecords;
                         LogStepCompletedForConfig(ruleStep, CARTSuccess.exception);
+                        success = stepStatus;
                     }
                     else
                     {

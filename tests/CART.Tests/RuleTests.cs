@@ -37,6 +37,29 @@ namespace CART.Tests
 			Assert.Contains("Step failed for one or more records with Node Name = cm_main", log);
 		}
 
+		// In a multi site system a site without the form a solution level check reads does not pass
+		// the check, also when the site after it passes.
+		[Fact]
+		public void MultiSiteChecksDoNotPassASiteWithoutTheirForm()
+		{
+			WriteForm("Cfg2", "system-parameters customer-options", new[] { "n", "1", "2" });
+			WriteForm("Cfg2", "ip-network-region", new[] { "1", "Main" });
+			WriteForm("Sm1", "locations", new[] { "Main" });
+			NewProject("Cfg1");
+			CMTables.InitializeCMTablesForConfig(new ArrayList { ConfigPath("Cfg1"), ConfigPath("Cfg2") }, new ArrayList { Path.Combine("Lab.prj", "Sw1.swi", "Sm1.cfg") }, "6.3");
+			RuleStepDetails step = XmlHelper.GetRuleStepDetails("Solution Level Checks", "Verify in a multi site CM system that MID/SID is correct");
+
+			CARTSuccess result = RuleExecution.Instance.RunPreDefinedStep(step);
+
+			Assert.Equal(CARTSuccess.FailedSome, result);
+
+			step = XmlHelper.GetRuleStepDetails("Solution Level Checks", "Network region names do not match location names configured on ASM");
+
+			result = RuleExecution.Instance.RunPreDefinedStep(step);
+
+			Assert.Equal(CARTSuccess.Exception, result);
+		}
+
 		// An aar digit-conversion of call type ars passes when its converted number (Delete digits
 		// removed, Insert digits put in front) starts with an ars analysis string.
 		[Fact]
