@@ -113,6 +113,28 @@ namespace CART.Tests
 			Assert.Equal(8, Steps.CurrentRow.Index);
 		}
 
+		// With a second config whose trunk group has members, the step's state shown for the topic
+		// is still the first config's failure.
+		[Fact]
+		public void StepStateShowsTheFailureOfAnEarlierConfig()
+		{
+			string[] one = new string[17];
+			one[0] = "1";
+			one[16] = "1/A/01";
+			WriteForm("Cfg2", "trunk-group", one);
+			System.Collections.ArrayList configs = Field<System.Collections.ArrayList>("m_configList");
+			configs.Add(ConfigPath("Cfg2"));
+			CMTables.InitializeCMTablesForConfig(configs, new System.Collections.ArrayList(), "6.3");
+			Call("ClearAllLogTables");
+			Select("Trunk Groups", MEMBERS);
+			Dialogs.Run(() => Call("m_mainAuditRunStep_Click"));
+
+			Select("Trunk Groups", MEMBERS);
+
+			Assert.Equal("Lab.prj/Sw1.swi/Cfg1.cfg", TrunkGroupLog("Step Failed for: Group Number = 2").Single()["Config"]);
+			Assert.Equal(2, Steps.Rows[7].Cells[0].Value);
+		}
+
 		[Fact]
 		public void RunAllRunsEveryStepOfTheTopic()
 		{
