@@ -128,6 +128,7 @@ namespace CART.Tests
 			Call("ClearAllLogTables");
 			Select("Trunk Groups", MEMBERS);
 			Dialogs.Run(() => Call("m_mainAuditRunStep_Click"));
+			Assert.Equal(2, Steps.Rows[7].Cells[0].Value);
 
 			Select("Trunk Groups", MEMBERS);
 
