@@ -240,8 +240,9 @@ namespace TV.Tests
 
 		// Draw, with the direct-connected layout and unmatched trunks not drawn: Sw2's server is
 		// asked for first; the network page has both switches, the PSTN cloud and a trunk for the
-		// H.323 and the CO trunk groups; the Trunk Listing lists the unmatched trunks. A second Draw
-		// draws again, and Change Current to Sw1's config then keeps the project open.
+		// H.323 and the CO trunk groups; the Trunk Listing lists the unmatched trunks. A second Draw,
+		// with unmatched trunks drawn, draws again, and Change Current to Sw1's config then keeps the
+		// project open.
 		[Fact]
 		public void DrawGivesNetworkAndTrunkListingPages()
 		{
@@ -263,10 +264,19 @@ namespace TV.Tests
 			Assert.Equal(new[] { "TG3 TAC 103 (4) <-- tie --> unmatched", "TG6 TAC 206 (4) <-- tie --> unmatched" }, Texts(pages[1], "Unmatched Entry"));
 			Assert.Empty(Shapes(pages[1], "Matched Entry"));
 
+			// Sw1's H.323 trunk group is given to an adjunct and its tie trunk group Sw2 as far end but no
+			// trunk group (as a saved project may hold it): the tie trunk runs to Sw2, though no row
+			// before it named Sw2, and Sw2's two unmatched trunks to the Unmatched cloud.
+			Field<ToolStripMenuItem>(form, "mOptionsDrawUnmatched").PerformClick();
+			Match(form, "Sw1", 1, "<adjunct>", null);
+			((TVTables.ConnectionRow)Dataset(form).TVTables.Connection.Rows.Find(new object[] { "Sw1", 3 })).TGB_SwitchName = "Sw2";
 			List<string> messages = null;
-			XElement again = Diagrams.Shown(() => messages = Run(form, "mToolsDraw_Click", null));
+			XElement again = Diagrams.Shown(() => messages = Run(form, "mToolsDraw_Click", dialog => dialog.Close()));
+			Assert.DoesNotContain(LogItems(form), i => i[0] == "Error");
 			Assert.Empty(messages);
 			Assert.Equal(new[] { "Trunk View", "Trunk Listing" }, again.Element("Pages").Elements("Page").Select(p => (string)p.Attribute("Name")));
+			Assert.Equal(new[] { "Trunk L Sw2\nCM 8.1 > Unmatched", "Trunk L Sw2\nCM 8.1 > Unmatched", "Trunk R BT > Sw1\nCM 8.1", "Trunk R Sw2\nCM 8.1 > Sw1\nCM 8.1" },
+				Flows(again.Element("Pages").Elements("Page").First()).OrderBy(f => f));
 			ConfigNode(form, CFG2).Checked = false;
 			Assert.Empty(Run(form, "mFileChangeCurrent_Click", null));
 			Assert.Equal("Net", Dataset(form).Title[0].CustomerName);

@@ -38,8 +38,8 @@ namespace Galdevia.ProVision.TV.Data.Pages
 
 			if ( DrawUnmatchedTrunks )
 			{
-				// The placeholder is added before the scan because the unmatched branch below
-				// throws if it is missing. It also counts toward the two-circle threshold.
+				// The placeholder is added before the scan, so it is in the map whether or not a
+				// row is unmatched. It also counts toward the two-circle threshold.
 				m_machineMap.Add( "<unmatched>", new Machine( "<unmatched>" ) );
 			}
 
@@ -132,9 +132,11 @@ namespace Galdevia.ProVision.TV.Data.Pages
 				{
 					if ( DrawUnmatchedTrunks )
 					{
+						//A far switch given with no trunk-group may not have been met yet; DrawConnections draws the trunk to it...
 						if ( !m_machineMap.TryGetValue( rConnectionRow.TGB_SwitchName, out rMachineTo ) )
 						{
-							throw new Exception( string.Format( "Machine {0} not found", rConnectionRow.TGB_SwitchName ) );
+							rMachineTo = new Machine( rConnectionRow.TGB_SwitchName );
+							m_machineMap.Add( rConnectionRow.TGB_SwitchName, rMachineTo );
 						}
 
 						//We need this count for drawing - 2 circles drawing...
