@@ -757,14 +757,14 @@ namespace Galdevia.ProVision.ASM_RPV.UI
                         for (int i = 0; i < cells.Length; ++i)
                         {
                             double temp;
-                            if (col + i < mdataGridView.Columns.Count && mdataGridView.Columns[col + i].HeaderText == "Release" && double.TryParse(cells[i], out temp))
+                            if (double.TryParse(cells[i], out temp))
                             {
                                 // In a Release column whole numbers gain ".0", so a pasted "8"
                                 // becomes "8.0" (as the CM release list has it) while "6.3" stays
                                 // as it is. Any text there that parses as a double and has no dot
                                 // is changed, even something like "1e3". Numbers, ranges and the
                                 // Selected "1"/"0" go into the other columns as pasted.
-                                if (cells[i].IndexOf(".") == -1)
+                                if (cells[i].IndexOf(".") == -1 && col + i < mdataGridView.Columns.Count && mdataGridView.Columns[col + i].HeaderText == "Release")
                                 {
                                     cells[i] = cells[i] + ".0";
                                 }
