@@ -302,7 +302,7 @@ namespace Galdevia.ProVision.CART.UI
             // Only the visible topic's grid is touched. Row iStepIndex of m_gridSteps must line up
             // with the step index used in the state arrays.
             if (sTopic == CurrentTopic)
-                m_gridSteps.Rows[iStepIndex].Cells[0].Value = Math.Max(Convert.ToInt32(m_gridSteps.Rows[iStepIndex].Cells[0].Value), state);
+                ShowStepState(iStepIndex, state);
         }
 
         /// <summary>

@@ -554,6 +554,13 @@ namespace Galdevia.ProVision.CART.UI
             }
         }
 
+        // A step's state cell shows the highest state of the configs (0 not run, 1 ran, 2 ran with
+        // errors), so a config that ran, or ran with errors, is not hidden by a later one.
+        private void ShowStepState(int iStepIndex, int state)
+        {
+            m_gridSteps.Rows[iStepIndex].Cells[0].Value = Math.Max(Convert.ToInt32(m_gridSteps.Rows[iStepIndex].Cells[0].Value), state);
+        }
+
         #endregion
 
         #region View

@@ -846,7 +846,7 @@ namespace Galdevia.ProVision.CART.UI
                     // unchecked.
                     if (hasStepRun == CARTSuccess.Successful)
                     {
-                        m_gridSteps.Rows[rowIndex].Cells[0].Value = Math.Max(Convert.ToInt32(m_gridSteps.Rows[rowIndex].Cells[0].Value), 1); //Ran, unless another config ran with errors
+                        ShowStepState(rowIndex, 1); //Ran
                         ((stateArrayList[configIndex] as ArrayList)[CurrentTopicIndex] as int[])[rowIndex] = 1;
                     }
                     else if (hasStepRun == CARTSuccess.TableNotValidated)

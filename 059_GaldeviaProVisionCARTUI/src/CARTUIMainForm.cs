@@ -48,10 +48,9 @@ namespace Galdevia.ProVision.CART.UI
 				int j = 0;
 				foreach(string prodIdConfig in m_configList )
 				{
-					// Cell 0 keeps the highest state of the configs for this topic and step, so a
-					// config that ran, or ran with errors, is not hidden by a later one. Each
+					// Cell 0 shows the highest state of the configs for this topic and step. Each
 					// config's array has 25 slots, so there must be fewer than 26 steps.
-					m_gridSteps.Rows[i].Cells[0].Value = Math.Max( Convert.ToInt32( m_gridSteps.Rows[i].Cells[0].Value ), ( ( int [ ] ) ( ( ArrayList )this.stateArrayList[ j ] )[ topicIndex ] )[ i ] );
+					ShowStepState( i, ( ( int [ ] ) ( ( ArrayList )this.stateArrayList[ j ] )[ topicIndex ] )[ i ] );
 					j++;
 				}
 
