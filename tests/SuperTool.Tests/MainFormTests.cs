@@ -145,15 +145,7 @@ namespace SuperTool.Tests
 		[Fact]
 		public void RemoveTableWritesUsersWithTheirPassword()
 		{
-			Call("m_buttonLoad_Click");
-			BindingSource tables = Field<BindingSource>("m_bindingSourceTables");
-			foreach (Tables table in tables)
-			{
-				table.Selected = table.Table == "Sip user address";
-			}
-			tables.ResetBindings(false);
-
-			string message = RunAnsweringDialogs(() => Call("m_buttonRemoveTableRec_Click")).Single();
+			string message = RemoveTable("Sip user address").Single();
 
 			Assert.Contains("1 sip user(s) have been changed.\n1 sip user(s) have been skipped", message);
 			XElement alice = WrittenUsers().Single();
@@ -165,15 +157,7 @@ namespace SuperTool.Tests
 		[Fact]
 		public void RemoveHandleWritesTheUserWithItsEmptyHandleList()
 		{
-			Call("m_buttonLoad_Click");
-			BindingSource tables = Field<BindingSource>("m_bindingSourceTables");
-			foreach (Tables table in tables)
-			{
-				table.Selected = table.Table == "Sip user communication profile address";
-			}
-			tables.ResetBindings(false);
-
-			string message = RunAnsweringDialogs(() => Call("m_buttonRemoveTableRec_Click")).Single();
+			string message = RemoveTable("Sip user communication profile address").Single();
 
 			Assert.Contains("1 sip user(s) have been changed.\n1 sip user(s) have been skipped", message);
 			XElement alice = WrittenUsers().Single();
@@ -185,16 +169,8 @@ namespace SuperTool.Tests
 		[Fact]
 		public void RemoveOneOfTwoLocalizedNamesKeepsTheOther()
 		{
-			Call("m_buttonLoad_Click");
-			BindingSource tables = Field<BindingSource>("m_bindingSourceTables");
-			foreach (Tables table in tables)
-			{
-				table.Selected = table.Table == "Sip user localized names";
-			}
-			tables.ResetBindings(false);
-
 			// In the dialog the fr_fr row is checked off (kept), then Remove is pressed.
-			RunAnsweringDialogs(() => Call("m_buttonRemoveTableRec_Click"), dialog =>
+			RemoveTable("Sip user localized names", dialog =>
 			{
 				DataTable rows = (DataTable)((BindingSource)dialog.GetType().GetField("m_bindingSourceTables", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).DataSource;
 				rows.Select("Locale = 'fr_fr'").Single()["Select"] = false;
@@ -217,6 +193,20 @@ namespace SuperTool.Tests
 		{
 			string written = Directory.GetFiles(m_dir, "SUPeR_*.xml").Single();
 			return XDocument.Load(written).Root.Elements().Where(e => e.Name.LocalName == "user");
+		}
+
+		// Load, then Remove Table Records with only the given table selected; the messages shown.
+		private List<string> RemoveTable(string name, Action<Form> choose = null)
+		{
+			Call("m_buttonLoad_Click");
+			BindingSource tables = Field<BindingSource>("m_bindingSourceTables");
+			foreach (Tables table in tables)
+			{
+				table.Selected = table.Table == name;
+			}
+			tables.ResetBindings(false);
+
+			return RunAnsweringDialogs(() => Call("m_buttonRemoveTableRec_Click"), choose);
 		}
 
 		// A selection form is answered with its Remove button, after choose has changed its rows.
