@@ -38,6 +38,7 @@ namespace ReportHub.Tests
 
 		private readonly string m_root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 		private readonly object m_projectsPath = BaseConfig.PVRegKey.GetValue("ProjectsPath");
+		private readonly object m_installPath = BaseConfig.PVRegKey.GetValue("InstallPath");
 
 		private readonly string m_cm;
 
@@ -54,6 +55,10 @@ namespace ReportHub.Tests
 				BaseConfig.PVRegKey.DeleteValue("ProjectsPath", false);
 			else
 				BaseConfig.PVRegKey.SetValue("ProjectsPath", m_projectsPath);
+			if (m_installPath == null)
+				BaseConfig.PVRegKey.DeleteValue("InstallPath", false);
+			else
+				BaseConfig.PVRegKey.SetValue("InstallPath", m_installPath);
 			Registry.CurrentUser.DeleteSubKeyTree(BaseConfig.PV_REG_KEY + "\\ReportHub", false);
 			Directory.Delete(m_root, true);
 		}
@@ -127,10 +132,8 @@ namespace ReportHub.Tests
 		[Fact]
 		public void VectorScanningReportExpandsMultiFidSteps()
 		{
-			object installPath = BaseConfig.PVRegKey.GetValue("InstallPath");
-			string install = Path.Combine(m_root, "install"), report = "Vector Scanning Report", data = Path.Combine(install, "Data", "ReportHub");
-			Directory.CreateDirectory(data);
-			File.Copy(Path.Combine(Galdevia.ProVision.ReportHub.Model.Config.DataPath, "ReportHub", report + ".xls"), Path.Combine(data, report + ".xls"));
+			string report = "Vector Scanning Report", shipped = Path.Combine(Galdevia.ProVision.ReportHub.Model.Config.DataPath, "ReportHub", report), data = Install();
+			File.Copy(shipped + ".xls", Path.Combine(data, report + ".xls"));
 			File.WriteAllText(Path.Combine(data, report + ".xml"), "<ReportHub><Report><Name>" + report + "</Name><Description>Steps</Description><TemplateFile>" + report + ".xls</TemplateFile>" +
 				"<DeviceType>.swi</DeviceType><NameCell>B1</NameCell><NameWorkSheet>details</NameWorkSheet><DateTimeCell/><CustomerCell/><NoteCell/><Tables1stCell/><TablesModified1stCell/>" +
 				"<ProjectCell/><DeviceCell/><ConfigCell/></Report>" +
@@ -141,21 +144,11 @@ namespace ReportHub.Tests
 					"<DisplayFID>" + fid + "</DisplayFID><DataFIDs>" + fid + "</DataFIDs><DataInstances>" + (i < 2 ? 1 : 3) + "</DataInstances><IsKey>" + (i == 0 ? "true" : "false") + "</IsKey><CheckForEmpty>" + (i == 2 ? "true" : "false") + "</CheckForEmpty></FID>")) +
 				"</ReportHub>");
 			WriteForm(Path.Combine(m_cm, "vector.tbl"), new object[] { VECTOR, "1", VECTOR_NAME, "Main", ACTION, "collect", COLLECT, "4", ACTION + 1, "route-to", ROUTE_TO + 1, "5000", ACTION + 2, "announcement" });
-			BaseConfig.PVRegKey.SetValue("InstallPath", install);
-			try
-			{
-				List<string[]> scanning = RunReport(report, m_cm)["Vector Scanning"];
 
-				Assert.Equal(new[] { "collect", "route-to" }, scanning.Skip(1).Select(r => r[4]));
-				Assert.Equal(new[] { "4", "5000" }, new[] { scanning[1][7], scanning[2][5] });
-			}
-			finally
-			{
-				if (installPath == null)
-					BaseConfig.PVRegKey.DeleteValue("InstallPath", false);
-				else
-					BaseConfig.PVRegKey.SetValue("InstallPath", installPath);
-			}
+			List<string[]> scanning = RunReport(report, m_cm)["Vector Scanning"];
+
+			Assert.Equal(new[] { "collect", "route-to" }, scanning.Skip(1).Select(r => r[4]));
+			Assert.Equal(new[] { "4", "5000" }, new[] { scanning[1][7], scanning[2][5] });
 		}
 
 		// Vector Variables (the generic runner): the variables table's fields as the definition
@@ -181,25 +174,12 @@ namespace ReportHub.Tests
 			Assert.Equal(3, rows.Count);
 
 			// The same definition with its display row's fields as multi-instance fields lists the same rows.
-			object installPath = BaseConfig.PVRegKey.GetValue("InstallPath");
-			string install = Path.Combine(m_root, "install"), report = "Button Parameter Placeholder Report", data = Path.Combine(install, "Data", "ReportHub"), shipped = Path.Combine(Galdevia.ProVision.ReportHub.Model.Config.DataPath, "ReportHub", report);
-			Directory.CreateDirectory(data);
+			string report = "Button Parameter Placeholder Report", shipped = Path.Combine(Galdevia.ProVision.ReportHub.Model.Config.DataPath, "ReportHub", report), data = Install();
 			File.Copy(shipped + ".xls", Path.Combine(data, report + ".xls"));
 			File.WriteAllText(Path.Combine(data, report + ".xml"), File.ReadAllText(shipped + ".xml").Replace("<MultiFIDs>false</MultiFIDs>", "<MultiFIDs>true</MultiFIDs>").Replace("</ReportHub>",
 				string.Concat(new[] { "00000003", "004FFF00" }.Select((fid, i) => "<FID><ReportName>" + report + "</ReportName><WorkSheetName>Button Placeholders</WorkSheetName><TableName>model</TableName>" +
 					"<DisplayFID>" + fid + "</DisplayFID><DataFIDs>" + fid + "</DataFIDs><DataInstances>1</DataInstances><IsKey>" + (i == 0 ? "true" : "false") + "</IsKey><CheckForEmpty>true</CheckForEmpty></FID>")) + "</ReportHub>"));
-			BaseConfig.PVRegKey.SetValue("InstallPath", install);
-			try
-			{
-				Assert.Equal(rows, RunReport(report, m_cm)["Button Placeholders"]);
-			}
-			finally
-			{
-				if (installPath == null)
-					BaseConfig.PVRegKey.DeleteValue("InstallPath", false);
-				else
-					BaseConfig.PVRegKey.SetValue("InstallPath", installPath);
-			}
+			Assert.Equal(rows, RunReport(report, m_cm)["Button Placeholders"]);
 		}
 
 		// Extension Usage: the extensions of the tables the config has, each with the object using it.
@@ -529,10 +509,8 @@ namespace ReportHub.Tests
 		[Fact]
 		public void OtherReportRunsGenericRunner()
 		{
-			object installPath = BaseConfig.PVRegKey.GetValue("InstallPath");
-			string install = Path.Combine(m_root, "install"), report = "Hunt Group Members Report";
-			Directory.CreateDirectory(Path.Combine(install, "Data", "ReportHub"));
-			File.WriteAllText(Path.Combine(install, "Data", "ReportHub", report + ".xml"), "<ReportHub><Report><Name>" + report + "</Name><Description>Members</Description><TemplateFile>Members.xls</TemplateFile>" +
+			string report = "Hunt Group Members Report", data = Install();
+			File.WriteAllText(Path.Combine(data, report + ".xml"), "<ReportHub><Report><Name>" + report + "</Name><Description>Members</Description><TemplateFile>Members.xls</TemplateFile>" +
 				"<DeviceType>.swi</DeviceType><NameCell>B1</NameCell><NameWorkSheet>details</NameWorkSheet><DateTimeCell/><CustomerCell/><NoteCell/><Tables1stCell/><TablesModified1stCell/>" +
 				"<ProjectCell/><DeviceCell/><ConfigCell/></Report>" +
 				"<Table><ReportName>" + report + "</ReportName><Name>hunt-group</Name><SortType>Numeric</SortType><SortFID>0011FF00</SortFID></Table>" +
@@ -541,23 +519,13 @@ namespace ReportHub.Tests
 				"<Display><ReportName>" + report + "</ReportName><WorkSheetName>Members</WorkSheetName><TableName>hunt-group</TableName><FIDs>0011FF00,0002FF01</FIDs><MultiFIDs>true</MultiFIDs><Cell>A2</Cell></Display>" +
 				"<FID><ReportName>" + report + "</ReportName><WorkSheetName>Members</WorkSheetName><TableName>hunt-group</TableName><DisplayFID>0011FF00</DisplayFID><DataFIDs>0011FF00</DataFIDs><DataInstances>1</DataInstances><IsKey>true</IsKey><CheckForEmpty>false</CheckForEmpty></FID>" +
 				"<FID><ReportName>" + report + "</ReportName><WorkSheetName>Members</WorkSheetName><TableName>hunt-group</TableName><DisplayFID>0002FF01</DisplayFID><DataFIDs>0002FF01</DataFIDs><DataInstances>3</DataInstances><IsKey>false</IsKey><CheckForEmpty>true</CheckForEmpty></FID></ReportHub>");
-			File.WriteAllText(Path.Combine(install, "Data", "ReportHub", "Members.xls"), "[Sheet] Members\nGroup\tMember\n[Sheet] details\n");
+			File.WriteAllText(Path.Combine(data, "Members.xls"), "[Sheet] Members\nGroup\tMember\n[Sheet] details\n");
 			WriteForm(Path.Combine(m_cm, "hunt-group.tbl"), new object[] { GROUP, "6", 0x2FF01, "1002" }, new object[] { GROUP, "5", 0x2FF01, "1000", 0x2FF03, "1001" });
-			BaseConfig.PVRegKey.SetValue("InstallPath", install);
-			try
-			{
-				Dictionary<string, List<string[]>> book = RunReport(report, m_cm, check: messages => Assert.Contains("Report generated with warning(s).\n\nTable coverage path does not exist.", messages));
 
-				Assert.Equal(new[] { "5 1000", "5 1001", "6 1002" }, book["Members"].Skip(1).Select(r => string.Join(" ", r)));
-				Assert.Equal(report, Cell(book["details"], 1, 2));
-			}
-			finally
-			{
-				if (installPath == null)
-					BaseConfig.PVRegKey.DeleteValue("InstallPath", false);
-				else
-					BaseConfig.PVRegKey.SetValue("InstallPath", installPath);
-			}
+			Dictionary<string, List<string[]>> book = RunReport(report, m_cm, check: messages => Assert.Contains("Report generated with warning(s).\n\nTable coverage path does not exist.", messages));
+
+			Assert.Equal(new[] { "5 1000", "5 1001", "6 1002" }, book["Members"].Skip(1).Select(r => string.Join(" ", r)));
+			Assert.Equal(report, Cell(book["details"], 1, 2));
 		}
 
 		// An IPO configuration export: its sections, a header line and rows of comma fields (field i as given).
@@ -682,6 +650,16 @@ namespace ReportHub.Tests
 		private static string Cell(List<string[]> rows, int row, int column)
 		{
 			return row <= rows.Count && column <= rows[row - 1].Length ? rows[row - 1][column - 1] : "";
+		}
+
+		// The report definitions folder of an install in the test folder, which the reports read from
+		// here on (Dispose sets the install path back).
+		private string Install()
+		{
+			string install = Path.Combine(m_root, "install"), data = Path.Combine(install, "Data", "ReportHub");
+			Directory.CreateDirectory(data);
+			BaseConfig.PVRegKey.SetValue("InstallPath", install);
+			return data;
 		}
 
 		private string Config(string path)
